@@ -1,0 +1,14 @@
+namespace DRANEREL.Application.Reports
+{
+	/// <summary>
+	/// Short values are stored, so keep the numbers as they are.
+	/// </summary>
+	public enum LabelBorderType : short
+	{
+		None = 0,
+		Simple = 1,
+		ThreeDout = 2,
+		ThreeDin = 3,
+		Shadow = 4,
+	};
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace ValvaVik.Server.FileParsers
+{
+    public class ParseResult<T> where T : class
+    {
+        private readonly List<T> _results;
+        public List<T> Results { get { return _results; } }
+
+        public ParseResult(List<T> results)
+        {
+            _results = results;
+        }
+    }
+}
