@@ -25,7 +25,6 @@ namespace LatNavNet
     using DRANEREL.Infrastructure.Entity;
     using DRANEREL.Well.Entity;
 
-    using DRANEREL.Infrastructure.Linq;
 
     using LatNavNet.Custom.Classes;
 

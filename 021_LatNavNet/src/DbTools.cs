@@ -27,7 +27,6 @@ using Offset = DRANEREL.Well.Entity.Offset;
 using log4net;
 using LatNavNet.Custom.Classes;
 
-using QueryService = DRANEREL.Transfer.Service;
 
 namespace LatNavNet
 {

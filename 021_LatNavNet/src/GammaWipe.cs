@@ -2,11 +2,9 @@ using System;
 using DRANEREL.Application.Well.Service;
 using DRANEREL.Infrastructure.Entity;
 using DRANEREL.Well.Entity;
-using DRANEREL.Application.Well.Entity;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.DataAccess.Context;
 using System.Windows.Forms;
-using DRANEREL.Application.Util;
 
 
 namespace LatNavNet

@@ -1,9 +1,6 @@
 using System;
 using System.Security;
-using DRANEREL.Application.Client.Service;
-using DRANEREL.Application.Drilling.Service.Lithology.Service;
 using DRANEREL.Application.Transfer.Service;
-using DRANEREL.Rest.Model.Maps.FormationAndStratigraphy;
 using DRANEREL.Transfer.Entity;
 using DRANEREL.Well.Entity;
 

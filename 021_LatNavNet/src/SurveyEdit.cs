@@ -3,7 +3,6 @@ using DRANEREL.DataAccess.Context;
 using DRANEREL.DataAccess.Well;
 using DRANEREL.Infrastructure.Entity;
 using DRANEREL.Well.Entity;
-using DRANEREL.Well.ServiceUI;
 using System;
 using System.Data.Entity;
 using System.Linq;

@@ -6,10 +6,6 @@ using DRANEREL.Infrastructure.Double;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Well.Entity;
 using DRANEREL.DataAccess.Context;
-using DRANEREL.DataAccess.GammaSection;
-using DRANEREL.DataAccess.LASCurves;
-using DRANEREL.DataAccess.LateralSection;
-using DRANEREL.DataAccess.ToolFace;
 using LatNavNet.Custom.Classes;
 using log4net;
 

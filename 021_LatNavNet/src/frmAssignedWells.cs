@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DRANEREL.Application.Client.Db;
-using DRANEREL.Application.DRANEREL12;
 using DRANEREL.Application.Progress;
 using DRANEREL.Application.Rest;
 using DRANEREL.Infrastructure;

@@ -7,7 +7,6 @@ using DRANEREL.Application.Well.Service;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Infrastructure.DataTable;
 using DRANEREL.Infrastructure.Double;
-using DRANEREL.Infrastructure.Settings;
 using DRANEREL.Well.Entity;
 using LinqKit;
 using log4net;

@@ -4,11 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DRANEREL.Well.Entity;
 using DRANEREL.Transfer.Entity;
-using ObmeVio.Models;
-using LatNavNet.Classes;
 using LatNavNet.Custom.Classes;
-using LatNavNet.GammaAdjust;
-using LatNavNet.ReportCheckOut;
 using LatNavNet.ReportCreateWizard;
 using log4net;
 using System.Configuration;
@@ -22,8 +18,6 @@ using File = System.IO.File;
 using System.Threading.Tasks;
 using DRANEREL.Application.Notification;
 using DRANEREL.Infrastructure.Entity;
-using DRANEREL.Infrastructure.FileStore.Service;
-using DRANEREL.Application.File.Client;
 
 namespace LatNavNet
 {

@@ -1,14 +1,10 @@
 using C1.Win.C1Ribbon;
 using DRANEREL.Application.Calculations;
-using DRANEREL.Application.Helpers;
-using DRANEREL.Application.Outlook;
 using DRANEREL.Charting.Entity;
 using DRANEREL.Logging;
-using DRANEREL.Rest.Model.Entity;
 using LatNavNet.Controls;
 using LatNavNet.Custom.Classes;
 using LatNavNet.PDF;
-using LatNavNet.Reporting;
 using LinqKit;
 using System;
 using System.Collections.Generic;

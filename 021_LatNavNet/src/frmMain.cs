@@ -12,7 +12,6 @@ using C1.Win.C1Ribbon;
 using DRANEREL.Application.Logging;
 using DRANEREL.Application.Notification;
 using DRANEREL.Application.Rest;
-using DRANEREL.Application.Unit;
 using DRANEREL.Application.UserSetting.Service;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Infrastructure.Entity;
@@ -23,11 +22,8 @@ using DRANEREL.Rest.Model.Well;
 using DRANEREL.Transfer.Entity;
 using DRANEREL.Well.Entity;
 using LatNavNet.AppSettings;
-using LatNavNet.Enums;
-using LatNavNet.Programs;
 using LatNavNet.Properties;
 using log4net;
-using Common;
 
 
 
@@ -46,7 +42,6 @@ namespace LatNavNet
         private frmReportSelect _frmReportSelect;
         private frmFaultsView _frmViewFaults;
         private frmFormPenView _frmFormPenView;
-        private IContainer components;
         public System.Windows.Forms.Timer tmrQueue;
         public System.Windows.Forms.Timer tmrStatusBar;
         public ToolStripStatusLabel Status;
@@ -198,7 +193,7 @@ namespace LatNavNet
         private RibbonButton btnDipTest;
 
         private readonly Queue<Notification> _notificationQueue = new Queue<Notification>();
-        private readonly DRANEREL.Infrastructure.Entity.IEntityRepository<Lateral> _lateralRepository = new DranerelRepository<Lateral>();
+        private readonly DRANEREL.Infrastructure.Entity.IEntityRepository<DRANEREL.Well.Entity.Lateral> _lateralRepository = new DranerelRepository<DRANEREL.Well.Entity.Lateral>();
         private readonly UserSettingService _userSettingService = new UserSettingService();
         private readonly Queue<string> _messageQueue = new Queue<string>();
         private enum RibbonState

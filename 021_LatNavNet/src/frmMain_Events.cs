@@ -9,13 +9,6 @@ namespace LatNavNet
     {
         private static readonly ILog Logger = LogManager.GetLogger(typeof(frmMain));
 
-        private enum RibbonState
-        {
-            NoWell = 0,
-            ChartOpen = 1,
-            WellOpen = 2,
-        }
-
         private delegate void SetTextCallback(string text, Color color);
 
         // this is to stop scroll bar artifacts when dragging mdi padlock window.

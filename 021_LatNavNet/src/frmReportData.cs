@@ -8,7 +8,6 @@ using DRANEREL.Infrastructure.Double;
 using static LatNavNet.Custom.Classes.SegmentColorFunctions;
 using DRANEREL.Application.Transfer.Service;
 using DRANEREL.Charting.Entity;
-using clsDataState = DRANEREL.Well.Entity.DataState;
 
 namespace LatNavNet
 {

@@ -1,7 +1,6 @@
 #region Using
 
 
-using LatNavNet.DAL;
 using log4net;
 using System;
 using System.ComponentModel;

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using DRANEREL.Application.AppSettings;
 using DRANEREL.Application.UserSetting.Service;
-using LatNavNet.Dialogs;
 using LatNavNet.Properties;
 using LinqKit;
 using log4net;

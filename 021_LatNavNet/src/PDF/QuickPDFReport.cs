@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 
-using DRANEREL.Charting.DataAccess;
 using DRANEREL.Charting.Entity;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Infrastructure.Entity;
-using DRANEREL.Infrastructure.File;
 using System.Windows.Forms;
 using static DRANEREL.Application.Well.Service.FormPenService;
 using DRANEREL.Application.Well.Service;

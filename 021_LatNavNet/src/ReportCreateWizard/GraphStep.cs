@@ -7,7 +7,6 @@ using DRANEREL.Charting.Entity;
 using DRANEREL.DataAccess.Base;
 using Fabrik.Common;
 using LinqKit;
-using DRANEREL.Application.Helpers;
 
 namespace LatNavNet.ReportCreateWizard
 {

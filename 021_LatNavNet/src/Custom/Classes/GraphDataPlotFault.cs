@@ -3,7 +3,6 @@ using Fabrik.Common;
 using DRANEREL.Charting.Entity;
 using DRANEREL.Well.Entity;
 using C1.Win.C1Chart;
-using DRANEREL.Infrastructure.Collections;
 
 namespace LatNavNet.Custom.Classes
 {

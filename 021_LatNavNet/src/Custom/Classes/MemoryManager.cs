@@ -18,7 +18,6 @@ using DRANEREL.Infrastructure.Double;
 using DRANEREL.Infrastructure.Entity;
 using DRANEREL.Infrastructure.Strings;
 using DRANEREL.Well.Entity;
-using DRANEREL.Well.Entity.Common;
 using log4net;
 using LatNavNet.Properties;
 using DRANEREL.Well.Repository;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using C1.Win.C1Chart;
-using DRANEREL.Infrastructure.Color.ColorEnum;
+using static DRANEREL.Infrastructure.Color.ColorEnum;
 using Color = System.Drawing.Color;
 using Graph = DRANEREL.Charting.Entity.Graph;
 using GraphDefinition = DRANEREL.Charting.Entity.GraphDefinition;

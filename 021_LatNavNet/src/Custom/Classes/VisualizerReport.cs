@@ -7,7 +7,6 @@ using DRANEREL.Application.Charting;
 using DRANEREL.Application.Output;
 using DRANEREL.Charting.Entity;
 using DRANEREL.DataAccess.Well;
-using DRANEREL.Infrastructure.Collections;
 using DRANEREL.Infrastructure.Double;
 using LatNavNet.Properties;
 using Axis = C1.Win.C1Chart.Axis;
