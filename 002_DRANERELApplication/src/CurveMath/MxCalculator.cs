@@ -34,7 +34,7 @@ namespace DRANEREL.Application.CurveMath
                 variables.ForEach(v => exp.setArgumentValue(v.Name, v.Value ?? _nullValue));
                 // If any input equals the null marker, the output is the null marker and the
                 // formula is not evaluated.
-                var value = variables.Any(v => _doubleUtility.AreEqual(v.Value, _nullValue)) ? _nullValue : exp.calculate();
+                var value = variables.Any(v => _doubleUtility.AreEqual(v.Value ?? _nullValue, _nullValue)) ? _nullValue : exp.calculate();
                 calculatedData.Add(new CurveDatum {Depth = d, Value = value});
             }
 
