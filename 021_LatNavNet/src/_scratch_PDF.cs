@@ -1,2 +1,0 @@
-// TEMPORARY placeholders for 007's src/PDF (being brought into the build on branch pdf); deleted when it lands.
-namespace DRANEREL.Infrastructure.PDF { public class PDFLibrary { public PDFLibrary(params object[] a){} } public class PdfMerger { public PdfMerger(params object[] a){} } public class PdfStamper { public PdfStamper(params object[] a){} } public class StamperFieldHelper { public StamperFieldHelper(params object[] a){} } public class PdfLibraryHelper { } }
