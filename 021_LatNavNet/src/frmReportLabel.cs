@@ -80,17 +80,22 @@ namespace LatNavNet
             get => _track;
             set
             {
+                var changed = value != _track;
                 _track = value;
                 _filling = true;
                 cboTrack.SelectedItem = value;
-                cboGraph.Items.Clear();
-                cboGraph.Items.Add("(none)");
-                if (value != null)
+                if (changed)
                 {
-                    cboGraph.Items.AddRange(value.VGraphs.Select(vg => vg.Graph).Cast<object>().ToArray());
+                    cboGraph.Items.Clear();
+                    cboGraph.Items.Add("(none)");
+                    if (value != null)
+                    {
+                        cboGraph.Items.AddRange(value.VGraphs.Select(vg => vg.Graph).Cast<object>().ToArray());
+                    }
+
+                    cboGraph.SelectedIndex = 0;
                 }
 
-                cboGraph.SelectedIndex = 0;
                 _filling = false;
                 if (_graphLabel != null && _graphLabel.TrackID != value?.TrackID)
                 {
@@ -312,6 +317,7 @@ namespace LatNavNet
             cmdSave = new Button {Location = new Point(263, 305), Size = new Size(75, 23), Text = @"&Save"};
             cmdDelete = new Button {Location = new Point(344, 305), Size = new Size(75, 23), Text = @"&Delete"};
             cmdClose = new Button {Location = new Point(425, 305), Size = new Size(75, 23), Text = @"&Close", DialogResult = DialogResult.Cancel};
+            cboGraph.Items.Add("(none)");
             lstLabels.SelectedIndexChanged += lstLabels_SelectedIndexChanged;
             cboTrack.SelectedIndexChanged += cboTrack_SelectedIndexChanged;
             cmdFont.Click += cmdFont_Click;
