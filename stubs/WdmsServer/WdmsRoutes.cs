@@ -651,9 +651,7 @@ namespace WdmsServer
                 return Reply.Message(400, "A multipart part named \"document\" is expected.");
             var lateralID = c.Ids[0];
             var kept = KeepFile(lateralID, "uploads", part);
-            var lateral = _store.Read(LateralPath(lateralID, "lateral")) as JObject;
-            var wellID = lateral == null ? null : JsonStore.IdOf(lateral, "WellID");
-            var result = DataUploadReader.Read(lateralID, wellID, part.FileName, part.Data, kept);
+            var result = DataUploadReader.Read(_store, lateralID, part.FileName, kept);
             return new Reply { Json = result, Note = $"upload {part.FileName} kept as {kept}" };
         }
 

@@ -114,6 +114,7 @@ namespace DRANEREL.Well.Entity
         Alt_Y_2 = 103,
         C_Inclination = 104,
         C_Azimuth = 105,
+        Time = 106,
         Top_Target_Structure = 1000,
         Horizons = 1001,
         Subsea_Horizons = 1002,

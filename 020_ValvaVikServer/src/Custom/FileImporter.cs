@@ -85,10 +85,10 @@ namespace ValvaVik.Server.Custom
             // Find matching template for file type for derived lateral
             switch (fp.FileType)
             {
-                case FileType.DeviationSurvey:
+                case FileType.SurveyData:
                     fp.TemplateID = lateral.SurveyTemplateID;
                     break;
-                case FileType.FormationData:
+                case FileType.CurveData:
                     fp.TemplateID = lateral.LASTemplateID;
                     break;
             }
@@ -104,7 +104,7 @@ namespace ValvaVik.Server.Custom
             // convert excel spreadsheet to delimited file for blob storage
             var isExcel = _blobIdentifier.Key.ToLower().EndsWith(".xls") || _blobIdentifier.Key.ToLower().EndsWith(".xlsx");
             IBlobHandle blobHandle;
-            if ((fp.FileType == FileType.DeviationSurvey) && isExcel)
+            if ((fp.FileType == FileType.SurveyData) && isExcel)
             {
                 using (var ms = new MemoryStream())
                 using (var inputStream = new MemoryStream(_fileBytes))
@@ -116,13 +116,14 @@ namespace ValvaVik.Server.Custom
 
                     ms.Position = 0;
 
-                    blobHandle = _blobStore.AddBlobToStore(_blobIdentifier, ms);
+                    _blobStore.AddBlobToStore(_blobIdentifier, ms);
                 }
             }
             else
             {
-                blobHandle = _blobStore.AddBlobToStore(_blobIdentifier, _fileBytes);
+                _blobStore.AddBlobToStore(_blobIdentifier, _fileBytes);
             }
+            blobHandle = _blobStore.GetBlobHandle(_blobIdentifier);
 
             // Process for import
             try
@@ -133,7 +134,7 @@ namespace ValvaVik.Server.Custom
                     fp.Template = _templateRepository.FindById(fp.TemplateID.Value);
 
                     DataTable dt;
-                    if (fp.Template.TemplateType == TemplateType.Delim)
+                    if (fp.Template.TemplateType == TemplateType.SurveyTemplate)
                     {
                         dt = ExcelConverter.ConvertDelimFileToDataTable(fileInfo.ToString());
                     }
@@ -157,18 +158,18 @@ namespace ValvaVik.Server.Custom
                     {
                         switch (fp.FileType)
                         {
-                            case FileType.DeviationSurvey:
-                                _wellAssignmentService.SetDataStatusFlag(wa, WellDataStatusFlag.SurveyDataUploaded);
+                            case FileType.SurveyData:
+                                _wellAssignmentService.SetDataStatusFlag(wa, WellDataStatusFlag.NewSurveyData);
                                 break;
 
-                            case FileType.FormationData:
-                                _wellAssignmentService.SetDataStatusFlag(wa, WellDataStatusFlag.LASDataUploaded);
+                            case FileType.CurveData:
+                                _wellAssignmentService.SetDataStatusFlag(wa, WellDataStatusFlag.NewCorrelationData);
                                 break;
                         }
                     }
 
                     // Loop importing file into clones
-                    foreach (var clone in _cloneRepository.FindAllByPredicate(c => c.OriginalID == fp.LateralID && c.CloneType == CloneType.Manual))
+                    foreach (var clone in _cloneRepository.FindAllByPredicate(c => c.OriginalID == fp.LateralID && c.CloneType == CloneType.LateralClone))
                     {
                         fp.LateralID = clone.ClonedID;
                         fileInterpreter = new FileInterpreter(
@@ -181,12 +182,12 @@ namespace ValvaVik.Server.Custom
                         {
                             switch (fp.FileType)
                             {
-                                case FileType.DeviationSurvey:
-                                    _wellAssignmentService.SetDataStatusFlag(wa, WellDataStatusFlag.SurveyDataUploaded);
+                                case FileType.SurveyData:
+                                    _wellAssignmentService.SetDataStatusFlag(wa, WellDataStatusFlag.NewSurveyData);
                                     break;
 
-                                case FileType.FormationData:
-                                    _wellAssignmentService.SetDataStatusFlag(wa, WellDataStatusFlag.LASDataUploaded);
+                                case FileType.CurveData:
+                                    _wellAssignmentService.SetDataStatusFlag(wa, WellDataStatusFlag.NewCorrelationData);
                                     break;
                             }
                         }
@@ -221,10 +222,10 @@ namespace ValvaVik.Server.Custom
                 case "xls":
                 case "csv":
                 case "xlsx":
-                    return FileType.DeviationSurvey;
+                    return FileType.SurveyData;
 
                 case "las":
-                    return FileType.FormationData;
+                    return FileType.CurveData;
             }
 
             return null;

@@ -58,19 +58,19 @@ namespace ValvaVik.Server.Custom
             if (_templateType != null)
                 switch ((TemplateType)_templateType)
                 {
-                    case TemplateType.IMPORT_FILE_LAS:
+                    case TemplateType.StandardLAS:
                         _fileType = Filetype.LASFile;
                         break;
-                    case TemplateType.IMPORT_FILE_ASCII:
+                    case TemplateType.CustomLAS:
                         _fileType = Filetype.LASFile;
                         break;
-                    case TemplateType.IMPORT_FILE_SURVEY:
+                    case TemplateType.SurveyTemplate:
                         _fileType = Filetype.SurveyFile;
                         break;
-                    case TemplateType.IMPORT_FILE_SURVEY_LAS:
+                    case TemplateType.SurveyLASTemplate:
                         _fileType = Filetype.SurveyLASFile;
                         break;
-                    case TemplateType.IMPORT_FILE_PLAN_DATA:
+                    case TemplateType.PlanData:
                         _fileType = Filetype.PlanData;
                         break;
                 }

@@ -1,14 +1,11 @@
 using DRANEREL.Infrastructure;
 using DRANEREL.Infrastructure.Entity;
-using DRANEREL.Infrastructure.Security;
 using DRANEREL.Logging.Entity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using DRANEREL.Messaging.Enums;
 using DRANEREL.Application;
-using DRANEREL.Application.Services;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Well.Entity;
 using LinqKit;

@@ -180,7 +180,7 @@ namespace ValvaVik.Server.Custom
                 //read the data..
                 var fileProcessesToCreate = new List<CurveDatum>();
                 var allPointsAreHoles = true;
-                foreach (var curve in lasFile.Curves.Where(c => c.CurveType != DRANEREL.Well.Entity.CurveType.Depth))
+                foreach (var curve in lasFile.Curves.Where(c => c.CurveType != DRANEREL.Well.Entity.CurveType.DEPTH))
                 {
                     if (!curve.IsMarkedForImport)
                     {

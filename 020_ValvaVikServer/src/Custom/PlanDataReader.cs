@@ -11,7 +11,6 @@ using DRANEREL.Import;
 using DRANEREL.Infrastructure.File;
 using DRANEREL.Infrastructure.Entity;
 using DRANEREL.DataAccess.Context;
-using DRANEREL.Infrastructure.Abstractions;
 using DRANEREL.Import.Entity;
 using DRANEREL.Well.Entity;
 using DRANEREL.DataAccess.Base;

@@ -5,9 +5,7 @@ using System.Data.Entity;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Infrastructure;
 using DRANEREL.DataAccess.Context;
-using DRANEREL.Infrastructure.Abstractions;
 using DRANEREL.DataAccess.Well;
-using DRANEREL.Infrastructure.Common;
 using DRANEREL.Rest.Model.Notification;
 using DRANEREL.Application.Notification.Service;
 
@@ -37,7 +35,7 @@ namespace ValvaVik.Server.Custom
 
                 // Clients are notified only after the delete runs, and the depth is sent as
                 // invariant text, so 1234.5 is always written with a dot.
-                _clientCommandService.IssueCommand(ClientCommandType.BulkDeleteFaults, null, wellID, wellID.ToString(), startDepth.ToString(CultureInfo.InvariantCulture));
+                _clientCommandService.IssueCommand(ClientCommandType.DeleteFaults, null, wellID, wellID.ToString(), startDepth.ToString(CultureInfo.InvariantCulture));
             }
         }
 
@@ -59,7 +57,7 @@ namespace ValvaVik.Server.Custom
                 var sqlstr = "DELETE SurveyData FROM SurveyData sd JOIN Laterals l ON sd.LateralID = l.LateralID WHERE l.WellID = @p0 AND sd.MeasureDepth >= @p1";
                 context.Database.ExecuteSqlCommand(sqlstr, wellID, startDepth);
 
-                _clientCommandService.IssueCommand(ClientCommandType.BulkDeleteSurveyData, null, wellID, wellID.ToString(), startDepth.ToString(CultureInfo.InvariantCulture));
+                _clientCommandService.IssueCommand(ClientCommandType.DeleteSurveyData, null, wellID, wellID.ToString(), startDepth.ToString(CultureInfo.InvariantCulture));
             }
         }
 

@@ -7,7 +7,6 @@ using System.Web;
 using ComponentArt.Web.UI;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.DataAccess.Context;
-using DRANEREL.DataAccess.Organization;
 using DRANEREL.DataAccess.Well;
 using DRANEREL.Import.Entity;
 using DRANEREL.Infrastructure.Double;

@@ -4,10 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using DRANEREL.Application.Template;
-using DRANEREL.Application.Types;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Import.Entity;
-using DRANEREL.Import.Types;
 using DRANEREL.Infrastructure.Double;
 using DRANEREL.Infrastructure.Entity;
 using DRANEREL.Infrastructure.Logging;
@@ -53,7 +51,7 @@ namespace ValvaVik.Server.Custom
             // contain every named curve. Other template types pass unchecked.
             switch (file.Template.TemplateType)
             {
-                case TemplateType.Survey:
+                case TemplateType.SurveyTemplate:
                     var lateralID = file.LateralID;
                     var schema = SurveyFileSchema.CreateSchemaFromTemplate(file.Template);
 
@@ -102,7 +100,8 @@ namespace ValvaVik.Server.Custom
                         CheckForMatch(data, schema.DataRowOffset.Value, schema.AzimuthColumn.Value, "Azimuth", latestSurvey.Azimuth);
                     }
                     break;
-                case TemplateType.LAS:
+                case TemplateType.StandardLAS:
+                case TemplateType.CustomLAS:
 
                     var template = GetFileTemplate(file.Template);
 
@@ -122,7 +121,7 @@ namespace ValvaVik.Server.Custom
 
                     }
                     break;
-                case TemplateType.SurveyWellPlan:
+                case TemplateType.PlanData:
                     // Well plan files do not check for integrity.
                     break;
             }

@@ -7,9 +7,12 @@ namespace ValvaVik.Server.FileParsers
         private readonly List<T> _results;
         public List<T> Results { get { return _results; } }
 
-        public ParseResult(List<T> results)
+        public List<ParseError> Errors { get; }
+
+        public ParseResult(List<T> results, List<ParseError> errors = null)
         {
             _results = results;
+            Errors = errors ?? new List<ParseError>();
         }
     }
 }

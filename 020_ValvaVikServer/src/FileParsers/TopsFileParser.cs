@@ -70,7 +70,7 @@ namespace ValvaVik.Server.FileParsers
                 }
             }
 
-            return new ParseResult<FormationTop>(results);
+            return new ParseResult<FormationTop>(results, errors);
         }
     }
 }

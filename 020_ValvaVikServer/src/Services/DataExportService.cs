@@ -99,16 +99,16 @@ namespace ValvaVik.Server.Services
 
 				// Asking for the derived horizontal offset also loads the east/west source curve
 				// it is computed from.
-				if (curvesToExport.Any(c => c.Name == CurveType.OffsetHorizontalData.ToString()))
+				if (curvesToExport.Any(c => c.Name == CurveType.Easting.ToString()))
 				{
-					curveTypes.Add(CurveType.OffsetEWData);
+					curveTypes.Add(CurveType.E_W);
 				}
 
 				// Asking for the derived vertical offset also loads the north/south source curve
 				// it is computed from.
-				if (curvesToExport.Any(c => c.Name == CurveType.OffsetVerticalData.ToString()))
+				if (curvesToExport.Any(c => c.Name == CurveType.Northing.ToString()))
 				{
-					curveTypes.Add(CurveType.OffsetNSData);
+					curveTypes.Add(CurveType.N_S);
 				}
 				
 				var curves = curveRepo.QueryAll(session)
@@ -165,7 +165,7 @@ namespace ValvaVik.Server.Services
 			Lateral lateral = GetLateral(lateralID);
 			var curves = GetCurvesAndDataForExport(lateralID, curvesToExport, startAtInclination, sample, startMeasureDepth).ToList();
 			
-			NameAndOrder topTarget = curvesToExport.FirstOrDefault(n => n.Name == CurveType.TopTargetStructure.ToString());
+			NameAndOrder topTarget = curvesToExport.FirstOrDefault(n => n.Name == CurveType.Top_Target_Structure.ToString());
 			
 			if (topTarget != null)
 			{
@@ -183,7 +183,7 @@ namespace ValvaVik.Server.Services
 				curvesToExport.Remove(horizons);
 			}
 
-			NameAndOrder horizonSS = curvesToExport.FirstOrDefault(n => n.Name == CurveType.HorizonSs.ToString());
+			NameAndOrder horizonSS = curvesToExport.FirstOrDefault(n => n.Name == CurveType.Subsea_Horizons.ToString());
 			
 			if (horizonSS != null)
 			{
@@ -191,28 +191,28 @@ namespace ValvaVik.Server.Services
 					ss = 0;
 				// Subsea horizons subtract the parsed shift and flip the sign with multiplier -1;
 				// an unparsable shift counts as zero.
-				var newCurves = AddHorizonsCurvesForExport(lateral, horizonSS, curves, CurveType.HorizonSs,
+				var newCurves = AddHorizonsCurvesForExport(lateral, horizonSS, curves, CurveType.Subsea_Horizons,
 														   "Subsea horizon", "_ss", ss, -1);
 				curvesToExport.AddRange(newCurves);
 				curvesToExport.Remove(horizonSS);
 			}
 
-			NameAndOrder offsetEw = curvesToExport.FirstOrDefault(n => n.Name == CurveType.OffsetHorizontalData.ToString());
+			NameAndOrder offsetEw = curvesToExport.FirstOrDefault(n => n.Name == CurveType.Easting.ToString());
 			
 			if (offsetEw != null)
 			{
 				if (!double.TryParse(offsetEw.Extra, out double extra))
 					extra = 0;
-				AddStateCurve(offsetEw, CurveType.OffsetEWData, curves, CurveType.OffsetHorizontalData, extra);
+				AddStateCurve(offsetEw, CurveType.E_W, curves, CurveType.Easting, extra);
 			}
 
-			NameAndOrder offsetNs = curvesToExport.FirstOrDefault(n => n.Name == CurveType.OffsetVerticalData.ToString());
+			NameAndOrder offsetNs = curvesToExport.FirstOrDefault(n => n.Name == CurveType.Northing.ToString());
 
 			if (offsetNs != null)
 			{
 				if (!double.TryParse(offsetNs.Extra, out double extra))
 					extra = 0;
-				AddStateCurve(offsetNs, CurveType.OffsetNSData, curves, CurveType.OffsetVerticalData, extra);
+				AddStateCurve(offsetNs, CurveType.N_S, curves, CurveType.Northing, extra);
 			}
 
 			// The curve with the most samples sets the row depths; other curves fill in where
@@ -310,13 +310,13 @@ namespace ValvaVik.Server.Services
 
 		private static void AddTopTargetStructureCurveForExport(NameAndOrder topTarget, ICollection<Curve> curves)
 		{
-			if (curves.Any(c => c.CurveType == CurveType.TopTargetStructure))
+			if (curves.Any(c => c.CurveType == CurveType.Top_Target_Structure))
 			{
 				return;
 			}
 
-			ICollection<CurveDatum> tvl = curves.FirstOrDefault(c => c.CurveType == CurveType.WellboreTrueVertical)?.CurveData;
-			ICollection<CurveDatum> dctsp = curves.FirstOrDefault(c => c.CurveType == CurveType.WellboreDistanceFromStratigraphicDatum)?.CurveData;
+			ICollection<CurveDatum> tvl = curves.FirstOrDefault(c => c.CurveType == CurveType.WB_TVD_Gamma)?.CurveData;
+			ICollection<CurveDatum> dctsp = curves.FirstOrDefault(c => c.CurveType == CurveType.WB_Variance_From_TSP_0)?.CurveData;
 			
 			if (tvl == null || dctsp == null)
 			{
@@ -342,8 +342,8 @@ namespace ValvaVik.Server.Services
 			Curve curve = new Curve
 				          {
 					          CurveID = topTarget.CurveId,
-					          Name = CurveType.TopTargetStructure.ToString(),
-					          CurveType = CurveType.TopTargetStructure,
+					          Name = CurveType.Top_Target_Structure.ToString(),
+					          CurveType = CurveType.Top_Target_Structure,
 					          Description = "Top Target Structure",
 					          CurveData = curveData
 				          };
@@ -375,8 +375,8 @@ namespace ValvaVik.Server.Services
 			if (targetLayerFp == null)
 				return result;
 
-			ICollection<CurveDatum> tvl = curves.FirstOrDefault(c => c.CurveType == CurveType.WellboreTrueVertical)?.CurveData;
-			ICollection<CurveDatum> dctsp = curves.FirstOrDefault(c => c.CurveType == CurveType.WellboreDistanceFromStratigraphicDatum)?.CurveData;
+			ICollection<CurveDatum> tvl = curves.FirstOrDefault(c => c.CurveType == CurveType.WB_TVD_Gamma)?.CurveData;
+			ICollection<CurveDatum> dctsp = curves.FirstOrDefault(c => c.CurveType == CurveType.WB_Variance_From_TSP_0)?.CurveData;
 			
 			if (tvl == null || dctsp == null)
 			{
@@ -470,7 +470,7 @@ namespace ValvaVik.Server.Services
 				// the offset's, then meters.
 				string depthCurveUnit = depthCurve?.Unit ?? ((lateral.Well?.WellLocation?.UsesFeet ?? lateral.Offset?.WellLocation?.UsesFeet ?? false) ? "ft" : "m");
 				string depthName = depthCurve?.Name ?? "Depth";
-				CurveType depthCurveType = depthCurve?.CurveType ?? CurveType.Depth;
+				CurveType depthCurveType = depthCurve?.CurveType ?? CurveType.DEPTH;
 				string depthDescription = depthCurve?.Description ?? "Depth";
 
 				buffer.AppendLine(depthName.PadLeft(25) + "." + depthCurveUnit.PadRight(8) + depthCurveApi.PadRight(14) +
@@ -554,7 +554,7 @@ namespace ValvaVik.Server.Services
 			var repo = new DranerelRepository<Curve>();
 			using (IEntitySession session = repo.CreateEntitySession())
 			{
-				return repo.QueryAll(session).FirstOrDefault(c => c.LateralID == lateralID && c.CurveType == CurveType.Depth);
+				return repo.QueryAll(session).FirstOrDefault(c => c.LateralID == lateralID && c.CurveType == CurveType.DEPTH);
 			}
 		}
 
@@ -586,43 +586,43 @@ namespace ValvaVik.Server.Services
 		{
 			switch (c)
 			{
-				case CurveType.BulkDensity:
+				case CurveType.Density:
 					return "Density Correlation";
-				case CurveType.InterpretedFormationDip:
+				case CurveType.Dip:
 					return "Interpreted Formation Dip";
-				case CurveType.DownLogPrimaryCorrelations:
+				case CurveType.Down_Log:
 					return "Primary Correlation, Down Log";
-				case CurveType.OriginalPlottedOffsetCorrelationData:
+				case CurveType.Gamma_Org:
 					return "Offset Primary Correlation, original data";
-				case CurveType.PlottedOffsetCorrelationData:
+				case CurveType.Gamma_Plot:
 					return "Offset Plotted Primary Correlation data";
 				case CurveType.Resistivity:
 					return "Resistivity Correlation";
-				case CurveType.UpLogPrimaryCorrelations:
+				case CurveType.Up_Log:
 					return "Primary Correlation, Up Log";
-				case CurveType.UserData1:
+				case CurveType.User_Data_1:
 					return "User Data";
-				case CurveType.UserData2:
+				case CurveType.User_Data_2:
 					return "User Data";
-				case CurveType.WellboreAdjustedPrimary:
+				case CurveType.WB_Adj_Gamma_Ray:
 					return "Wellbore Adjusted Primary Correlation";
-				case CurveType.WellboreDipFaultTSP:
+				case CurveType.WB_Dip_Fault_TSP:
 					return "Wellbore Dip Fault TSP";
-				case CurveType.WellboreDipTSP:
+				case CurveType.WB_Dip_TSP:
 					return "Wellbore Dip TSP";
-				case CurveType.WellborePrimary:
+				case CurveType.WB_Gamma_Ray:
 					return "Wellbore Primary Correlation";
-				case CurveType.WellboreTrueVertical:
+				case CurveType.WB_TVD_Gamma:
 					return "Wellbore True Vertical Depth";
-				case CurveType.WellboreDistanceFromStratigraphicDatum:
+				case CurveType.WB_Variance_From_TSP_0:
 					return "Wellbore Distance from Stratigraphic Datum";
-				case CurveType.WellboreVerticalSection:
+				case CurveType.WB_VS_Gamma:
 					return "Wellbore Vertical Section";
 				// These two descriptions are swapped relative to the enum names; exported files
 				// depend on these exact strings.
-				case CurveType.OffsetEWData:
+				case CurveType.E_W:
 					return "North/South";
-				case CurveType.OffsetNSData:
+				case CurveType.N_S:
 					return "East/West";
 				default:
 					return string.IsNullOrEmpty(description) ? "" : description;

@@ -1,0 +1,9 @@
+namespace DRANEREL.Email.MailBox
+{
+    public interface IEmailAttachment
+    {
+        string FileName { get; }
+
+        byte[] GetBytes();
+    }
+}
