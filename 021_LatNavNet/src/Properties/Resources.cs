@@ -22,6 +22,7 @@ namespace LatNavNet.Properties
         internal static Bitmap bg_star_logo_new => new Bitmap(Open("blank.png"));
         internal static Bitmap hsilogom1 => new Bitmap(Open("blank.png"));
         internal static byte[] default_email_template => Bytes("default_email_template.json");
+        internal static byte[] default_report_template => Bytes("default_report_template.json");
         internal static byte[] ReportPageOneNew => Bytes("blank.pdf");
         internal static byte[] ReportPageTwoNew => Bytes("blank.pdf");
         internal static byte[] ReportChartNew => Bytes("blank.pdf");
