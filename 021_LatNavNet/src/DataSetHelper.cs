@@ -1,0 +1,36 @@
+using System.Data;
+using System.Linq;
+
+namespace LatNavNet
+{
+    /// <summary>
+    /// Copies chosen columns of a table into a new table of the data set.
+    /// </summary>
+    public class DataSetHelper
+    {
+        private readonly DataSet _dataSet;
+
+        public DataSetHelper(DataSet dataSet)
+        {
+            _dataSet = dataSet;
+        }
+
+        /// <summary>
+        /// Creates tableName in the data set with the comma separated fields of sourceTable, in
+        /// that order, and copies every row into it.
+        /// </summary>
+        public DataTable SelectJoinInto(string tableName, DataTable sourceTable, string fieldList)
+        {
+            var fields = fieldList.Split(',').Select(f => f.Trim()).Where(f => f.Length > 0).ToList();
+            var table = new DataTable(tableName);
+            foreach (var field in fields)
+                table.Columns.Add(field, sourceTable.Columns[field].DataType);
+
+            foreach (DataRow row in sourceTable.Rows)
+                table.Rows.Add(fields.Select(f => row[f]).ToArray());
+
+            _dataSet?.Tables.Add(table);
+            return table;
+        }
+    }
+}
