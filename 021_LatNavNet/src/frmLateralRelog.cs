@@ -73,13 +73,14 @@ namespace LatNavNet
                     }
                     repository.BulkUpdate(curve.LateralID, stored);
                 }
-                txn.Commit();
 
+                // As in the other downloads, the server's flag is cleared before the local commit.
                 await loader.PutAsync("api/v1/wells/{0}/assignedwell", new DRANEREL.Rest.Model.Well.AssignedWell
                 {
                     AssignmentStatus = (int)AssignmentStatus.CheckedOut,
                     FlagToClear = (int)WellDataStatusFlag.Relogged
                 }, PublicDef.gWellID);
+                txn.Commit();
             }
         }
 

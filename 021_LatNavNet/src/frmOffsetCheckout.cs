@@ -74,16 +74,17 @@ namespace LatNavNet
                 new DranerelRepository<WellOffset> { DbContextTransaction = txn }.InsertOrUpdateAll(wellOffsets, wo => wo.WellOffsetID);
 
                 await DataProxy.Operations.GetOffsetDataAsync(offsetLaterals, txn, _backgroundProcess, 25, 90);
-                txn.Commit();
-            }
 
-            using (var loader = new RestData(PublicDef.BasicAuthToken))
-            {
-                await loader.PutAsync("api/v1/wells/{0}/assignedwell", new DRANEREL.Rest.Model.Well.AssignedWell
+                // As in the other downloads, the server's flag is cleared before the local commit.
+                using (var loader = new RestData(PublicDef.BasicAuthToken))
                 {
-                    AssignmentStatus = (int)AssignmentStatus.CheckedOut,
-                    FlagToClear = (int)WellDataStatusFlag.NewOffset
-                }, _wellID);
+                    await loader.PutAsync("api/v1/wells/{0}/assignedwell", new DRANEREL.Rest.Model.Well.AssignedWell
+                    {
+                        AssignmentStatus = (int)AssignmentStatus.CheckedOut,
+                        FlagToClear = (int)WellDataStatusFlag.NewOffset
+                    }, _wellID);
+                }
+                txn.Commit();
             }
 
             _downloaded = offsets;

@@ -47,7 +47,7 @@ namespace LatNavNet
         {
             dgvPlans.DataSource = _planRepository.FindAllByPredicate(p => p.LateralID == PublicDef.gLateralNumber)
                 .OrderByDescending(p => p.IsActive).ThenBy(p => p.Name)
-                .Select(p => new { p.PlanID, p.Name, Active = p.IsActive, Created = p.CreateDate }).ToList();
+                .Select(p => new { p.Name, Active = p.IsActive, Created = p.CreateDate, p.PlanID }).ToList();
             dgvPlans.Columns["PlanID"].Visible = false;
             ShowPlanData();
         }
