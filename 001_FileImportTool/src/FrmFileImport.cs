@@ -465,7 +465,7 @@ namespace FileImportTool
                             return;
                         var s = Convert.ToDouble(((DataTable)dataGridSurvey.DataSource).Rows[(_surveySchema.DataRowOffset.Value)][(_surveySchema.MeasureDepthColumn.Value)]);
 
-                        var result = new FileInterpreter(lateral.LateralID, FileInterpreter.Filetype.Survey,
+                        var result = new FileInterpreter(lateral.LateralID, FileInterpreter.Filetype.SurveyFile,
                             s, trans).ImportFile(res, new FileInfo(fileName));
 
                         // Returning without Commit leaves the transaction to be rolled back when
@@ -546,7 +546,7 @@ namespace FileImportTool
                             (FileTemplate)
                                 serializer.Deserialize(new StringReader(_lasFile.GetXmlStringTemplate()));
                         // There is no tie-in depth for a log, so -1 is passed in its place.
-                        var result = new FileInterpreter(lateral.LateralID, FileInterpreter.Filetype.LasGamma,
+                        var result = new FileInterpreter(lateral.LateralID, FileInterpreter.Filetype.LASFile,
                             -1, trans).ImportFile(res, new FileInfo(_lasFile.FilePath));
 
                         if (!result.Successful)
