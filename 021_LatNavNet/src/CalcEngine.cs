@@ -897,7 +897,7 @@ namespace LatNavNet
             {
                 MeasureDepth = (double)row[0],
                 TSPAdjustedDepth = (double)row[0],
-                Gamma = (double)row[CurveType.MD_GAMMA_RAY.ToString()]
+                Gamma = (double)row[CurveType.Gamma_Org.ToString()]
             });
 
             return readings;

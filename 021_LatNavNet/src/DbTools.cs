@@ -314,8 +314,8 @@ namespace LatNavNet
             var dt = modMain.MemoryManager.OffsetsManager[offsetID].DataTable;
 
             //compare the datatable's value with CurveType.CalculatedDist
-            var retVal = !(dt.Rows[0][CurveType.DIST_OFFSET.ToString()] == Convert.DBNull ||
-                           dt.Rows[0][CurveType.TVD_OFFSET.ToString()] == Convert.DBNull);
+            var retVal = !(dt.Rows[0][CurveType.MD_Plot.ToString()] == Convert.DBNull ||
+                           dt.Rows[0][CurveType.Gamma_Plot.ToString()] == Convert.DBNull);
 
             return retVal;
         }
@@ -374,11 +374,11 @@ namespace LatNavNet
             {
                 // TVD_OFFSET starts as a straight copy of TVD, so any later shift applied to it
                 // starts from the raw depth.
-                r[CurveType.TVD_OFFSET.ToString()] = r[CurveType.WB_TVD_Gamma.ToString()];
+                r[CurveType.Gamma_Plot.ToString()] = r[CurveType.Gamma_Org.ToString()];
                 // Distance along the offset measured from the target top. For example, a row at MD
                 // 8450 with the target top at 8400 gets 50, and rows above the top come out
                 // negative.
-                r[CurveType.DIST_OFFSET.ToString()] = Convert.ToDouble(r["MeasureDepth"]) - formPen.MeasureDepth;
+                r[CurveType.MD_Plot.ToString()] = Convert.ToDouble(r["MeasureDepth"]) - formPen.MeasureDepth;
             }
         }
 

@@ -50,7 +50,7 @@ namespace LatNavNet
                 _rows[i].FaultID = fault.FaultID;
                 _rows[i].FaultName = fault.Name.Trim();
                 _rows[i].WbMDFault = fault.MeasureDepth;
-                var cd = modMain.MemoryManager.GetCurveDataRowFromCache(fault.MeasureDepth, CurveType.Vs);
+                var cd = modMain.MemoryManager.GetCurveDataRowFromCache(fault.MeasureDepth, CurveType.WB_VS_Gamma);
                 // When there is no cached Vs row or its value is null, VS and TVD keep the struct
                 // default of 0.
                 if (cd != null)

@@ -17,7 +17,7 @@ namespace LatNavNet
             {
                 using (var trans = lDRANERELContext.BeginTransaction())
                 {
-                    new CurveService().ClearCurveData(lLatID, dMD, trans, CurveType.Gamma_CAL, CurveType.Gamma_Cal_Static, CurveType.GammaCal, CurveType.GammaCal_Static, CurveType.GammaFormation, CurveType.GammaFormation_Static, CurveType.GammaSensor_Static, CurveType.Shift, CurveType.Shift_Static, CurveType.GammaStretch_Static, CurveType.GammaStretch);
+                    new CurveService().ClearCurveData(lLatID, dMD, trans, CurveType.WB_VS_Gamma, CurveType.WB_TVD_Gamma, CurveType.N_S, CurveType.E_W, CurveType.C_Inclination, CurveType.C_Azimuth);
                     lDRANERELContext.Commit();
                 }
             }

@@ -52,7 +52,7 @@ namespace LatNavNet
                     {
                         Offset = o,
                         AnyMdPlot = o.Laterals.Any(l => l.Curves
-                            .FirstOrDefault(c => c.CurveType == CurveType.MEASURE_DEPTH_PLOT).CurveData.Any())
+                            .FirstOrDefault(c => c.CurveType == CurveType.MD_Plot).CurveData.Any())
                     })
                     .ToList()
                     .Where(o => !o.AnyMdPlot)
@@ -109,15 +109,15 @@ namespace LatNavNet
                     // exists or it still carries the enum's default name.
                     var curveName1 = new DranerelRepository<Curve>()
                         .FindByPredicate(c => c.LateralID == PublicDef.gLateralNumber &&
-                                              c.CurveType == CurveType.USER_DATA_1)?.Name;
-                    if (curveName1 == null || curveName1.Equals(CurveType.USER_DATA_1.ToString()))
+                                              c.CurveType == CurveType.User_Data_1)?.Name;
+                    if (curveName1 == null || curveName1.Equals(CurveType.User_Data_1.ToString()))
                         curveName1 = "User Data 1";
                     return curveName1;
                 case "User Data 2 Track":
                     var curveName2 = new DranerelRepository<Curve>()
                         .FindByPredicate(c => c.LateralID == PublicDef.gLateralNumber &&
-                                              c.CurveType == CurveType.USER_DATA_2)?.Name;
-                    if (curveName2 == null || curveName2.Equals(CurveType.USER_DATA_2.ToString()))
+                                              c.CurveType == CurveType.User_Data_2)?.Name;
+                    if (curveName2 == null || curveName2.Equals(CurveType.User_Data_2.ToString()))
                         curveName2 = "User Data 2";
                     return curveName2;
                 default:
@@ -215,7 +215,7 @@ namespace LatNavNet
         /// </summary>
         public static bool GetPositionRLST(ref string sVal)
         {
-            var drRows = modMain.MemoryManager.CurveDataTable.Select(CurveType.VERTICAL_SEC_DIST + " is not null",
+            var drRows = modMain.MemoryManager.CurveDataTable.Select(CurveType.WB_VS_Gamma + " is not null",
                 "MeasureDepth ASC");
             if (!drRows.Any())
                 return false;
@@ -255,7 +255,7 @@ namespace LatNavNet
         public static bool GetFormattedRLST(ref string sVal)
         {
             var bGood = false;
-            var drRows = modMain.MemoryManager.CurveDataTable.Select(CurveType.GAMMA_CLEAN + " is not null",
+            var drRows = modMain.MemoryManager.CurveDataTable.Select(CurveType.WB_Adj_Gamma_Ray + " is not null",
                 "MeasureDepth ASC");
             try
             {

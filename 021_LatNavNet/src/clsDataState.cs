@@ -192,7 +192,7 @@ namespace LatNavNet
 
                 var lastWithValue = _gammaData.Rows.Cast<DataRow>()
                     .LastOrDefault(dr =>
-                        Convert.IsDBNull(dr[CurveType.WB_Gamma_Ray_Adj.ToString()]) == false);
+                        Convert.IsDBNull(dr[CurveType.WB_Adj_Gamma_Ray.ToString()]) == false);
 
                 // MaximumAdjGR holds a measured depth, the deepest row with an adjusted gamma
                 // value, not a gamma reading. It is 0 when no row has one.
@@ -238,8 +238,8 @@ namespace LatNavNet
                 // Index of the first row whose interpreted gamma is set and differs from the
                 // lateral's null value. StartingInterpMD is the depth of the row after it.
                 var lRowInterpMax = _gammaData.Rows.Cast<DataRow>()
-                    .Where(row => Convert.IsDBNull(row[CurveType.InterpretedGamaRay.ToString()]) == false)
-                    .Where(row => _doubleUtility.AreEqual(Convert.ToDouble(row[CurveType.InterpretedGamaRay.ToString()]), modMain.MemoryManager.Lateral.NullValue) == false)
+                    .Where(row => Convert.IsDBNull(row[CurveType.WB_Dip_TSP.ToString()]) == false)
+                    .Where(row => _doubleUtility.AreEqual(Convert.ToDouble(row[CurveType.WB_Dip_TSP.ToString()]), modMain.MemoryManager.Lateral.NullValue) == false)
                     .Select(row => _gammaData.Rows.IndexOf(row)).FirstOrDefault();
                 StartingInterpMD = Convert.IsDBNull(_gammaData.Rows[lRowInterpMax + 1]["MeasureDepth"])
                     ? 0

@@ -781,16 +781,16 @@ namespace LatNavNet
                             _doubleUtility.GetDoubleOrZeroIfNull(row["MeasureDepth"],
                                 modMain.MemoryManager.Lateral.NullValue);
                         data[1] =
-                            _doubleUtility.GetDoubleOrZeroIfNull(row[CurveType.GammaRaySmall.ToString()],
+                            _doubleUtility.GetDoubleOrZeroIfNull(row[CurveType.WB_Dip_TSP.ToString()],
                                 modMain.MemoryManager.Lateral.NullValue);
                         data[2] =
-                            _doubleUtility.GetDoubleOrZeroIfNull(row[CurveType.Resistivity2MSmall.ToString()],
+                            _doubleUtility.GetDoubleOrZeroIfNull(row[CurveType.Up_Log.ToString()],
                                 modMain.MemoryManager.Lateral.NullValue);
                         data[3] =
-                            _doubleUtility.GetDoubleOrZeroIfNull(row[CurveType.Resistivity6MSmall.ToString()],
+                            _doubleUtility.GetDoubleOrZeroIfNull(row[CurveType.Down_Log.ToString()],
                                 modMain.MemoryManager.Lateral.NullValue);
                         data[4] =
-                            _doubleUtility.GetDoubleOrZeroIfNull(row[CurveType.ResistivityDeepSmall.ToString()],
+                            _doubleUtility.GetDoubleOrZeroIfNull(row[CurveType.WB_Adj_Gamma_Ray.ToString()],
                                 modMain.MemoryManager.Lateral.NullValue);
                         frm.AddLine(data, _doubleUtility.AreEqual(data[0], measureDepth));
                     }

@@ -250,7 +250,7 @@ namespace LatNavNet
                     CalcEngine.CalcGammaData();
                     CalcEngine.CalcUserCurves();
                     var userCurve =
-                        modMain.MemoryManager.Curves.FirstOrDefault(curve => curve.CurveType == CurveType.User);
+                        modMain.MemoryManager.Curves.FirstOrDefault(curve => curve.CurveType == CurveType.GAMMA_RAY);
                     if (userCurve != null && modMain.MemoryManager.Lateral.Step != null)
                     {
                         (new DRANEREL.Application.Gamma.Adjustor.AdjustorFactory()).CreateAdjustor(
@@ -269,7 +269,7 @@ namespace LatNavNet
                     }
 
                     var dipValue = modMain.MemoryManager
-                        .GetCurveDataRowFromCache(dipLastMd, CurveType.Calculated).Value;
+                        .GetCurveDataRowFromCache(dipLastMd, CurveType.Dip).Value;
                     var dip = dipValue ?? 0.0;
 
                     // A hole value at the start depth is treated as zero dip.

@@ -50,7 +50,7 @@ namespace LatNavNet.Custom.Classes
 					dr =>
 						new
 						{
-							X = DoubleUtility.GetDoubleOrHoleIfNull(dr[CurveType.MeasureDepth.ToString()], offset.Lateral.NullValue),
+							X = DoubleUtility.GetDoubleOrHoleIfNull(dr["MeasureDepth"], offset.Lateral.NullValue),
 							Y = DoubleUtility.GetDoubleOrHoleIfNull(dr[CurveType.WB_TVD_Gamma.ToString()], offset.Lateral.NullValue)
 						}).ToList();
 

@@ -52,7 +52,7 @@ namespace LatNavNet.Custom.Classes
                 if (_isVerticalSection)
                 {
                     var vsecValue =
-                        modMain.MemoryManager.GetCurveDataRowFromCache(indexed.Fault.MeasureDepth, CurveType.VSec);
+                        modMain.MemoryManager.GetCurveDataRowFromCache(indexed.Fault.MeasureDepth, CurveType.WB_VS_Gamma);
                     var tvdValue =
                         modMain.MemoryManager.GetCurveDataRowFromCache(indexed.Fault.MeasureDepth, CurveType.WB_TVD_Gamma);
                     // VSec and TVD must both be cached. If either is missing, all three X values

@@ -131,7 +131,7 @@ namespace LatNavNet.Custom.Classes
         protected virtual bool GetIsOkToShowAllData()
         {
             // Sick and TVD curves keep rows that have no dip.
-            return _yType == CurveType.Sick || _yType == CurveType.WB_TVD_Gamma;
+            return _yType == CurveType.WB_Gamma_Ray || _yType == CurveType.WB_TVD_Gamma;
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace LatNavNet.Custom.Classes
             if (X.Length == 0 || Y.Length == 0) { return; }
             // Fault points are matched by the cached curve value, or by depth when the X type is
             // MeasureDepth.
-            Func<CurveDatum, double> selector = _xType != CurveType.MeasureDepth ? new Func<CurveDatum, double>(cd => cd.Value.Value) : new Func<CurveDatum, double>(cd => cd.Depth);
+            Func<CurveDatum, double> selector = _xType != CurveType.DEPTH ? new Func<CurveDatum, double>(cd => cd.Value.Value) : new Func<CurveDatum, double>(cd => cd.Depth);
 
             foreach (var fault in modMain.MemoryManager.Faults)
             {

@@ -37,14 +37,14 @@ namespace LatNavNet.Custom.Classes
             var rows = modMain.MemoryManager.CurveDataTable.Select("MeasureDepth = " + ds.DipLastMD, "MeasureDepth ASC");
             // If no row matches, the note says "above" and "down section". Only a positive
             // DipAngle gives "below".
-            bool isAbove = (rows.Length == 0) || !(Convert.ToDouble(rows[0][CurveType.DipAngle.ToString()]) > 0);
-            bool isUpSection = (rows.Length != 0) && !Convert.IsDBNull(rows[0][CurveType.tangent.ToString()]);
+            bool isAbove = (rows.Length == 0) || !(Convert.ToDouble(rows[0][CurveType.WB_Variance_From_TSP_0.ToString()]) > 0);
+            bool isUpSection = (rows.Length != 0) && !Convert.IsDBNull(rows[0][CurveType.Up_Log.ToString()]);
 
             var noteMsgBld = new StringBuilder();
             noteMsgBld.Append("At the last analyzed depth of " + ds.DipLastMD + "' MD, ");
 
             if (rows.Length != 0)
-                noteMsgBld.Append("the wellbore is interpreted to be " + Math.Abs(Convert.ToDouble(rows[0][CurveType.DipAngle.ToString()])).ToString("F") + "'");
+                noteMsgBld.Append("the wellbore is interpreted to be " + Math.Abs(Convert.ToDouble(rows[0][CurveType.WB_Variance_From_TSP_0.ToString()])).ToString("F") + "'");
 
             noteMsgBld.Append(Environment.NewLine);
             noteMsgBld.Append(isAbove ? "above " : "below ");
