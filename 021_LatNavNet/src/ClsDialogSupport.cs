@@ -112,7 +112,7 @@ namespace LatNavNet
 
                 modMain.MemoryManager.Delete(faultCut, modMain.MemoryManager.Faults);
                 new DeleteQueueClientService().AddItemToDeleteQueue(faultCut.LateralID,
-                    DeleteQueueItemType.FaultCutRecord, faultCut.FaultID);
+                    DeleteQueueItemType.Faults, faultCut.FaultID);
 
                 return true;
             }
@@ -146,7 +146,7 @@ namespace LatNavNet
 
                     deleteQueueClientService.AddItemToDeleteQueue(
                         formPen.LateralID, 
-                        DeleteQueueItemType.FormationPenetrationRecord, 
+                        DeleteQueueItemType.FormationPenetrations, 
                         formPen.FormationPenetrationID);
                 }
 
@@ -162,7 +162,7 @@ namespace LatNavNet
                             // Links are queued and deleted before the label they point to.
                             deleteQueueClientService.AddItemToDeleteQueue(
                                 ft.LateralID,
-                                DeleteQueueItemType.GraphLabelFormationPenetrationRecord,
+                                DeleteQueueItemType.GraphLabelFormationPenetrations,
                                 glfp.GraphLabelFormPenID
                             );
                             glfpRepo.Delete(glfp);
@@ -172,7 +172,7 @@ namespace LatNavNet
 
                         deleteQueueClientService.AddItemToDeleteQueue(
                             ft.LateralID,
-                            DeleteQueueItemType.GraphLabelRecord,
+                            DeleteQueueItemType.GraphLabels,
                             gl.GraphLabelID
                         );
                     }
@@ -183,7 +183,7 @@ namespace LatNavNet
 
                     deleteQueueClientService.AddItemToDeleteQueue(
                         ft.LateralID, 
-                        DeleteQueueItemType.FormationPenetrationRecord, 
+                        DeleteQueueItemType.FormationPenetrations, 
                         ft.FormationPenetrationID);
                 }
 

@@ -641,7 +641,7 @@ namespace LatNavNet
                     var dqCli = new DeleteQueueClientService();
                     // The delete is queued by fault ID before the fault is removed from memory, so
                     // the server side can still be told which record went.
-                    dqCli.AddItemToDeleteQueue(faultToDelete.LateralID, DeleteQueueItemType.Fault, faultToDelete.FaultID);
+                    dqCli.AddItemToDeleteQueue(faultToDelete.LateralID, DeleteQueueItemType.Faults, faultToDelete.FaultID);
                     modMain.MemoryManager.Delete(faultToDelete, modMain.MemoryManager.Faults);
                 }
 
@@ -667,7 +667,7 @@ namespace LatNavNet
                 if (faultToDelete != null)
                 {
                     var dqCli = new DeleteQueueClientService();
-                    dqCli.AddItemToDeleteQueue(faultToDelete.LateralID, DeleteQueueItemType.Fault, faultToDelete.FaultID);
+                    dqCli.AddItemToDeleteQueue(faultToDelete.LateralID, DeleteQueueItemType.Faults, faultToDelete.FaultID);
                     modMain.MemoryManager.Delete(faultToDelete, modMain.MemoryManager.Faults);
                 }
 
@@ -754,7 +754,7 @@ namespace LatNavNet
                 if (dataState.State == clsDataState.StateEnum.Idle)
                 {
                     //If there are no gamma readings in the database, then abort
-                    if (dataState.DBStatus <= clsDataState.DBStatusEnum.NoSurveys)
+                    if (dataState.DBStatus <= clsDataState.DBStatusEnum.NeedsGammaData)
                     {
                         MessageBox.Show(
                             "Survey readings and Gamma data must be present" + "\n" +

@@ -152,9 +152,9 @@ namespace LatNavNet
 
                     var pass = service.GetUserSetting(userSetting.UserID, UserSettingKey.UserPassword, "");
 
-                    var salt = service.GetUserSetting(userSetting.UserID, UserSettingKey.SecurityToken,"");
+                    var storedSalt = service.GetUserSetting(userSetting.UserID, UserSettingKey.SecurityToken,"");
 
-                    var hashedPassword = EncodePassword(pPassword, salt);
+                    var hashedPassword = EncodePassword(pPassword, storedSalt);
 
                     if (hashedPassword != pass)
                     {

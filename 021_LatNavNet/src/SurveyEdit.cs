@@ -169,7 +169,7 @@ namespace LatNavNet
                 Application.DoEvents();
 
                 // Dependent data is recalculated only when the data state reports a change.
-                if (DBChange.DBStatus > clsDataState.StateType.NoState)
+                if (DBChange.DBStatus > clsDataState.DBStatusEnum.NeedsTieInData)
                     DbTools.RecalculateData(false);
 
                 Application.DoEvents();

@@ -146,7 +146,7 @@ namespace LatNavNet
                 // Queued for store deletion before the record is removed from memory.
                 deleteQueueClientService.AddItemToDeleteQueue(
                 fpd.LateralID, 
-                DeleteQueueItemType.FormationPenetrationRecord, 
+                DeleteQueueItemType.FormationPenetrations, 
                 fpd.FormationPenetrationID);
 
                 modMain.MemoryManager.Delete(fpd, fpc);

@@ -391,8 +391,8 @@ namespace LatNavNet
                 progress?.ReportProgress(20);
                 // A well that is Downloaded or Upgrading gets its database recreated and goes
                 // through checkout before lateral selection.
-                if ((dataStatusFlags & WellDataStatusFlag.Downloaded) == WellDataStatusFlag.Downloaded ||
-                    (dataStatusFlags & WellDataStatusFlag.Upgrading) == WellDataStatusFlag.Upgrading)
+                if ((dataStatusFlags & WellDataStatusFlag.NewWell) == WellDataStatusFlag.NewWell ||
+                    (dataStatusFlags & WellDataStatusFlag.Archived) == WellDataStatusFlag.Archived)
                 {
                     //Recreate the database
                     new WellRepository().AttachDatabase(well, true);

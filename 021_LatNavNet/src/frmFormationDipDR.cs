@@ -313,7 +313,7 @@ namespace LatNavNet
             {
                 throw new Exception("clsDataState error in CalcFormDip");
             }
-            if (dataState.DBStatus < clsDataState.DBStatusEnum.Optional)
+            if (dataState.DBStatus < clsDataState.DBStatusEnum.NeedsFormations)
             {
                 throw new Exception("Database error loading Dip form...");
             }

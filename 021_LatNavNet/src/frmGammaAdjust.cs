@@ -190,11 +190,11 @@ namespace LatNavNet
 			txtStartMD.Focus();
 
             // stored the algorithm in the radio buttons Tag property.
-            optBandPass.Tag = AdjustorAlgorithmEnum.BandPass;
-            optStraddle.Tag = AdjustorAlgorithmEnum.Straddle;
+            optBandPass.Tag = AdjustorAlgorithmEnum.BandpassFilter;
+            optStraddle.Tag = AdjustorAlgorithmEnum.StraddleAvg;
             optMultiplier.Tag = AdjustorAlgorithmEnum.Multiplier;
             optCurveShift.Tag = AdjustorAlgorithmEnum.CurveShift;
-            optReset.Tag = AdjustorAlgorithmEnum.None;
+            optReset.Tag = AdjustorAlgorithmEnum.Reset;
 
             // Clearing first keeps a repeated Load from adding duplicate entries.
             _radios.Clear();

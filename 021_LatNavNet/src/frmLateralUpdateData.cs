@@ -186,36 +186,36 @@ namespace LatNavNet
 
                     // Each flag in the mask is cleared by its own PUT. Flags other than these
                     // three are left as they are.
-                    if ((_wellDataStatusFlag & WellDataStatusFlag.Survey) == WellDataStatusFlag.Survey)
+                    if ((_wellDataStatusFlag & WellDataStatusFlag.NewSurveyData) == WellDataStatusFlag.NewSurveyData)
                     {
                         await dataHelper.PutAsync<DRANEREL.Rest.Model.Well.AssignedWell>(
                                 "api/v1/wells/{0}/assignedwell",
                                 new DRANEREL.Rest.Model.Well.AssignedWell
                                 {
-                                    AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.AssignedVoid,
-                                    FlagToClear = (int)DRANEREL.Well.Entity.WellDataStatusFlag.Survey
+                                    AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.CheckedOut,
+                                    FlagToClear = (int)DRANEREL.Well.Entity.WellDataStatusFlag.NewSurveyData
                                 }, PublicDef.gWellID);
                     }
 
-                    if ((_wellDataStatusFlag & WellDataStatusFlag.ImportData) == WellDataStatusFlag.ImportData)
+                    if ((_wellDataStatusFlag & WellDataStatusFlag.NewCorrelationData) == WellDataStatusFlag.NewCorrelationData)
                     {
                         await dataHelper.PutAsync<DRANEREL.Rest.Model.Well.AssignedWell>(
                                 "api/v1/wells/{0}/assignedwell",
                                 new DRANEREL.Rest.Model.Well.AssignedWell
                                 {
-                                    AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.AssignedVoid,
-                                    FlagToClear = (int)DRANEREL.Well.Entity.WellDataStatusFlag.ImportData
+                                    AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.CheckedOut,
+                                    FlagToClear = (int)DRANEREL.Well.Entity.WellDataStatusFlag.NewCorrelationData
                                 }, PublicDef.gWellID);
                     }
 
-                    if ((_wellDataStatusFlag & WellDataStatusFlag.PlanData) == WellDataStatusFlag.PlanData)
+                    if ((_wellDataStatusFlag & WellDataStatusFlag.NewPlan) == WellDataStatusFlag.NewPlan)
                     {
                         await dataHelper.PutAsync<DRANEREL.Rest.Model.Well.AssignedWell>(
                                 "api/v1/wells/{0}/assignedwell",
                                 new DRANEREL.Rest.Model.Well.AssignedWell
                                 {
-                                    AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.AssignedVoid,
-                                    FlagToClear = (int)DRANEREL.Well.Entity.WellDataStatusFlag.PlanData
+                                    AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.CheckedOut,
+                                    FlagToClear = (int)DRANEREL.Well.Entity.WellDataStatusFlag.NewPlan
                                 }, PublicDef.gWellID);
                     }
                 }
@@ -311,8 +311,8 @@ namespace LatNavNet
                             "api/v1/wells/{0}/assignedwell",
                             new DRANEREL.Rest.Model.Well.AssignedWell
                             {
-                                AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.AssignedVoid,
-                                DataStatusFlags = (int)DRANEREL.Well.Entity.WellDataStatusFlag.Survey
+                                AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.CheckedOut,
+                                DataStatusFlags = (int)DRANEREL.Well.Entity.WellDataStatusFlag.NewSurveyData
                             }, PublicDef.gWellID)
                         .Wait();
                 }

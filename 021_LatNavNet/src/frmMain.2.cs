@@ -51,7 +51,7 @@ namespace LatNavNet
             try
             {
                 clsFormPenCalc ClsFormPenCalc = new clsFormPenCalc();
-                if (ClsFormPenCalc.Status == clsFormPenCalc.DbStateType.DbNotLoaded)
+                if (ClsFormPenCalc.Status == clsFormPenCalc.StatusEnum.NoDipFaultTSPValues)
                 {
                     MessageBox.Show("No Dip Fault TSP values in Gamma data", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -411,7 +411,7 @@ namespace LatNavNet
         private void mnuViewSurveyReadings_Click(object eventSender, EventArgs eventArgs)
         {
             clsDataState DataState = new clsDataState();
-            if (DataState.DBStatus == clsDataState.DbStateType.DbNotLoaded)
+            if (DataState.DBStatus == clsDataState.DBStatusEnum.NeedsTieInData)
             {
                 MessageBox.Show("There are no survey readings to display for this lateral.", "View Survey Readings", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 Application.DoEvents();

@@ -129,11 +129,11 @@ namespace LatNavNet
                     assignedWell.DataStatusFlags ?? 0);
 
                 // Any one of these five flags is enough to open the lateral selection dialog.
-                if ((DataStatus & WellDataStatusFlag.SurveyDataAvailable) == WellDataStatusFlag.SurveyDataAvailable ||
-                    (DataStatus & WellDataStatusFlag.GammaDataAvailable) == WellDataStatusFlag.GammaDataAvailable ||
-                    (DataStatus & WellDataStatusFlag.NeedsMappingSurveyData) == WellDataStatusFlag.NeedsMappingSurveyData ||
-                    (DataStatus & WellDataStatusFlag.NeedsMappingGammaTop) == WellDataStatusFlag.NeedsMappingGammaTop ||
-                    (DataStatus & WellDataStatusFlag.NeedsMappingGammaBottom) == WellDataStatusFlag.NeedsMappingGammaBottom)
+                if ((DataStatus & WellDataStatusFlag.NewSurveyData) == WellDataStatusFlag.NewSurveyData ||
+                    (DataStatus & WellDataStatusFlag.NewCorrelationData) == WellDataStatusFlag.NewCorrelationData ||
+                    (DataStatus & WellDataStatusFlag.NewPlan) == WellDataStatusFlag.NewPlan ||
+                    (DataStatus & WellDataStatusFlag.Relogged) == WellDataStatusFlag.Relogged ||
+                    (DataStatus & WellDataStatusFlag.NewOffset) == WellDataStatusFlag.NewOffset)
                 {
                     using (frmLateralSelect frm = new frmLateralSelect(PublicDef.gWellID) {DataStatus = DataStatus})
                         frm.ShowDialog();

@@ -617,7 +617,7 @@ namespace LatNavNet
                 var dataState = new clsDataState();
                 // This relies on DataState ordering: any status at or before LoadedFromServer has
                 // no calculated gamma, so faults cannot be added yet.
-                if (dataState.DBStatus <= DataState.LoadedFromServer)
+                if (dataState.DBStatus <= clsDataState.DBStatusEnum.NeedsGammaCalc)
                 {
                     MessageBox.Show("Must calculate gamma data before adding faults.", "Add Fault Cut",
                         MessageBoxButtons.OK, MessageBoxIcon.Information);

@@ -182,7 +182,7 @@ namespace LatNavNet
                 var logEntryRepository = new LnnRepository<LogEntry>();
                 // Log entries are not filtered by well. Every user-defined entry is posted and
                 // then deleted locally.
-                var logEntries = logEntryRepository.FindAllByPredicate(le => le.LogEntryType == LogEntryType.UserDefined).ToList();
+                var logEntries = logEntryRepository.FindAllByPredicate(le => le.LogEntryType == LogEntryType.ClientAudit).ToList();
 
                 var surveyRepo = new SurveyDataRepository();
                 var svyData = surveyRepo.FindAllByPredicate(sd => sd.LateralID == lateralID).ToList();

@@ -20,6 +20,10 @@ namespace DRANEREL.Application.Notification
         [Description(@"New Offset added to well.")]
         NewOffset,
         [Description(@"New streaming data available.")]
-        NewRtoData
+        NewRtoData,
+        [Description(@"A new LatNav.Net recommendation is available.")]
+        LatNavNetRecommendation,
+        [Description(@"The dip log recommendation for this well was updated.")]
+        WellDipLogRecommendationUpdate
     }
 }

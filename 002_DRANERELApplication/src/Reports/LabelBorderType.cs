@@ -10,5 +10,8 @@ namespace DRANEREL.Application.Reports
 		ThreeDout = 2,
 		ThreeDin = 3,
 		Shadow = 4,
+		Dash = 5,
+		Round = 6,
+		Square = 7,
 	};
 }

@@ -24,6 +24,23 @@ namespace DRANEREL.Application.UserSetting.Service
 		ReportCompleteEmail,
 		ReportTemplate,
 		ReportEmailTemplate,
-        FS
+        FS,
+        // Keys of the LatNavNet client; settings are stored under the key's name, so these are
+        // the names its saved settings carry.
+        RecentViews,
+        WindowState,
+        UseServerUrl,
+        UserPassword,
+        SecurityToken,
+        FullUserName,
+        TimeZoneId,
+        QuickReportPath,
+        ReportCompleteOpenReport,
+        ReportCompleteEmailReport,
+        ReportCompleteSelectedTemplate,
+        Lateral_OperatorTimeZone,
+        Lateral_Report_Path,
+        ReportCreatePdf_ShowShading,
+        ReportCreatePdf_RotateTsp
 	}
 }

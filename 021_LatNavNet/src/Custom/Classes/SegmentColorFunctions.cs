@@ -34,7 +34,7 @@ namespace LatNavNet.Custom.Classes
             // ID, not by the segment's.
             new DeleteQueueClientService().AddItemToDeleteQueue(
                 modMain.MemoryManager.Lateral.LateralID,
-                DeleteQueueItemType.ColorDynamicSegment,
+                DeleteQueueItemType.ColorDynamicSegments,
                 cd.ColorUserSetting.ColorUserSettingID,
                 (DeleteQueueTable?)null, null);
         }
@@ -54,7 +54,7 @@ namespace LatNavNet.Custom.Classes
 
             new DeleteQueueClientService().AddItemToDeleteQueue(
                 modMain.MemoryManager.Lateral.LateralID,
-                DeleteQueueItemType.ColorDynamicSegment,
+                DeleteQueueItemType.ColorDynamicSegments,
                 cd.ColorUserSetting.ColorUserSettingID,
                 (DeleteQueueTable?)null, null);
         }
@@ -79,7 +79,7 @@ namespace LatNavNet.Custom.Classes
                 // One queue entry per setting, even when the setting had no segments.
                 new DeleteQueueClientService().AddItemToDeleteQueue(
                     modMain.MemoryManager.Lateral.LateralID,
-                    DeleteQueueItemType.ColorDynamicSegment,
+                    DeleteQueueItemType.ColorDynamicSegments,
                     cus2.ColorUserSettingID,
                     (DeleteQueueTable?)null, null);
             }
@@ -199,7 +199,7 @@ namespace LatNavNet.Custom.Classes
                     {
                         new DeleteQueueClientService().AddItemToDeleteQueue(
                             colorUserSetting.LateralID,
-                            DeleteQueueItemType.ColorDynamicSegment,
+                            DeleteQueueItemType.ColorDynamicSegments,
                             colorUserSetting.ColorUserSettingID,
                             (DeleteQueueTable?)null, null);
                     }

@@ -55,7 +55,7 @@ namespace LatNavNet.Custom.Classes
                 case LabelBorderType.Dash:
                     label.Style.Border.BorderStyle = BorderStyleEnum.DashLine;
                     break;
-                case LabelBorderType.Solid:
+                case LabelBorderType.Simple:
                     label.Style.Border.BorderStyle = BorderStyleEnum.SolidLine;
                     break;
                 case LabelBorderType.Round:
@@ -70,16 +70,16 @@ namespace LatNavNet.Custom.Classes
             // Up turns it 90.
             switch (location.Rotation)
             {
-                case LabelRotation.Left:
+                case LabelRotation.NoRotate:
                     label.Style.Rotation = RotationEnum.RotNone;
                     break;
-                case LabelRotation.Right:
+                case LabelRotation.OneEighty:
                     label.Style.Rotation = RotationEnum.Rot180;
                     break;
-                case LabelRotation.Down:
+                case LabelRotation.TwoSeventy:
                     label.Style.Rotation = RotationEnum.Rot270;
                     break;
-                case LabelRotation.Up:
+                case LabelRotation.Ninety:
                     label.Style.Rotation = RotationEnum.Rot90;
                     break;
                 default:
@@ -89,9 +89,9 @@ namespace LatNavNet.Custom.Classes
 
             // Rotated text runs vertically, so the stored horizontal alignment is applied to the
             // vertical axis. Down turns the text the other way, so Left and Right swap ends.
-            if (location.Rotation == LabelRotation.Down || location.Rotation == LabelRotation.Up)
+            if (location.Rotation == LabelRotation.TwoSeventy || location.Rotation == LabelRotation.Ninety)
             {
-                var flipEnums = location.Rotation == LabelRotation.Down;
+                var flipEnums = location.Rotation == LabelRotation.TwoSeventy;
 
                 switch (location.HorizontalAlignment)
                 {
@@ -134,30 +134,30 @@ namespace LatNavNet.Custom.Classes
                     case LabelOrientation.North:
                         label.Compass = LabelCompassEnum.N;
                         break;
-                    case LabelOrientation.Northeast:
+                    case LabelOrientation.NorthEast:
                         label.Compass = LabelCompassEnum.NE;
                         break;
                     case LabelOrientation.East:
                         label.Compass = LabelCompassEnum.E;
                         break;
-                    case LabelOrientation.Southeast:
+                    case LabelOrientation.SouthEast:
                         label.Compass = LabelCompassEnum.SE;
                         break;
                     case LabelOrientation.South:
                         label.Compass = LabelCompassEnum.S;
                         break;
-                    case LabelOrientation.Southwest:
+                    case LabelOrientation.SouthWest:
                         label.Compass = LabelCompassEnum.SW;
                         break;
                     case LabelOrientation.West:
                         label.Compass = LabelCompassEnum.W;
                         break;
-                    case LabelOrientation.Northwest:
+                    case LabelOrientation.NorthWest:
                         label.Compass = LabelCompassEnum.NW;
                         break;
                     // Repose maps to a free compass direction. An orientation not listed leaves
                     // the compass unchanged.
-                    case LabelOrientation.Repose:
+                    case LabelOrientation.Default:
                         label.Compass = LabelCompassEnum.Free;
                         break;
                 }
@@ -329,28 +329,28 @@ namespace LatNavNet.Custom.Classes
                     label.Orientation = LabelOrientation.North;
                     break;
                 case LabelCompassEnum.NE:
-                    label.Orientation = LabelOrientation.Northeast;
+                    label.Orientation = LabelOrientation.NorthEast;
                     break;
                 case LabelCompassEnum.E:
                     label.Orientation = LabelOrientation.East;
                     break;
                 case LabelCompassEnum.SE:
-                    label.Orientation = LabelOrientation.Southeast;
+                    label.Orientation = LabelOrientation.SouthEast;
                     break;
                 case LabelCompassEnum.S:
                     label.Orientation = LabelOrientation.South;
                     break;
                 case LabelCompassEnum.SW:
-                    label.Orientation = LabelOrientation.Southwest;
+                    label.Orientation = LabelOrientation.SouthWest;
                     break;
                 case LabelCompassEnum.W:
                     label.Orientation = LabelOrientation.West;
                     break;
                 case LabelCompassEnum.NW:
-                    label.Orientation = LabelOrientation.Northwest;
+                    label.Orientation = LabelOrientation.NorthWest;
                     break;
                 case LabelCompassEnum.Free:
-                    label.Orientation = LabelOrientation.Repose;
+                    label.Orientation = LabelOrientation.Default;
                     break;
             }
             return label;
