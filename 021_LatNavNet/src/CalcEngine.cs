@@ -25,6 +25,7 @@ namespace LatNavNet
     using DRANEREL.Infrastructure.Entity;
     using DRANEREL.Well.Entity;
 
+    using DRANEREL.Infrastructure.Linq;
 
     using LatNavNet.Custom.Classes;
 

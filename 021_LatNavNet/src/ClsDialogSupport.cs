@@ -197,5 +197,37 @@ namespace LatNavNet
             
             return bDelFormTop;
         }
+
+        /// <summary>
+        /// Makes the formation the lateral's stratigraphic datum: TSP 0 moves to its top's depth
+        /// (subjectFormationMsl) and every offset's tops and plot depths are measured again from
+        /// it. Nothing is saved here; the caller persists. A failure is logged and gives false.
+        /// </summary>
+        public static bool ZeroOutUpdate(Formation subjectFormation, double subjectFormationMsl)
+        {
+            try
+            {
+                var lateral = modMain.MemoryManager.Lateral;
+                // The loaded instance is used when there is one, so the lateral's graph holds a
+                // single object per formation when it is saved.
+                lateral.StratigraphicDatum = modMain.MemoryManager.Formations.FirstOrDefault(f => f.FormationID == subjectFormation.FormationID) ?? subjectFormation;
+                lateral.StratigraphicDatumID = subjectFormation.FormationID;
+                lateral.ChangeState = ChangeState.Modified;
+                modMain.MemoryManager.Tsp0 = subjectFormationMsl;
+
+                foreach (var offset in modMain.MemoryManager.OffsetsManager.GetAll())
+                {
+                    DbTools.InitializeOffsetData(offset.OffsetID);
+                }
+
+                new DataStateService().SetOffsetNeedsSave(PublicDef.DataState, true);
+                return true;
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e);
+                return false;
+            }
+        }
     }
 }

@@ -51,6 +51,11 @@ namespace LatNavNet
         public virtual string FormNameForSettingsDefault => Name;
         #endregion
 
+        /// <summary>
+        /// The form's background colour, the same as BackColor.
+        /// </summary>
+        public Color BackgroundColor { get => BackColor; set => BackColor = value; }
+
         #region DefaultLocation
         /// <summary>
         /// Supplies a X & Y screen coordinate defining the default position if no settings.

@@ -262,7 +262,7 @@ namespace LatNavNet
                 }
 
                 SendEmail mail = new SendEmail(template, new[] { possibleCopy });
-                mail.SendUsingOutlook(supportRtfBody: true);
+                mail.SendUsingOutlook();
 
                 // Only the temporary copy is deleted; the original report always stays.
                 if (copiedEmailAttachment)

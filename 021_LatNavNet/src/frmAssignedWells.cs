@@ -110,7 +110,7 @@ namespace LatNavNet
 
             if (DbConnectionHelper.IsSqlServer())
             {
-                DranerelRepository<Well> wellRepository = new DranerelRepository<Well>();
+                DranerelRepository<DRANEREL.Well.Entity.Well> wellRepository = new DranerelRepository<DRANEREL.Well.Entity.Well>();
                 using (var session = wellRepository.CreateEntitySession(false, true, null))
                 {
                     // ToList runs the query while the session is still open. A deferred query

@@ -103,7 +103,7 @@ namespace LatNavNet
                 cmdClose.Text = @"&Close";
                 cmdClose.Enabled = false;
                                                
-                modMain.FrmMainForm.SetSbText("Adding new Fault " + txtFaultName.Text + "...", countCharacters: false, column: 1);
+                modMain.FrmMainForm.SetSbText("Adding new Fault " + txtFaultName.Text + "...", false, 1);
                 // Pumps messages so the status text and disabled buttons repaint before the
                 // possibly long refresh below.
                 Application.DoEvents();
@@ -130,7 +130,7 @@ namespace LatNavNet
 
                 // Persist happens before closing, so the form is not closed with the fault
                 // unsaved.
-                modMain.MemoryManager.Persist(this, synClear: true);
+                modMain.MemoryManager.Persist(this, false);
                 cmdClose_Click(cmdClose, new EventArgs());
             }
             catch (Exception caughtException)
@@ -148,7 +148,7 @@ namespace LatNavNet
             _flagValid = false;
             cmdClose.Enabled = false;
 
-            modMain.FrmMainForm.SetSbText("Fault addition canceled...", countCharacters: false, column: 1);
+            modMain.FrmMainForm.SetSbText("Fault addition canceled...", false, 1);
 
             Close();
             // Restored after Close so validation applies again if this instance is shown later.

@@ -61,7 +61,7 @@ namespace LatNavNet
                 var subjectFormation = repoSubjFormation.FindById(subjectFormationId, null);
                 // On false, nothing is persisted and the dialog stays open so the user can retry
                 // or cancel.
-                var updateSuccessful = DialogSupport.ZeroOutUpdate(
+                var updateSuccessful = ClsDialogSupport.ZeroOutUpdate(
                     subjectFormation,
                     subjectFormationMsl);
 

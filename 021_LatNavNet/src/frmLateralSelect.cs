@@ -161,7 +161,7 @@ namespace LatNavNet
         {
           frmLateralCheckout frmLateralCheckout = new frmLateralCheckout(lateralIds);
           frmLateralCheckout.Closed += new EventHandler(this.latCheckoutForm_Close);
-          modMain.FrmMainForm.ShowForm((Form) frmLateralCheckout, true);
+          modMain.FrmMainForm.ShowForm((FormBase) frmLateralCheckout, true);
         }
         else
         {
@@ -171,7 +171,7 @@ namespace LatNavNet
               modMain.MemoryManager.Initialize(PublicDef.gLateralNumber);
             frmLateralUpdateData lateralUpdateData = new frmLateralUpdateData(lateralIds, this.DataStatus);
             lateralUpdateData.Closed += new EventHandler(this._lateralUpdate_Closed);
-            modMain.FrmMainForm.ShowForm((Form) lateralUpdateData, true);
+            modMain.FrmMainForm.ShowForm((FormBase) lateralUpdateData, true);
           }
           // Closed handlers set HasError when a step fails, so each step is checked before the
           // next starts.
@@ -186,7 +186,7 @@ namespace LatNavNet
               modMain.MemoryManager.Initialize(PublicDef.gLateralNumber);
             frmLateralRelog frmLateralRelog = new frmLateralRelog(lateralIds);
             frmLateralRelog.Closed += new EventHandler(this._lateralRelog_Closed);
-            modMain.FrmMainForm.ShowForm((Form) frmLateralRelog, true);
+            modMain.FrmMainForm.ShowForm((FormBase) frmLateralRelog, true);
           }
           if (this.HasError)
           {
@@ -201,7 +201,7 @@ namespace LatNavNet
                 modMain.MemoryManager.Initialize(PublicDef.gLateralNumber);
               frmOffsetCheckout frmOffsetCheckout = new frmOffsetCheckout(this._wellID);
               frmOffsetCheckout.Closed += new EventHandler(this._frmOffsetCheckout_Closed);
-              modMain.FrmMainForm.ShowForm((Form) frmOffsetCheckout, true);
+              modMain.FrmMainForm.ShowForm((FormBase) frmOffsetCheckout, true);
             }
             catch (Exception ex)
             {
@@ -278,7 +278,7 @@ namespace LatNavNet
         }
       }
       modMain.MemoryManager.InitReportObjects(new Guid[0]);
-      modMain.MemoryManager.Persist((Form) this, true);
+      modMain.MemoryManager.Persist((FormBase) this, true);
       this.Loaded = true;
     }
 
@@ -314,7 +314,7 @@ namespace LatNavNet
           PublicDef.goLastDip.EndMD = num1;
           PublicDef.goLastDip.Dip = dip;
         }
-        modMain.MemoryManager.Persist((Form) this, true);
+        modMain.MemoryManager.Persist((FormBase) this, true);
         // A lateral with no reports must pick a template, and the dialog cannot be cancelled.
         // WaitForPersist lets the persist started above finish before reports are written.
         if (!new DranerelRepository<DRANEREL.Charting.Entity.Report>().FindAllByPredicate((System.Linq.Expressions.Expression<Func<DRANEREL.Charting.Entity.Report, bool>>) (r => r.LateralID == PublicDef.gLateralNumber), (DbContextTransaction) null).Any<DRANEREL.Charting.Entity.Report>())
@@ -325,7 +325,7 @@ namespace LatNavNet
           };
           int num2 = (int) templateSelect.ShowDialog();
           modMain.MemoryManager.WaitForPersist();
-          new ReportCreator(PublicDef.gWellID, PublicDef.gLateralNumber).CreateReports(templateSelect.Templates);
+          new ReportCreator(PublicDef.gWellID, PublicDef.gLateralNumber, null).CreateReports(templateSelect.Templates);
         }
         modMain.MemoryManager.InitReportObjects(new Guid[0]);
         dataStateService.SetAllDepths(PublicDef.DataState);
@@ -338,7 +338,7 @@ namespace LatNavNet
         dataStateService.SetOffsetNeedsSave(PublicDef.DataState, false);
         clsDataState clsDataState = new clsDataState();
         dataStateService.ResetDepths(PublicDef.DataState, clsDataState.MaximumMD);
-        frmMain.CalculateGammaReadings((Form) this);
+        frmMain.CalculateGammaReadings((FormBase) this);
       }
       MainSupport.ProcessClientCommands(this._wellID);
     }
@@ -357,7 +357,7 @@ namespace LatNavNet
       modMain.FrmMainForm.SetWellUnits();
       CalcEngine.CalcGammaData();
       CalcEngine.CalcUserCurves();
-      modMain.MemoryManager.Persist((Form) this, true);
+      modMain.MemoryManager.Persist((FormBase) this, true);
       this.Loaded = true;
     }
 

@@ -230,7 +230,7 @@ namespace LatNavNet
                 modMain.MemoryManager.InitDataObjects();
 
                 //reset current well memory and reload
-                modMain.MemoryManager.RefreshCurveData(replaceDataObjects: false);
+                modMain.MemoryManager.RefreshCurveData(false);
 
                 _backgroundProcess.ReportProgress(progress += 20, "Recalculating Data...");
 

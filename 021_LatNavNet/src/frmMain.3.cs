@@ -135,7 +135,7 @@ namespace LatNavNet
                     (DataStatus & WellDataStatusFlag.Relogged) == WellDataStatusFlag.Relogged ||
                     (DataStatus & WellDataStatusFlag.NewOffset) == WellDataStatusFlag.NewOffset)
                 {
-                    using (frmLateralSelect frm = new frmLateralSelect(PublicDef.gWellID) {DataStatus = DataStatus})
+                    using (frmLateralSelect frm = new frmLateralSelect(PublicDef.gWellID, null) {DataStatus = DataStatus})
                         frm.ShowDialog();
 
                     modMain.FrmMainForm.SetSbText("Well Opened...", false, 1);

@@ -94,7 +94,7 @@ namespace LatNavNet
 				}
 				if (formBase != null)
 				{
-					base.ShowForm(formBase, false);
+					this.ShowForm(formBase, false);
 					// Bounds apply only when the entry has more than two fields. From then on, all
 					// six fields must be present and numeric, or int.Parse and the indexing throw.
 					if (array.Length > 2)
@@ -246,7 +246,7 @@ namespace LatNavNet
 		private void btnSeriesData_Click(object sender, EventArgs e)
 		{
 			frmSeriesData form = new frmSeriesData();
-			base.ShowForm(form, true);
+			this.ShowForm(form, true);
 		}
 
 		private void btnRefreshLabels_Click(object sender, EventArgs e)
@@ -275,7 +275,7 @@ namespace LatNavNet
 		private void btnWaypoints_Click(object sender, EventArgs e)
 		{
 			frmAddWaypoints form = new frmAddWaypoints();
-			base.ShowForm(form, true);
+			this.ShowForm(form, true);
 		}
 
 		private void cbShowLabels_CheckedChanged(object sender, EventArgs e)
@@ -296,13 +296,13 @@ namespace LatNavNet
 				return;
 			}
 			frmReportScale form = new frmReportScale(modMain.FrmChartsDisplayTop, null);
-			base.ShowForm(form, true);
+			this.ShowForm(form, true);
 		}
 
 		private void mnuAddCalculatedCurve_Click(object sender, EventArgs e)
 		{
 			frmCalculatedCurves form = new frmCalculatedCurves();
-			base.ShowForm(form, true);
+			this.ShowForm(form, true);
 		}
 
 		private void btnCreateQuickPDF_Click(object sender, EventArgs e)

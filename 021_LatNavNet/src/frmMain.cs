@@ -267,7 +267,7 @@ namespace LatNavNet
                     
                     MainSupport.UserLogIn(true);
 
-                    AuditActions.Log(PublicDef.gUserLogonID, " logged into LatNav Client. ");
+                    DRANEREL.Application.Logging.AuditActions.Log(PublicDef.gUserLogonID, " logged into LatNav Client. ");
 
                     _userSettingService.PurgeOldUserSettings(UserSettingKey.RecentViews.ToString(), 720);
 

@@ -85,7 +85,7 @@ namespace LatNavNet
                 modMain.MemoryManager.FormTVD.FillTVDData(0);
                 modMain.MemoryManager.Persist(this, false); //False do not update Base
                 SaveAxisChanges();
-                modMain.FrmMainForm.CallUpdateCharts(blnPipes: true); //PDM-7793
+                modMain.FrmMainForm.CallUpdateCharts(true); //PDM-7793
 
                 // Zero the deltas after persisting, so a later Cancel reverses only the axis
                 // shifts made after this Apply.

@@ -8,6 +8,7 @@ using DRANEREL.Application.Reports;
 using DRANEREL.Charting.Entity;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.DataAccess.Context;
+using DRANEREL.Infrastructure.Collections;
 using DRANEREL.Infrastructure.Entity;
 using LatNavNet.Custom.Classes;
 using LatNavNet.PDF;

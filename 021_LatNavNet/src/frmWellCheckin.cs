@@ -389,7 +389,7 @@ namespace LatNavNet
 
                         _backgroundProcess.ReportProgress(95, "Performing final save actions");
 
-                        AuditActions.Log(PublicDef.gUserLogonID,
+                        DRANEREL.Application.Logging.AuditActions.Log(PublicDef.gUserLogonID,
                                        " saved well data to server using LatNav Client App. ",
                                        new AuditLogID("_wellID", _wellID));
 
@@ -584,7 +584,7 @@ namespace LatNavNet
 
         private static async Task SaveCurveDataToServer(RestData saver, Guid lateralID, IEnumerable<CurveDatum> curveData, List<FileInfo> filesToDelete)
         {
-            var writer = new CurveDataWriter();
+            var writer = new CurveDataWriter(modMain.BlobStore);
             // GetTempFileName creates the file on disk, so it is registered for deletion before
             // writing. A failed write still gets cleaned up.
             var curveDataFile = new FileInfo(Path.GetTempFileName());

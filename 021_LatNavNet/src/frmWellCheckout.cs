@@ -62,7 +62,7 @@ namespace LatNavNet {
             Stopwatch sw = Stopwatch.StartNew();
             // The transaction is disposed first. If Commit was not reached, disposing it rolls
             // back every write made below.
-            using (DranerelContext context = new DranerelRepository<Well>().CreateEntitySession())
+            using (DranerelContext context = (DranerelContext)new DranerelRepository<Well>().CreateEntitySession())
             using (RestData wellLoader = new RestData(PublicDef.BasicAuthToken))
             using (DbContextTransaction txn = context.BeginTransaction())
             {

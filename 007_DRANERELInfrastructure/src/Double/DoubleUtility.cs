@@ -59,5 +59,14 @@ namespace DRANEREL.Infrastructure.Double
         {
             return value == null || value == DBNull.Value ? 0 : Convert.ToDouble(value);
         }
+
+        /// <summary>
+        /// A null or DBNull value, or the hole value, gives 0.
+        /// </summary>
+        public double GetDoubleOrZeroIfNull(object value, double? holeValue)
+        {
+            var result = GetDoubleOrZeroIfNull(value);
+            return IsHoleValue(result, holeValue) ? 0 : result;
+        }
     }
 }

@@ -28,7 +28,7 @@ namespace LatNavNet.Custom.Classes
         private static readonly ILog Logger = LogManager.GetLogger(typeof(FormTVD));
         private IEnumerable<FormPenHelper> _formPenHelpers = new List<FormPenHelper>();
 
-        public void FillTVDData(double md)
+        public void FillTVDData(double md = 0)
         {
             try
             {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using C1.Win.C1Chart;
 using DRANEREL.Charting.Entity;
+using DRANEREL.Infrastructure.Collections;
 using DRANEREL.Infrastructure.Double;
 using System.Data;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using DRANEREL.Application.Transfer.Service;
 using DRANEREL.Charting.Entity;
 using DRANEREL.DataAccess.Base;
+using DRANEREL.Infrastructure.Entity;
 using log4net;
 
 namespace LatNavNet.Custom.Classes
@@ -217,6 +218,31 @@ namespace LatNavNet.Custom.Classes
             {
                 Logger.Error(ex);
             }
+        }
+
+        /// <summary>
+        /// Replaces the track's colour segments with those of the True Stick Plot report (the
+        /// report whose name contains "true", the chart modMain.FrmChartsDisplayTop falls back
+        /// to), then redraws and persists. Without such a report, or on the report itself, nothing
+        /// changes.
+        /// </summary>
+        public static void CopyColorSegmentsFromTSPToReport(FormBase lockingForm, VisualizerReport report, Track track)
+        {
+            var tspReport = modMain.MemoryManager.VisualizerReports.FirstOrDefault(vr => vr.Report.Name.ToLower().Contains("true"));
+            if (tspReport == null || tspReport.ReportID == report.ReportID)
+                return;
+
+            var segments = tspReport.Report.ColorUserSettings.SelectMany(cus => cus.ColorDynamicSegments)
+                .OrderBy(cd => cd.StartMeasureDepth).ToList();
+
+            RemoveAllColorSegments(report, track);
+            foreach (var cd in segments)
+            {
+                RecordSegSave(report, track, cd.StartMeasureDepth, cd.EndMeasureDepth, Color.FromArgb(cd.LineColor));
+            }
+
+            report.UpdateChartSegments();
+            modMain.MemoryManager.Persist(lockingForm, true);
         }
     }
 }

@@ -7,6 +7,7 @@ using DRANEREL.Application.Charting;
 using DRANEREL.Application.Output;
 using DRANEREL.Charting.Entity;
 using DRANEREL.DataAccess.Well;
+using DRANEREL.Infrastructure.Collections;
 using DRANEREL.Infrastructure.Double;
 using LatNavNet.Properties;
 using Axis = C1.Win.C1Chart.Axis;
@@ -272,8 +273,8 @@ namespace LatNavNet.Custom.Classes
                     new DRANEREL.DataAccess.Base.DranerelRepository<DRANEREL.Well.Entity.Well>().CreateEntitySession())
                 {
                     var well = WellOutputMapper.GetWellForOutput(session, Report.WellID);
-                    _wellOutput = new WellOutputMapper(well, PublicDef.gUserLogonID, 0, embedGraphs: true,
-                        noteService: new LateralNoteService()).MapToOutput();
+                    _wellOutput = new WellOutputMapper(well, PublicDef.gUserLogonID, 0, new DRANEREL.DataAccess.Base.DranerelRepository<Graph>(),
+                        latNoteService: new LateralNoteService()).MapToOutput();
                 }
             }
 
