@@ -25,6 +25,7 @@ namespace LatNavNet
     using DRANEREL.Infrastructure.Entity;
     using DRANEREL.Well.Entity;
 
+    using DRANEREL.Infrastructure.Linq;
 
     using LatNavNet.Custom.Classes;
 
@@ -897,7 +898,7 @@ namespace LatNavNet
             {
                 MeasureDepth = (double)row[0],
                 TSPAdjustedDepth = (double)row[0],
-                Gamma = (double)row[CurveType.MD_GAMMA_RAY.ToString()]
+                Gamma = (double)row[CurveType.Gamma_Org.ToString()]
             });
 
             return readings;

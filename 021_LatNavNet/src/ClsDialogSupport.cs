@@ -112,7 +112,7 @@ namespace LatNavNet
 
                 modMain.MemoryManager.Delete(faultCut, modMain.MemoryManager.Faults);
                 new DeleteQueueClientService().AddItemToDeleteQueue(faultCut.LateralID,
-                    DeleteQueueItemType.FaultCutRecord, faultCut.FaultID);
+                    DeleteQueueItemType.Faults, faultCut.FaultID);
 
                 return true;
             }
@@ -146,7 +146,7 @@ namespace LatNavNet
 
                     deleteQueueClientService.AddItemToDeleteQueue(
                         formPen.LateralID, 
-                        DeleteQueueItemType.FormationPenetrationRecord, 
+                        DeleteQueueItemType.FormationPenetrations, 
                         formPen.FormationPenetrationID);
                 }
 
@@ -162,7 +162,7 @@ namespace LatNavNet
                             // Links are queued and deleted before the label they point to.
                             deleteQueueClientService.AddItemToDeleteQueue(
                                 ft.LateralID,
-                                DeleteQueueItemType.GraphLabelFormationPenetrationRecord,
+                                DeleteQueueItemType.GraphLabelFormationPenetrations,
                                 glfp.GraphLabelFormPenID
                             );
                             glfpRepo.Delete(glfp);
@@ -172,7 +172,7 @@ namespace LatNavNet
 
                         deleteQueueClientService.AddItemToDeleteQueue(
                             ft.LateralID,
-                            DeleteQueueItemType.GraphLabelRecord,
+                            DeleteQueueItemType.GraphLabels,
                             gl.GraphLabelID
                         );
                     }
@@ -183,7 +183,7 @@ namespace LatNavNet
 
                     deleteQueueClientService.AddItemToDeleteQueue(
                         ft.LateralID, 
-                        DeleteQueueItemType.FormationPenetrationRecord, 
+                        DeleteQueueItemType.FormationPenetrations, 
                         ft.FormationPenetrationID);
                 }
 
@@ -196,6 +196,38 @@ namespace LatNavNet
             }
             
             return bDelFormTop;
+        }
+
+        /// <summary>
+        /// Makes the formation the lateral's stratigraphic datum: TSP 0 moves to its top's depth
+        /// (subjectFormationMsl) and every offset's tops and plot depths are measured again from
+        /// it. Nothing is saved here; the caller persists. A failure is logged and gives false.
+        /// </summary>
+        public static bool ZeroOutUpdate(Formation subjectFormation, double subjectFormationMsl)
+        {
+            try
+            {
+                var lateral = modMain.MemoryManager.Lateral;
+                // The loaded instance is used when there is one, so the lateral's graph holds a
+                // single object per formation when it is saved.
+                lateral.StratigraphicDatum = modMain.MemoryManager.Formations.FirstOrDefault(f => f.FormationID == subjectFormation.FormationID) ?? subjectFormation;
+                lateral.StratigraphicDatumID = subjectFormation.FormationID;
+                lateral.ChangeState = ChangeState.Modified;
+                modMain.MemoryManager.Tsp0 = subjectFormationMsl;
+
+                foreach (var offset in modMain.MemoryManager.OffsetsManager.GetAll())
+                {
+                    DbTools.InitializeOffsetData(offset.OffsetID);
+                }
+
+                new DataStateService().SetOffsetNeedsSave(PublicDef.DataState, true);
+                return true;
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e);
+                return false;
+            }
         }
     }
 }

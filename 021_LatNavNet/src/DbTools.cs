@@ -314,8 +314,8 @@ namespace LatNavNet
             var dt = modMain.MemoryManager.OffsetsManager[offsetID].DataTable;
 
             //compare the datatable's value with CurveType.CalculatedDist
-            var retVal = !(dt.Rows[0][CurveType.DIST_OFFSET.ToString()] == Convert.DBNull ||
-                           dt.Rows[0][CurveType.TVD_OFFSET.ToString()] == Convert.DBNull);
+            var retVal = !(dt.Rows[0][CurveType.MD_Plot.ToString()] == Convert.DBNull ||
+                           dt.Rows[0][CurveType.Gamma_Plot.ToString()] == Convert.DBNull);
 
             return retVal;
         }
@@ -374,11 +374,11 @@ namespace LatNavNet
             {
                 // TVD_OFFSET starts as a straight copy of TVD, so any later shift applied to it
                 // starts from the raw depth.
-                r[CurveType.TVD_OFFSET.ToString()] = r[CurveType.WB_TVD_Gamma.ToString()];
+                r[CurveType.Gamma_Plot.ToString()] = r[CurveType.Gamma_Org.ToString()];
                 // Distance along the offset measured from the target top. For example, a row at MD
                 // 8450 with the target top at 8400 gets 50, and rows above the top come out
                 // negative.
-                r[CurveType.DIST_OFFSET.ToString()] = Convert.ToDouble(r["MeasureDepth"]) - formPen.MeasureDepth;
+                r[CurveType.MD_Plot.ToString()] = Convert.ToDouble(r["MeasureDepth"]) - formPen.MeasureDepth;
             }
         }
 
@@ -641,7 +641,7 @@ namespace LatNavNet
                     var dqCli = new DeleteQueueClientService();
                     // The delete is queued by fault ID before the fault is removed from memory, so
                     // the server side can still be told which record went.
-                    dqCli.AddItemToDeleteQueue(faultToDelete.LateralID, DeleteQueueItemType.Fault, faultToDelete.FaultID);
+                    dqCli.AddItemToDeleteQueue(faultToDelete.LateralID, DeleteQueueItemType.Faults, faultToDelete.FaultID);
                     modMain.MemoryManager.Delete(faultToDelete, modMain.MemoryManager.Faults);
                 }
 
@@ -667,7 +667,7 @@ namespace LatNavNet
                 if (faultToDelete != null)
                 {
                     var dqCli = new DeleteQueueClientService();
-                    dqCli.AddItemToDeleteQueue(faultToDelete.LateralID, DeleteQueueItemType.Fault, faultToDelete.FaultID);
+                    dqCli.AddItemToDeleteQueue(faultToDelete.LateralID, DeleteQueueItemType.Faults, faultToDelete.FaultID);
                     modMain.MemoryManager.Delete(faultToDelete, modMain.MemoryManager.Faults);
                 }
 
@@ -754,7 +754,7 @@ namespace LatNavNet
                 if (dataState.State == clsDataState.StateEnum.Idle)
                 {
                     //If there are no gamma readings in the database, then abort
-                    if (dataState.DBStatus <= clsDataState.DBStatusEnum.NoSurveys)
+                    if (dataState.DBStatus <= clsDataState.DBStatusEnum.NeedsGammaData)
                     {
                         MessageBox.Show(
                             "Survey readings and Gamma data must be present" + "\n" +

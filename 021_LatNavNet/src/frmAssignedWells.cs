@@ -110,7 +110,7 @@ namespace LatNavNet
 
             if (DbConnectionHelper.IsSqlServer())
             {
-                DranerelRepository<Well> wellRepository = new DranerelRepository<Well>();
+                DranerelRepository<DRANEREL.Well.Entity.Well> wellRepository = new DranerelRepository<DRANEREL.Well.Entity.Well>();
                 using (var session = wellRepository.CreateEntitySession(false, true, null))
                 {
                     // ToList runs the query while the session is still open. A deferred query
@@ -391,8 +391,8 @@ namespace LatNavNet
                 progress?.ReportProgress(20);
                 // A well that is Downloaded or Upgrading gets its database recreated and goes
                 // through checkout before lateral selection.
-                if ((dataStatusFlags & WellDataStatusFlag.Downloaded) == WellDataStatusFlag.Downloaded ||
-                    (dataStatusFlags & WellDataStatusFlag.Upgrading) == WellDataStatusFlag.Upgrading)
+                if ((dataStatusFlags & WellDataStatusFlag.NewWell) == WellDataStatusFlag.NewWell ||
+                    (dataStatusFlags & WellDataStatusFlag.Archived) == WellDataStatusFlag.Archived)
                 {
                     //Recreate the database
                     new WellRepository().AttachDatabase(well, true);

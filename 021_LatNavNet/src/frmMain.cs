@@ -267,7 +267,7 @@ namespace LatNavNet
                     
                     MainSupport.UserLogIn(true);
 
-                    AuditActions.Log(PublicDef.gUserLogonID, " logged into LatNav Client. ");
+                    DRANEREL.Application.Logging.AuditActions.Log(PublicDef.gUserLogonID, " logged into LatNav Client. ");
 
                     _userSettingService.PurgeOldUserSettings(UserSettingKey.RecentViews.ToString(), 720);
 
@@ -617,7 +617,7 @@ namespace LatNavNet
                 var dataState = new clsDataState();
                 // This relies on DataState ordering: any status at or before LoadedFromServer has
                 // no calculated gamma, so faults cannot be added yet.
-                if (dataState.DBStatus <= DataState.LoadedFromServer)
+                if (dataState.DBStatus <= clsDataState.DBStatusEnum.NeedsGammaCalc)
                 {
                     MessageBox.Show("Must calculate gamma data before adding faults.", "Add Fault Cut",
                         MessageBoxButtons.OK, MessageBoxIcon.Information);
