@@ -4,6 +4,7 @@ using DRANEREL.Application.Well.Service;
 using DRANEREL.Charting.Entity;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Infrastructure.Entity;
+using DRANEREL.Infrastructure.File;
 using DRANEREL.Infrastructure.Strings;
 using DRANEREL.Well.Entity;
 using LatNavNet.Controls;

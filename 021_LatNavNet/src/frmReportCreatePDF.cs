@@ -8,6 +8,7 @@ using System.Drawing;
 using C1.Win.C1Ribbon;
 using DRANEREL.Application.UserSetting.Service;
 using DRANEREL.Infrastructure.Entity;
+using DRANEREL.Infrastructure.File;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Well.Entity;
 using DRANEREL.Charting.Entity;

@@ -7,6 +7,7 @@ using DRANEREL.Charting.Entity;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Infrastructure.Entity;
 using System.Windows.Forms;
+using DRANEREL.Infrastructure.File;
 using static DRANEREL.Application.Well.Service.FormPenService;
 using DRANEREL.Application.Well.Service;
 using DRANEREL.Application.Notes;
