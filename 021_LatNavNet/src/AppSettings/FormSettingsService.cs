@@ -172,9 +172,9 @@ namespace LatNavNet.AppSettings
             }
 
             var json = _userSettingService.GetUserSetting(PublicDef.gUserID,
-                           UserSettingKey.WindowState, form.FormNameForSettings) ??
+                           UserSettingKey.WindowState, form.FormNameForSettings, null) ??
                        _userSettingService.GetUserSetting(PublicDef.gUserID,
-                           UserSettingKey.WindowState, form.FormNameForSettingsDefault);
+                           UserSettingKey.WindowState, form.FormNameForSettingsDefault, null);
 
             if (json != null)
             {
