@@ -6,4 +6,7 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build LatNavNet.slnx -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-mono "$runner" tests/DRANEREL.Tests/bin/Debug/DRANEREL.Tests.dll -parallel none -noshadow
+# The programs' tests open WinForms windows: without a display they run in a virtual one.
+run=()
+if [ -z "${DISPLAY:-}" ] && command -v xvfb-run >/dev/null; then run=(xvfb-run -a -s "-screen 0 1600x1000x24"); fi
+"${run[@]}" mono "$runner" tests/DRANEREL.Tests/bin/Debug/DRANEREL.Tests.dll -parallel none -noshadow
