@@ -61,6 +61,8 @@ namespace C1.Win.C1Ribbon
         {
             Tabs = new RibbonTabCollection(this);
             Dock = DockStyle.Top;
+            // The ribbon paints its own text colour, not the form's ForeColor (frmMain's is light).
+            ForeColor = SystemColors.ControlText;
 
             _groupArea = new FlowLayoutPanel
             {

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using DRANEREL.Application.Rest;
+using DRANEREL.Application.UserSetting;
+using DRANEREL.Application.UserSetting.Service;
+using DRANEREL.Licensing.Entity;
+using LatNavNet;
+using Xunit;
+
+namespace DRANEREL.Tests.LatNavNetStart
+{
+    [Collection("Database")]
+    public class LoginTests
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        [Fact]
+        public void UserLogIn_TakesTheStandInsUserAndRefusesAnEmptyFieldOrAWrongPassword()
+        {
+            using (var folder = new DataFolder())
+            {
+                var server = StartStandIn(folder.Path);
+                try
+                {
+                    PublicDef.ClientLicense = new ClientLicense();
+                    modMain.FrmMainForm = new frmMain();
+                    var messages = new List<string>();
+
+                    Assert.False(LogIn("jordan.reyes@example.com", "", messages));
+                    Assert.False(LogIn("jordan.reyes@example.com", "wrong", messages));
+                    Assert.Equal("", PublicDef.gUserLogonID);
+                    Assert.True(LogIn("jordan.reyes@example.com", "GeoSteer2024", messages));
+
+                    Assert.Equal(new[] { "Please enter your user name, password and server.", "Invalid user name or password.  Please try again." }, messages);
+                    Assert.Equal("Jordan Reyes", PublicDef.gUserName);
+                    // The login is kept for an offline start: the server URL against the user.
+                    var setting = new UserSettingService().GetUserSettingByValue(UserSettingKey.UseServerUrl, RestClientService.WDMSUrl, "jordan.reyes@example.com");
+                    Assert.Equal(PublicDef.gUserID, setting.UserID);
+                }
+                finally
+                {
+                    server.Kill();
+                    server.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// MainSupport.UserLogIn with the login form filled in and its Login handler run; a message
+        /// box is recorded and closed, and the login then cancelled through the form's Cancel handler.
+        /// </summary>
+        private static bool LogIn(string userName, string password, List<string> messages)
+        {
+            var step = 0;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var login = System.Windows.Forms.Application.OpenForms.OfType<frmLogin>().FirstOrDefault();
+                    var box = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (box != null)
+                    {
+                        messages.Add((string)box.GetType().GetField("msgbox_text", Private).GetValue(box));
+                        box.Close();
+                        step = 2;
+                    }
+                    else if (login != null && step == 0)
+                    {
+                        step = 1;
+                        ((TextBox)typeof(frmLogin).GetField("txtUserName", Private).GetValue(login)).Text = userName;
+                        ((TextBox)typeof(frmLogin).GetField("txtPassword", Private).GetValue(login)).Text = password;
+                        login.BeginInvoke((Action)(() => Invoke(login, "cmdOK_Click")));
+                    }
+                    else if (login != null && step == 2)
+                    {
+                        step = 3;
+                        Invoke(login, "cmdCancel_Click");
+                    }
+                };
+                timer.Start();
+                return MainSupport.UserLogIn(false);
+            }
+        }
+
+        private static void Invoke(frmLogin login, string handler)
+        {
+            typeof(frmLogin).GetMethod(handler, Private).Invoke(login, new object[] { login, EventArgs.Empty });
+        }
+
+        /// <summary>The WDMS stand-in from its build output on a free port, its data in the test's folder.</summary>
+        private static Process StartStandIn(string dataFolder)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            var exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WdmsServer/bin/Debug/WdmsServer.exe"));
+            var server = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {port} \"{Path.Combine(dataFolder, "wdms")}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            while (server.StandardOutput.ReadLine()?.StartsWith("WDMS stand-in listening") == false) { }
+            RestClientService.WDMSUrl = $"http://127.0.0.1:{port}/";
+            return server;
+        }
+    }
+}
