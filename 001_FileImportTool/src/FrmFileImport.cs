@@ -42,7 +42,7 @@ namespace FileImportTool
         {
             InitializeComponent();
 
-            var previewDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"LatNavTemp");
+            var previewDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), @"LatNavTemp");
             if (!Directory.Exists(previewDir))
                 Directory.CreateDirectory(previewDir);
 
@@ -115,7 +115,6 @@ namespace FileImportTool
             {
                 case FileImportType.Survey:
 
-                    _surveyFile = fileName;
                     // Excel workbooks are first turned into a delimited file, and the grid and
                     // delimiter are read from that file instead.
                     if (fileName.EndsWith("xls", StringComparison.CurrentCultureIgnoreCase) ||
@@ -140,6 +139,7 @@ namespace FileImportTool
                         _converted = true;
                     }
 
+                    _surveyFile = fileName;
                     // The delimiter is found from the file actually loaded, so this must follow
                     // the Excel conversion.
                     _surveySchema.Delimiter = ExcelConverter.FindDelimiter(fileName, 3);
@@ -162,8 +162,8 @@ namespace FileImportTool
                     var las = new LASFileInfo(fileName, null);
                     las.Parse();
                     _lasFile = las;
-                    tabControlMain.SelectedTab = tabLAS;
                     tabControlMain.TabPages.Add(tabLAS);
+                    tabControlMain.SelectedTab = tabLAS;
                     tabControlMain.TabPages.Remove(tabSelect);
                     dataGridLAS.DataSource = las.Curves;
                     dataGridLAS.Refresh();
@@ -198,11 +198,11 @@ namespace FileImportTool
             if (e.Button == MouseButtons.Right && hitTest.Type == DataGridViewHitTestType.Cell)
             {
 
-                _contextMenu.Show(dataGridSurvey, new Point(e.X, e.Y));
                 // The clicked cell is kept for ContextMenu_Click, which applies the chosen role to
                 // this row or column.
                 _rowIdx = hitTest.RowIndex;
                 _colIdx = hitTest.ColumnIndex;
+                _contextMenu.Show(dataGridSurvey, new Point(e.X, e.Y));
             }
         }
 
@@ -526,9 +526,9 @@ namespace FileImportTool
                                     return;
                                 }
                                 // The cell holds a CurveID because colDataType's ValueMember is
-                                // "CurveID" in GetCurveMaps; the matching Curve record supplies
-                                // the curve type.
-                                var curveType = curveRepo.FindById(new Guid(dataGridLAS.Rows[i].Cells["colDataType"].Value.ToString()), null);
+                                // "CurveID" in GetCurveMaps (Mono's combo cell keeps the shown Name
+                                // instead); the matching Curve record supplies the curve type.
+                                var curveType = ((IEnumerable<Curve>)colDataType.DataSource).First(c => new[] { c.CurveID.ToString(), c.Name }.Contains(dataGridLAS.Rows[i].Cells["colDataType"].Value.ToString()));
                                 _lasFile.Curves[i].CurveType = curveType.CurveType;
                             }
                         }
