@@ -271,7 +271,8 @@ namespace DRANEREL.Application.Cloning
 
         private void GetLateral()
         {
-            using (var session = _lateralRepository.CreateEntitySession())
+            // Plain instances, not proxies: the lateral is cloned with MemberwiseClone below.
+            using (var session = _lateralRepository.CreateEntitySession(enableProxies: false))
             {
                 _lateral = _lateralRepository.QueryAll(session)
                     .Include(l => l.Well.WellOffsets.Select(wo => wo.Offset))

@@ -64,7 +64,7 @@ namespace DRANEREL.Application.HealthCheck
             {
                 // This is a case-insensitive prefix match, so a short name can pick whichever
                 // matching company the database returns first.
-                var companyQuery = _companyRepository.QueryAll(session).Where(c => c.Name.ToLower().StartsWith(_companyName.ToLower())).Select(c => c.CompanyID);
+                var companyQuery = _companyRepository.QueryAll(session).Where(c => c.Name.ToLower().StartsWith(_companyName.ToLower())).Select(c => (Guid?)c.CompanyID);
                 companyId = await companyQuery.FirstOrDefaultAsync();
                 // CompanyID is projected as nullable so that FirstOrDefaultAsync returns null when
                 // nothing matches, instead of an empty Guid.

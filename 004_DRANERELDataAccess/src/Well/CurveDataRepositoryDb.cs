@@ -59,9 +59,9 @@ namespace DRANEREL.DataAccess.Well
         public IEnumerable<CurveDatum> QueryAll(Guid lateralID)
         {
             // Deferred query: nothing runs until the caller enumerates, and Curve.Lateral is
-            // loaded with each sample.
+            // loaded with each sample. Plain instances, not proxies: cloning copies them.
             var curveData = _repository
-                .GetDbContext(true).Set<CurveDatum>()
+                .GetDbContext(false).Set<CurveDatum>()
                 .Include(cd => cd.Curve.Lateral)
                 .Where(cd => cd.Curve.LateralID == lateralID);
             return curveData;

@@ -42,7 +42,7 @@ namespace DRANEREL.Well.Service
             {
                 // FirstOrDefault over a nullable projection gives null on no match instead of
                 // Guid.Empty.
-                return _cloneRepository.QueryAll(s).Where(c => c.ClonedID == clondedID).Select(c => c.OriginalID).FirstOrDefault();
+                return _cloneRepository.QueryAll(s).Where(c => c.ClonedID == clondedID).Select(c => (Guid?)c.OriginalID).FirstOrDefault();
             }
         }
 

@@ -25,9 +25,14 @@ namespace DRANEREL.Application.Organization.Service
             return Membership.GetAllUsers();
         }
 
+        /// <summary>
+        /// Outside a request .NET's Membership takes the user of the thread's principal; Mono's
+        /// reads HttpContext.Current.User only, so that user is passed by name here.
+        /// </summary>
         public MembershipUser GetUser(bool update)
         {
-            return Membership.GetUser(update);
+            return System.Web.HttpContext.Current != null ? Membership.GetUser(update)
+                : Membership.GetUser(System.Threading.Thread.CurrentPrincipal?.Identity?.Name ?? "", update);
         }
 
         public MembershipUser GetUser(string username)

@@ -83,6 +83,10 @@ namespace DRANEREL.Application.Well.Service
                     await projectOffsetRepository.DeleteAllByPredicateAsync(pw => offsetIDs.Contains(pw.OffsetID), txn, timeout);
                 }
 
+                // The offsets' formations go first: their key to the offset no longer cascades
+                // since the WellDB change 7 rebuilt Formations.
+                var formationRepository = new DranerelRepository<DRANEREL.Well.Entity.Formation>();
+                await formationRepository.DeleteAllByPredicateAsync(f => f.OffsetID != null && offsetIDs.Contains(f.OffsetID.Value), txn, timeout);
                 var offsetRepository = new DranerelRepository<DRANEREL.Well.Entity.Offset>();
                 await offsetRepository.DeleteAllByPredicateAsync(o => offsetIDs.Contains(o.OffsetID), txn, timeout);
                 await wellLocationRepository.DeleteAllByPredicateAsync(wl => wl.Offsets.Any(o => offsetIDs.Contains(o.OffsetID)), txn, timeout);
@@ -129,6 +133,8 @@ namespace DRANEREL.Application.Well.Service
             var wellOffsetDeleteRepository = new DranerelRepository<DRANEREL.Well.Entity.WellOffset>();
             await wellOffsetDeleteRepository.DeleteAllByPredicateAsync(wo => wo.OffsetID == offsetID, txn, timeout);
 
+            var formationRepository = new DranerelRepository<DRANEREL.Well.Entity.Formation>();
+            await formationRepository.DeleteAllByPredicateAsync(f => f.OffsetID == offsetID, txn, timeout);
             var offsetDeleteRepository = new DranerelRepository<DRANEREL.Well.Entity.Offset>();
             await offsetDeleteRepository.DeleteAllByPredicateAsync(o => o.OffsetID == offsetID, txn, timeout);
 

@@ -1,0 +1,65 @@
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using DRANEREL.Application.Well.Service;
+using DRANEREL.DataAccess.Base;
+using DRANEREL.DataAccess.Well;
+using DRANEREL.Infrastructure.FileStore;
+using DRANEREL.Well.Entity;
+using LibraryServices;
+using Xunit;
+using WellEntity = DRANEREL.Well.Entity.Well;
+
+namespace DRANEREL.Tests.Library
+{
+    [Collection("Database")]
+    public class CloningTests
+    {
+        [Fact]
+        public async Task CloneWell_CopiesTheWellWithItsDataAndDeleteWellAndClonesPurgesThemAgain()
+        {
+            using (var folder = new DataFolder("server.db"))
+            {
+                var data = ServerData.Seed(Path.Combine(folder.Path, "blobs"));
+                var wells = new WellService();
+
+                var cloneID = wells.CloneWell(data.WellID, "Smith", "1H", "B", data.Blobs);
+                var sideTrackID = wells.CreateSideTrack(data.WellID, "Smith", "1H", "A", "ST1", 8020, data.Blobs);
+
+                var lateralID = new DranerelRepository<Lateral>().FindByPredicate(l => l.WellID == cloneID).LateralID;
+                var sideTrackLateralID = new DranerelRepository<Lateral>().FindByPredicate(l => l.WellID == sideTrackID).LateralID;
+                var series = new DranerelRepository<SeriesDataFile>().FindByPredicate(f => f.LateralID == lateralID);
+                Assert.Equal(5, CurveDataRepositoryHelper.Get().QueryAll(lateralID).Count());
+                Assert.Equal(3, CurveDataRepositoryHelper.Get().QueryAll(sideTrackLateralID).Count());
+                Assert.Equal(3, new DranerelRepository<SurveyDatum>().FindAllByPredicate(s => s.LateralID == lateralID).Count());
+                Assert.True(data.Blobs.GetBlobExists(BlobIdentifier.FromJson(series.FilePath)));
+                Assert.Equal(CloneType.WellClone, new DranerelRepository<Clone>().FindByPredicate(c => c.ClonedID == cloneID && c.OriginalID == data.WellID).CloneType);
+
+                await wells.DeleteWellAndClonesAsync(data.Blobs, data.WellID);
+
+                Assert.Equal(new[] { sideTrackID }, new DranerelRepository<WellEntity>().FindAll().Select(w => w.WellID));
+                Assert.False(data.Blobs.GetBlobExists(BlobIdentifier.FromJson(series.FilePath)));
+            }
+        }
+
+        [Fact]
+        public void CloneIntoOffset_MakesAnOffsetOfTheLateralWithItsGammaIndexedByTheTvdItCalculates()
+        {
+            using (var folder = new DataFolder("server.db"))
+            {
+                var data = ServerData.Seed(Path.Combine(folder.Path, "blobs"));
+
+                var results = new LateralService().CloneIntoOffset(data.LateralID, CurveType.WB_Gamma_Ray, 8000, 8040, 0, true);
+
+                Assert.StartsWith("TVD curve was calculated from survey data", results.Messages.ToString());
+                Assert.Equal("Smith Down Section @8000.00", new DranerelRepository<Offset>().FindById(results.ClonedID).Name);
+                var lateralID = new DranerelRepository<Lateral>().FindByPredicate(l => l.OffsetID == results.ClonedID).LateralID;
+                var gamma = CurveDataRepositoryHelper.Get().QueryAll(lateralID).Where(cd => cd.Value != -999.25).OrderBy(cd => cd.Depth).ToList();
+                Assert.Equal(new[] { 80.0, 60.0, 70.0, 80.0, 60.0 }, gamma.Select(cd => cd.Value.Value));
+                Assert.All(gamma, cd => Assert.Equal(CurveType.Gamma_Org, cd.Curve.CurveType));
+                Assert.True(gamma.Last().Depth < 8040);
+                Assert.Equal(CloneType.LatAsOffset, new DranerelRepository<Clone>().FindByPredicate(c => c.OriginalID == data.LateralID).CloneType);
+            }
+        }
+    }
+}
