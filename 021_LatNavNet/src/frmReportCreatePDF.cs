@@ -95,11 +95,10 @@ namespace LatNavNet
                 var operatorTimeZoneId = _userSettingService.GetUserSetting(PublicDef.gLateralNumber,
                     UserSettingKey.Lateral_OperatorTimeZone, TimeZoneInfo.Local.Id);
                 
-                // First throws if the stored time zone id is not among the zones installed on this
-                // machine.
+                // Throws if the stored time zone id is not among the zones installed on this
+                // machine (looked up by id: Mono's zone list leaves out Etc/UTC, the local zone here).
                 var timeZone =
-                    TimeZoneInfo.GetSystemTimeZones()
-                        .First(t => t.Id == operatorTimeZoneId);
+                    TimeZoneInfo.FindSystemTimeZoneById(operatorTimeZoneId);
 
                 // The report name is stamped in the operator's time zone rather than this
                 // machine's. For example, if this machine is at UTC-6 and the operator is at

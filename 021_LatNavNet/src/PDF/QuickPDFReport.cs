@@ -41,9 +41,9 @@ namespace LatNavNet.PDF
             {
                 var userTimeZoneId = _userSettingService.GetUserSetting(_report.LateralID, UserSettingKey.TimeZoneId, TimeZoneInfo.Local.Id);
 
-                // First throws if the saved zone ID matches no system time zone; the catch below
-                // reports it.
-                var userTimeZone = TimeZoneInfo.GetSystemTimeZones().First(t => t.Id == userTimeZoneId);
+                // Throws if the saved zone ID matches no system time zone (looked up by id: Mono's
+                // zone list leaves out Etc/UTC); the catch below reports it.
+                var userTimeZone = TimeZoneInfo.FindSystemTimeZoneById(userTimeZoneId);
                 var localTimeSpan = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
                 var userTimeSpan = userTimeZone.GetUtcOffset(DateTime.Now);
                 // Hours from the machine's zone to the user's zone. For example, a user at UTC-6

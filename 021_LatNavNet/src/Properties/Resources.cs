@@ -4,7 +4,8 @@ using System.IO;
 namespace LatNavNet.Properties
 {
     // The program's resources, embedded from ../Resources. The logo images and the PDF page templates
-    // are blank placeholders: the art and the report templates are not part of the repository.
+    // are blank placeholders: the art and the report templates are not part of the repository. The
+    // page templates carry only the form fields that PdfStamper fills and ExportChartToPDF draws into.
     internal static class Resources
     {
         private static Stream Open(string name) => typeof(Resources).Assembly.GetManifestResourceStream("LatNavNet.Resources." + name);
@@ -23,10 +24,10 @@ namespace LatNavNet.Properties
         internal static Bitmap hsilogom1 => new Bitmap(Open("blank.png"));
         internal static byte[] default_email_template => Bytes("default_email_template.json");
         internal static byte[] default_report_template => Bytes("default_report_template.json");
-        internal static byte[] ReportPageOneNew => Bytes("blank.pdf");
-        internal static byte[] ReportPageTwoNew => Bytes("blank.pdf");
-        internal static byte[] ReportChartNew => Bytes("blank.pdf");
-        internal static byte[] OnePage => Bytes("blank.pdf");
+        internal static byte[] ReportPageOneNew => Bytes("report_page_one.pdf");
+        internal static byte[] ReportPageTwoNew => Bytes("report_page_two.pdf");
+        internal static byte[] ReportChartNew => Bytes("report_chart.pdf");
+        internal static byte[] OnePage => Bytes("report_chart.pdf");
         internal static byte[] ReportPageLastNew => Bytes("blank.pdf");
     }
 }

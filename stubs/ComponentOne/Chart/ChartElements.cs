@@ -437,10 +437,10 @@ namespace C1.Win.C1Chart
             set { _alignment = value; _chart.Changed(); }
         }
 
-        /// <summary>Null means the chart control's font.</summary>
+        /// <summary>Unset, the chart control's font (as C1's axes inherit it).</summary>
         public Font Font
         {
-            get { return _font; }
+            get { return _font ?? _chart.Font; }
             set { _font = value; _chart.Changed(); }
         }
 
