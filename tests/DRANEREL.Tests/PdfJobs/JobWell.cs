@@ -132,7 +132,7 @@ namespace DRANEREL.Tests.PdfJobs
                 New(new SurveyDatum { Lateral = lateral, MeasureDepth = 7000, Inclination = 0, Azimuth = 180, TrueVerticalDepth = 7000, VerticalSection = 0 }),
                 New(new SurveyDatum { Lateral = lateral, MeasureDepth = 8000, Inclination = 90, Azimuth = 180, TrueVerticalDepth = 7636.6, VerticalSection = 636.6 }),
                 Gamma(offsetLateral, CurveType.Gamma_Org)
-            }.Concat(new[] { CurveType.WB_Gamma_Ray, CurveType.WB_VS_Gamma, CurveType.WB_TVD_Gamma, CurveType.WB_Dip_TSP, CurveType.WB_Variance_From_TSP_0, CurveType.Dip }
+            }.Concat(new[] { CurveType.WB_Gamma_Ray, CurveType.WB_VS_Gamma, CurveType.WB_TVD_Gamma, CurveType.WB_Dip_TSP, CurveType.WB_Dip_Fault_TSP, CurveType.WB_Variance_From_TSP_0, CurveType.Dip }
                 .Select(type => Gamma(lateral, type))), new IEntityState[0]);
             new ReportCreator(well.WellID, lateral.LateralID, null).CreateReports(new ReportTemplateService(LatNavNet.Properties.Resources.default_report_template).GetTemplates("Default"));
             PublicDef.gWellID = well.WellID;
