@@ -9,4 +9,12 @@ runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tool
 # The programs' tests open WinForms windows: without a display they run in a virtual one.
 run=()
 if [ -z "${DISPLAY:-}" ] && command -v xvfb-run >/dev/null; then run=(xvfb-run -a -s "-screen 0 1600x1000x24"); fi
-"${run[@]}" mono "$runner" tests/DRANEREL.Tests/bin/Debug/DRANEREL.Tests.dll -parallel none -noshadow
+# Each folder of tests (one program or library area) runs in its own process: the programs keep
+# static state (the open well, the main window, Mono's WinForms and HTTP machinery) between tests.
+status=0
+for dir in tests/DRANEREL.Tests/*/; do
+  name=$(basename "$dir")
+  case "$name" in bin|obj) continue ;; esac
+  "${run[@]}" mono "$runner" tests/DRANEREL.Tests/bin/Debug/DRANEREL.Tests.dll -parallel none -noshadow -namespace "DRANEREL.Tests.$name" || status=1
+done
+exit $status
