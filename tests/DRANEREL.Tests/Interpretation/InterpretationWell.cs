@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DRANEREL.Application.Charting;
+using DRANEREL.Application.Client.Db;
+using System.Drawing;
+using DRANEREL.Application.Templates.Report;
+using DRANEREL.Charting.Entity;
+using DRANEREL.Application.Well;
+using DRANEREL.DataAccess.Base;
+using DRANEREL.DataAccess.Well;
+using DRANEREL.Organization.Entity;
+using DRANEREL.Well.Entity;
+using LatNavNet;
+using Newtonsoft.Json;
+
+namespace DRANEREL.Tests.Interpretation
+{
+    /// <summary>
+    /// The WDMS stand-in's seed well written into a new well file in the data directory, as a
+    /// checkout leaves it (rows, calculated gamma, a first dip segment, the Default reports), then
+    /// opened as frmLateralSelect opens a local well.
+    /// </summary>
+    public static class InterpretationWell
+    {
+        public static readonly Guid WellID = new Guid("19b1daaa-7681-4bf5-863e-b79b42e32d23");
+        public static readonly Guid LateralID = new Guid("8b244a45-ff25-4444-b164-12dbec99a5d0");
+        private static readonly Guid OffsetLateralID = new Guid("0b4348fe-3abc-4297-b428-e47abfea682c");
+
+        private static string SeedFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WdmsServer/seed");
+
+        private static List<T> Seed<T>(string path)
+        {
+            var text = File.ReadAllText(Path.Combine(SeedFolder, path)).Trim();
+            return text.StartsWith("[") ? JsonConvert.DeserializeObject<List<T>>(text) : new List<T> { JsonConvert.DeserializeObject<T>(text) };
+        }
+
+        private static void Save<T>(IEnumerable<T> rows, Func<T, Guid> key) where T : class, DRANEREL.Infrastructure.Entity.IEntityState
+        {
+            new DranerelRepository<T>().InsertOrUpdateAll(rows, key);
+        }
+
+        /// <summary>Writes the well file; with open, also opens the lateral in a new main form.</summary>
+        public static void Create(bool open = true)
+        {
+            var well = Seed<DRANEREL.Well.Entity.Well>($"wells/{WellID}/well.json").Single();
+            new WellRepository().AttachDatabase(new WellDatabase { WellID = WellID, Name = well.Name, Number = well.Number, Operator = "Prairie Basin Energy", Version = well.Version }, true);
+
+            var oc = Seed<OperatorContact>($"wells/{WellID}/operatorcontacts.json").Single();
+            var ddc = Seed<DirectionalDrillerContact>($"wells/{WellID}/directionaldrillercontacts.json").Single();
+            // The seed's company and user are the server's: the company is written, the user left out.
+            Save(new[] { new Company { CompanyID = well.CompanyID, Name = "Example Corp" } }, c => c.CompanyID);
+            Save(new[] { oc.Contact, ddc.Contact }, c => c.ContactID);
+            Save(new[] { oc.Operator }, o => o.OperatorID);
+            Save(new[] { ddc.DirectionalDriller }, d => d.DirectionalDrillerID);
+            oc.Contact = ddc.Contact = null; oc.Operator = null; ddc.DirectionalDriller = null;
+            Save(new[] { oc }, o => o.OperatorContactID);
+            Save(new[] { ddc }, d => d.DirectionalDrillerContactID);
+
+            var offsets = Seed<Offset>("offsets/f5c1e861-42b4-49ad-b51c-4ae2f477df77/offset.json");
+            Save(new[] { well.WellLocation, offsets[0].WellLocation }, l => l.WellLocationID);
+            well.WellLocation = offsets[0].WellLocation = null;
+            Save(new[] { well }, w => w.WellID);
+            Save(offsets, o => o.OffsetID);
+
+            foreach (var lateralID in new[] { LateralID, OffsetLateralID })
+            {
+                Save(Seed<Formation>($"laterals/{lateralID}/formations.json"), f => f.FormationID);
+                var lateral = Seed<Lateral>($"laterals/{lateralID}/lateral.json").Single();
+                lateral.UserID = lateral.KickoffSurveyID = null;
+                Save(new[] { lateral }, l => l.LateralID);
+                Save(Seed<FormationPenetration>($"laterals/{lateralID}/formationpenetrations.json"), fp => fp.FormationPenetrationID);
+                new SurveyDataRepository().BulkInsert(Seed<SurveyDatum>($"laterals/{lateralID}/surveydatum.json"));
+                // The wellbore's gamma is the curve the memory manager reads, the offset's its original gamma.
+                var curve = Seed<Curve>($"laterals/{lateralID}/curves.json").Single();
+                curve.CurveType = lateralID == LateralID ? CurveType.WB_Gamma_Ray : CurveType.Gamma_Org;
+                Save(new[] { curve }, c => c.CurveID);
+                var data = Seed<CurveDatum>($"curvedata/{curve.CurveID}.json");
+                data.ForEach(cd => cd.Curve = curve);
+                CurveDataRepositoryHelper.Get().BulkInsert(lateralID, data);
+            }
+            Save(Seed<WellOffset>($"wells/{WellID}/welloffsets.json"), wo => wo.WellOffsetID);
+            SaveChartDefinitions();
+            if (!open)
+                return;
+
+            // What the checkout's close does for a new lateral, then the Default reports.
+            Open();
+            DbTools.RecalculateData(true);
+            CalcEngine.CalculateDipSegment(7000, 7300, 0);
+            modMain.MemoryManager.Persist(null, false);
+            new ReportCreator(WellID, LateralID, null).CreateReports(JsonConvert.DeserializeObject<List<ReportTemplate>>(Reports));
+            modMain.MemoryManager.InitReportObjects();
+        }
+
+        private static readonly Guid WellboreGammaID = new Guid("6f1f3c56-0d0a-4f0e-9a57-3a64f0f7b1a1"), WellboreTvdID = new Guid("0c7d7a2e-5b0e-4b5e-8d6c-54c1e2f0a9b2");
+
+        // A TSP log (wellbore gamma and the primary offset's tops) and an MD report (cross section
+        // with tops and faults, and the dip).
+        private static string Reports => $@"[
+{{ ReportName: 'True Stratigraphic Position Log', XAxisID: '{XAxis.XAxisTspID}', HorizontalProportion: 100, IsDefaultOpen: true, ReportOrder: 0, TrackTemplates: [
+  {{ TrackDefID: '{TrackDefinition.GammaTrackDefIds[0]}', PositionOnReport: 1, SpacePropotion: 100, ShowLegend: true, IncludeFormations: true,
+     GraphTemplates: [{{ GraphDefID: '{WellboreGammaID}', Name: 'Wellbore Gamma', Color: {Color.Green.ToArgb()}, LineStyle: 1, LineWeight: 1 }}] }} ] }},
+{{ ReportName: 'Measured Depth', XAxisID: '{XAxis.XAxisMeasureDepthID}', HorizontalProportion: 100, IsDefaultOpen: true, ReportOrder: 1, TrackTemplates: [
+  {{ TrackDefID: '{TrackDefinition.WellboreFormationIds[0]}', PositionOnReport: 1, SpacePropotion: 70, ShowLegend: true, IncludeFormations: true,
+     GraphTemplates: [{{ GraphDefID: '{WellboreTvdID}', Name: 'Wellbore', Color: {Color.Red.ToArgb()}, LineStyle: 1, LineWeight: 2 }},
+                      {{ GraphDefID: '{GraphDefinition.FaultIDs[0]}', Name: 'Faults', Color: {Color.Gray.ToArgb()}, LineStyle: 2, LineWeight: 1 }}] }},
+  {{ TrackDefID: '{TrackDefinition.DipTrackDefIds[0]}', PositionOnReport: 2, SpacePropotion: 30, ShowLegend: true,
+     GraphTemplates: [{{ GraphDefID: '{GraphDefinition.DipIDs[0]}', Name: 'Dip', Color: {Color.Purple.ToArgb()}, LineStyle: 1, LineWeight: 2 }}] }} ] }} ]";
+
+        /// <summary>
+        /// The chart definitions a well file holds (the seed file has none): axes, tracks and the
+        /// graphs of the two reports.
+        /// </summary>
+        private static void SaveChartDefinitions()
+        {
+            Guid tsp = XAxis.XAxisTspID, md = XAxis.XAxisMeasureDepthID, gamma = YAxis.YAxisGammaID, tvd = YAxis.YAxisTrueVerticalDepthID, dip = YAxis.YAxisDipID;
+            Save(new[] { new XAxis { XAxisID = tsp, Name = "TSP" }, new XAxis { XAxisID = md, Name = "Measured Depth" } }, x => x.XAxisID);
+            Save(new[] { new YAxis { YAxisID = gamma, Name = "Gamma" }, new YAxis { YAxisID = tvd, Name = "TVD" }, new YAxis { YAxisID = dip, Name = "Dip" } }, y => y.YAxisID);
+            Save(new[]
+            {
+                new TrackDefinition { TrackDefinitionID = TrackDefinition.GammaTrackDefIds[0], TrackTitle = "Gamma", XAxisID = tsp, YAxisID = gamma },
+                new TrackDefinition { TrackDefinitionID = TrackDefinition.WellboreFormationIds[0], TrackTitle = "Cross Section", XAxisID = md, YAxisID = tvd },
+                new TrackDefinition { TrackDefinitionID = TrackDefinition.DipTrackDefIds[0], TrackTitle = "Dip", XAxisID = md, YAxisID = dip }
+            }, t => t.TrackDefinitionID);
+            GraphDefinition Graph(Guid id, string title, Guid x, Guid y, CurveType? xType, CurveType? yType, string flag) =>
+                new GraphDefinition { GraphDefinitionID = id, Title = title, XAxisID = x, YAxisID = y, XPlotCurveType = xType, YPlotCurveType = yType, MultipleFlag = flag, InitialCurveLineStyle = 1, InitialCurveLineWeight = 1 };
+            Save(new[]
+            {
+                Graph(WellboreGammaID, "Wellbore Gamma", tsp, gamma, CurveType.WB_Dip_Fault_TSP, CurveType.WB_Adj_Gamma_Ray, "N"),
+                Graph(GraphDefinition.FormationIDs[0], "Formation", tsp, gamma, null, null, "F"),
+                Graph(WellboreTvdID, "Wellbore", md, tvd, CurveType.DEPTH, CurveType.WB_TVD_Gamma, "N"),
+                Graph(GraphDefinition.FormationIDs[4], "Formation", md, tvd, null, null, "F"),
+                Graph(GraphDefinition.FaultIDs[0], "Fault", md, tvd, CurveType.DEPTH, null, "N"),
+                Graph(GraphDefinition.DipIDs[0], "Dip", md, dip, CurveType.DEPTH, CurveType.Dip, "N")
+            }, g => g.GraphDefinitionID);
+        }
+
+        /// <summary>Opens the lateral as frmLateralSelect does, under a main form that is not shown.</summary>
+        public static void Open()
+        {
+            modMain.FrmMainForm = modMain.FrmMainForm ?? new frmMain();
+            PublicDef.gWellID = WellID;
+            PublicDef.gLateralNumber = LateralID;
+            PublicDef.goLastDip = new LastDip();
+            modMain.MemoryManager = new LatNavNet.Custom.Classes.MemoryManager();
+            modMain.MemoryManager.Initialize(LateralID);
+        }
+    }
+}
