@@ -128,7 +128,7 @@ namespace DRANEREL.Tests.Interpretation
                 new GraphDefinition { GraphDefinitionID = id, Title = title, XAxisID = x, YAxisID = y, XPlotCurveType = xType, YPlotCurveType = yType, MultipleFlag = flag, InitialCurveLineStyle = 1, InitialCurveLineWeight = 1 };
             Save(new[]
             {
-                Graph(WellboreGammaID, "Wellbore Gamma", tsp, gamma, CurveType.WB_Dip_Fault_TSP, CurveType.WB_Adj_Gamma_Ray, "N"),
+                Graph(WellboreGammaID, "Wellbore Gamma", tsp, gamma, CurveType.WB_Variance_From_TSP_0, CurveType.WB_Adj_Gamma_Ray, "N"),
                 Graph(GraphDefinition.FormationIDs[0], "Formation", tsp, gamma, null, null, "F"),
                 Graph(WellboreTvdID, "Wellbore", md, tvd, CurveType.DEPTH, CurveType.WB_TVD_Gamma, "N"),
                 Graph(GraphDefinition.FormationIDs[4], "Formation", md, tvd, null, null, "F"),

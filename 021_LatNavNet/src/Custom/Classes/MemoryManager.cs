@@ -367,7 +367,7 @@ namespace LatNavNet.Custom.Classes {
     public void InitDataObjects() {
       var lateralRepository = new DranerelRepository<Lateral>();
 
-      using (var session = lateralRepository.CreateEntitySession(false)) {
+      using (var session = lateralRepository.CreateEntitySession(false, false)) {
         // Clearing first means nothing from an earlier load survives if this query throws.
         SetInitMembersToNull();
 
