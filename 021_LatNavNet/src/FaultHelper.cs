@@ -58,7 +58,7 @@ namespace LatNavNet
                     if (cd.Value != null)
                     {
                         _rows[i].WbVSFault = cd.Value.Value;
-                        _rows[i].WbTVDFault = cd.Value.Value;
+                        _rows[i].WbTVDFault = modMain.MemoryManager.GetCurveDataRowFromCache(fault.MeasureDepth, CurveType.WB_TVD_Gamma)?.Value ?? 0;
                     }
                 }
                 _rows[i].ThrowRenamed = fault.ThrowValue;

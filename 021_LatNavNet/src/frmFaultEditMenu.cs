@@ -154,7 +154,7 @@ namespace LatNavNet
 
 			_faultsHelper.MoveTo(index);
 
-			var f = new frmFaultDyna(_faultsHelper.FaultID, _faultsHelper.Name, _faultsHelper.MD, _faultsHelper.Direction, _faultsHelper.ThrowRenamed);
+			var f = new frmFaultDyna(_faultsHelper.FaultID, _faultsHelper.Name, _faultsHelper.MD, _faultsHelper.Direction, Math.Abs(_faultsHelper.ThrowRenamed));
 			modMain.FrmMainForm.ShowForm(f, true);
 		}
 

@@ -120,7 +120,7 @@ namespace LatNavNet
             var corrRow = modMain.MemoryManager.CurveDataTable.Select("WB_Variance_From_TSP_0 is not null");
             try
             {
-                if (_md < (double) corrRow[0][Custom.Classes.MemoryManager.TableColumns.WB_Variance_From_TSP_0])
+                if (_md < (double) corrRow[0][Custom.Classes.MemoryManager.TableColumns.MeasureDepth])
                     throw new ArgumentOutOfRangeException("Fault MD cannot be shallower than correlation data.");
                 
                 var myFault = new Fault { LateralID = PublicDef.gLateralNumber, MeasureDepth = _md, Name = _name, ThrowValue = 0, Direction = 1, FaultID = Guid.NewGuid() };

@@ -112,6 +112,7 @@ namespace LatNavNet
                 modMain.FrmMainForm.CalcFormationPenetration(this, false);
                 modMain.MemoryManager.FormTVD.FillTVDData(0);
                 modMain.MemoryManager.Persist(this, false);
+                RptSupport.AddNewFormationToReports(formation.FormationID);
                 modMain.FrmMainForm.SetSbText("Estimated top " + name + " added...", false, 1);
                 modMain.FrmMainForm.CallUpdateCharts(true);
                 Close();

@@ -440,9 +440,9 @@ namespace LatNavNet.Custom.Classes
                 index = Math.Min(index, modMain.MemoryManager.CurveDataTable.Rows.Count - 1);
 
                 pd.MeasureDepth = (double?)modMain.MemoryManager.CurveDataTable.Rows[index][MemoryManager.TableColumns.MeasureDepth];
-                pd.TrueVerticalDepth = (double?)modMain.MemoryManager.CurveDataTable.Rows[index][MemoryManager.TableColumns.WB_TVD_Gamma];
-                pd.VerticalSection = (double?)modMain.MemoryManager.CurveDataTable.Rows[index][MemoryManager.TableColumns.WB_VS_Gamma];
-                pd.Dip = (double?)modMain.MemoryManager.CurveDataTable.Rows[index][MemoryManager.TableColumns.Dip];
+                pd.TrueVerticalDepth = modMain.MemoryManager.CurveDataTable.Rows[index][MemoryManager.TableColumns.WB_TVD_Gamma] as double?;
+                pd.VerticalSection = modMain.MemoryManager.CurveDataTable.Rows[index][MemoryManager.TableColumns.WB_VS_Gamma] as double?;
+                pd.Dip = modMain.MemoryManager.CurveDataTable.Rows[index][MemoryManager.TableColumns.Dip] as double?;
                 var tspVar = modMain.MemoryManager.CurveDataTable.Rows[index][MemoryManager.TableColumns.WB_Variance_From_TSP_0];
                 var ga = modMain.MemoryManager.CurveDataTable.Rows[index][MemoryManager.TableColumns.WB_Gamma_Ray];
 
