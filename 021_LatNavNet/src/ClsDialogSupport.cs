@@ -220,6 +220,8 @@ namespace LatNavNet
                     DbTools.InitializeOffsetData(offset.OffsetID);
                 }
 
+                // The wellbore's TSP variance is measured again from the new target's top.
+                CalcEngine.CalculateDeltaData();
                 new DataStateService().SetOffsetNeedsSave(PublicDef.DataState, true);
                 return true;
             }

@@ -127,7 +127,7 @@ namespace LatNavNet
 			// Otherwise the report form is told the fault work is complete.
 			if (!modMain.FrmChartsDisplayList.Any())
 			{
-				if (!CalcEngine.CalculateFaultEdit())
+				if (!CalcEngine.CalculateFaultEdit(true))
 				{
 					modMain.FrmMainForm.SetSbText("Calculate Fault Edit returned error...");
 					Logger.Warn($"CalculateFaultEdit returned false in {nameof(frmFaultEdit)}. ");

@@ -141,9 +141,9 @@ namespace DRANEREL.Tests.Interpretation
         public static void Open()
         {
             modMain.FrmMainForm = modMain.FrmMainForm ?? new frmMain();
+            modMain.FrmMainForm.CloseLateral();
             PublicDef.gWellID = WellID;
             PublicDef.gLateralNumber = LateralID;
-            PublicDef.goLastDip = new LastDip();
             modMain.MemoryManager = new LatNavNet.Custom.Classes.MemoryManager();
             modMain.MemoryManager.Initialize(LateralID);
         }
