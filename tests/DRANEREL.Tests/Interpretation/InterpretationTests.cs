@@ -36,6 +36,15 @@ namespace DRANEREL.Tests.Interpretation
                 Call(form, "cmdNext_Click");
                 Assert.Equal(new[] { "7600", "7900" }, new[] { form.txtStartMD.Text, form.txtEndMD.Text });
 
+                // Try applies, of -1 to 1 by 0.5, the dip whose gamma correlates best with the offset's.
+                Field<TextBox>(form, "txtMinDip").Text = "-1";
+                Field<TextBox>(form, "txtMaxDip").Text = "1";
+                Field<TextBox>(form, "txtStep").Text = "0.5";
+                Call(form, "cmdTryDips_Click");
+                Assert.Contains(form.txtDip.Text, new[] { "-1", "-0.5", "0", "0.5", "1" });
+                Assert.Equal(double.Parse(form.txtDip.Text), modMain.MemoryManager.CurveDataTable.Rows.Find(7700.0)["Dip"]);
+                Assert.InRange(Math.Abs(double.Parse(Field<TextBox>(form, "txtCorrelation").Text, System.Globalization.CultureInfo.InvariantCulture)), 1e-6, 1);
+
                 form.txtStartMD.Text = "7400";
                 Answer("Yes");
                 Call(form, "cmdReset_Click");
