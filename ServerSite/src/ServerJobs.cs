@@ -1,0 +1,9 @@
+using System;
+namespace ServerSite
+{
+    public class ServerJobs : MarshalByRefObject
+    {
+        public override object InitializeLifetimeService() => null;
+        public string RunAll(string folder) => "";
+    }
+}
