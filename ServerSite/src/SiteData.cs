@@ -104,10 +104,15 @@ namespace ServerSite
             Add<ProjectUser>(pu => { pu.ProjectID = d.ProjectID; pu.UserID = d.JordanID; pu.IsCurrentProject = true; });
             Add<ProjectUser>(pu => { pu.ProjectID = d.ProjectID; pu.UserID = caseyID; pu.IsCurrentProject = true; });
             d.WellID = NewWell("Smith", "1H", 3);
-            foreach (var wellID in new[] { d.WellID, NewWell("Smith", "2H", 5), NewWell("Jones", "3H", 7) })
+            var smith2 = NewWell("Smith", "2H", 5);
+            var jones3 = NewWell("Jones", "3H", 7);
+            foreach (var wellID in new[] { d.WellID, smith2, jones3 })
             {
                 Add<ProjectWell>(pw => { pw.ProjectID = d.ProjectID; pw.WellID = wellID; });
             }
+
+            NewLateral(smith2, null, "Smith 2H", "42-329-40002");
+            NewLateral(jones3, null, "Jones 3H", "42-329-40003");
 
             // Smith 1H: a survey and an LAS template, the tie-in survey, gamma ray and east/west
             // curves, assigned to Jordan, and a manual clone of its lateral in a copy well.
