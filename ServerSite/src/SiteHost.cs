@@ -66,6 +66,11 @@ namespace ServerSite
                 }
             }
 
+            // The whole path is the page's: SimpleWorkerRequest would take a folder's page as path info.
+            public override string GetUriPath() => _context.Request.Url.AbsolutePath;
+            public override string GetFilePath() => GetUriPath();
+            public override string GetPathInfo() => "";
+            public override string GetFilePathTranslated() => HostingEnvironment.MapPath(GetUriPath());
             public override string GetHttpVerbName() => _context.Request.HttpMethod;
             public override string GetRemoteAddress() => _context.Request.RemoteEndPoint.Address.ToString();
             public override int GetLocalPort() => _context.Request.LocalEndPoint.Port;
