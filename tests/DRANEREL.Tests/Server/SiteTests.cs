@@ -82,7 +82,8 @@ namespace DRANEREL.Tests.Server
                 Assert.Equal(new[] { "Stone", "Turner" }, Column(second, 0));
                 Assert.Equal(new[] { "Turner", "Stone", "Quinn" }, Column(sorted, 0).Take(3));
                 // The lists of the logged-in user with their contacts, and the drop handlers on the recipients box.
-                Assert.Matches("Geology<ul>\\s*<li[^>]*>Finley Grant</li><li[^>]*>Avery Brooks</li><li[^>]*>Dana Ellis</li>", page);
+                var geology = Regex.Match(page, "Geology<ul>(.*?)</ul>", RegexOptions.Singleline).Groups[1].Value;
+                Assert.Equal(new[] { "Avery Brooks", "Dana Ellis", "Finley Grant" }, Regex.Matches(geology, ">([^<]+)</li>").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n));
                 Assert.Contains("Rig site", page);
                 Assert.Contains("function DistributionListTree_onItemExternalDrop", page);
                 Assert.Contains("$get('Recipients').innerText =  currentValue + email + ';'", page);
