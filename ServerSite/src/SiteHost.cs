@@ -88,6 +88,16 @@ namespace ServerSite
             }
 
             public override void SendResponseFromMemory(byte[] data, int length) => _context.Response.OutputStream.Write(data, 0, length);
+
+            public override void SendResponseFromFile(string filename, long offset, long length)
+            {
+                using (var file = File.OpenRead(filename))
+                {
+                    var data = new byte[length < 0 ? file.Length - offset : length];
+                    file.Position = offset;
+                    SendResponseFromMemory(data, file.Read(data, 0, data.Length));
+                }
+            }
             public override void EndOfRequest() => _context.Response.Close();
         }
     }
