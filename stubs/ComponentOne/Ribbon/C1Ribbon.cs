@@ -61,6 +61,8 @@ namespace C1.Win.C1Ribbon
         {
             Tabs = new RibbonTabCollection(this);
             Dock = DockStyle.Top;
+            // The real ribbon paints its own text colour; the form's light ForeColor would hide the captions.
+            ForeColor = System.Drawing.SystemColors.ControlText;
 
             _groupArea = new FlowLayoutPanel
             {
