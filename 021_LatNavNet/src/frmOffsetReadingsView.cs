@@ -70,6 +70,8 @@ namespace LatNavNet
             Controls.Add(buttons);
             AcceptButton = cmdClose;
             CancelButton = cmdClose;
+            AutoScaleBaseSize = new Size(5, 13);
+            FormBorderStyle = FormBorderStyle.SizableToolWindow;
             ClientSize = new Size(598, 420);
             Name = "frmOffsetReadingsView";
             Text = "Offset Readings";

@@ -83,7 +83,7 @@ namespace DRANEREL.Application.Well.Service
 
         public static IEnumerable<CurveType> GetGammaReadingTableCurveTypes()
         {
-            return new List<CurveType> { CurveType.WB_Gamma_Ray, CurveType.WB_VS_Gamma, CurveType.WB_TVD_Gamma, CurveType.WB_Adj_Gamma_Ray, CurveType.Previous_Dip, CurveType.WB_Dip_TSP, CurveType.WB_Dip_Fault_TSP, CurveType.WB_Variance_From_TSP_0, CurveType.Up_Log, CurveType.Resistivity, CurveType.Density, CurveType.User_Data_1, CurveType.User_Data_2, CurveType.Down_Log, CurveType.N_S, CurveType.E_W, CurveType.Dip, CurveType.C_Inclination, CurveType.C_Azimuth };
+            return new List<CurveType> { CurveType.WB_Gamma_Ray, CurveType.WB_VS_Gamma, CurveType.WB_TVD_Gamma, CurveType.WB_Adj_Gamma_Ray, CurveType.Dip, CurveType.Previous_Dip, CurveType.WB_Dip_TSP, CurveType.WB_Dip_Fault_TSP, CurveType.WB_Variance_From_TSP_0, CurveType.Density, CurveType.Resistivity, CurveType.User_Data_1, CurveType.User_Data_2, CurveType.Up_Log, CurveType.Down_Log, CurveType.N_S, CurveType.E_W, CurveType.C_Inclination, CurveType.C_Azimuth };
         }
 
         public static IEnumerable<CurveType> GetOffsetReadingTableCurvetypes()
