@@ -44,7 +44,7 @@ namespace DRANEREL.Application.Well.Service
         public double[] GetVSAndTVD(FormationPenetration formPen)
         {
             var curveRepository = DataAccess.Well.CurveDataRepositoryHelper.Get();
-            var curveTypes = new[] { CurveType.Easting, CurveType.Northing, CurveType.WB_TVD_Gamma, CurveType.TVD_SS };
+            var curveTypes = new[] { CurveType.WB_VS_Gamma, CurveType.WB_TVD_Gamma, CurveType.C_Inclination, CurveType.C_Azimuth };
             var curveIDs = _curveRepository.FindAllByPredicate(c => c.LateralID == formPen.LateralID && curveTypes.Contains(c.CurveType)).Select(c => c.CurveID);
             // Start and end are both the penetration's measured depth, so only data at exactly
             // that depth is read.
@@ -52,16 +52,16 @@ namespace DRANEREL.Application.Well.Service
             if (curData == null)
             {
                 // Returns four zeros when the curve data isn't an IQueryable. The order is always
-                // easting, northing, TVD, TVD subsea. A curve with no value at this depth also
-                // reads as 0.
+                // vertical section, TVD, inclination, azimuth, as its callers read it. A curve with
+                // no value at this depth also reads as 0.
                 return new double[4];
             }
             var data = curData.Select(cd => new { cd.Curve.CurveType, cd.Value }).ToList();
-            var easting = data.FirstOrDefault(cd => cd.CurveType == CurveType.Easting)?.Value ?? 0;
-            var northing = data.FirstOrDefault(cd => cd.CurveType == CurveType.Northing)?.Value ?? 0;
+            var vs = data.FirstOrDefault(cd => cd.CurveType == CurveType.WB_VS_Gamma)?.Value ?? 0;
             var tvd = data.FirstOrDefault(cd => cd.CurveType == CurveType.WB_TVD_Gamma)?.Value ?? 0;
-            var tvdss = data.FirstOrDefault(cd => cd.CurveType == CurveType.TVD_SS)?.Value ?? 0;
-            return new double[] { easting, northing, tvd, tvdss };
+            var inclination = data.FirstOrDefault(cd => cd.CurveType == CurveType.C_Inclination)?.Value ?? 0;
+            var azimuth = data.FirstOrDefault(cd => cd.CurveType == CurveType.C_Azimuth)?.Value ?? 0;
+            return new double[] { vs, tvd, inclination, azimuth };
         }
 
         public double? GetTargetTopDepthForOffset(Guid wellLateralID, Guid offsetLateralID)
