@@ -741,6 +741,9 @@ namespace LatNavNet
 
             foreach (var toolStripItem in menusForMove)
             {
+                // Taken out of the hidden menu first: Mono's ToolStrip keeps an added item's old
+                // parent otherwise, and draws and clicks nothing.
+                mnuSurvey.DropDownItems.Remove(toolStripItem);
                 Ctx_mnuSurvey.Items.Add(toolStripItem);
             }
 
