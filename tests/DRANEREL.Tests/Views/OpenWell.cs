@@ -62,6 +62,14 @@ namespace DRANEREL.Tests.Views
             _dialogs.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => act((T)f)));
         }
 
+        /// <summary>Clicks a form's button (found by its field name) as the user would once it is enabled.</summary>
+        public static void Click(Form form, string button)
+        {
+            var control = (Button)form.GetType().GetField(button, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            control.Enabled = true;
+            control.PerformClick();
+        }
+
         public static Lateral Create()
         {
             var well = new WellDatabase { WellID = Guid.NewGuid(), Name = "Views Test 1H", Operator = "Example Oil" };
