@@ -119,6 +119,9 @@ namespace LatNavNet
                     // parameters.
                     var query = "DELETE FROM SurveyData WHERE LateralID = {0} AND MeasureDepth >= {1}";
                     dranerelContext.Database.ExecuteSqlCommand(query, lID, dMD);
+                    // The memory manager's list follows, or the survey calculation writes the
+                    // deleted readings back.
+                    modMain.MemoryManager.RefreshSurveyData();
                     isGood = true;
                 }
             }

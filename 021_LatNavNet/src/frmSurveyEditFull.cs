@@ -276,6 +276,8 @@ namespace LatNavNet
 
         private void GetContent()
         {
+            // A save still running after a change would leave its rows out of this read.
+            modMain.MemoryManager.WaitForPersist();
             try
             {
                 // The station numbers, the list order and both previous-MD lookups all depend on

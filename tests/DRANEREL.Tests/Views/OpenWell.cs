@@ -45,9 +45,9 @@ namespace DRANEREL.Tests.Views
                     if (form.GetType().Name == "MessageBoxForm") continue;
                     var dialog = _dialogs.FirstOrDefault(d => d.Key.IsInstanceOfType(form));
                     if (dialog.Value == null) continue;
-                    // Taken off the list before it runs: its action may open message boxes.
+                    // Run after this tick, so that message boxes its action opens are answered too.
                     _dialogs.Remove(dialog);
-                    dialog.Value(form);
+                    form.BeginInvoke(dialog.Value, form);
                 }
             };
             _answer.Start();
@@ -62,10 +62,12 @@ namespace DRANEREL.Tests.Views
             _dialogs.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => act((T)f)));
         }
 
+        public static T Field<T>(Form form, string name) => (T)form.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
         /// <summary>Clicks a form's button (found by its field name) as the user would once it is enabled.</summary>
         public static void Click(Form form, string button)
         {
-            var control = (Button)form.GetType().GetField(button, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            var control = Field<Button>(form, button);
             control.Enabled = true;
             control.PerformClick();
         }

@@ -433,7 +433,9 @@ namespace LatNavNet.Custom.Classes {
     public void RefreshSurveyData(DbContextTransaction txn = null) {           
         var surveyDataRepsitory = new SurveyDataRepository {DbContextTransaction = txn};
 
-        _surveyData = surveyDataRepsitory.FindAllByPredicate(sd => sd.LateralID == _lateralID).OrderBy(sd => sd.MeasureDepth).ToList();                
+        // A reading deleted here but not yet persisted stays out of the reloaded list.
+        var deleted = _deleteObjects.Select(to => to.DataObject).OfType<SurveyDatum>().Select(sd => sd.SurveyDataID).ToList();
+        _surveyData = surveyDataRepsitory.FindAllByPredicate(sd => sd.LateralID == _lateralID).Where(sd => !deleted.Contains(sd.SurveyDataID)).OrderBy(sd => sd.MeasureDepth).ToList();                
     }
 
     public void RefreshCurveData(bool refreshCurves = true) {
