@@ -25,7 +25,7 @@ namespace DRANEREL.Tests.Views
         public readonly Lateral Lateral;
         public readonly List<string> Messages = new List<string>();
         public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
-        private readonly List<KeyValuePair<Type, Action<Form>>> _dialogs = new List<KeyValuePair<Type, Action<Form>>>();
+        private readonly List<KeyValuePair<Func<Form, bool>, Action<Form>>> _dialogs = new List<KeyValuePair<Func<Form, bool>, Action<Form>>>();
         private readonly Timer _answer = new Timer { Interval = 50 };
 
         public OpenWell()
@@ -43,7 +43,7 @@ namespace DRANEREL.Tests.Views
                         continue;
                     }
                     if (form.GetType().Name == "MessageBoxForm") continue;
-                    var dialog = _dialogs.FirstOrDefault(d => d.Key.IsInstanceOfType(form));
+                    var dialog = _dialogs.FirstOrDefault(d => d.Key(form));
                     if (dialog.Value == null) continue;
                     // Run after this tick, so that message boxes its action opens are answered too.
                     _dialogs.Remove(dialog);
@@ -59,8 +59,21 @@ namespace DRANEREL.Tests.Views
 
         public void OnDialog<T>(Action<T> act) where T : Form
         {
-            _dialogs.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => act((T)f)));
+            _dialogs.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f is T, f => act((T)f)));
         }
+
+        /// <summary>Answers the next file dialog with the given file.</summary>
+        public void OnFileDialog(string file)
+        {
+            _dialogs.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f.GetType().Name == "DialogForm", f =>
+            {
+                var controls = All(f).ToList();
+                controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+            }));
+        }
+
+        private static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         public static T Field<T>(Form form, string name) => (T)form.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
@@ -91,6 +104,7 @@ namespace DRANEREL.Tests.Views
             // Vertical to the kick-off at 7000, 10 degrees a hundred feet to horizontal, then flat.
             var lateral = NewLateral("Views Test 1H OH", target, 10, Enumerable.Range(0, 96).Select(i => i * 100.0).ToArray(), md => Math.Max(0, Math.Min(90, (md - 7000) * 0.1)), 7000, 9500, md => 60 + 50 * Math.Sin(md / 40));
             lateral.KickoffDepth = 7000;
+            lateral.Curves.Add(new Curve { CurveID = Guid.NewGuid(), CurveType = CurveType.USER_DEFINED, Name = "ROP", Unit = "ft/hr", Ordinal = 2, CurveData = lateral.Curves.Single().CurveData.Select(cd => new CurveDatum { CurveDataID = Guid.NewGuid(), Depth = cd.Depth, Value = cd.Depth / 100 }).ToList() });
             lateral.Faults = new[] { new Fault { FaultID = Guid.NewGuid(), Name = "Fault 1", MeasureDepth = 9000, ThrowValue = 5, Direction = 1 } };
             lateral.Well = new DRANEREL.Well.Entity.Well
             {
@@ -110,7 +124,7 @@ namespace DRANEREL.Tests.Views
             lateral.SurveyData = depths.Select(md => new SurveyDatum { SurveyDataID = Guid.NewGuid(), MeasureDepth = md, Inclination = inclination(md), Azimuth = 180 }).ToList();
             var curve = new Curve { CurveID = Guid.NewGuid(), CurveType = step == 2 ? CurveType.Gamma_Org : CurveType.WB_Gamma_Ray, Name = "GR", Unit = "API", Ordinal = 1 };
             curve.CurveData = Enumerable.Range(0, (int)((to - from) / step) + 1).Select(i => new CurveDatum { CurveDataID = Guid.NewGuid(), Depth = from + i * step, Value = gamma(from + i * step) }).ToList();
-            lateral.Curves = new[] { curve };
+            lateral.Curves = new List<Curve> { curve };
             return lateral;
         }
 

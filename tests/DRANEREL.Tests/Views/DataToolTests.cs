@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DRANEREL.Application.SeriesData;
+using DRANEREL.DataAccess.Base;
+using DRANEREL.Well.Entity;
+using LatNavNet;
+using Xunit;
+
+namespace DRANEREL.Tests.Views
+{
+    [Collection("Database")]
+    public class DataToolTests
+    {
+        private static double Value(double md, string column) => Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(md)[column]);
+
+        private static void Choose(Form form, string combo, string curve)
+        {
+            var box = OpenWell.Field<ComboBox>(form, combo);
+            box.SelectedItem = box.Items.OfType<Curve>().Single(c => c.Name == curve);
+        }
+
+        [Fact]
+        public void LoadUserData_FillsAUserDataCurveFromALoadedCurve()
+        {
+            using (new OpenWell())
+            {
+                var form = new frmUserCurves();
+                form.Show();
+                var user1 = OpenWell.Field<List<ComboBox>>(form, "_combos")[0];
+                user1.SelectedItem = user1.Items.OfType<Curve>().Single(c => c.Name == "ROP");
+                OpenWell.Click(form, "cmdOK");
+
+                Assert.Equal(80, Value(8000, "User_Data_1"));
+            }
+        }
+
+        [Fact]
+        public void SwitchCorrelation_MakesAnotherCurveTheGammaLogAndResetsTheAdjustedGamma()
+        {
+            using (var well = new OpenWell())
+            {
+                var form = new frmSwitchCorrelation();
+                form.Show();
+                Choose(form, "cboCurves", "ROP");
+                well.Answers.Enqueue(DialogResult.Yes);
+                OpenWell.Click(form, "cmdOK");
+
+                Assert.Equal(80, Value(8000, "WB_Gamma_Ray"));
+                Assert.Equal(80, Value(8000, "WB_Adj_Gamma_Ray"));
+            }
+        }
+
+        [Fact]
+        public void CalculatedCurves_RefuseAFormulaThatDoesNotParseAndEvaluateOneThatDoes()
+        {
+            using (var well = new OpenWell())
+            {
+                var form = new frmCalculatedCurves();
+                form.Show();
+                OpenWell.Field<TextBox>(form, "txtName").Text = "GR2";
+                OpenWell.Field<DataGridView>(form, "dgvVariables").Rows.Add("GR", modMain.MemoryManager.Curves.Single(c => c.CurveType == CurveType.WB_Gamma_Ray).CurveID);
+                foreach (var formula in new[] { "2*GR +", "2*GR" })
+                {
+                    OpenWell.Field<TextBox>(form, "txtExpression").Text = formula;
+                    OpenWell.Click(form, "cmdSave");
+                }
+
+                Assert.Equal(new[] { "The formula has a syntax error or uses a name that is not a variable." }, well.Messages);
+                Assert.Equal(2 * Value(8000, "WB_Gamma_Ray"), Value(8000, "UD_GR2"), 4);
+            }
+        }
+
+        [Fact]
+        public void SeriesData_ImportsAFileIntoASeriesDataFileWithItsColumnsAndBlob()
+        {
+            using (var well = new OpenWell())
+            {
+                var file = Path.Combine(well.Folder.Path, "temps.csv");
+                File.WriteAllText(file, "MD,Temp,Pressure\n8000,100,2000\n8100,110,2100\n8200,120,2200\n");
+                var form = new frmSeriesData();
+                form.Show();
+                well.OnDialog<frmAddSeriesData>(add =>
+                {
+                    OpenWell.Field<TextBox>(add, "txtFile").Text = file;
+                    OpenWell.Field<TextBox>(add, "txtName").Text = "Temperatures";
+                    OpenWell.Click(add, "btnParse");
+                    OpenWell.Field<DataGridView>(add, "dgvTable").SelectAll();
+                    well.Answers.Enqueue(DialogResult.Yes);
+                    OpenWell.Click(add, "cmdAdd");
+                });
+                OpenWell.Click(form, "cmdAdd");
+
+                var sdf = new DranerelRepository<SeriesDataFile>().FindAllByPredicate(s => s.LateralID == PublicDef.gLateralNumber).Single();
+                Assert.Equal("Temperatures, 3 Columns and 3 Rows, Indexed by Measure Depth", OpenWell.Field<ListBox>(form, "lstSeriesData").GetItemText(OpenWell.Field<ListBox>(form, "lstSeriesData").Items[0]));
+                var data = new SeriesDataBlobRepository(modMain.BlobStore, new DranerelRepository<SeriesDataColumn>()).GetAllData(sdf);
+                Assert.Equal(new object[] { "8100", "110", "2100" }, data.Rows[1].ItemArray);
+            }
+        }
+
+        [Fact]
+        public void PlanData_ImportsAPlanFileAsTheActivePlanAndCalculatesIt()
+        {
+            using (var well = new OpenWell())
+            {
+                var file = Path.Combine(well.Folder.Path, "plan.csv");
+                File.WriteAllText(file, "MD,Inc,Azi,TVD,NS,EW\n0,0,0,0,0,0\n7000,0,180,7000,0,0\n7900,90,180\n9500,90,180\n");
+                var form = new frmPlanData();
+                form.Show();
+                well.OnFileDialog(file);
+                OpenWell.Click(form, "cmdImport");
+
+                Assert.Equal(new[] { 7000d, 7900, 9500 }, modMain.MemoryManager.PlanData.Select(pd => pd.MeasureDepth));
+                Assert.Equal(7572.96, modMain.MemoryManager.PlanData.Last().TrueVerticalDepth.Value, 2);
+                Assert.Equal(3, OpenWell.Field<DataGridView>(form, "dgvPlanData").Rows.Count);
+                Assert.Empty(well.Messages);
+            }
+        }
+    }
+}
