@@ -40,5 +40,43 @@ namespace DRANEREL.Tests.Views
                 Assert.Equal(151, readings.Controls.OfType<System.Windows.Forms.DataGridView>().Single().Rows.Count);
             }
         }
+    
+
+        [Fact]
+        public void ManipulateOffsetData_ShiftsTheLogInDepthAndValueAndReZeroUndoesTheShift()
+        {
+            using (var well = new OpenWell())
+            {
+                var primary = modMain.MemoryManager.OffsetsManager.Primary.OffsetID;
+                var second = modMain.MemoryManager.OffsetsManager.GetAll().Single(o => !o.IsPrimary).OffsetID;
+                DataRow Reading(double md) => modMain.MemoryManager.OffsetsManager[second].DataTable.Rows.Find(md);
+                var tsp = Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(8000d)["WB_Variance_From_TSP_0"]);
+                var manip = new frmOffsetManipDyna();
+                manip.Show();
+                OpenWell.Field<System.Windows.Forms.TextBox>(manip, "txtDepthValue").Text = "5";
+                OpenWell.Click(manip, "btnApplyDepth");
+                OpenWell.Field<System.Windows.Forms.ComboBox>(manip, "cboOffsets").SelectedValue = second;
+                OpenWell.Field<System.Windows.Forms.TextBox>(manip, "txtGammaValue").Text = "10";
+                var tabs = OpenWell.Field<System.Windows.Forms.TabControl>(manip, "tabMethods");
+                tabs.SelectedIndex = 0;
+                OpenWell.Click(manip, "btnApplyTextValue");
+                tabs.SelectedIndex = 1;
+                OpenWell.Click(manip, "btnApplyDepth");
+                OpenWell.Click(manip, "cmdApply");
+
+                Assert.Equal(5, DbTools.GetVariance(primary, PublicDef.gLateralNumber));
+                Assert.Equal(tsp - 5, Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(8000d)["WB_Variance_From_TSP_0"]), 6);
+                Assert.Equal(Convert.ToDouble(Reading(7600)["Gamma_Org"]) + 10, Convert.ToDouble(Reading(7600)["Gamma_Plot"]), 6);
+                Assert.Equal(25, Convert.ToDouble(Reading(7600)["MD_Plot"]));
+
+                var view = new frmOffsetInfoView();
+                view.Show();
+                view.dtgOffsetInfo.Row = ((DataTable)view.dtgOffsetInfo.DataSource).Rows.IndexOf(((DataTable)view.dtgOffsetInfo.DataSource).Rows.Cast<DataRow>().Single(r => (Guid)r["OffsetID"] == second));
+                OpenWell.Click(view, "btnReZero");
+                Assert.Equal(Reading(7600)["Gamma_Org"], Reading(7600)["Gamma_Plot"]);
+                Assert.Equal(20, Convert.ToDouble(Reading(7600)["MD_Plot"]));
+                Assert.Contains("Offset Example Oil Brandt Federal has been re-zero'd", well.Messages);
+            }
+        }
     }
 }
