@@ -77,6 +77,10 @@ namespace DRANEREL.Tests.Views
 
         public static T Field<T>(Form form, string name) => (T)form.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
+        /// <summary>Runs the main window's handler of a ribbon button.</summary>
+        public static void Ribbon(string handler) =>
+            typeof(frmMain).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(modMain.FrmMainForm, new object[] { null, EventArgs.Empty });
+
         /// <summary>Clicks a form's button (found by its field name) as the user would once it is enabled.</summary>
         public static void Click(Form form, string button)
         {
@@ -140,6 +144,9 @@ namespace DRANEREL.Tests.Views
             var state = new clsDataState();
             CalcEngine.CalculateDipSegment(state.MinimumMD, state.MaximumMD, 0);
             modMain.MemoryManager.Persist(null, false);
+            // The save's completion is posted to this thread; until it runs the next save is skipped.
+            while (modMain.MemoryManager.IsInPersist())
+                System.Windows.Forms.Application.DoEvents();
         }
 
         public void Dispose()
