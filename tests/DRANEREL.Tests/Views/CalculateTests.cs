@@ -53,5 +53,25 @@ namespace DRANEREL.Tests.Views
                 Assert.Equal("Centerline: 7590.00 KB TVD at 0 VS, 90.50 inc", OpenWell.Field<Label>(plot, "lblResult").Text);
             }
         }
+    
+
+        [Fact]
+        public void DipTest_WritesItsComparisonFilesToTheFolderItNames()
+        {
+            using (new OpenWell())
+            {
+                // Under Mono with MONO_IOMAP=all the code's d:\projects\dip_compare is the folder
+                // d:/projects/dip_compare below the working folder.
+                var folder = System.IO.Directory.CreateDirectory("d:/projects/dip_compare");
+                var baseName = System.IO.Path.Combine(folder.FullName, modMain.MemoryManager.Well.QualifiedName.Replace(".", "_") + "_csv");
+                OpenWell.Ribbon("btnDipTest_Click");
+
+                var dips = System.IO.File.ReadAllLines(baseName + "_dips.csv");
+                Assert.Equal(new[] { "Dip, BeginDepth, EndDepth", "0, 7010, 9500" }, dips);
+                Assert.Equal(252, System.IO.File.ReadAllLines(baseName + "_result.csv").Length);
+                Assert.True(System.IO.File.Exists(baseName + "_faults.csv") && System.IO.File.Exists(baseName + "_vars.csv"));
+                System.IO.Directory.Delete("d:", true);
+            }
+        }
     }
 }
