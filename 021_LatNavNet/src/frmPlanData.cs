@@ -199,7 +199,7 @@ namespace LatNavNet
             cmdImport.Click += cmdImport_Click;
             cmdClose = new Button { Text = "&Close", Size = new Size(75, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(553, 6) };
             cmdClose.Click += cmdClose_Click;
-            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 35 };
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 35, Width = 634 }; // the form's width, so the right-anchored buttons stay in place
             buttons.Controls.AddRange(new Control[] { cmdImport, cmdClose });
 
             Controls.Add(dgvPlanData);

@@ -68,7 +68,7 @@ namespace LatNavNet
             cmdView.Click += cmdView_Click;
             cmdClose = new Button { Text = "&Close", Size = new Size(75, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(335, 6) };
             cmdClose.Click += cmdClose_Click;
-            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 35 };
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 35, Width = 416 }; // the form's width, so the right-anchored buttons stay in place
             buttons.Controls.AddRange(new Control[] { cmdAdd, cmdView, cmdClose });
 
             Controls.Add(lstSeriesData);

@@ -146,7 +146,7 @@ namespace LatNavNet
             cmdOK.Click += cmdOK_Click;
             cmdCancel = new Button { Text = "&Cancel", Size = new Size(75, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(289, 6) };
             cmdCancel.Click += cmdCancel_Click;
-            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 35 };
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 35, Width = 370 }; // the form's width, so the right-anchored buttons stay in place
             buttons.Controls.AddRange(new Control[] { cmdOK, cmdCancel });
 
             Controls.Add(_table);
