@@ -62,7 +62,7 @@ namespace DRANEREL.Tests.Views
                 var form = new frmCalculatedCurves();
                 form.Show();
                 OpenWell.Field<TextBox>(form, "txtName").Text = "GR2";
-                OpenWell.Field<DataGridView>(form, "dgvVariables").Rows.Add("GR", modMain.MemoryManager.Curves.Single(c => c.CurveType == CurveType.WB_Gamma_Ray).CurveID);
+                OpenWell.Field<DataGridView>(form, "dgvVariables").Rows.Add("GR", "GR - ");
                 foreach (var formula in new[] { "2*GR +", "2*GR" })
                 {
                     OpenWell.Field<TextBox>(form, "txtExpression").Text = formula;
