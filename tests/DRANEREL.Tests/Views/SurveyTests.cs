@@ -69,6 +69,12 @@ namespace DRANEREL.Tests.Views
                 edit.mnuSurveyDelteRange.PerformClick();
                 Assert.Equal(8900, Depths().Max());
                 Assert.Equal("8900.00", edit.lvwSurvey.Items.Cast<ListViewItem>().Last().SubItems[1].Text);
+
+                // An edit is not checked for a repeated MD; the survey calculation refuses it.
+                Select(8900);
+                Enter("8800", "90");
+                edit.mnuEdit.PerformClick();
+                Assert.Contains("Invalid data in survey data\nTwo readings have same MD value\nUse Edit Survey to correct these values.", well.Messages);
             }
         }
     }
