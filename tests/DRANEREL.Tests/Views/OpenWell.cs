@@ -14,8 +14,9 @@ using LatNavNet.Custom.Classes;
 namespace DRANEREL.Tests.Views
 {
     /// <summary>
-    /// A well file with the rows a checked-out lateral has (well, primary offset with its tops and
-    /// gamma, the lateral's surveys and gamma), opened as frmLateralSelect opens it: the memory
+    /// A well file with the rows a checked-out lateral has (well, a primary and a second offset with
+    /// their tops and gamma, the lateral's surveys, gamma, a loaded user curve and a fault), opened
+    /// as frmLateralSelect opens it: the memory
     /// manager loaded, the data recalculated and one flat dip set over the lateral. Message boxes
     /// and awaited dialogs are answered by a timer.
     /// </summary>
@@ -153,6 +154,7 @@ namespace DRANEREL.Tests.Views
         {
             _answer.Dispose();
             modMain.MemoryManager.WaitForPersist();
+            System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Dispose());
             modMain.FrmMainForm.Dispose();
             Folder.Dispose();
         }
