@@ -276,6 +276,8 @@ namespace LatNavNet
 
         private void GetContent()
         {
+            // A save still running after a change would leave its rows out of this read.
+            modMain.MemoryManager.WaitForPersist();
             try
             {
                 // The station numbers, the list order and both previous-MD lookups all depend on
@@ -741,6 +743,9 @@ namespace LatNavNet
 
             foreach (var toolStripItem in menusForMove)
             {
+                // Taken out of the hidden menu first: Mono's ToolStrip keeps an added item's old
+                // parent otherwise, and draws and clicks nothing.
+                mnuSurvey.DropDownItems.Remove(toolStripItem);
                 Ctx_mnuSurvey.Items.Add(toolStripItem);
             }
 
