@@ -14,7 +14,9 @@
 -- Types follow the WellDB changes: guid, bit, smallint, int, float (double), real (Single),
 -- datetime, varchar/text COLLATE NOCASE. Foreign keys follow the model's relationships, with
 -- ON DELETE CASCADE where EF cascades (required relationships); TrackDefinitions.YAxisID
--- refers to YAxis, the table its values come from.
+-- refers to YAxis, the table its values come from. Not Wells.CompanyID, Laterals.UserID and
+-- Laterals.KickoffSurveyID: the client keeps no companies or users, and well checkout stores the
+-- lateral before its surveys.
 
 BEGIN TRANSACTION;
 
@@ -177,7 +179,6 @@ CREATE TABLE `Wells` (
 	`UpdateDate`	datetime NOT NULL DEFAULT (CURRENT_TIMESTAMP),
 	`Deleted`	bit NOT NULL DEFAULT 0,
 	PRIMARY KEY(`WellID`),
-	FOREIGN KEY(`CompanyID`) REFERENCES `Companies`(`CompanyID`) ON DELETE CASCADE,
 	FOREIGN KEY(`DirectionalDrillerContactID`) REFERENCES `DirectionalDrillerContacts`(`DirectionalDrillerContactID`) ON DELETE CASCADE,
 	FOREIGN KEY(`OperatorContactID`) REFERENCES `OperatorContacts`(`OperatorContactID`) ON DELETE CASCADE,
 	FOREIGN KEY(`WellLocationID`) REFERENCES `WellLocations`(`WellLocationID`) ON DELETE CASCADE
@@ -276,9 +277,7 @@ CREATE TABLE `Laterals` (
 	PRIMARY KEY(`LateralID`),
 	FOREIGN KEY(`OffsetID`) REFERENCES `Offsets`(`OffsetID`),
 	FOREIGN KEY(`WellID`) REFERENCES `Wells`(`WellID`),
-	FOREIGN KEY(`KickoffSurveyID`) REFERENCES `SurveyData`(`SurveyDataID`),
-	FOREIGN KEY(`StratigraphicDatumID`) REFERENCES `Formations`(`FormationID`),
-	FOREIGN KEY(`UserID`) REFERENCES `Users`(`UserID`)
+	FOREIGN KEY(`StratigraphicDatumID`) REFERENCES `Formations`(`FormationID`)
 );
 
 CREATE TABLE `LateralNotes` (

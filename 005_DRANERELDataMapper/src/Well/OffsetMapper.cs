@@ -22,11 +22,12 @@ namespace DRANEREL.DataMapper.Well
 
             #region Model To Entity
 
-            // The location, laterals and well offsets are skipped, so only the offset's own fields come
-            // from the model.
+            // Laterals and well offsets are skipped; the location comes with the offset (checkout
+            // saves it as its own row).
             Mapper
                 .CreateMap<DRANEREL.Rest.Model.Well.Offset, DRANEREL.Well.Entity.Offset>()
-                .IgnoreNavigationAttributes()
+                .ForMember(o => o.Laterals, opt => opt.Ignore())
+                .ForMember(o => o.WellOffsets, opt => opt.Ignore())
                 .IgnoreNotMappedAttributes();
 
             #endregion
