@@ -367,7 +367,8 @@ namespace LatNavNet.Custom.Classes {
     public void InitDataObjects() {
       var lateralRepository = new DranerelRepository<Lateral>();
 
-      using (var session = lateralRepository.CreateEntitySession(false)) {
+      // Without proxies: nothing lazy loads from these objects once the session is gone.
+      using (var session = lateralRepository.CreateEntitySession(false, false)) {
         // Clearing first means nothing from an earlier load survives if this query throws.
         SetInitMembersToNull();
 
