@@ -39,7 +39,7 @@ namespace DRANEREL.Tests.Wells
             while (!(_server.StandardOutput.ReadLine() ?? "listening").Contains("listening")) { }
             _server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
 
-            if (!_mapped) { AutoMapperConfiguration.Configure(); log4net.Config.BasicConfigurator.Configure(); }
+            if (!_mapped) AutoMapperConfiguration.Configure();
             _mapped = true;
             RestClientService.WDMSUrl = $"http://127.0.0.1:{port}/";
             PublicDef.ClientLicense = new ClientLicense();
@@ -53,21 +53,24 @@ namespace DRANEREL.Tests.Wells
         /// <summary>Checks the seed well out as frmAssignedWells and frmLateralSelect do for a new well.</summary>
         public void CheckOut()
         {
-            var guard = new System.Windows.Forms.Timer { Interval = 120000, Enabled = true };
-            guard.Tick += (s, e) => { foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList()) if (f.Modal) f.Close(); };
             PublicDef.gWellID = WellID;
             new WellRepository().AttachDatabase(new WellDatabase { WellID = WellID, Name = "Hartwell Federal", Number = "14-22H" }, true);
-            using (var well = new frmWellCheckout(WellID))
-            {
-                well.ShowDialog();
-                if (well.HasError) throw new InvalidOperationException("Well checkout failed.");
-            }
-            using (var lateral = new frmLateralCheckout(new[] { LateralID }))
-            {
-                lateral.ShowDialog();
-                if (lateral.IsError) throw new InvalidOperationException("Lateral checkout failed.");
-            }
+            if (Run(new frmWellCheckout(WellID)).HasError || Run(new frmLateralCheckout(new[] { LateralID })).IsError)
+                throw new InvalidOperationException("Checkout failed.");
             PublicDef.gLateralNumber = LateralID;
+        }
+
+        /// <summary>
+        /// Shows a progress form of the program as a dialog and closes it once its work is done (its
+        /// OK button is enabled then; the forms that succeed close themselves).
+        /// </summary>
+        public static T Run<T>(T form) where T : System.Windows.Forms.Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+            timer.Tick += (s, e) => { if (form.Controls.Find("btnOK", true).Single().Enabled) form.Close(); };
+            form.ShowDialog();
+            timer.Dispose();
+            return form;
         }
 
         /// <summary>A document of the stand-in's store.</summary>
