@@ -147,6 +147,7 @@ namespace WdmsServer
             if (c.Is("GET", "users/current/assignedwells")) return Reply.Ok(_store.ReadList(AssignedWellsPath(userID)));
             if (c.Is("GET", "serverInfo")) return Document("serverinfo.json");
             if (c.Is("GET", "clientcommands")) return ClientCommands(c.Request.QueryString["wellIDs"]);
+            if (c.Is("PUT", "clientcommands")) return Upsert("clientcommands.json", HttpBody.ReadJson(c.Body), "ClientCommandID");
             if (c.Is("POST", "logentries")) return Append("logentries.json", HttpBody.ReadJson(c.Body));
 
             if (c.Is("GET", "wells/{}/assignedwell")) return GetAssignedWell(userID, c.Ids[0]);
@@ -652,7 +653,28 @@ namespace WdmsServer
             var lateralID = c.Ids[0];
             var kept = KeepFile(lateralID, "uploads", part);
             var result = DataUploadReader.Read(_store, lateralID, part.FileName, kept);
+            if ((int)result["Count"] > 0)
+                FlagAssignedWells(lateralID, (string)result["FileType"] == "CurveData" ? 4 : 2);
             return new Reply { Json = result, Note = $"upload {part.FileName} kept as {kept}" };
+        }
+
+        /// <summary>
+        /// Sets a WellDataStatusFlag bit (NewSurveyData 2, NewCorrelationData 4) on every user's
+        /// assignment of the lateral's well, as the server does when a file brings new data.
+        /// </summary>
+        private void FlagAssignedWells(Guid lateralID, int flag)
+        {
+            var wellID = JsonStore.IdOf(_store.Read(LateralPath(lateralID, "lateral")) as JObject ?? new JObject(), "WellID");
+            foreach (var user in _store.Folders("users"))
+            {
+                var path = $"users/{user}/assignedwells.json";
+                var list = _store.ReadList(path);
+                var assigned = wellID.HasValue ? FindAssignedWell(list, wellID.Value) : null;
+                if (assigned == null)
+                    continue;
+                assigned["DataStatusFlags"] = ((int?)assigned["DataStatusFlags"] ?? 0) | flag;
+                _store.Write(path, list);
+            }
         }
 
         private Reply PostDocument(Call c)
