@@ -30,10 +30,12 @@ namespace DRANEREL.Tests.Interpretation
 
         private static string SeedFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WdmsServer/seed");
 
-        private static List<T> Seed<T>(string path)
+        private static List<T> Seed<T>(string path, bool fields = false)
         {
             var text = File.ReadAllText(Path.Combine(SeedFolder, path)).Trim();
-            return text.StartsWith("[") ? JsonConvert.DeserializeObject<List<T>>(text) : new List<T> { JsonConvert.DeserializeObject<T>(text) };
+            // The contacts are in the shape Web API's formatter gives a [Serializable] type: by its fields.
+            var settings = new JsonSerializerSettings { ContractResolver = new Newtonsoft.Json.Serialization.DefaultContractResolver { IgnoreSerializableAttribute = !fields } };
+            return text.StartsWith("[") ? JsonConvert.DeserializeObject<List<T>>(text, settings) : new List<T> { JsonConvert.DeserializeObject<T>(text, settings) };
         }
 
         private static void Save<T>(IEnumerable<T> rows, Func<T, Guid> key) where T : class, DRANEREL.Infrastructure.Entity.IEntityState
@@ -47,8 +49,8 @@ namespace DRANEREL.Tests.Interpretation
             var well = Seed<DRANEREL.Well.Entity.Well>($"wells/{WellID}/well.json").Single();
             new WellRepository().AttachDatabase(new WellDatabase { WellID = WellID, Name = well.Name, Number = well.Number, Operator = "Prairie Basin Energy", Version = well.Version }, true);
 
-            var oc = Seed<OperatorContact>($"wells/{WellID}/operatorcontacts.json").Single();
-            var ddc = Seed<DirectionalDrillerContact>($"wells/{WellID}/directionaldrillercontacts.json").Single();
+            var oc = Seed<OperatorContact>($"wells/{WellID}/operatorcontacts.json", true).Single();
+            var ddc = Seed<DirectionalDrillerContact>($"wells/{WellID}/directionaldrillercontacts.json", true).Single();
             // The seed's company and user are the server's: the company is written, the user left out.
             Save(new[] { new Company { CompanyID = well.CompanyID, Name = "Example Corp" } }, c => c.CompanyID);
             Save(new[] { oc.Contact, ddc.Contact }, c => c.ContactID);
