@@ -269,7 +269,7 @@ namespace LatNavNet
                     }
 
                     var dipValue = modMain.MemoryManager
-                        .GetCurveDataRowFromCache(dipLastMd, CurveType.Dip).Value;
+                        .GetCurveDataRowFromCache(dipLastMd, CurveType.Dip)?.Value;
                     var dip = dipValue ?? 0.0;
 
                     // A hole value at the start depth is treated as zero dip.

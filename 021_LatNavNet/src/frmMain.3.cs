@@ -46,8 +46,9 @@ namespace LatNavNet
             {
                 using (var loader = new RestData(PublicDef.BasicAuthToken))
                 {
-                    // The token is URL-encoded because it is sent as a query-string value.
-                    var token = HttpUtility.UrlEncode(await loader.GetAsync<string>("api/v1/users/{0}/securitytoken", PublicDef.gUserID));
+                    // The token is URL-encoded because it is sent as a query-string value. (WebUtility:
+                    // under Mono, System.Web's HttpUtility swaps the configuration system out.)
+                    var token = System.Net.WebUtility.UrlEncode(await loader.GetAsync<string>("api/v1/users/{0}/securitytoken", PublicDef.gUserID));
                     return $"{wdmsUrl}/home/login?tokenString={token}";
                 }
             }

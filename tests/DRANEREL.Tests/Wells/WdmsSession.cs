@@ -4,7 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using DRANEREL.Application.Client.Db;
 using DRANEREL.Application.Rest;
 using DRANEREL.Application.Well;
@@ -45,6 +47,7 @@ namespace DRANEREL.Tests.Wells
             PublicDef.ClientLicense = new ClientLicense();
             modMain.BlobStore = new DRANEREL.Infrastructure.FileStore.FileStore(Path.Combine(DataPath, "client-blobs"));
             modMain.FrmMainForm = new frmMain();
+            PublicDef.goLastDip = new LastDip();
             if (Task.Run(() => MainSupport.CheckUserPasswordAsync("jordan.reyes@example.com", "GeoSteer2024")).Result == null)
                 throw new InvalidOperationException("The stand-in refused the login.");
             PublicDef.IsOnline = true;
@@ -64,25 +67,66 @@ namespace DRANEREL.Tests.Wells
         /// Shows a progress form of the program as a dialog and closes it once its work is done (its
         /// OK button is enabled then; the forms that succeed close themselves).
         /// </summary>
-        public static T Run<T>(T form) where T : System.Windows.Forms.Form
+        public static T Run<T>(T form) where T : Form
         {
-            var timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+            var timer = new Timer { Interval = 200, Enabled = true };
             timer.Tick += (s, e) => { if (form.Controls.Find("btnOK", true).Single().Enabled) form.Close(); };
             form.ShowDialog();
             timer.Dispose();
             return form;
         }
 
+        /// <summary>
+        /// Runs one of the program's own (non-public) methods or handlers; an async one is waited
+        /// for with the messages pumped, as the program's message loop would.
+        /// </summary>
+        public static object Call(object target, string method, params object[] args)
+        {
+            var type = target as Type ?? target.GetType();
+            var result = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(target is Type ? null : target, args);
+            var task = result as Task;
+            if (task == null) return result;
+            PumpUntil(() => task.IsCompleted);
+            task.Wait();
+            return task.GetType().GetProperty("Result")?.GetValue(task);
+        }
+
+        /// <summary>Pumps messages until the condition holds (at most a minute).</summary>
+        public static void PumpUntil(Func<bool> done)
+        {
+            for (var watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 60; System.Threading.Thread.Sleep(20))
+                System.Windows.Forms.Application.DoEvents();
+        }
+
+        /// <summary>Answers every message box the program shows from now on with the result given; dispose to stop.</summary>
+        public static IDisposable Answer(DialogResult result)
+        {
+            var timer = new Timer { Interval = 100, Enabled = true };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    box.DialogResult = result;
+            };
+            return timer;
+        }
+
         /// <summary>A document of the stand-in's store.</summary>
         public JToken Stored(string relativePath) => JToken.Parse(File.ReadAllText(Path.Combine(DataPath, relativePath)));
 
+        /// <summary>Changes a document of the stand-in's store, as the server's own side would.</summary>
+        public void Store(string relativePath, Action<JToken> change)
+        {
+            var document = Stored(relativePath);
+            change(document);
+            File.WriteAllText(Path.Combine(DataPath, relativePath), document.ToString());
+        }
+
         public void Dispose()
         {
+            modMain.FrmMainForm.CloseWellUi();
             modMain.FrmMainForm.Dispose();
             modMain.FrmMainForm = null;
-            modMain.MemoryManager = null;
-            PublicDef.gWellID = PublicDef.gLateralNumber = Guid.Empty;
-            PublicDef.DataState = null;
             _server.Kill();
             _server.WaitForExit();
             Directory.Delete(DataPath, true);

@@ -1,4 +1,11 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1TrueDBGrid;
+using DRANEREL.Application.Rest;
+using DRANEREL.Licensing.DataAccess;
+using DRANEREL.Licensing.Entity;
 using DRANEREL.Application.Client.Db;
 using DRANEREL.Application.Transfer.Service;
 using DRANEREL.DataAccess.Base;
@@ -61,6 +68,141 @@ namespace DRANEREL.Tests.Wells
 
                 Assert.Equal(32, (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"]);
                 Assert.Empty(new WellRepository().GetWellDatabases());
+            }
+        }
+    
+        [Fact]
+        public void AssignedWells_ListsTheServersWellWithItsLocalCopy_AndDeleteRemovesItHereAndMarksItOnTheServer()
+        {
+            using (new DataFolder())
+            using (var wdms = new WdmsSession())
+            {
+                wdms.CheckOut();
+                var form = new frmAssignedWells();
+                form.Show();
+                var grid = (C1TrueDBGrid)form.Controls.Find("dtgAssignedWells", true).Single();
+                WdmsSession.PumpUntil(() => grid.DataSource != null);
+
+                Assert.Equal("CheckedOut", grid[0, "Status"]);
+                Assert.Equal("Yes", grid[0, "On Local Client"]);
+                using (WdmsSession.Answer(DialogResult.OK))
+                    WdmsSession.Call(form, "DeleteWellASync", 0);
+
+                Assert.Empty(new WellRepository().GetWellDatabases());
+                Assert.Equal(512, (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"]);
+                Assert.Equal("No", grid[0, "On Local Client"]);
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void CheckForNewData_RunsTheServersCommandsAndDownloadsTheFlaggedSurveys()
+        {
+            using (new DataFolder())
+            using (var wdms = new WdmsSession())
+            {
+                wdms.CheckOut();
+                (modMain.MemoryManager = new LatNavNet.Custom.Classes.MemoryManager()).Initialize(WdmsSession.LateralID);
+                var fault = new DranerelFactory<Fault>().Create();
+                fault.LateralID = WdmsSession.LateralID;
+                fault.MeasureDepth = 9100;
+                new DranerelRepository<Fault>().Save(fault);
+                wdms.Store("clientcommands.json", list => ((JArray)list).Add(new JObject { ["ClientCommandID"] = Guid.NewGuid(), ["WellID"] = WdmsSession.WellID, ["CommandType"] = 9, ["Parameters"] = WdmsSession.WellID + ",9000", ["IsProcessed"] = false }));
+                wdms.Store(LateralFolder + "surveydatum.json", list =>
+                {
+                    var survey = (JObject)list.Last.DeepClone();
+                    survey["SurveyDataID"] = Guid.NewGuid();
+                    survey["MeasureDepth"] = 10050.0;
+                    ((JArray)list).Add(survey);
+                });
+                wdms.Store(AssignedWells, list => list[0]["DataStatusFlags"] = 2);
+
+                using (WdmsSession.Answer(DialogResult.OK))
+                {
+                    WdmsSession.Call(modMain.FrmMainForm, "btnCheckForNewData_Click", null, EventArgs.Empty);
+                    WdmsSession.PumpUntil(() => (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"] == 0 && !System.Windows.Forms.Application.OpenForms.OfType<frmLateralSelect>().Any());
+                }
+
+                Assert.True((bool)wdms.Stored("clientcommands.json")[0]["IsProcessed"]);
+                Assert.Null(new DranerelRepository<Fault>().FindById(fault.FaultID));
+                Assert.Equal(10050, new DranerelRepository<SurveyDatum>().FindAllByPredicate(sd => sd.LateralID == WdmsSession.LateralID).Max(sd => sd.MeasureDepth));
+            }
+        }
+
+        [Fact]
+        public void ImportOnline_UploadsTheFileAndDownloadsTheGammaItBrings()
+        {
+            using (var folder = new DataFolder())
+            using (var wdms = new WdmsSession())
+            {
+                wdms.CheckOut();
+                (modMain.MemoryManager = new LatNavNet.Custom.Classes.MemoryManager()).Initialize(WdmsSession.LateralID);
+                var las = Path.Combine(folder.Path, "gamma.las");
+                File.WriteAllText(las, "~Version Information\n VERS.  2.0 : CWLS LOG ASCII STANDARD\n WRAP.  NO  : One line per depth step\n" +
+                    "~Well Information\n STRT.FT  10010.0 : START DEPTH\n STOP.FT  10020.0 : STOP DEPTH\n STEP.FT  10.0 : STEP\n NULL.  -999.25 : NULL VALUE\n" +
+                    "~Curve Information\n DEPT.FT  : Measured depth\n GR  .API  : Gamma ray\n~A\n10010.0 70.5\n10020.0 71.25\n");
+                var gamma = new Guid("aa93d5aa-f541-4b5c-8570-d4dae3d475d2");
+
+                using (WdmsSession.Answer(DialogResult.OK))
+                {
+                    WdmsSession.Call(modMain.FrmMainForm, "UploadFiles", null, EventArgs.Empty, new[] { las });
+                    WdmsSession.PumpUntil(() => (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"] == 0 && !System.Windows.Forms.Application.OpenForms.OfType<frmLateralSelect>().Any());
+                }
+
+                Assert.Single(Directory.GetFiles(Path.Combine(wdms.DataPath, LateralFolder, "uploads")));
+                Assert.Equal(71.25, new DranerelRepository<CurveDatum>().FindByPredicate(d => d.CurveID == gamma && d.Depth == 10020).Value);
+            }
+        }
+
+        [Fact]
+        public void OpenWdms_LogsInWithASecurityTokenTheServerGave()
+        {
+            using (new DataFolder())
+            using (var wdms = new WdmsSession())
+            {
+                var url = (string)WdmsSession.Call(typeof(frmMain), "GetLoginUrlAsync");
+
+                Assert.Equal(RestClientService.WDMSUrl + "/home/login?tokenString=" + System.Net.WebUtility.UrlEncode((string)wdms.Stored("tokens.json")[0]["Token"]), url);
+            }
+        }
+
+        [Fact]
+        public void CheckoutLicence_IsRefusedByTheServerAndNothingIsCheckedOut()
+        {
+            using (new DataFolder())
+            using (new WdmsSession())
+            using (var form = new frmCheckoutLicense())
+            {
+                form.Show();
+                var checkOut = form.Controls.OfType<Button>().First();
+                using (WdmsSession.Answer(DialogResult.OK))
+                {
+                    WdmsSession.Call(form, "cmdOK_Click", checkOut, EventArgs.Empty);
+                    WdmsSession.PumpUntil(() => checkOut.Enabled);
+                }
+
+                Assert.False(PublicDef.ClientLicense.IsCheckedOut);
+                Assert.True(form.Visible);
+                Assert.Null(new LicensingRepository<ClientLicense>().FindByPredicate(cl => cl.IsCheckedOut));
+            }
+        }
+
+        [Fact]
+        public void Exit_WithAnAssignedWellOpenOnline_AsksToSaveAndRemovesTheLocalLicence()
+        {
+            using (new DataFolder())
+            using (new WdmsSession())
+            {
+                var license = new LicensingFactory<ClientLicense>().Create();
+                license.UserID = PublicDef.gUserID;
+                new LicensingRepository<ClientLicense>().Save(license);
+                PublicDef.ClientLicense = license;
+                PublicDef.gWellID = WdmsSession.WellID;
+
+                using (WdmsSession.Answer(DialogResult.No))
+                    WdmsSession.Call(modMain.FrmMainForm, "FrmMainExit", new object[] { null });
+
+                Assert.Null(new LicensingRepository<ClientLicense>().FindById(license.ClientLicenseID));
             }
         }
     }
