@@ -874,7 +874,7 @@ namespace LatNavNet
                 DataState = dataState,
                 DataStateC = DataState
             };
-            modMain.FrmMainForm.ShowForm(f);
+            modMain.FrmMainForm.ShowForm(f, true);
 
             //remove well data from local database
             if (f.WasSaved)

@@ -99,14 +99,20 @@ namespace DRANEREL.Tests.Wells
                 System.Windows.Forms.Application.DoEvents();
         }
 
-        /// <summary>Answers every message box the program shows from now on with the result given; dispose to stop.</summary>
+        /// <summary>
+        /// Answers every message box the program shows from now on with the result given, and
+        /// closes its progress forms once they are done; dispose to stop.
+        /// </summary>
         public static IDisposable Answer(DialogResult result)
         {
             var timer = new Timer { Interval = 100, Enabled = true };
             timer.Tick += (s, e) =>
             {
-                foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    box.DialogResult = result;
+                foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
+                    if (form.GetType().Name == "MessageBoxForm")
+                        form.DialogResult = result;
+                    else if (form.Controls.Find("btnOK", true).FirstOrDefault()?.Enabled == true)
+                        form.Close();
             };
             return timer;
         }

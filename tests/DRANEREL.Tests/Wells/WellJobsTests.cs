@@ -63,8 +63,11 @@ namespace DRANEREL.Tests.Wells
                 Assert.Single(wdms.Stored(LateralFolder + "footagelogs.json"));
                 Assert.NotEqual(JTokenType.Null, wdms.Stored(AssignedWells)[0]["LastSyncUp"].Type);
 
-                Assert.True(WdmsSession.Run(new frmWellCheckin(WdmsSession.WellID) { IsCheckin = true, DataState = PublicDef.DataState, DataStateC = new clsDataState() }).WasSaved);
-                DbTools.PurgeWellFromDBAsync(WdmsSession.WellID, WdmsSession.LateralID).Wait();
+                using (WdmsSession.Answer(DialogResult.Yes))
+                {
+                    WdmsSession.Call(modMain.FrmMainForm, "archiveWellToServerToolStripMenuItem_Click", null, EventArgs.Empty);
+                    WdmsSession.PumpUntil(() => !new WellRepository().GetWellDatabases().Any());
+                }
 
                 Assert.Equal(32, (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"]);
                 Assert.Empty(new WellRepository().GetWellDatabases());
