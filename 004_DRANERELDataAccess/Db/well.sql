@@ -1100,6 +1100,49 @@ CREATE TABLE `Notifications` (
 	PRIMARY KEY(`NotificationID`)
 );
 
+-- Charting reference rows that ship with the program: the axes, track definitions and graph
+-- definitions that ReportCreator, ReportEditService and the report wizard choose from. The ids the
+-- code compares against (XAxis, YAxis, TrackDefinition, GraphDefinition) are theirs; the
+-- plain curve definitions have ids of their own. Curve types are CurveType values
+-- (2 DEPTH, 78 WB_VS_Gamma, 79 WB_TVD_Gamma, 80 WB_Gamma_Ray, 81 WB_Adj_Gamma_Ray, 82 Dip,
+-- 84 WB_Dip_TSP, 91 Up_Log, 92 Down_Log); colours are ColorEnum values, line styles LineStyle values.
+INSERT INTO `XAxis` (`XAxisID`, `Name`) VALUES
+	('b31fd646-e572-4515-80e9-1e65c9981cd6', 'Measured Depth (MD)'),
+	('3900cc34-7fc9-418c-95f5-b086e5a2397e', 'True Stratigraphic Position (TSP)'),
+	('62ecf086-82aa-452e-a99c-e940bef271d1', 'Vertical Section (VS)');
+
+INSERT INTO `YAxis` (`YAxisID`, `Name`) VALUES
+	('4b7902c1-d1ef-444c-bee2-cdc07052906c', 'Measured Depth (MD)'),
+	('95d60989-7766-4cd1-99f8-a738ae5c5e0b', 'True Vertical Depth (TVD)'),
+	('85f24491-dc24-48f2-844f-ffc8048f2441', 'Dip'),
+	('5e850799-e1c9-451c-a43c-c9094989370d', 'Gamma');
+
+INSERT INTO `TrackDefinitions` (`TrackDefinitionID`, `TrackTitle`, `XAxisID`, `YAxisID`, `RequiredFlag`) VALUES
+	('12dda6f1-633d-4b64-9797-8b8b32f47b75', 'Gamma Track', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 0),
+	('19f7da4e-e8ac-4ec1-8830-ac237210277a', 'Gamma Track', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '5e850799-e1c9-451c-a43c-c9094989370d', 0),
+	('64b9fc83-2ac8-49e0-a682-f74df80a981b', 'Gamma Track', '62ecf086-82aa-452e-a99c-e940bef271d1', '5e850799-e1c9-451c-a43c-c9094989370d', 0),
+	('9d47723b-080d-46c2-94d9-743a30cf88d0', 'Wellbore Formation Track', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', 0),
+	('329413ff-1f15-4363-ab83-ff991cc96f58', 'Wellbore Formation Track', '62ecf086-82aa-452e-a99c-e940bef271d1', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', 0),
+	('f597d331-75c8-4f7f-afc0-672a203c0a63', 'Dip Track', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '85f24491-dc24-48f2-844f-ffc8048f2441', 0),
+	('3b540bd7-108b-4683-a470-ecaff1e91507', 'Dip Track', '62ecf086-82aa-452e-a99c-e940bef271d1', '85f24491-dc24-48f2-844f-ffc8048f2441', 0);
+
+INSERT INTO `GraphDefinitions` (`GraphDefinitionID`, `Title`, `XAxisID`, `YAxisID`, `XPlotCurveTypeID`, `YPlotCurveTypeID`, `MultipleFlag`, `Required`, `InitialCurveColor`, `InitialCurveLineStyle`, `InitialCurveLineWeight`) VALUES
+	('7db14dfa-eb99-4e6d-b1c1-27ea6141fbe5', 'Gamma', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 84, 81, 'N', 0, 0, 1, 1),
+	('8f5cd6b8-6cc2-4864-8bee-c6d8542426fb', 'Up TSP Log', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 84, 91, 'N', 0, 2, 1, 1),
+	('0d7869af-f89f-4101-916a-c5f1dc03afa6', 'Down TSP Log', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 84, 92, 'N', 0, 1, 1, 1),
+	('5c4baaaf-6d39-42c4-8901-6a626253da9f', 'Formation', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', NULL, NULL, 'F', 0, 0, 1, 2),
+	('36f114f2-9f29-467d-a821-abc4e00c4bff', 'Offset', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', NULL, NULL, 'O', 0, 5, 1, 1),
+	('22977ff9-ce2e-4096-941e-e02a46f076d8', 'Gamma', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '5e850799-e1c9-451c-a43c-c9094989370d', 2, 80, 'N', 0, 0, 1, 1),
+	('b3f31710-3f25-45be-a56e-576032b0b2a6', 'Gamma', '62ecf086-82aa-452e-a99c-e940bef271d1', '5e850799-e1c9-451c-a43c-c9094989370d', 78, 80, 'N', 0, 0, 1, 1),
+	('59014bf9-a47b-4471-b249-db308f6d6ed5', 'Wellbore', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', 2, 79, 'N', 0, 0, 1, 2),
+	('80b67d7b-b4cc-4d03-ab62-6596cd8caa9b', 'Wellbore', '62ecf086-82aa-452e-a99c-e940bef271d1', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', 78, 79, 'N', 0, 0, 1, 2),
+	('3957dd14-b7e0-45d6-a63a-dc9195e91251', 'Plan', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', NULL, NULL, 'N', 0, 5, 3, 1),
+	('d468dcff-1224-409a-b32a-93e8d3746b5d', 'Plan', '62ecf086-82aa-452e-a99c-e940bef271d1', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', NULL, NULL, 'N', 0, 5, 3, 1),
+	('e6daa643-6d3a-4a66-95e6-e8fa1d97e211', 'Formation', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', NULL, NULL, 'F', 0, 0, 1, 1),
+	('95f15239-bef8-4a2a-8506-8639e67af798', 'Formation', '62ecf086-82aa-452e-a99c-e940bef271d1', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', NULL, NULL, 'F', 0, 0, 1, 1),
+	('ffe68708-88e7-4179-b1f5-5cb781842020', 'Dip', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '85f24491-dc24-48f2-844f-ffc8048f2441', 2, 82, 'N', 0, 1, 1, 1),
+	('b04ef7d8-5d09-467c-9d7d-74c636d30e8c', 'Dip', '62ecf086-82aa-452e-a99c-e940bef271d1', '85f24491-dc24-48f2-844f-ffc8048f2441', 78, 82, 'N', 0, 1, 1, 1);
+
 PRAGMA user_version = 0;
 
 COMMIT;

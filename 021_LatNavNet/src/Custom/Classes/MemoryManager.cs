@@ -330,7 +330,7 @@ namespace LatNavNet.Custom.Classes {
       var repRepository = new DranerelRepository<Report>();
       var trackRepository = new DranerelRepository<Track>();
 
-      using (var session = repRepository.CreateEntitySession(false)) {
+      using (var session = repRepository.CreateEntitySession(false, false)) {
         // A null or empty ID list means every report on the lateral.
         if (reportIds == null || !reportIds.Any()) {
           reportIds = repRepository.FindAllByPredicate(r => r.LateralID == lateralID).Select(r => r.ReportID).ToList();
@@ -367,7 +367,7 @@ namespace LatNavNet.Custom.Classes {
     public void InitDataObjects() {
       var lateralRepository = new DranerelRepository<Lateral>();
 
-      using (var session = lateralRepository.CreateEntitySession(false)) {
+      using (var session = lateralRepository.CreateEntitySession(false, false)) {
         // Clearing first means nothing from an earlier load survives if this query throws.
         SetInitMembersToNull();
 

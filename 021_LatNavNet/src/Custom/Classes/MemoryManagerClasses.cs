@@ -71,7 +71,7 @@ namespace LatNavNet.Custom.Classes
 			var wellOffsetRepo = new DranerelRepository<WellOffset>();
 			var curveRepo = new DranerelRepository<Curve>();
 
-			using (var session = wellOffsetRepo.CreateEntitySession())
+			using (var session = wellOffsetRepo.CreateEntitySession(false, false))
 			{
 				var wellOffsets = wellOffsetRepo.QueryAll(session)
 					.Where(wo => wo.WellID == wellId)

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRANEREL.Application.Client.Db;
+using DRANEREL.Application.Well;
+using DRANEREL.DataAccess.Base;
+using DRANEREL.DataAccess.Well;
+using DRANEREL.Organization.Entity;
+using DRANEREL.Well.Entity;
+using LatNavNet;
+using LatNavNet.Custom.Classes;
+using Newtonsoft.Json;
+
+namespace DRANEREL.Tests.Charts
+{
+    /// <summary>
+    /// The seed well of the WDMS stand-in made into a local well file as a checkout leaves it: the
+    /// well file attached, the rows of the well and its lateral written, then the program's own
+    /// end of a lateral checkout (frmLateralSelect's handler: calculations, the report template
+    /// asked for, ReportCreator), and the lateral opened in a frmMain as frmLateralSelect opens it.
+    /// </summary>
+    public static class ChartWell
+    {
+        public static readonly Guid WellID = Guid.Parse("19b1daaa-7681-4bf5-863e-b79b42e32d23");
+        public static readonly Guid LateralID = Guid.Parse("8b244a45-ff25-4444-b164-12dbec99a5d0");
+        private const string OffsetLateral = "0b4348fe-3abc-4297-b428-e47abfea682c";
+
+        private static string Seed(string path) => File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WdmsServer/seed", path));
+        private static T One<T>(string path) => JsonConvert.DeserializeObject<T>(Seed(path));
+        private static List<T> All<T>(string path) => JsonConvert.DeserializeObject<List<T>>(Seed(path));
+
+        /// <summary>Writes the well file in the current data folder and opens its lateral.</summary>
+        public static void Create()
+        {
+            var well = One<DRANEREL.Well.Entity.Well>($"wells/{WellID}/well.json");
+            var oc = One<OperatorContact>($"wells/{WellID}/operatorcontacts.json");
+            var ddc = One<DirectionalDrillerContact>($"wells/{WellID}/directionaldrillercontacts.json");
+            new WellRepository().AttachDatabase(new WellDatabase { WellID = WellID, Name = well.Name, Number = well.Number, Version = well.Version, Operator = oc.Operator.Name }, true);
+
+            var offset = One<Offset>("offsets/f5c1e861-42b4-49ad-b51c-4ae2f477df77/offset.json");
+            var laterals = new[] { One<Lateral>($"laterals/{LateralID}/lateral.json"), One<Lateral>($"laterals/{OffsetLateral}/lateral.json") };
+            foreach (var l in laterals)
+            {
+                // The seed's user and kick-off survey are not rows of a client well file.
+                l.UserID = null;
+                l.KickoffSurveyID = null;
+            }
+            var curves = All<Curve>($"laterals/{LateralID}/curves.json").Concat(All<Curve>($"laterals/{OffsetLateral}/curves.json")).ToList();
+            // The lateral's gamma and the offset's gamma are the curve types the program reads.
+            curves.ForEach(c => c.CurveType = c.LateralID == LateralID ? CurveType.WB_Gamma_Ray : CurveType.Gamma_Org);
+
+            Save(new[] { new Company { CompanyID = well.CompanyID, Name = oc.Operator.Name } });
+            Save(new[] { oc.Contact, ddc.Contact });
+            Save(new[] { oc.Operator });
+            Save(new[] { ddc.DirectionalDriller });
+            oc.Contact = null; oc.Operator = null; ddc.Contact = null; ddc.DirectionalDriller = null;
+            Save(new[] { oc });
+            Save(new[] { ddc });
+            Save(new[] { well.WellLocation, offset.WellLocation });
+            well.WellLocation = null; offset.WellLocation = null;
+            Save(new[] { well });
+            Save(new[] { offset });
+            Save(All<Formation>($"laterals/{LateralID}/formations.json"));
+            Save(laterals);
+            Save(All<FormationPenetration>($"laterals/{LateralID}/formationpenetrations.json").Concat(All<FormationPenetration>($"laterals/{OffsetLateral}/formationpenetrations.json")).ToList());
+            Save(All<WellOffset>($"wells/{WellID}/welloffsets.json"));
+            Save(All<LateralNote>($"laterals/{LateralID}/lateralnotes.json"));
+            Save(curves);
+            foreach (var curve in curves)
+            {
+                var data = All<CurveDatum>($"curvedata/{curve.CurveID}.json");
+                data.ForEach(cd => cd.Curve = curve);
+                CurveDataRepositoryHelper.Get().BulkInsert(curve.LateralID, data);
+            }
+            new SurveyDataRepository().BulkInsert(All<SurveyDatum>($"laterals/{LateralID}/surveydatum.json").Concat(All<SurveyDatum>($"laterals/{OffsetLateral}/surveydatum.json")));
+            Save(All<Plan>($"laterals/{LateralID}/plans.json"));
+            new PlanDataRepository().BulkInsert(All<PlanDatum>($"laterals/{LateralID}/plandatum.json"));
+
+            // The end of a lateral checkout, as frmLateralSelect runs it for a new well; the
+            // template dialog it opens is answered with the template offered first.
+            modMain.FrmMainForm = modMain.FrmMainForm ?? new frmMain();
+            modMain.FrmMainForm.CloseLateral();
+            PublicDef.IsOnline = false;
+            PublicDef.gLateralNumber = LateralID;
+            PublicDef.gWellID = WellID;
+            modMain.MemoryManager = new MemoryManager();
+            var select = new frmLateralSelect(WellID, null) { DataStatus = WellDataStatusFlag.NewWell };
+            OnDialog<FormReportTemplateSelect>(f => f.AcceptButton.PerformClick());
+            typeof(frmLateralSelect).GetMethod("latCheckoutForm_Close", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(select, new object[] { new frmLateralCheckout(new[] { LateralID }), EventArgs.Empty });
+            modMain.MemoryManager.WaitForPersist();
+        }
+
+        private static void Save<T>(IEnumerable<T> rows) where T : class, DRANEREL.Infrastructure.Entity.IEntityState
+        {
+            new DranerelRepository<T>().SaveAll(rows.ToList());
+        }
+
+        /// <summary>Runs the action on the next modal dialog of type T once it is open.</summary>
+        public static void OnDialog<T>(Action<T> action) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                var form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                System.Windows.Forms.Application.Idle -= idle;
+                action(form);
+            };
+            System.Windows.Forms.Application.Idle += idle;
+        }
+    }
+}
