@@ -1105,7 +1105,7 @@ CREATE TABLE `Notifications` (
 -- code compares against (XAxis, YAxis, TrackDefinition, GraphDefinition) are theirs; the
 -- plain curve definitions have ids of their own. Curve types are CurveType values
 -- (2 DEPTH, 78 WB_VS_Gamma, 79 WB_TVD_Gamma, 80 WB_Gamma_Ray, 81 WB_Adj_Gamma_Ray, 82 Dip,
--- 84 WB_Dip_TSP, 91 Up_Log, 92 Down_Log); colours are ColorEnum values, line styles LineStyle values.
+-- 86 WB_Variance_From_TSP_0, 91 Up_Log, 92 Down_Log); colours are ColorEnum values, line styles LineStyle values.
 INSERT INTO `XAxis` (`XAxisID`, `Name`) VALUES
 	('b31fd646-e572-4515-80e9-1e65c9981cd6', 'Measured Depth (MD)'),
 	('3900cc34-7fc9-418c-95f5-b086e5a2397e', 'True Stratigraphic Position (TSP)'),
@@ -1127,9 +1127,9 @@ INSERT INTO `TrackDefinitions` (`TrackDefinitionID`, `TrackTitle`, `XAxisID`, `Y
 	('3b540bd7-108b-4683-a470-ecaff1e91507', 'Dip Track', '62ecf086-82aa-452e-a99c-e940bef271d1', '85f24491-dc24-48f2-844f-ffc8048f2441', 0);
 
 INSERT INTO `GraphDefinitions` (`GraphDefinitionID`, `Title`, `XAxisID`, `YAxisID`, `XPlotCurveTypeID`, `YPlotCurveTypeID`, `MultipleFlag`, `Required`, `InitialCurveColor`, `InitialCurveLineStyle`, `InitialCurveLineWeight`) VALUES
-	('7db14dfa-eb99-4e6d-b1c1-27ea6141fbe5', 'Gamma', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 84, 81, 'N', 0, 0, 1, 1),
-	('8f5cd6b8-6cc2-4864-8bee-c6d8542426fb', 'Up TSP Log', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 84, 91, 'N', 0, 2, 1, 1),
-	('0d7869af-f89f-4101-916a-c5f1dc03afa6', 'Down TSP Log', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 84, 92, 'N', 0, 1, 1, 1),
+	('7db14dfa-eb99-4e6d-b1c1-27ea6141fbe5', 'Gamma', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 86, 81, 'N', 0, 0, 1, 1),
+	('8f5cd6b8-6cc2-4864-8bee-c6d8542426fb', 'Up TSP Log', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 86, 91, 'N', 0, 2, 1, 1),
+	('0d7869af-f89f-4101-916a-c5f1dc03afa6', 'Down TSP Log', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 86, 92, 'N', 0, 1, 1, 1),
 	('5c4baaaf-6d39-42c4-8901-6a626253da9f', 'Formation', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', NULL, NULL, 'F', 0, 0, 1, 2),
 	('36f114f2-9f29-467d-a821-abc4e00c4bff', 'Offset', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', NULL, NULL, 'O', 0, 5, 1, 1),
 	('22977ff9-ce2e-4096-941e-e02a46f076d8', 'Gamma', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '5e850799-e1c9-451c-a43c-c9094989370d', 2, 80, 'N', 0, 0, 1, 1),

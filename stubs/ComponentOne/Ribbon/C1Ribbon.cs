@@ -61,6 +61,8 @@ namespace C1.Win.C1Ribbon
         {
             Tabs = new RibbonTabCollection(this);
             Dock = DockStyle.Top;
+            // The ribbon's text colour is its own (the visual style's), not the form's.
+            ForeColor = SystemColors.ControlText;
 
             _groupArea = new FlowLayoutPanel
             {

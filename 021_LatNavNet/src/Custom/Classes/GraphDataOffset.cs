@@ -44,14 +44,15 @@ namespace LatNavNet.Custom.Classes
 					return;
 				}
 
-				// Each row becomes one point, with MD on X and TVD on Y. Each cell is converted
+				// Each row becomes one point, the plotted distance (MD_Plot) on X and the plotted
+				// gamma (Gamma_Plot) on Y, the columns offset shifts move. Each cell is converted
 				// using the lateral's NullValue.
 				var offsetData = dt.Rows.Cast<DataRow>().Select(
 					dr =>
 						new
 						{
-							X = DoubleUtility.GetDoubleOrHoleIfNull(dr["MeasureDepth"], offset.Lateral.NullValue),
-							Y = DoubleUtility.GetDoubleOrHoleIfNull(dr[CurveType.WB_TVD_Gamma.ToString()], offset.Lateral.NullValue)
+							X = DoubleUtility.GetDoubleOrHoleIfNull(dr[CurveType.MD_Plot.ToString()], offset.Lateral.NullValue),
+							Y = DoubleUtility.GetDoubleOrHoleIfNull(dr[CurveType.Gamma_Plot.ToString()], offset.Lateral.NullValue)
 						}).ToList();
 
 				X = offsetData.Select(d => d.X).ToArray();
