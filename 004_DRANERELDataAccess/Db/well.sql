@@ -1101,9 +1101,10 @@ CREATE TABLE `Notifications` (
 );
 
 -- Charting reference rows that ship with the program: the axes, track definitions and graph
--- definitions that ReportCreator, ReportEditService and the report wizard choose from. The ids the
--- code compares against (XAxis, YAxis, TrackDefinition, GraphDefinition) are theirs; the
--- plain curve definitions have ids of their own. Curve types are CurveType values
+-- definitions that ReportCreator, ReportEditService and the report wizard choose from, with the ids
+-- the code compares against (XAxis, YAxis, TrackDefinition, GraphDefinition; the lateral's gamma
+-- and wellbore curves take ids of GraphDefinition.DynamicIDs, the ones colour segments follow).
+-- Curve types are CurveType values
 -- (2 DEPTH, 78 WB_VS_Gamma, 79 WB_TVD_Gamma, 80 WB_Gamma_Ray, 81 WB_Adj_Gamma_Ray, 82 Dip,
 -- 86 WB_Variance_From_TSP_0, 91 Up_Log, 92 Down_Log); colours are ColorEnum values, line styles LineStyle values.
 INSERT INTO `XAxis` (`XAxisID`, `Name`) VALUES
@@ -1127,15 +1128,15 @@ INSERT INTO `TrackDefinitions` (`TrackDefinitionID`, `TrackTitle`, `XAxisID`, `Y
 	('3b540bd7-108b-4683-a470-ecaff1e91507', 'Dip Track', '62ecf086-82aa-452e-a99c-e940bef271d1', '85f24491-dc24-48f2-844f-ffc8048f2441', 0);
 
 INSERT INTO `GraphDefinitions` (`GraphDefinitionID`, `Title`, `XAxisID`, `YAxisID`, `XPlotCurveTypeID`, `YPlotCurveTypeID`, `MultipleFlag`, `Required`, `InitialCurveColor`, `InitialCurveLineStyle`, `InitialCurveLineWeight`) VALUES
-	('7db14dfa-eb99-4e6d-b1c1-27ea6141fbe5', 'Gamma', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 86, 81, 'N', 0, 0, 1, 1),
+	('9ab24cfa-c27c-43c6-b658-0c66017cf86a', 'Gamma', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 86, 81, 'N', 0, 0, 1, 1),
 	('8f5cd6b8-6cc2-4864-8bee-c6d8542426fb', 'Up TSP Log', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 86, 91, 'N', 0, 2, 1, 1),
 	('0d7869af-f89f-4101-916a-c5f1dc03afa6', 'Down TSP Log', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', 86, 92, 'N', 0, 1, 1, 1),
 	('5c4baaaf-6d39-42c4-8901-6a626253da9f', 'Formation', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', NULL, NULL, 'F', 0, 0, 1, 2),
 	('36f114f2-9f29-467d-a821-abc4e00c4bff', 'Offset', '3900cc34-7fc9-418c-95f5-b086e5a2397e', '5e850799-e1c9-451c-a43c-c9094989370d', NULL, NULL, 'O', 0, 5, 1, 1),
-	('22977ff9-ce2e-4096-941e-e02a46f076d8', 'Gamma', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '5e850799-e1c9-451c-a43c-c9094989370d', 2, 80, 'N', 0, 0, 1, 1),
-	('b3f31710-3f25-45be-a56e-576032b0b2a6', 'Gamma', '62ecf086-82aa-452e-a99c-e940bef271d1', '5e850799-e1c9-451c-a43c-c9094989370d', 78, 80, 'N', 0, 0, 1, 1),
-	('59014bf9-a47b-4471-b249-db308f6d6ed5', 'Wellbore', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', 2, 79, 'N', 0, 0, 1, 2),
-	('80b67d7b-b4cc-4d03-ab62-6596cd8caa9b', 'Wellbore', '62ecf086-82aa-452e-a99c-e940bef271d1', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', 78, 79, 'N', 0, 0, 1, 2),
+	('8dc3cd93-73f7-4a26-9613-17565de3fa39', 'Gamma', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '5e850799-e1c9-451c-a43c-c9094989370d', 2, 80, 'N', 0, 0, 1, 1),
+	('f59ef09e-bae2-4bee-9cb3-194b5c672f87', 'Gamma', '62ecf086-82aa-452e-a99c-e940bef271d1', '5e850799-e1c9-451c-a43c-c9094989370d', 78, 80, 'N', 0, 0, 1, 1),
+	('bbe1be85-ac00-4380-9405-2f14e6899167', 'Wellbore', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', 2, 79, 'N', 0, 0, 1, 2),
+	('e60f05d3-6165-45a8-b997-3a6f2fac6122', 'Wellbore', '62ecf086-82aa-452e-a99c-e940bef271d1', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', 78, 79, 'N', 0, 0, 1, 2),
 	('3957dd14-b7e0-45d6-a63a-dc9195e91251', 'Plan', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', NULL, NULL, 'N', 0, 5, 3, 1),
 	('d468dcff-1224-409a-b32a-93e8d3746b5d', 'Plan', '62ecf086-82aa-452e-a99c-e940bef271d1', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', NULL, NULL, 'N', 0, 5, 3, 1),
 	('e6daa643-6d3a-4a66-95e6-e8fa1d97e211', 'Formation', 'b31fd646-e572-4515-80e9-1e65c9981cd6', '95d60989-7766-4cd1-99f8-a738ae5c5e0b', NULL, NULL, 'F', 0, 0, 1, 1),

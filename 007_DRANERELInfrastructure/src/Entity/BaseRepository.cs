@@ -96,7 +96,9 @@ namespace DRANEREL.Infrastructure.Entity
         {
             using (var context = GetDbContext(enableProxies: false))
             {
-                return await context.Set<TEntity>().AsExpandable().FirstOrDefaultAsync(predicate);
+                // LinqKit.Core's expandable query has no EF async enumerator, so the async queries
+                // expand the predicate instead.
+                return await context.Set<TEntity>().FirstOrDefaultAsync(predicate.Expand());
             }
         }
 
@@ -581,7 +583,7 @@ namespace DRANEREL.Infrastructure.Entity
         {
             using (var context = GetDbContext(false, false, txn, timeout))
             {
-                return await context.Set<TEntity>().AsExpandable().Where(predicate).ToListAsync();
+                return await context.Set<TEntity>().Where(predicate.Expand()).ToListAsync();
             }
         }
 
@@ -599,7 +601,7 @@ namespace DRANEREL.Infrastructure.Entity
         {
             using (var context = GetDbContext(false))
             {
-                return await context.Set<TEntity>().AsExpandable().Where(predicate).ProjectTo<TProjectTo>().ToListAsync();
+                return await context.Set<TEntity>().Where(predicate.Expand()).ProjectTo<TProjectTo>().ToListAsync();
             }
         }
 
