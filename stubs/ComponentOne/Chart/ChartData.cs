@@ -302,8 +302,11 @@ namespace C1.Win.C1Chart
         }
 
         /// <summary>
-        /// The shown data point nearest to pixel (x, y): its series index in SeriesList, its point
-        /// index and its distance in pixels. False when no shown series has a point.
+        /// The shown data point nearest to pixel (x, y) along the Y axis (the only focus callers
+        /// use): each shown series offers its point nearest in x, and the one with the smallest
+        /// distance in y, the cursor's distance to the curve, wins. Gives its series index in
+        /// SeriesList, its point index and that distance in pixels; false when no shown series has
+        /// a point.
         /// </summary>
         public bool CoordToDataIndex(int x, int y, CoordinateFocusEnum focus, ref int seriesIndex, ref int pointIndex, ref int distance)
         {
@@ -314,21 +317,26 @@ namespace C1.Win.C1Chart
             {
                 var series = ChartData.SeriesList[s];
                 if (series.Display == SeriesDisplayEnum.Hidden) continue;
+                var nearest = Tuple.Create(double.MaxValue, double.MaxValue);
+                var point = -1;
                 for (var p = 0; p < series.PointCount; p++)
                 {
                     var dx = series.X.GetDouble(p);
                     var dy = series.Y.GetDouble(p);
                     if (!ChartData.IsValid(dx) || !ChartData.IsValid(dy)) continue;
-                    double px = layout.ToPixelX(dx) - x;
-                    double py = layout.ToPixelY(YAxis, dy) - y;
-                    var d = Math.Sqrt(px * px + py * py);
-                    if (d < best)
+                    var key = Tuple.Create((double)Math.Abs(layout.ToPixelX(dx) - x), (double)Math.Abs(layout.ToPixelY(YAxis, dy) - y));
+                    if (((IComparable)key).CompareTo(nearest) < 0)
                     {
-                        best = d;
-                        seriesIndex = s;
-                        pointIndex = p;
-                        found = true;
+                        nearest = key;
+                        point = p;
                     }
+                }
+                if (point >= 0 && nearest.Item2 < best)
+                {
+                    best = nearest.Item2;
+                    seriesIndex = s;
+                    pointIndex = point;
+                    found = true;
                 }
             }
             if (found) distance = (int)Math.Round(Math.Min(best, int.MaxValue));
