@@ -52,6 +52,11 @@ namespace LatNavNet
 
         private void cmdSave_Click(object sender, EventArgs e)
         {
+            if (string.IsNullOrWhiteSpace(txtNote.Text))
+            {
+                MessageBox.Show("Please enter a note.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
             _lateralService.AddLateralNote(PublicDef.gLateralNumber, txtNote.Text);
             modMain.FrmMainForm.SetSbText("Lateral note saved...");
             Close();
@@ -64,6 +69,7 @@ namespace LatNavNet
 
         private void InitializeComponent()
         {
+            SuspendLayout();
             txtNote = new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, AcceptsReturn = true, Font = new Font("Courier New", 9F) };
             cmdAddInterpretation = new Button { Text = "&Add Interpretation", Size = new Size(120, 23), Location = new Point(6, 6) };
             cmdAddInterpretation.Click += cmdAddInterpretation_Click;
@@ -71,7 +77,7 @@ namespace LatNavNet
             cmdSave.Click += cmdSave_Click;
             cmdClose = new Button { Text = "&Close", Size = new Size(75, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(415, 6) };
             cmdClose.Click += cmdClose_Click;
-            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 35 };
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = 35, Width = 496 };
             buttons.Controls.AddRange(new Control[] { cmdAddInterpretation, cmdSave, cmdClose });
 
             Controls.Add(txtNote);
@@ -81,6 +87,7 @@ namespace LatNavNet
             Name = "frmLatNote";
             Text = "Lateral Notes";
             Load += frmLatNote_Load;
+            ResumeLayout(false);
         }
     }
 }
