@@ -81,7 +81,13 @@ namespace DRANEREL.Tests.Charts
 
             // The end of a lateral checkout, as frmLateralSelect runs it for a new well; the
             // template dialog it opens is answered with the template offered first.
-            modMain.FrmMainForm = modMain.FrmMainForm ?? new frmMain();
+            if (modMain.FrmMainForm == null)
+            {
+                // The main window as it stands after the login that its Load runs.
+                modMain.FrmMainForm = new frmMain();
+                modMain.FrmMainForm.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), modMain.FrmMainForm, "frmMain_Load");
+                modMain.FrmMainForm.Show();
+            }
             modMain.FrmMainForm.CloseLateral();
             PublicDef.IsOnline = false;
             PublicDef.gLateralNumber = LateralID;
@@ -91,7 +97,22 @@ namespace DRANEREL.Tests.Charts
             OnDialog<FormReportTemplateSelect>(f => f.AcceptButton.PerformClick());
             typeof(frmLateralSelect).GetMethod("latCheckoutForm_Close", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(select, new object[] { new frmLateralCheckout(new[] { LateralID }), EventArgs.Empty });
-            modMain.MemoryManager.WaitForPersist();
+            WaitFor(() => !modMain.MemoryManager.IsInPersist());
+            // The lateral opened, as the end of frmLateralSelect.OpenLateral shows it.
+            if (!modMain.FrmMainForm.ShowDefaultArrangement()) modMain.FrmMainForm.ShowReports(true);
+        }
+
+        /// <summary>The control of that name on the form, or the form's field of that name.</summary>
+        public static T Ctl<T>(Control form, string name) where T : class
+        {
+            return form.Controls.Find(name, true).FirstOrDefault() as T
+                   ?? (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>Runs the form's own handler of that name.</summary>
+        public static void Run(object form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
         }
 
         private static void Save<T>(IEnumerable<T> rows) where T : class, DRANEREL.Infrastructure.Entity.IEntityState
@@ -99,18 +120,50 @@ namespace DRANEREL.Tests.Charts
             new DranerelRepository<T>().SaveAll(rows.ToList());
         }
 
-        /// <summary>Runs the action on the next modal dialog of type T once it is open.</summary>
+        /// <summary>Runs the action on the next visible dialog of type T once it is open.</summary>
         public static void OnDialog<T>(Action<T> action) where T : Form
+        {
+            OnDialog(f => f is T, f => action((T)f));
+        }
+
+        /// <summary>Answers the next message box with the result given.</summary>
+        public static void OnMessageBox(DialogResult result)
+        {
+            OnDialog(f => f.GetType().Name == "MessageBoxForm", f => f.DialogResult = result);
+        }
+
+        public static void OnDialog(Func<Form, bool> which, Action<Form> action)
         {
             EventHandler idle = null;
             idle = (s, e) =>
             {
-                var form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && which(f));
                 if (form == null) return;
                 System.Windows.Forms.Application.Idle -= idle;
                 action(form);
             };
             System.Windows.Forms.Application.Idle += idle;
+        }
+
+        /// <summary>Lets the message loop run until the condition holds (at most 30 s).</summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            var end = DateTime.Now.AddSeconds(30);
+            while (!condition() && DateTime.Now < end)
+            {
+                System.Windows.Forms.Application.DoEvents();
+            }
+        }
+
+        /// <summary>Every control on the form, nested ones too.</summary>
+        public static IEnumerable<Control> All(Control form)
+        {
+            return form.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        public static T Open<T>() where T : Form
+        {
+            return System.Windows.Forms.Application.OpenForms.OfType<T>().Last();
         }
     }
 }
