@@ -13,9 +13,28 @@ using DRANEREL.Well.Entity;
 using LatNavNet;
 using LatNavNet.Custom.Classes;
 using Newtonsoft.Json;
+using Xunit;
 
 namespace DRANEREL.Tests.Charts
 {
+    /// <summary>
+    /// The chart tests share the main window; it and every form left open are disposed on the UI
+    /// thread at the end, as the program does on exit, and not left to the finalizer.
+    /// </summary>
+    [CollectionDefinition("Charts")]
+    public class ChartsCollection : ICollectionFixture<ChartsCollection.Windows>
+    {
+        public sealed class Windows : IDisposable
+        {
+            public void Dispose()
+            {
+                System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Dispose());
+                modMain.FrmMainForm?.Dispose();
+                modMain.FrmMainForm = null;
+            }
+        }
+    }
+
     /// <summary>
     /// The seed well of the WDMS stand-in made into a local well file as a checkout leaves it: the
     /// well file attached, the rows of the well and its lateral written, then the program's own
@@ -93,10 +112,13 @@ namespace DRANEREL.Tests.Charts
             PublicDef.gLateralNumber = LateralID;
             PublicDef.gWellID = WellID;
             modMain.MemoryManager = new MemoryManager();
-            var select = new frmLateralSelect(WellID, null) { DataStatus = WellDataStatusFlag.NewWell };
-            OnDialog<FormReportTemplateSelect>(f => f.AcceptButton.PerformClick());
-            typeof(frmLateralSelect).GetMethod("latCheckoutForm_Close", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(select, new object[] { new frmLateralCheckout(new[] { LateralID }), EventArgs.Empty });
+            using (var select = new frmLateralSelect(WellID, null) { DataStatus = WellDataStatusFlag.NewWell })
+            using (var checkout = new frmLateralCheckout(new[] { LateralID }))
+            {
+                OnDialog<FormReportTemplateSelect>(f => f.AcceptButton.PerformClick());
+                typeof(frmLateralSelect).GetMethod("latCheckoutForm_Close", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(select, new object[] { checkout, EventArgs.Empty });
+            }
             WaitFor(() => !modMain.MemoryManager.IsInPersist());
             // The lateral opened, as the end of frmLateralSelect.OpenLateral shows it.
             if (!modMain.FrmMainForm.ShowDefaultArrangement()) modMain.FrmMainForm.ShowReports(true);

@@ -13,7 +13,7 @@ using static DRANEREL.Tests.Charts.ChartWell;
 namespace DRANEREL.Tests.Charts
 {
     /// <summary>The Charts tab's jobs, run through the ribbon handlers and the forms they open.</summary>
-    [Collection("Database")]
+    [Collection("Charts")]
     public class ReportTests
     {
         private static frmMain Main => modMain.FrmMainForm;
