@@ -77,8 +77,10 @@ namespace DRANEREL.Tests.Charts
                 Run(select, "cmdOK_Click");
                 var chart = modMain.FrmChartsDisplayList.Single();
                 Assert.Equal("Wellbore Plot", chart.VReport.Name);
+                var showPointForms = LatNavNet.Properties.Settings.Default.ShowPointForms;
                 LatNavNet.Properties.Settings.Default.ShowPointForms = true;
                 chart.GetType().GetMethod("DisplayPointRange", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(chart, new object[] { 8850.0 });
+                LatNavNet.Properties.Settings.Default.ShowPointForms = showPointForms;
                 Assert.True(modMain.FrmRptData.Visible);
             }
         }
@@ -211,15 +213,31 @@ namespace DRANEREL.Tests.Charts
                 var chart = modMain.FrmChartsDisplayTop;
                 chart.GetType().GetField("_mnuTrack", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(chart, chart.VReport.AllTracks.First());
                 var file = Path.Combine(folder.Path, "chart.png");
+                // The file dialog may first say that the folder it used last is gone; that is
+                // answered, and the file is given once it is.
+                Func<Form[]> boxes = () => System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(b => b.Visible && b.GetType().Name == "MessageBoxForm").ToArray();
+                EventHandler folderGone = (s, e) => boxes().ToList().ForEach(b => b.DialogResult = DialogResult.OK);
+                void SaveAs(Form d)
+                {
+                    if (boxes().Any())
+                    {
+                        OnDialog(w => w.GetType().FullName.Contains("DialogForm"), SaveAs);
+                        return;
+                    }
+                    // A gone folder leaves the dialog on a Desktop that may not exist: the user's
+                    // own folder is picked first, as a user would.
+                    var personal = All(d).First(c => c.Text == "Personal" && !(c is ListView));
+                    typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(personal, new object[] { EventArgs.Empty });
+                    All(d).OfType<ComboBox>().First(c => c.Text == "Chart.png").Text = file;
+                    All(d).OfType<Button>().First(b => b.Text.Contains("Save")).PerformClick();
+                }
                 OnDialog<frmChartExport>(f =>
                 {
                     Ctl<NumericUpDown>(f, "numWidth").Value = 400;
-                    OnDialog(d => d.GetType().FullName.Contains("DialogForm"), d =>
-                    {
-                        All(d).OfType<ComboBox>().First(c => c.Text == "Chart.png").Text = file;
-                        All(d).OfType<Button>().First(b => b.Text.Contains("Save")).PerformClick();
-                    });
+                    OnDialog(d => d.GetType().FullName.Contains("DialogForm"), SaveAs);
+                    System.Windows.Forms.Application.Idle += folderGone;
                     Run(f, "cmdExport_Click");
+                    System.Windows.Forms.Application.Idle -= folderGone;
                 });
                 Run(chart, "mnuExportToImage_Click");
 
