@@ -162,7 +162,7 @@ namespace DRANEREL.Tests.Interpretation
                 var chart = new frmChartsDisplay(modMain.MemoryManager.VisualizerReports.Single(r => r.Report.Name == "Measured Depth"));
                 try
                 {
-                    var dipTrack = chart.VReport.AllTracks.Single(t => t.TrackName == "Dip");
+                    var dipTrack = chart.VReport.AllTracks.Single(t => t.TrackName == "Dip Track");
                     var scale = new frmReportScale(chart, dipTrack);
                     Call(scale, "frmReportScale_Load");
                     var x = Field<TextBox[]>(scale, "_xBoxes");

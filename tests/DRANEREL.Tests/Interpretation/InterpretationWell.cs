@@ -30,7 +30,7 @@ namespace DRANEREL.Tests.Interpretation
 
         private static string SeedFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WdmsServer/seed");
 
-        private static List<T> Seed<T>(string path, bool fields = false)
+        public static List<T> Seed<T>(string path, bool fields = false)
         {
             var text = File.ReadAllText(Path.Combine(SeedFolder, path)).Trim();
             // The contacts are in the shape Web API's formatter gives a [Serializable] type: by its fields.
@@ -83,7 +83,6 @@ namespace DRANEREL.Tests.Interpretation
                 CurveDataRepositoryHelper.Get().BulkInsert(lateralID, data);
             }
             Save(Seed<WellOffset>($"wells/{WellID}/welloffsets.json"), wo => wo.WellOffsetID);
-            SaveChartDefinitions();
             if (!open)
                 return;
 
@@ -96,7 +95,8 @@ namespace DRANEREL.Tests.Interpretation
             modMain.MemoryManager.InitReportObjects();
         }
 
-        private static readonly Guid WellboreGammaID = new Guid("6f1f3c56-0d0a-4f0e-9a57-3a64f0f7b1a1"), WellboreTvdID = new Guid("0c7d7a2e-5b0e-4b5e-8d6c-54c1e2f0a9b2");
+        // The well file's own TSP gamma and MD wellbore graph definitions (the seed's).
+        private static readonly Guid WellboreGammaID = new Guid("9ab24cfa-c27c-43c6-b658-0c66017cf86a"), WellboreTvdID = new Guid("bbe1be85-ac00-4380-9405-2f14e6899167");
 
         // A TSP log (wellbore gamma and the primary offset's tops) and an MD report (cross section
         // with tops and faults, and the dip).
@@ -110,34 +110,6 @@ namespace DRANEREL.Tests.Interpretation
                       {{ GraphDefID: '{GraphDefinition.FaultIDs[0]}', Name: 'Faults', Color: {Color.Gray.ToArgb()}, LineStyle: 2, LineWeight: 1 }}] }},
   {{ TrackDefID: '{TrackDefinition.DipTrackDefIds[0]}', PositionOnReport: 2, SpacePropotion: 30, ShowLegend: true,
      GraphTemplates: [{{ GraphDefID: '{GraphDefinition.DipIDs[0]}', Name: 'Dip', Color: {Color.Purple.ToArgb()}, LineStyle: 1, LineWeight: 2 }}] }} ] }} ]";
-
-        /// <summary>
-        /// The chart definitions a well file holds (the seed file has none): axes, tracks and the
-        /// graphs of the two reports.
-        /// </summary>
-        private static void SaveChartDefinitions()
-        {
-            Guid tsp = XAxis.XAxisTspID, md = XAxis.XAxisMeasureDepthID, gamma = YAxis.YAxisGammaID, tvd = YAxis.YAxisTrueVerticalDepthID, dip = YAxis.YAxisDipID;
-            Save(new[] { new XAxis { XAxisID = tsp, Name = "TSP" }, new XAxis { XAxisID = md, Name = "Measured Depth" } }, x => x.XAxisID);
-            Save(new[] { new YAxis { YAxisID = gamma, Name = "Gamma" }, new YAxis { YAxisID = tvd, Name = "TVD" }, new YAxis { YAxisID = dip, Name = "Dip" } }, y => y.YAxisID);
-            Save(new[]
-            {
-                new TrackDefinition { TrackDefinitionID = TrackDefinition.GammaTrackDefIds[0], TrackTitle = "Gamma", XAxisID = tsp, YAxisID = gamma },
-                new TrackDefinition { TrackDefinitionID = TrackDefinition.WellboreFormationIds[0], TrackTitle = "Cross Section", XAxisID = md, YAxisID = tvd },
-                new TrackDefinition { TrackDefinitionID = TrackDefinition.DipTrackDefIds[0], TrackTitle = "Dip", XAxisID = md, YAxisID = dip }
-            }, t => t.TrackDefinitionID);
-            GraphDefinition Graph(Guid id, string title, Guid x, Guid y, CurveType? xType, CurveType? yType, string flag) =>
-                new GraphDefinition { GraphDefinitionID = id, Title = title, XAxisID = x, YAxisID = y, XPlotCurveType = xType, YPlotCurveType = yType, MultipleFlag = flag, InitialCurveLineStyle = 1, InitialCurveLineWeight = 1 };
-            Save(new[]
-            {
-                Graph(WellboreGammaID, "Wellbore Gamma", tsp, gamma, CurveType.WB_Variance_From_TSP_0, CurveType.WB_Adj_Gamma_Ray, "N"),
-                Graph(GraphDefinition.FormationIDs[0], "Formation", tsp, gamma, null, null, "F"),
-                Graph(WellboreTvdID, "Wellbore", md, tvd, CurveType.DEPTH, CurveType.WB_TVD_Gamma, "N"),
-                Graph(GraphDefinition.FormationIDs[4], "Formation", md, tvd, null, null, "F"),
-                Graph(GraphDefinition.FaultIDs[0], "Fault", md, tvd, CurveType.DEPTH, null, "N"),
-                Graph(GraphDefinition.DipIDs[0], "Dip", md, dip, CurveType.DEPTH, CurveType.Dip, "N")
-            }, g => g.GraphDefinitionID);
-        }
 
         /// <summary>Opens the lateral as frmLateralSelect does, under a main form that is not shown.</summary>
         public static void Open()

@@ -22,7 +22,7 @@ namespace DRANEREL.Tests.PdfJobs
                 var template = Path.Combine(job.Folder, "chart.pdf");
                 File.WriteAllBytes(template, LatNavNet.Properties.Resources.ReportChartNew);
                 var output = Path.Combine(job.Folder, "out.pdf");
-                var report = modMain.MemoryManager.VisualizerReports.Single();
+                var report = modMain.MemoryManager.VisualizerReports.Single(r => r.Report.ReportOrder == 0);
 
                 var error = Assert.Throws<Exception>(() => new ExportChartToPDF().Export(report, template, output, true, true));
                 Assert.StartsWith("PDF Library could not load file", error.Message);

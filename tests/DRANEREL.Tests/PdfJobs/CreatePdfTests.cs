@@ -36,7 +36,7 @@ namespace DRANEREL.Tests.PdfJobs
                 CreatePdf("Divide");
 
                 var pages = JobWell.Pages(Directory.GetFiles(job.Folder, "*.pdf").Single());
-                Assert.Equal(5, pages.Length);
+                Assert.Equal(6, pages.Length);
                 Assert.Contains("(Hartwell Federal 14-22H)", pages[0]);
                 Assert.Contains("(Divide)", pages[0]);
                 Assert.Contains("(Note line 1)", pages[1]);
@@ -44,6 +44,7 @@ namespace DRANEREL.Tests.PdfJobs
                 Assert.Contains("(Note line 40)", pages[2]);
                 Assert.Contains("(TSP Log)", pages[3]);
                 Assert.Contains(" Do", pages[3]);
+                Assert.Contains("(Wellbore Plot)", pages[4]);
             }
         }
     }

@@ -119,16 +119,10 @@ namespace DRANEREL.Tests.PdfJobs
             // One series serves every curve (an interpreted lateral has each of them at every depth).
             Curve Gamma(Lateral owner, CurveType type) => New(new Curve { Lateral = owner, CurveType = type, Name = type.ToString(), CurveData = Enumerable.Range(0, 31)
                 .Select(i => New(new CurveDatum { Depth = 7700 + 10 * i, Value = 60 + 40 * Math.Sin(i / 3.0) })).ToList() });
-            var tsp = New(new XAxis { XAxisID = XAxis.XAxisTspID, Name = "TSP" });
-            var gamma = New(new YAxis { Name = "Gamma" });
-            var trackDefinition = New(new TrackDefinition { TrackDefinitionID = TrackDefinition.GammaTrackDefIds[0], TrackTitle = "Gamma", XAxis = tsp, YAxisID = gamma.YAxisID, InitialYAxisLow = 0, InitialYAxisHigh = 150 });
             new WellRepository().AttachDatabase(new WellDatabase { WellID = well.WellID, Name = well.Name, Number = well.Number }, true);
-            // The track definition's y axis is a YAxis row, which the model does not relate, so it
-            // is saved first.
-            new DranerelRepository<YAxis>().Save(gamma);
             new DranerelRepository<Lateral>().SaveAndDelete(new IEntityState[]
             {
-                lateral, top, New(new WellOffset { Well = well, Offset = offset, IsPrimary = true }), trackDefinition,
+                lateral, top, New(new WellOffset { Well = well, Offset = offset, IsPrimary = true }),
                 New(new SurveyDatum { Lateral = lateral, MeasureDepth = 7000, Inclination = 0, Azimuth = 180, TrueVerticalDepth = 7000, VerticalSection = 0 }),
                 New(new SurveyDatum { Lateral = lateral, MeasureDepth = 8000, Inclination = 90, Azimuth = 180, TrueVerticalDepth = 7636.6, VerticalSection = 636.6 }),
                 Gamma(offsetLateral, CurveType.Gamma_Org)

@@ -31,7 +31,7 @@ namespace DRANEREL.Tests.PdfJobs
                         form.Controls.Find("cmbTemplate", true)[0].Text = name;
                         ((Button)form.Controls.Find("btnOk", true)[0]).PerformClick();
                     });
-                    var report = modMain.MemoryManager.VisualizerReports.Single().Report;
+                    var report = modMain.MemoryManager.VisualizerReports.Single(r => r.Report.ReportOrder == 0).Report;
 
                     new QuickPDFReport(report).CreateQuickReport();
                     Assert.Equal(new[] { "PDF Library is not loaded." }, job.Messages);
