@@ -25,14 +25,16 @@ namespace DRANEREL.Infrastructure.FileStore
             return _container.GetBlockBlobReference(blobIdentifier.Path);
         }
 
-        public void AddBlobToStore(BlobIdentifier blobIdentifier, Stream data)
+        public IBlobHandle AddBlobToStore(BlobIdentifier blobIdentifier, Stream data)
         {
             GetBlob(blobIdentifier).UploadFromStreamAsync(data).GetAwaiter().GetResult();
+            return new AzureBlobHandle(GetBlob(blobIdentifier));
         }
 
-        public void AddBlobToStore(BlobIdentifier blobIdentifier, byte[] data)
+        public IBlobHandle AddBlobToStore(BlobIdentifier blobIdentifier, byte[] data)
         {
             GetBlob(blobIdentifier).UploadFromByteArrayAsync(data, 0, data.Length).GetAwaiter().GetResult();
+            return new AzureBlobHandle(GetBlob(blobIdentifier));
         }
 
         public IBlobHandle GetBlobHandle(BlobIdentifier blobIdentifier)

@@ -21,7 +21,7 @@ namespace DRANEREL.Infrastructure.FileStore
                 .Concat(new[] { blobIdentifier.Key }).ToArray());
         }
 
-        public void AddBlobToStore(BlobIdentifier blobIdentifier, Stream data)
+        public IBlobHandle AddBlobToStore(BlobIdentifier blobIdentifier, Stream data)
         {
             var filePath = GetFilePath(blobIdentifier);
             Directory.CreateDirectory(Path.GetDirectoryName(filePath));
@@ -29,13 +29,14 @@ namespace DRANEREL.Infrastructure.FileStore
             {
                 data.CopyTo(file);
             }
+            return new FileBlobHandle(new FileInfo(filePath));
         }
 
-        public void AddBlobToStore(BlobIdentifier blobIdentifier, byte[] data)
+        public IBlobHandle AddBlobToStore(BlobIdentifier blobIdentifier, byte[] data)
         {
             using (var stream = new MemoryStream(data))
             {
-                AddBlobToStore(blobIdentifier, stream);
+                return AddBlobToStore(blobIdentifier, stream);
             }
         }
 

@@ -4,8 +4,8 @@ namespace DRANEREL.Infrastructure.FileStore
 {
     public interface IBlobStore
     {
-        void AddBlobToStore(BlobIdentifier blobIdentifier, Stream data);
-        void AddBlobToStore(BlobIdentifier blobIdentifier, byte[] data);
+        IBlobHandle AddBlobToStore(BlobIdentifier blobIdentifier, Stream data);
+        IBlobHandle AddBlobToStore(BlobIdentifier blobIdentifier, byte[] data);
 
         /// <summary>
         /// Null when the store holds no such blob.

@@ -116,14 +116,13 @@ namespace ValvaVik.Server.Custom
 
                     ms.Position = 0;
 
-                    _blobStore.AddBlobToStore(_blobIdentifier, ms);
+                    blobHandle = _blobStore.AddBlobToStore(_blobIdentifier, ms);
                 }
             }
             else
             {
-                _blobStore.AddBlobToStore(_blobIdentifier, _fileBytes);
+                blobHandle = _blobStore.AddBlobToStore(_blobIdentifier, _fileBytes);
             }
-            blobHandle = _blobStore.GetBlobHandle(_blobIdentifier);
 
             // Process for import
             try
