@@ -511,7 +511,6 @@ namespace FileImportTool
                     var repo = new DranerelRepository<Lateral>() { DbContextTransaction = trans };
                     try
                     {
-                        var curveRepo = new DranerelRepository<Curve>();
                         for (var i = 0; i < dataGridLAS.Rows.Count; i++)
                         {
                             // Grid row i is matched to _lasFile.Curves[i], so rows must stay in
