@@ -34,18 +34,13 @@ namespace DRANEREL.Application.Well.Calculations
             using (var session = (DranerelContext)new DranerelRepository<Lateral>().CreateEntitySession())
             using (var txn = session.BeginTransaction())
             {
-                var lateralRepository = new DranerelRepository<Lateral> { DbContextTransaction = txn };
                 var curveRepository = new DranerelRepository<Curve> { DbContextTransaction = txn };
                 var curveDataRepository = CurveDataRepositoryHelper.Get(txn);
 
-                Lateral lateral;
-                using (var lateralSession = lateralRepository.CreateEntitySession())
-                {
-                    lateral = lateralRepository.QueryAll(lateralSession)
-                        .Include(l => l.Well.WellLocation)
-                        .Include(l => l.Offset.WellLocation)
-                        .First(l => l.LateralID == _lateralID);
-                }
+                var lateral = new DranerelRepository<Lateral>().QueryAll(session)
+                    .Include(l => l.Well.WellLocation)
+                    .Include(l => l.Offset.WellLocation)
+                    .First(l => l.LateralID == _lateralID);
                 var isFeet = (lateral.Well?.WellLocation ?? lateral.Offset?.WellLocation)?.UsesFeet ?? true;
 
                 // Copies are calculated, so the stored survey readings stay as they are.
