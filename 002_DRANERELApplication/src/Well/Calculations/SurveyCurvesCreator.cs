@@ -77,12 +77,16 @@ namespace DRANEREL.Application.Well.Calculations
                     .ToList();
 
                 var points = new List<ISurveyReading>();
+                var index = 1;
                 foreach (var depth in depths)
                 {
                     // The first survey at or below the depth, and the one before it, bound the
                     // course the depth lies on; the depth of the first survey starts the first
-                    // course.
-                    var index = Math.Max(1, surveys.FindIndex(sd => sd.MeasureDepth >= depth));
+                    // course. Both lists are sorted, so the search goes on from the last course.
+                    while (surveys[index].MeasureDepth < depth)
+                    {
+                        index++;
+                    }
                     points.Add(calculator.CalculateSurveyPointForMeasureDepth(surveys[index - 1], surveys[index], depth, lateral.ProposedAzimuth, isFeet));
                 }
 
