@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -54,7 +55,19 @@ namespace General.Utilities
         /// </summary>
         public static char FindDelimiter(string path, int lineCount)
         {
-            var lines = File.ReadLines(path).Where(l => l.Trim().Length > 0).ToList();
+            return FindDelimiter(ReadNonBlankLines(path), lineCount);
+        }
+
+        private static List<string> ReadNonBlankLines(string path)
+        {
+            return File.ReadLines(path).Where(l => l.Trim().Length > 0).ToList();
+        }
+
+        /// <summary>
+        /// FindDelimiter on a file's non-blank lines, already read.
+        /// </summary>
+        private static char FindDelimiter(List<string> lines, int lineCount)
+        {
             var sample = lines.Skip(Math.Max(0, lines.Count - lineCount)).ToList();
             var best = Delimiters
                 .Select(d => new { Delimiter = d, Lines = sample.Count(l => l.IndexOf(d) >= 0), Total = sample.Sum(l => l.Count(c => c == d)) })
@@ -68,8 +81,9 @@ namespace General.Utilities
         /// </summary>
         public static DataTable ConvertDelimFileToDataTable(string path)
         {
-            var delimiter = FindDelimiter(path, 3);
-            var rows = File.ReadLines(path).Where(l => l.Trim().Length > 0)
+            var lines = ReadNonBlankLines(path);
+            var delimiter = FindDelimiter(lines, 3);
+            var rows = lines
                 .Select(l => delimiter == ' '
                     ? l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
                     : l.Split(delimiter).Select(f => f.Trim()).ToArray())
