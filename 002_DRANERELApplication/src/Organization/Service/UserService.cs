@@ -72,7 +72,7 @@ namespace DRANEREL.Application.Organization.Service
                 return null;
             }
 
-            return _userRepository.FindByPredicate(u => u.UserID == userID.Value);
+            return _userRepository.FindById(userID.Value);
         }
 
         /// <summary>
