@@ -268,8 +268,7 @@ namespace LatNavNet
                         dipLastMd -= modMain.MemoryManager.Lateral.Step.Value;
                     }
 
-                    var dipValue = modMain.MemoryManager
-                        .GetCurveDataRowFromCache(dipLastMd, CurveType.Dip)?.Value;
+                    var dipValue = DipHelper.GetDip(dipLastMd);
                     var dip = dipValue ?? 0.0;
 
                     // A hole value at the start depth is treated as zero dip.
