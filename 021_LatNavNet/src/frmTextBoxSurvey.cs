@@ -60,8 +60,6 @@ namespace LatNavNet
             set { _toolTip.SetToolTip(txtMD, value); }
         }
 
-        protected override Point? DefaultLocation => GetLocationCenter();
-
         private void frmTextBoxSurvey_Load(object sender, EventArgs e)
         {
             // The tie-in rows are hidden unless this is the first station.
