@@ -41,18 +41,21 @@ namespace LatNavNet
 
             var size = new Size((int)numWidth.Value, (int)numHeight.Value);
             using (var dlgSave = new SaveFileDialog { Filter = "PNG image (*.png)|*.png|JPEG image (*.jpg)|*.jpg|Bitmap image (*.bmp)|*.bmp", FileName = "Chart.png" })
-            using (var bitmap = new Bitmap(size.Width, size.Height))
             {
                 if (dlgSave.ShowDialog(this) != DialogResult.OK)
                 {
                     return;
                 }
-                using (var graphics = Graphics.FromImage(bitmap))
+                // The bitmap (up to 10000 x 10000) is allocated only once a file is chosen.
+                using (var bitmap = new Bitmap(size.Width, size.Height))
                 {
-                    graphics.Clear(Color.White);
-                    chart.Draw(graphics, new Rectangle(Point.Empty, size));
+                    using (var graphics = Graphics.FromImage(bitmap))
+                    {
+                        graphics.Clear(Color.White);
+                        chart.Draw(graphics, new Rectangle(Point.Empty, size));
+                    }
+                    bitmap.Save(dlgSave.FileName, Formats[dlgSave.FilterIndex - 1]);
                 }
-                bitmap.Save(dlgSave.FileName, Formats[dlgSave.FilterIndex - 1]);
             }
             Close();
         }
