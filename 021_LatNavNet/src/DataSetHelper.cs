@@ -21,13 +21,8 @@ namespace LatNavNet
         /// </summary>
         public DataTable SelectJoinInto(string tableName, DataTable sourceTable, string fieldList)
         {
-            var fields = fieldList.Split(',').Select(f => f.Trim()).Where(f => f.Length > 0).ToList();
-            var table = new DataTable(tableName);
-            foreach (var field in fields)
-                table.Columns.Add(field, sourceTable.Columns[field].DataType);
-
-            foreach (DataRow row in sourceTable.Rows)
-                table.Rows.Add(fields.Select(f => row[f]).ToArray());
+            var fields = fieldList.Split(',').Select(f => f.Trim()).Where(f => f.Length > 0).ToArray();
+            var table = new DataView(sourceTable).ToTable(tableName, false, fields);
 
             _dataSet?.Tables.Add(table);
             return table;
