@@ -38,8 +38,7 @@ namespace LatNavNet
             _curves = new DranerelRepository<Curve>().FindAllByPredicate(c => c.LateralID == PublicDef.gLateralNumber).ToList();
             var sources = new CurveService().GetUserCurvesByLateralID(PublicDef.gLateralNumber).OrderBy(c => c.Name).ToList();
             // The gamma curve carries the name and description of the curve it was copied from.
-            var gamma = _curves.FirstOrDefault(c => c.CurveType == CurveType.WB_Gamma_Ray);
-            _current = gamma == null ? null : sources.FirstOrDefault(c => c.Name == gamma.Name && c.Description == gamma.Description);
+            _current = frmUserCurves.FindSource(_curves, sources, CurveType.WB_Gamma_Ray);
 
             cboCurves.DataSource = sources;
             cboCurves.DisplayMember = "DisplayDescription";

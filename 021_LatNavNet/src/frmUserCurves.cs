@@ -42,7 +42,7 @@ namespace LatNavNet
             _curves = new DranerelRepository<Curve>().FindAllByPredicate(c => c.LateralID == PublicDef.gLateralNumber).ToList();
             var sources = _curveService.GetUserCurvesByLateralID(PublicDef.gLateralNumber).OrderBy(c => c.Name).ToList();
             _slotTypes = _curveService.GetUserDataCurveTypes().ToList();
-            _current = _slotTypes.Select(t => FindSource(sources, t)).ToList();
+            _current = _slotTypes.Select(t => FindSource(_curves, sources, t)).ToList();
 
             _table.RowCount = _slotTypes.Count;
             for (var i = 0; i < _slotTypes.Count; i++)
@@ -58,12 +58,12 @@ namespace LatNavNet
         }
 
         /// <summary>
-        /// The loaded curve a slot was filled from: the one with the slot curve's name and
-        /// description.
+        /// The loaded curve a slot was filled from: the one with the name and description of the
+        /// lateral's curve of the slot type.
         /// </summary>
-        private Curve FindSource(IEnumerable<Curve> sources, CurveType slotType)
+        internal static Curve FindSource(IEnumerable<Curve> lateralCurves, IEnumerable<Curve> sources, CurveType slotType)
         {
-            var slot = _curves.FirstOrDefault(c => c.CurveType == slotType);
+            var slot = lateralCurves.FirstOrDefault(c => c.CurveType == slotType);
             return slot == null ? null : sources.FirstOrDefault(c => c.Name == slot.Name && c.Description == slot.Description);
         }
 
