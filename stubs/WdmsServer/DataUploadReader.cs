@@ -97,7 +97,7 @@ namespace WdmsServer
                     ["CurveDataID"] = Guid.NewGuid(), ["CurveID"] = record["CurveID"], ["FileProcessorID"] = null, ["Depth"] = (double)r[0],
                     ["Value"] = (double)r[curve.Ordinal], ["CreateDate"] = Now(), ["UpdateDate"] = Now(), ["Deleted"] = false
                 }));
-                store.Upsert(dataPath, added, "CurveDataID");
+                store.UpsertInto(dataPath, stored, added, "CurveDataID");
                 count += added.Count;
             }
             store.Write(curvesPath, curves);
@@ -118,7 +118,8 @@ namespace WdmsServer
             }
 
             var surveysPath = $"laterals/{lateralID:D}/surveydatum.json";
-            var deepest = store.ReadList(surveysPath).Select(s => (double)s["MeasureDepth"]).DefaultIfEmpty(double.MinValue).Max();
+            var stored = store.ReadList(surveysPath);
+            var deepest = stored.Select(s => (double)s["MeasureDepth"]).DefaultIfEmpty(double.MinValue).Max();
             var added = new JArray();
             foreach (DataRow row in ExcelConverter.ConvertDelimFileToDataTable(path).Rows)
             {
@@ -134,7 +135,7 @@ namespace WdmsServer
                 record["Deleted"] = false;
                 added.Add(record);
             }
-            store.Upsert(surveysPath, added, "SurveyDataID");
+            store.UpsertInto(surveysPath, stored, added, "SurveyDataID");
             return added.Count;
         }
 

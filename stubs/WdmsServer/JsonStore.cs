@@ -95,15 +95,35 @@ namespace WdmsServer
         /// </summary>
         public void Upsert(string relativePath, JArray incoming, string idProperty)
         {
-            var list = ReadList(relativePath);
+            UpsertInto(relativePath, ReadList(relativePath), incoming, idProperty);
+        }
+
+        /// <summary>
+        /// As Upsert, into the list the caller has already read from the path; the list is written
+        /// back there.
+        /// </summary>
+        public void UpsertInto(string relativePath, JArray list, JArray incoming, string idProperty)
+        {
+            // Where each id is first found in the list; a replaced record keeps its id and place.
+            var index = new Dictionary<Guid, int>();
+            for (var i = 0; i < list.Count; i++)
+            {
+                var id = list[i] is JObject stored ? IdOf(stored, idProperty) : null;
+                if (id != null && !index.ContainsKey(id.Value))
+                    index[id.Value] = i;
+            }
             foreach (var record in incoming.OfType<JObject>())
             {
                 var id = IdOf(record, idProperty);
-                var existing = id == null ? null : list.OfType<JObject>().FirstOrDefault(r => IdOf(r, idProperty) == id);
-                if (existing != null)
-                    existing.Replace(record);
+                int at;
+                if (id != null && index.TryGetValue(id.Value, out at))
+                    list[at].Replace(record);
                 else
+                {
                     list.Add(record);
+                    if (id != null)
+                        index[id.Value] = list.Count - 1;
+                }
             }
             Write(relativePath, list);
         }
