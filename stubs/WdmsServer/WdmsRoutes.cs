@@ -551,7 +551,7 @@ namespace WdmsServer
             for (var column = 0; column < curveIDs.Count; column++)
             {
                 var curveID = curveIDs[column];
-                var existing = ByDepth(_store.ReadAs<List<CurveDatum>>(CurveDataPath(curveID)) ?? new List<CurveDatum>());
+                var existing = ReadByDepth(curveID);
                 var incoming = new List<CurveDatum>();
                 foreach (var row in rows)
                 {
@@ -572,7 +572,7 @@ namespace WdmsServer
                         datum = new CurveDatum { CurveDataID = Guid.NewGuid(), CurveID = curveID, Depth = depth, Value = value, CreateDate = now, UpdateDate = now };
                     incoming.Add(datum);
                 }
-                MergeCurveData(curveID, incoming);
+                MergeCurveData(curveID, existing, incoming);
                 count += incoming.Count;
             }
             return new Reply { Note = $"{curveIDs.Count} curves, {count} curve data merged from {part.FileName}" };
@@ -581,10 +581,20 @@ namespace WdmsServer
         /// <summary>Merges by depth: an incoming datum replaces the stored one at the same depth.</summary>
         private void MergeCurveData(Guid curveID, IEnumerable<CurveDatum> incoming)
         {
-            var merged = ByDepth(_store.ReadAs<List<CurveDatum>>(CurveDataPath(curveID)) ?? new List<CurveDatum>());
+            MergeCurveData(curveID, ReadByDepth(curveID), incoming);
+        }
+
+        /// <summary>As above, into the curve's stored data the caller has already read by depth.</summary>
+        private void MergeCurveData(Guid curveID, Dictionary<double, CurveDatum> merged, IEnumerable<CurveDatum> incoming)
+        {
             foreach (var datum in incoming)
                 merged[DepthKey(datum.Depth)] = datum;
             _store.WriteAs(CurveDataPath(curveID), merged.Values.OrderBy(d => d.Depth).ToList());
+        }
+
+        private Dictionary<double, CurveDatum> ReadByDepth(Guid curveID)
+        {
+            return ByDepth(_store.ReadAs<List<CurveDatum>>(CurveDataPath(curveID)) ?? new List<CurveDatum>());
         }
 
         private static Dictionary<double, CurveDatum> ByDepth(IEnumerable<CurveDatum> data)
