@@ -72,7 +72,7 @@ namespace WdmsServer
         {
             var las = new LASFileInfo(path);
             las.Parse();
-            var curvesPath = $"laterals/{lateralID:D}/curves.json";
+            var curvesPath = WdmsRoutes.LateralPath(lateralID, "curves");
             var curves = store.ReadList(curvesPath);
             var count = 0;
             // The first column is the depth.
@@ -89,7 +89,7 @@ namespace WdmsServer
                     };
                     curves.Add(record);
                 }
-                var dataPath = $"curvedata/{(Guid)record["CurveID"]:D}.json";
+                var dataPath = WdmsRoutes.CurveDataPath((Guid)record["CurveID"]);
                 var stored = store.ReadList(dataPath);
                 var deepest = stored.Select(d => (double)d["Depth"]).DefaultIfEmpty(double.MinValue).Max();
                 var added = new JArray(las.Data.Rows.Cast<DataRow>().Where(r => (double)r[0] > deepest).Select(r => new JObject
@@ -117,7 +117,7 @@ namespace WdmsServer
                 path = converted;
             }
 
-            var surveysPath = $"laterals/{lateralID:D}/surveydatum.json";
+            var surveysPath = WdmsRoutes.LateralPath(lateralID, "surveydatum");
             var stored = store.ReadList(surveysPath);
             var deepest = stored.Select(s => (double)s["MeasureDepth"]).DefaultIfEmpty(double.MinValue).Max();
             var added = new JArray();

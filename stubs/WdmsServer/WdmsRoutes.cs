@@ -195,8 +195,8 @@ namespace WdmsServer
         private static string AssignedWellsPath(Guid userID) => $"users/{D(userID)}/assignedwells.json";
         private static string WellPath(Guid wellID, string name) => $"wells/{D(wellID)}/{name}.json";
         private static string OffsetPath(Guid offsetID) => $"offsets/{D(offsetID)}/offset.json";
-        private static string LateralPath(Guid lateralID, string name) => $"laterals/{D(lateralID)}/{name}.json";
-        private static string CurveDataPath(Guid curveID) => $"curvedata/{D(curveID)}.json";
+        internal static string LateralPath(Guid lateralID, string name) => $"laterals/{D(lateralID)}/{name}.json";
+        internal static string CurveDataPath(Guid curveID) => $"curvedata/{D(curveID)}.json";
         private static string BlobPath(Guid lateralID, Guid seriesDataFileID) => $"laterals/{D(lateralID)}/blobs/{D(seriesDataFileID)}";
 
         #endregion
