@@ -303,30 +303,30 @@ namespace C1.Win.C1Ribbon
     }
 
     /// <summary>
-    /// Items of a group, combo box or toolbar. A link collection (the toolbar's) does not take the
-    /// items over: they stay in their groups.
+    /// Elements kept by a ribbon element: each one added becomes the owner's child (unless the
+    /// collection only links to it), and any change lays the ribbon out again.
     /// </summary>
-    public class RibbonItemCollection : Collection<RibbonItem>
+    public abstract class RibbonCollection<T> : Collection<T> where T : RibbonItem
     {
         private readonly RibbonItem _owner;
         private readonly bool _links;
 
-        internal RibbonItemCollection(RibbonItem owner, bool links)
+        internal RibbonCollection(RibbonItem owner, bool links)
         {
             _owner = owner;
             _links = links;
         }
 
-        public RibbonItem this[string name] => this.FirstOrDefault(i => i.Name == name);
+        public T this[string name] => this.FirstOrDefault(i => i.Name == name);
 
-        protected override void InsertItem(int index, RibbonItem item)
+        protected override void InsertItem(int index, T item)
         {
             base.InsertItem(index, item);
             if (!_links) item.ParentItem = _owner;
             _owner.OnLayoutChanged();
         }
 
-        protected override void SetItem(int index, RibbonItem item)
+        protected override void SetItem(int index, T item)
         {
             base.SetItem(index, item);
             if (!_links) item.ParentItem = _owner;
@@ -346,41 +346,21 @@ namespace C1.Win.C1Ribbon
         }
     }
 
-    public class RibbonGroupCollection : Collection<RibbonGroup>
+    /// <summary>
+    /// Items of a group, combo box or toolbar. A link collection (the toolbar's) does not take the
+    /// items over: they stay in their groups.
+    /// </summary>
+    public class RibbonItemCollection : RibbonCollection<RibbonItem>
     {
-        private readonly RibbonTab _owner;
-
-        internal RibbonGroupCollection(RibbonTab owner)
+        internal RibbonItemCollection(RibbonItem owner, bool links) : base(owner, links)
         {
-            _owner = owner;
         }
+    }
 
-        public RibbonGroup this[string name] => this.FirstOrDefault(g => g.Name == name);
-
-        protected override void InsertItem(int index, RibbonGroup item)
+    public class RibbonGroupCollection : RibbonCollection<RibbonGroup>
+    {
+        internal RibbonGroupCollection(RibbonTab owner) : base(owner, false)
         {
-            base.InsertItem(index, item);
-            item.ParentItem = _owner;
-            _owner.OnLayoutChanged();
-        }
-
-        protected override void SetItem(int index, RibbonGroup item)
-        {
-            base.SetItem(index, item);
-            item.ParentItem = _owner;
-            _owner.OnLayoutChanged();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            _owner.OnLayoutChanged();
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            _owner.OnLayoutChanged();
         }
     }
 
