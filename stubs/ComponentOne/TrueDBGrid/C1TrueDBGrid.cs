@@ -246,10 +246,8 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 
         private void ApplyGridStyles()
         {
-            DefaultCellStyle.Alignment = Style.Alignment;
-            if (Style.HasFont) DefaultCellStyle.Font = Style.Font;
-            ColumnHeadersDefaultCellStyle.Alignment = HeadingStyle.Alignment;
-            if (HeadingStyle.HasFont) ColumnHeadersDefaultCellStyle.Font = HeadingStyle.Font;
+            Style.ApplyTo(DefaultCellStyle);
+            HeadingStyle.ApplyTo(ColumnHeadersDefaultCellStyle);
         }
 
         private void ApplyMarquee()
@@ -455,7 +453,7 @@ namespace C1.Win.C1TrueDBGrid
             DisplayColumns = new C1DisplayColumnCollection(grid);
             CaptionStyle.DefaultFont = () => grid.Font;
             HeadingStyle.DefaultFont = () => grid.ColumnHeadersDefaultCellStyle.Font ?? grid.Font;
-            HeadingStyle.Changed = ApplyHeadingStyle;
+            HeadingStyle.Changed = () => HeadingStyle.ApplyTo(grid.ColumnHeadersDefaultCellStyle);
         }
 
         public C1DisplayColumnCollection DisplayColumns { get; }
@@ -474,12 +472,6 @@ namespace C1.Win.C1TrueDBGrid
                 _grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.EnableResizing;
                 _grid.ColumnHeadersHeight = Math.Max(4, Math.Min(32768, value));
             }
-        }
-
-        private void ApplyHeadingStyle()
-        {
-            _grid.ColumnHeadersDefaultCellStyle.Alignment = HeadingStyle.Alignment;
-            if (HeadingStyle.HasFont) _grid.ColumnHeadersDefaultCellStyle.Font = HeadingStyle.Font;
         }
     }
 

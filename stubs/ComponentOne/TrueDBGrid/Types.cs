@@ -162,6 +162,13 @@ namespace C1.Win.C1TrueDBGrid
                 }
             }
         }
+
+        /// <summary>Puts the style's alignment, and its font when one is set, on a cell style.</summary>
+        internal void ApplyTo(DataGridViewCellStyle style)
+        {
+            style.Alignment = Alignment;
+            if (HasFont) style.Font = Font;
+        }
     }
 
     public class GridLines
@@ -246,12 +253,12 @@ namespace C1.Win.C1TrueDBGrid
         {
             get
             {
-                var row = _grid.CurrentCell?.RowIndex ?? -1;
+                var row = _grid.Row;
                 return row < 0 ? null : _grid.Rows[row].Cells[GridColumn.Index].Value;
             }
             set
             {
-                var row = _grid.CurrentCell?.RowIndex ?? -1;
+                var row = _grid.Row;
                 if (row >= 0) _grid.Rows[row].Cells[GridColumn.Index].Value = value;
             }
         }
@@ -332,10 +339,8 @@ namespace C1.Win.C1TrueDBGrid
 
         private void ApplyStyles()
         {
-            GridColumn.DefaultCellStyle.Alignment = Style.Alignment;
-            if (Style.HasFont) GridColumn.DefaultCellStyle.Font = Style.Font;
-            GridColumn.HeaderCell.Style.Alignment = HeadingStyle.Alignment;
-            if (HeadingStyle.HasFont) GridColumn.HeaderCell.Style.Font = HeadingStyle.Font;
+            Style.ApplyTo(GridColumn.DefaultCellStyle);
+            HeadingStyle.ApplyTo(GridColumn.HeaderCell.Style);
         }
 
         /// <summary>Puts every setting made so far on the DataGridView column.</summary>
