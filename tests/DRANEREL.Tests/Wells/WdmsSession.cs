@@ -11,6 +11,7 @@ using DRANEREL.Application.Client.Db;
 using DRANEREL.Application.Rest;
 using DRANEREL.Application.Well;
 using DRANEREL.Licensing.Entity;
+using DRANEREL.Tests.Interpretation;
 using LatNavNet;
 using Newtonsoft.Json.Linq;
 
@@ -23,8 +24,8 @@ namespace DRANEREL.Tests.Wells
     /// </summary>
     public sealed class WdmsSession : IDisposable
     {
-        public static readonly Guid WellID = new Guid("19b1daaa-7681-4bf5-863e-b79b42e32d23");
-        public static readonly Guid LateralID = new Guid("8b244a45-ff25-4444-b164-12dbec99a5d0");
+        public static readonly Guid WellID = InterpretationWell.WellID;
+        public static readonly Guid LateralID = InterpretationWell.LateralID;
         private static bool _mapped;
         private readonly Process _server;
 

@@ -20,7 +20,7 @@ namespace DRANEREL.Tests.Wells
     public class WellJobsTests
     {
         private const string AssignedWells = "users/a8d22644-ae2d-4a18-bfe5-60c1006d3d9d/assignedwells.json";
-        private const string LateralFolder = "laterals/8b244a45-ff25-4444-b164-12dbec99a5d0/";
+        private static readonly string LateralFolder = $"laterals/{WdmsSession.LateralID}/";
 
         [Fact]
         public void Checkout_WritesTheSeedWellIntoItsWellFileAndMarksItCheckedOut()
