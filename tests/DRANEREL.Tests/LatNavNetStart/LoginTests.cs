@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using DRANEREL.Application.Rest;
 using DRANEREL.Application.UserSetting;
 using DRANEREL.Application.UserSetting.Service;
 using DRANEREL.Licensing.Entity;
+using DRANEREL.Tests.Wells;
 using LatNavNet;
 using Xunit;
 
@@ -26,7 +24,7 @@ namespace DRANEREL.Tests.LatNavNetStart
         {
             using (var folder = new DataFolder())
             {
-                var server = StartStandIn(folder.Path);
+                var server = WdmsSession.Start(Path.Combine(folder.Path, "wdms"));
                 try
                 {
                     PublicDef.ClientLicense = new ClientLicense();
@@ -92,25 +90,6 @@ namespace DRANEREL.Tests.LatNavNetStart
         private static void Invoke(frmLogin login, string handler)
         {
             typeof(frmLogin).GetMethod(handler, Private).Invoke(login, new object[] { login, EventArgs.Empty });
-        }
-
-        /// <summary>The WDMS stand-in from its build output on a free port, its data in the test's folder.</summary>
-        private static Process StartStandIn(string dataFolder)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            var exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WdmsServer/bin/Debug/WdmsServer.exe"));
-            var server = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {port} \"{Path.Combine(dataFolder, "wdms")}\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
-            while (server.StandardOutput.ReadLine()?.StartsWith("WDMS stand-in listening") == false) { }
-            RestClientService.WDMSUrl = $"http://127.0.0.1:{port}/";
-            return server;
         }
     }
 }

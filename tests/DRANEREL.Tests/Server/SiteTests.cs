@@ -5,12 +5,12 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web.Hosting;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Logging.Entity;
+using DRANEREL.Tests.Wells;
 using DRANEREL.Well.Entity;
 using ServerSite;
 using Xunit;
@@ -29,10 +29,7 @@ namespace DRANEREL.Tests.Server
         {
             var sitePath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../ServerSite"));
             var host = (ServerJobs)ApplicationHost.CreateApplicationHost(typeof(ServerJobs), Program.VirtualPath, sitePath);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            var port = WdmsSession.FreePort();
             host.Serve(port);
             return (host, $"http://127.0.0.1:{port}{Program.VirtualPath}/");
         });

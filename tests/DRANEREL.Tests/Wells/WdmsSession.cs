@@ -33,18 +33,10 @@ namespace DRANEREL.Tests.Wells
 
         public WdmsSession()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            var port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            var exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WdmsServer/bin/Debug/WdmsServer.exe"));
-            _server = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {port} \"{DataPath}\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            while (!(_server.StandardOutput.ReadLine() ?? "listening").Contains("listening")) { }
-            _server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+            _server = Start(DataPath);
 
             if (!_mapped) AutoMapperConfiguration.Configure();
             _mapped = true;
-            RestClientService.WDMSUrl = $"http://127.0.0.1:{port}/";
             PublicDef.ClientLicense = new ClientLicense();
             modMain.BlobStore = new DRANEREL.Infrastructure.FileStore.FileStore(Path.Combine(DataPath, "client-blobs"));
             modMain.FrmMainForm = new frmMain();
@@ -52,6 +44,31 @@ namespace DRANEREL.Tests.Wells
             if (Task.Run(() => MainSupport.CheckUserPasswordAsync("jordan.reyes@example.com", "GeoSteer2024")).Result == null)
                 throw new InvalidOperationException("The stand-in refused the login.");
             PublicDef.IsOnline = true;
+        }
+
+        /// <summary>A free port of 127.0.0.1: one the system hands out, let go again.</summary>
+        public static int FreePort()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// The stand-in from its build output on a free port with its data in the folder given, once
+        /// it listens; the program's WDMS URL is pointed at it.
+        /// </summary>
+        public static Process Start(string dataPath)
+        {
+            var port = FreePort();
+            var exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/WdmsServer/bin/Debug/WdmsServer.exe"));
+            var server = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {port} \"{dataPath}\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            while (!(server.StandardOutput.ReadLine() ?? "listening").Contains("listening")) { }
+            server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+            RestClientService.WDMSUrl = $"http://127.0.0.1:{port}/";
+            return server;
         }
 
         /// <summary>Checks the seed well out as frmAssignedWells and frmLateralSelect do for a new well.</summary>
