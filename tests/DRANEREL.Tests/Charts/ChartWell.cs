@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DRANEREL.Application.Well;
 using DRANEREL.DataAccess.Base;
@@ -70,10 +68,9 @@ namespace DRANEREL.Tests.Charts
             using (var checkout = new frmLateralCheckout(new[] { LateralID }))
             {
                 OnDialog<FormReportTemplateSelect>(f => f.AcceptButton.PerformClick());
-                typeof(frmLateralSelect).GetMethod("latCheckoutForm_Close", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(select, new object[] { checkout, EventArgs.Empty });
+                Forms.Call(select, "latCheckoutForm_Close", checkout, EventArgs.Empty);
             }
-            WaitFor(() => !modMain.MemoryManager.IsInPersist());
+            Forms.PumpUntil(() => !modMain.MemoryManager.IsInPersist(), 30);
             // The lateral opened, as the end of frmLateralSelect.OpenLateral shows it.
             if (!modMain.FrmMainForm.ShowDefaultArrangement()) modMain.FrmMainForm.ShowReports(true);
         }
@@ -81,14 +78,13 @@ namespace DRANEREL.Tests.Charts
         /// <summary>The control of that name on the form, or the form's field of that name.</summary>
         public static T Ctl<T>(Control form, string name) where T : class
         {
-            return form.Controls.Find(name, true).FirstOrDefault() as T
-                   ?? (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+            return form.Controls.Find(name, true).FirstOrDefault() as T ?? Forms.Field<T>(form, name);
         }
 
-        /// <summary>Runs the form's own handler of that name.</summary>
+        /// <summary>Runs the form's own handler of that name (the form as its sender).</summary>
         public static void Run(object form, string handler)
         {
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+            Forms.Call(form, handler, form, EventArgs.Empty);
         }
 
         /// <summary>Runs the action on the next visible dialog of type T once it is open.</summary>
@@ -114,22 +110,6 @@ namespace DRANEREL.Tests.Charts
                 action(form);
             };
             System.Windows.Forms.Application.Idle += idle;
-        }
-
-        /// <summary>Lets the message loop run until the condition holds (at most 30 s).</summary>
-        public static void WaitFor(Func<bool> condition)
-        {
-            var end = DateTime.Now.AddSeconds(30);
-            while (!condition() && DateTime.Now < end)
-            {
-                System.Windows.Forms.Application.DoEvents();
-            }
-        }
-
-        /// <summary>Every control on the form, nested ones too.</summary>
-        public static IEnumerable<Control> All(Control form)
-        {
-            return form.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         public static T Open<T>() where T : Form

@@ -9,6 +9,7 @@ using LatNavNet.Custom.Classes;
 using LatNavNet.ReportCreateWizard;
 using Xunit;
 using static DRANEREL.Tests.Charts.ChartWell;
+using static DRANEREL.Tests.Forms;
 
 namespace DRANEREL.Tests.Charts
 {
@@ -79,7 +80,7 @@ namespace DRANEREL.Tests.Charts
                 Assert.Equal("Wellbore Plot", chart.VReport.Name);
                 var showPointForms = LatNavNet.Properties.Settings.Default.ShowPointForms;
                 LatNavNet.Properties.Settings.Default.ShowPointForms = true;
-                chart.GetType().GetMethod("DisplayPointRange", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(chart, new object[] { 8850.0 });
+                Call(chart, "DisplayPointRange", 8850.0);
                 LatNavNet.Properties.Settings.Default.ShowPointForms = showPointForms;
                 Assert.True(modMain.FrmRptData.Visible);
             }
@@ -138,13 +139,13 @@ namespace DRANEREL.Tests.Charts
                 form.SetStartMD(8200, false);
                 Ctl<TextBox>(form, "txtEndMD").Text = "8900";
                 Run(form, "cmdApply_Click");
-                WaitFor(() => !modMain.MemoryManager.IsInPersist());
+                PumpUntil(() => !modMain.MemoryManager.IsInPersist(), 30);
                 var segment = new DranerelRepository<ColorDynamicSegment>().FindAll().Single();
                 Assert.Equal(new[] { 8200.0, 8900.0 }, new[] { segment.StartMeasureDepth, segment.EndMeasureDepth });
 
                 form.SetStartMD(8500, false);
                 Run(form, "cmdRemove_Click");
-                WaitFor(() => !modMain.MemoryManager.IsInPersist());
+                PumpUntil(() => !modMain.MemoryManager.IsInPersist(), 30);
                 Assert.Empty(new DranerelRepository<ColorDynamicSegment>().FindAll());
             }
         }
@@ -196,7 +197,7 @@ namespace DRANEREL.Tests.Charts
                     Run(f, "cmdOK_Click");
                 });
                 Run(Main, "btnReplaceReports_Click");
-                WaitFor(() => new DranerelRepository<Report>().FindAll().Count() == 1 && modMain.MemoryManager.VisualizerReports.Count == 1);
+                PumpUntil(() => new DranerelRepository<Report>().FindAll().Count() == 1 && modMain.MemoryManager.VisualizerReports.Count == 1, 30);
                 new DRANEREL.Application.Templates.Report.ReportTemplateService(null).DeleteTemplate(name);
 
                 Assert.Equal("True Stratigraphic Position Log", new DranerelRepository<Report>().FindAll().Single().Name);

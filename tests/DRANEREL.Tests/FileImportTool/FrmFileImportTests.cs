@@ -10,6 +10,7 @@ using DRANEREL.Well.Entity;
 using FileImportTool;
 using NPOI.XSSF.UserModel;
 using Xunit;
+using static DRANEREL.Tests.Forms;
 
 namespace DRANEREL.Tests.FileImportTool
 {
@@ -185,7 +186,7 @@ namespace DRANEREL.Tests.FileImportTool
                 {
                     foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                     {
-                        texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                        texts.Add(Forms.MessageText(box));
                         box.Close();
                     }
                 };
@@ -223,13 +224,7 @@ namespace DRANEREL.Tests.FileImportTool
             }
         }
 
-        private static T Field<T>(object form, string name) =>
-            (T)typeof(FrmFileImport).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
         private static void SetField(object form, string name, object value) =>
             typeof(FrmFileImport).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
-
-        private static void Call(object form, string name, params object[] args) =>
-            typeof(FrmFileImport).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
     }
 }

@@ -37,13 +37,13 @@ namespace DRANEREL.Tests.Interpretation
                 Assert.Equal(new[] { "7600", "7900" }, new[] { form.txtStartMD.Text, form.txtEndMD.Text });
 
                 // Try applies, of -1 to 1 by 0.5, the dip whose gamma correlates best with the offset's.
-                Field<TextBox>(form, "txtMinDip").Text = "-1";
-                Field<TextBox>(form, "txtMaxDip").Text = "1";
-                Field<TextBox>(form, "txtStep").Text = "0.5";
+                Forms.Field<TextBox>(form, "txtMinDip").Text = "-1";
+                Forms.Field<TextBox>(form, "txtMaxDip").Text = "1";
+                Forms.Field<TextBox>(form, "txtStep").Text = "0.5";
                 Call(form, "cmdTryDips_Click");
                 Assert.Contains(form.txtDip.Text, new[] { "-1", "-0.5", "0", "0.5", "1" });
                 Assert.Equal(double.Parse(form.txtDip.Text), modMain.MemoryManager.CurveDataTable.Rows.Find(7700.0)["Dip"]);
-                Assert.InRange(Math.Abs(double.Parse(Field<TextBox>(form, "txtCorrelation").Text, System.Globalization.CultureInfo.InvariantCulture)), 1e-6, 1);
+                Assert.InRange(Math.Abs(double.Parse(Forms.Field<TextBox>(form, "txtCorrelation").Text, System.Globalization.CultureInfo.InvariantCulture)), 1e-6, 1);
 
                 form.txtStartMD.Text = "7400";
                 Answer("Yes");
@@ -83,7 +83,7 @@ namespace DRANEREL.Tests.Interpretation
                 list.lvwFaults.Items[0].Selected = true;
                 string shownThrow = null;
                 OnModal(f => { shownThrow = ((frmFaultDyna) f).txtThrow.Text; f.Close(); });
-                Call(list, "Edit_Click");
+                Forms.Call(list, "Edit_Click");
                 Assert.Equal("-10.00", shownThrow);
                 list.Close();
 
@@ -107,8 +107,8 @@ namespace DRANEREL.Tests.Interpretation
                 var primary = modMain.MemoryManager.OffsetsManager.Primary;
                 var add = new frmFormationAddEstimated { MeasureDepth = 7650.5, OffsetID = primary.OffsetID };
                 Call(add, "frmFormationAddEstimated_Load");
-                Assert.Equal("-40", Field<TextBox>(add, "txtVar").Text);
-                Field<TextBox>(add, "txtName").Text = "Pronghorn";
+                Assert.Equal("-40", Forms.Field<TextBox>(add, "txtVar").Text);
+                Forms.Field<TextBox>(add, "txtName").Text = "Pronghorn";
                 Call(add, "cmdOK_Click");
 
                 var top = new DranerelRepository<FormationPenetration>().FindByPredicate(fp => fp.Formation.Name == "Pronghorn");
@@ -118,9 +118,9 @@ namespace DRANEREL.Tests.Interpretation
                 // Moving the top's depth re-zeroes its distance from the target.
                 var edit = new frmFormationEditEst();
                 edit.Show();
-                var list = Field<ListView>(edit, "lvwTops");
+                var list = Forms.Field<ListView>(edit, "lvwTops");
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "Pronghorn").Selected = true;
-                Field<TextBox>(edit, "txtTsp").Text = "7660.5";
+                Forms.Field<TextBox>(edit, "txtTsp").Text = "7660.5";
                 Answer("OK");
                 Call(edit, "cmdUpdate_Click");
                 Assert.Equal(-30, new DranerelRepository<FormationPenetration>().FindById(top.FormationPenetrationID).DistanceFromStratigraphicDatum);
@@ -142,7 +142,7 @@ namespace DRANEREL.Tests.Interpretation
                 var variance = Stored(CurveType.WB_Variance_From_TSP_0, 7200);
                 var form = new frmFormationChangeTarget();
                 Call(form, "frmFormationChangeTarget_Load");
-                var grid = Field<C1.Win.C1TrueDBGrid.C1TrueDBGrid>(form, "dtgZeroOut");
+                var grid = Forms.Field<C1.Win.C1TrueDBGrid.C1TrueDBGrid>(form, "dtgZeroOut");
                 grid.Row = Enumerable.Range(0, 6).First(r => { grid.Row = r; return (string) grid.Columns[0].Value == "Upper Bakken Shale"; });
                 Call(form, "cmdZeroOut_Click");
 
@@ -165,8 +165,8 @@ namespace DRANEREL.Tests.Interpretation
                     var dipTrack = chart.VReport.AllTracks.Single(t => t.TrackName == "Dip Track");
                     var scale = new frmReportScale(chart, dipTrack);
                     Call(scale, "frmReportScale_Load");
-                    var x = Field<TextBox[]>(scale, "_xBoxes");
-                    var y = Field<TextBox[]>(scale, "_yBoxes");
+                    var x = Forms.Field<TextBox[]>(scale, "_xBoxes");
+                    var y = Forms.Field<TextBox[]>(scale, "_yBoxes");
                     x[0].Text = "7000";
                     x[1].Text = "10000";
                     y[0].Text = "-4";
@@ -175,7 +175,7 @@ namespace DRANEREL.Tests.Interpretation
 
                     // Quick adjust: the X max typed into the chart menu, applied with Enter.
                     typeof(frmChartsDisplay).GetField("_mnuTrack", Flags).SetValue(chart, dipTrack);
-                    Field<ToolStripTextBox>(chart, "txtXMax").Text = "9000";
+                    Forms.Field<ToolStripTextBox>(chart, "txtXMax").Text = "9000";
                     Call(chart, "txtXMax_KeyPress", new KeyPressEventArgs('\r'));
 
                     var track = new DranerelRepository<DRANEREL.Charting.Entity.Track>().FindById(dipTrack.TrackID);
@@ -191,10 +191,8 @@ namespace DRANEREL.Tests.Interpretation
 
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        private static T Field<T>(object form, string name) => (T) form.GetType().GetField(name, Flags).GetValue(form);
-
-        private static void Call(object form, string handler, EventArgs args = null) =>
-            form.GetType().GetMethod(handler, Flags).Invoke(form, form.GetType().GetMethod(handler, Flags).GetParameters().Length == 0 ? null : new object[] { null, args ?? EventArgs.Empty });
+        /// <summary>Runs the form's event handler of that name, as its control raises it.</summary>
+        private static void Call(object form, string handler, EventArgs args = null) => Forms.Call(form, handler, null, args ?? EventArgs.Empty);
 
         /// <summary>Runs the action on the next modal window the program opens.</summary>
         private static void OnModal(Action<Form> action)

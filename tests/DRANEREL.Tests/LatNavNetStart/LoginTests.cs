@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DRANEREL.Application.Rest;
 using DRANEREL.Application.UserSetting;
@@ -17,8 +16,6 @@ namespace DRANEREL.Tests.LatNavNetStart
     [Collection("Database")]
     public class LoginTests
     {
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
         [Fact]
         public void UserLogIn_TakesTheStandInsUserAndRefusesAnEmptyFieldOrAWrongPassword()
         {
@@ -65,31 +62,26 @@ namespace DRANEREL.Tests.LatNavNetStart
                     var box = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
                     if (box != null)
                     {
-                        messages.Add((string)box.GetType().GetField("msgbox_text", Private).GetValue(box));
+                        messages.Add(Forms.MessageText(box));
                         box.Close();
                         step = 2;
                     }
                     else if (login != null && step == 0)
                     {
                         step = 1;
-                        ((TextBox)typeof(frmLogin).GetField("txtUserName", Private).GetValue(login)).Text = userName;
-                        ((TextBox)typeof(frmLogin).GetField("txtPassword", Private).GetValue(login)).Text = password;
-                        login.BeginInvoke((Action)(() => Invoke(login, "cmdOK_Click")));
+                        Forms.Field<TextBox>(login, "txtUserName").Text = userName;
+                        Forms.Field<TextBox>(login, "txtPassword").Text = password;
+                        login.BeginInvoke((Action)(() => Forms.Call(login, "cmdOK_Click", login, EventArgs.Empty)));
                     }
                     else if (login != null && step == 2)
                     {
                         step = 3;
-                        Invoke(login, "cmdCancel_Click");
+                        Forms.Call(login, "cmdCancel_Click", login, EventArgs.Empty);
                     }
                 };
                 timer.Start();
                 return MainSupport.UserLogIn(false);
             }
-        }
-
-        private static void Invoke(frmLogin login, string handler)
-        {
-            typeof(frmLogin).GetMethod(handler, Private).Invoke(login, new object[] { login, EventArgs.Empty });
         }
     }
 }

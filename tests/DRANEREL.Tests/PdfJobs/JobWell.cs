@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using DebenuPDFLibrary;
@@ -64,12 +63,11 @@ namespace DRANEREL.Tests.PdfJobs
             {
                 foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Visible && seen.Add(f)).ToList())
                 {
-                    var message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    if (message == null)
+                    if (form.GetType().Name != "MessageBoxForm")
                         answer(form);
                     else
                     {
-                        Messages.Add((string)message.GetValue(form));
+                        Messages.Add(Forms.MessageText(form));
                         form.Close();
                     }
                 }

@@ -43,14 +43,14 @@ namespace DRANEREL.Tests.Views
                 Assert.True(RptSupport.LateralIsZeroed(PublicDef.gLateralNumber));
                 var plot = new frmReportCLPlot(new VisualizerReport(new Report { Tracks = new List<Track>() }));
                 plot.Show();
-                OpenWell.Field<TextBox>(plot, "txtTargetTsp").Text = "20";
-                OpenWell.Field<TextBox>(plot, "txtDip").Text = "0.5";
+                Forms.Field<TextBox>(plot, "txtTargetTsp").Text = "20";
+                Forms.Field<TextBox>(plot, "txtDip").Text = "0.5";
                 OpenWell.Click(plot, "cmdPlot");
 
                 var lateral = new DranerelRepository<Lateral>().FindById(PublicDef.gLateralNumber);
                 Assert.Equal(modMain.MemoryManager.Tsp0 + 20, lateral.CenterLineKbTVD);
                 Assert.Equal(90.5, lateral.CenterLineInclination);
-                Assert.Equal("Centerline: 7590.00 KB TVD at 0 VS, 90.50 inc", OpenWell.Field<Label>(plot, "lblResult").Text);
+                Assert.Equal("Centerline: 7590.00 KB TVD at 0 VS, 90.50 inc", Forms.Field<Label>(plot, "lblResult").Text);
             }
         }
     

@@ -19,7 +19,7 @@ namespace DRANEREL.Tests.Views
 
         private static void Choose(Form form, string combo, string curve)
         {
-            var box = OpenWell.Field<ComboBox>(form, combo);
+            var box = Forms.Field<ComboBox>(form, combo);
             box.SelectedItem = box.Items.OfType<Curve>().Single(c => c.Name == curve);
         }
 
@@ -30,7 +30,7 @@ namespace DRANEREL.Tests.Views
             {
                 var form = new frmUserCurves();
                 form.Show();
-                var user1 = OpenWell.Field<List<ComboBox>>(form, "_combos")[0];
+                var user1 = Forms.Field<List<ComboBox>>(form, "_combos")[0];
                 user1.SelectedItem = user1.Items.OfType<Curve>().Single(c => c.Name == "ROP");
                 OpenWell.Click(form, "cmdOK");
 
@@ -61,11 +61,11 @@ namespace DRANEREL.Tests.Views
             {
                 var form = new frmCalculatedCurves();
                 form.Show();
-                OpenWell.Field<TextBox>(form, "txtName").Text = "GR2";
-                OpenWell.Field<DataGridView>(form, "dgvVariables").Rows.Add("GR", "GR - ");
+                Forms.Field<TextBox>(form, "txtName").Text = "GR2";
+                Forms.Field<DataGridView>(form, "dgvVariables").Rows.Add("GR", "GR - ");
                 foreach (var formula in new[] { "2*GR +", "2*GR" })
                 {
-                    OpenWell.Field<TextBox>(form, "txtExpression").Text = formula;
+                    Forms.Field<TextBox>(form, "txtExpression").Text = formula;
                     OpenWell.Click(form, "cmdSave");
                 }
 
@@ -85,17 +85,17 @@ namespace DRANEREL.Tests.Views
                 form.Show();
                 well.OnDialog<frmAddSeriesData>(add =>
                 {
-                    OpenWell.Field<TextBox>(add, "txtFile").Text = file;
-                    OpenWell.Field<TextBox>(add, "txtName").Text = "Temperatures";
+                    Forms.Field<TextBox>(add, "txtFile").Text = file;
+                    Forms.Field<TextBox>(add, "txtName").Text = "Temperatures";
                     OpenWell.Click(add, "btnParse");
-                    OpenWell.Field<DataGridView>(add, "dgvTable").SelectAll();
+                    Forms.Field<DataGridView>(add, "dgvTable").SelectAll();
                     well.Answers.Enqueue(DialogResult.Yes);
                     OpenWell.Click(add, "cmdAdd");
                 });
                 OpenWell.Click(form, "cmdAdd");
 
                 var sdf = new DranerelRepository<SeriesDataFile>().FindAllByPredicate(s => s.LateralID == PublicDef.gLateralNumber).Single();
-                Assert.Equal("Temperatures, 3 Columns and 3 Rows, Indexed by Measure Depth", OpenWell.Field<ListBox>(form, "lstSeriesData").GetItemText(OpenWell.Field<ListBox>(form, "lstSeriesData").Items[0]));
+                Assert.Equal("Temperatures, 3 Columns and 3 Rows, Indexed by Measure Depth", Forms.Field<ListBox>(form, "lstSeriesData").GetItemText(Forms.Field<ListBox>(form, "lstSeriesData").Items[0]));
                 var data = new SeriesDataBlobRepository(modMain.BlobStore, new DranerelRepository<SeriesDataColumn>()).GetAllData(sdf);
                 Assert.Equal(new object[] { "8100", "110", "2100" }, data.Rows[1].ItemArray);
             }
@@ -115,7 +115,7 @@ namespace DRANEREL.Tests.Views
 
                 Assert.Equal(new[] { 7000d, 7900, 9500 }, modMain.MemoryManager.PlanData.Select(pd => pd.MeasureDepth));
                 Assert.Equal(7572.96, modMain.MemoryManager.PlanData.Last().TrueVerticalDepth.Value, 2);
-                Assert.Equal(3, OpenWell.Field<DataGridView>(form, "dgvPlanData").Rows.Count);
+                Assert.Equal(3, Forms.Field<DataGridView>(form, "dgvPlanData").Rows.Count);
                 Assert.Empty(well.Messages);
             }
         }

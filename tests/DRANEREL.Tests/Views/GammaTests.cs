@@ -21,7 +21,7 @@ namespace DRANEREL.Tests.Views
                 adjust.Show();
                 void Apply(string radio, string value)
                 {
-                    OpenWell.Field<RadioButton>(adjust, radio).Checked = true;
+                    Forms.Field<RadioButton>(adjust, radio).Checked = true;
                     adjust.txtStartMD.Text = "8000";
                     adjust.txtEndMD.Text = "8100";
                     adjust.txtAdjValue.Text = value;

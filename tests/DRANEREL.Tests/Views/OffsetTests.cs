@@ -53,11 +53,11 @@ namespace DRANEREL.Tests.Views
                 var tsp = Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(8000d)["WB_Variance_From_TSP_0"]);
                 var manip = new frmOffsetManipDyna();
                 manip.Show();
-                OpenWell.Field<System.Windows.Forms.TextBox>(manip, "txtDepthValue").Text = "5";
+                Forms.Field<System.Windows.Forms.TextBox>(manip, "txtDepthValue").Text = "5";
                 OpenWell.Click(manip, "btnApplyDepth");
-                OpenWell.Field<System.Windows.Forms.ComboBox>(manip, "cboOffsets").SelectedValue = second;
-                OpenWell.Field<System.Windows.Forms.TextBox>(manip, "txtGammaValue").Text = "10";
-                var tabs = OpenWell.Field<System.Windows.Forms.TabControl>(manip, "tabMethods");
+                Forms.Field<System.Windows.Forms.ComboBox>(manip, "cboOffsets").SelectedValue = second;
+                Forms.Field<System.Windows.Forms.TextBox>(manip, "txtGammaValue").Text = "10";
+                var tabs = Forms.Field<System.Windows.Forms.TabControl>(manip, "tabMethods");
                 tabs.SelectedIndex = 0;
                 OpenWell.Click(manip, "btnApplyTextValue");
                 tabs.SelectedIndex = 1;

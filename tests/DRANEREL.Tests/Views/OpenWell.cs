@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DRANEREL.Application.Client.Db;
 using DRANEREL.Application.Well;
@@ -39,7 +38,7 @@ namespace DRANEREL.Tests.Views
                 {
                     if (form.GetType().Name == "MessageBoxForm" && form.DialogResult == DialogResult.None)
                     {
-                        Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+                        Messages.Add(Forms.MessageText(form));
                         form.DialogResult = Answers.Count > 0 ? Answers.Dequeue() : DialogResult.OK;
                         continue;
                     }
@@ -68,24 +67,19 @@ namespace DRANEREL.Tests.Views
         {
             _dialogs.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f.GetType().Name == "DialogForm", f =>
             {
-                var controls = All(f).ToList();
+                var controls = Forms.All(f).ToList();
                 controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
                 controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
             }));
         }
 
-        private static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-
-        public static T Field<T>(Form form, string name) => (T)form.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
         /// <summary>Runs the main window's handler of a ribbon button.</summary>
-        public static void Ribbon(string handler) =>
-            typeof(frmMain).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(modMain.FrmMainForm, new object[] { null, EventArgs.Empty });
+        public static void Ribbon(string handler) => Forms.Call(modMain.FrmMainForm, handler, null, EventArgs.Empty);
 
         /// <summary>Clicks a form's button (found by its field name) as the user would once it is enabled.</summary>
         public static void Click(Form form, string button)
         {
-            var control = Field<Button>(form, button);
+            var control = Forms.Field<Button>(form, button);
             control.Enabled = true;
             control.PerformClick();
         }
@@ -146,8 +140,7 @@ namespace DRANEREL.Tests.Views
             CalcEngine.CalculateDipSegment(state.MinimumMD, state.MaximumMD, 0);
             modMain.MemoryManager.Persist(null, false);
             // The save's completion is posted to this thread; until it runs the next save is skipped.
-            while (modMain.MemoryManager.IsInPersist())
-                System.Windows.Forms.Application.DoEvents();
+            Forms.PumpUntil(() => !modMain.MemoryManager.IsInPersist());
         }
 
         public void Dispose()

@@ -41,9 +41,9 @@ namespace DRANEREL.Tests.Views
                 edit.Show();
                 void Enter(string md, string inc) => well.OnDialog<frmTextBoxSurvey>(entry =>
                 {
-                    OpenWell.Field<TextBox>(entry, "txtMD").Text = md;
-                    OpenWell.Field<TextBox>(entry, "txtInc").Text = inc;
-                    OpenWell.Field<TextBox>(entry, "txtAzi").Text = "180";
+                    Forms.Field<TextBox>(entry, "txtMD").Text = md;
+                    Forms.Field<TextBox>(entry, "txtInc").Text = inc;
+                    Forms.Field<TextBox>(entry, "txtAzi").Text = "180";
                     OpenWell.Click(entry, "cmdOK");
                 });
                 void Select(double md) => edit.lvwSurvey.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == $"{md:0.00}").Selected = true;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DRANEREL.Application.Client.Db;
@@ -92,29 +91,6 @@ namespace DRANEREL.Tests.Wells
             form.ShowDialog();
             timer.Dispose();
             return form;
-        }
-
-        /// <summary>
-        /// Runs one of the program's own (non-public) methods or handlers; an async one is waited
-        /// for with the messages pumped, as the program's message loop would.
-        /// </summary>
-        public static object Call(object target, string method, params object[] args)
-        {
-            var type = target as Type ?? target.GetType();
-            var result = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
-                .Invoke(target is Type ? null : target, args);
-            var task = result as Task;
-            if (task == null) return result;
-            PumpUntil(() => task.IsCompleted);
-            task.Wait();
-            return task.GetType().GetProperty("Result")?.GetValue(task);
-        }
-
-        /// <summary>Pumps messages until the condition holds (at most a minute).</summary>
-        public static void PumpUntil(Func<bool> done)
-        {
-            for (var watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 60; System.Threading.Thread.Sleep(20))
-                System.Windows.Forms.Application.DoEvents();
         }
 
         /// <summary>

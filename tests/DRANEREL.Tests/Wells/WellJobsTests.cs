@@ -65,8 +65,8 @@ namespace DRANEREL.Tests.Wells
 
                 using (WdmsSession.Answer(DialogResult.Yes))
                 {
-                    WdmsSession.Call(modMain.FrmMainForm, "archiveWellToServerToolStripMenuItem_Click", null, EventArgs.Empty);
-                    WdmsSession.PumpUntil(() => !new WellRepository().GetWellDatabases().Any());
+                    Forms.Call(modMain.FrmMainForm, "archiveWellToServerToolStripMenuItem_Click", null, EventArgs.Empty);
+                    Forms.PumpUntil(() => !new WellRepository().GetWellDatabases().Any());
                 }
 
                 Assert.Equal(32, (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"]);
@@ -84,12 +84,12 @@ namespace DRANEREL.Tests.Wells
                 var form = new frmAssignedWells();
                 form.Show();
                 var grid = (C1TrueDBGrid)form.Controls.Find("dtgAssignedWells", true).Single();
-                WdmsSession.PumpUntil(() => grid.DataSource != null);
+                Forms.PumpUntil(() => grid.DataSource != null);
 
                 Assert.Equal("CheckedOut", grid[0, "Status"]);
                 Assert.Equal("Yes", grid[0, "On Local Client"]);
                 using (WdmsSession.Answer(DialogResult.OK))
-                    WdmsSession.Call(form, "DeleteWellASync", 0);
+                    Forms.Call(form, "DeleteWellASync", 0);
 
                 Assert.Empty(new WellRepository().GetWellDatabases());
                 Assert.Equal(512, (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"]);
@@ -122,8 +122,8 @@ namespace DRANEREL.Tests.Wells
 
                 using (WdmsSession.Answer(DialogResult.OK))
                 {
-                    WdmsSession.Call(modMain.FrmMainForm, "btnCheckForNewData_Click", null, EventArgs.Empty);
-                    WdmsSession.PumpUntil(() => (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"] == 0 && !System.Windows.Forms.Application.OpenForms.OfType<frmLateralSelect>().Any());
+                    Forms.Call(modMain.FrmMainForm, "btnCheckForNewData_Click", null, EventArgs.Empty);
+                    Forms.PumpUntil(() => (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"] == 0 && !System.Windows.Forms.Application.OpenForms.OfType<frmLateralSelect>().Any());
                 }
 
                 Assert.True((bool)wdms.Stored("clientcommands.json")[0]["IsProcessed"]);
@@ -148,8 +148,8 @@ namespace DRANEREL.Tests.Wells
 
                 using (WdmsSession.Answer(DialogResult.OK))
                 {
-                    WdmsSession.Call(modMain.FrmMainForm, "UploadFiles", null, EventArgs.Empty, new[] { las });
-                    WdmsSession.PumpUntil(() => (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"] == 0 && !System.Windows.Forms.Application.OpenForms.OfType<frmLateralSelect>().Any());
+                    Forms.Call(modMain.FrmMainForm, "UploadFiles", null, EventArgs.Empty, new[] { las });
+                    Forms.PumpUntil(() => (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"] == 0 && !System.Windows.Forms.Application.OpenForms.OfType<frmLateralSelect>().Any());
                 }
 
                 Assert.Single(Directory.GetFiles(Path.Combine(wdms.DataPath, LateralFolder, "uploads")));
@@ -163,7 +163,7 @@ namespace DRANEREL.Tests.Wells
             using (new DataFolder())
             using (var wdms = new WdmsSession())
             {
-                var url = (string)WdmsSession.Call(typeof(frmMain), "GetLoginUrlAsync");
+                var url = (string)Forms.Call(typeof(frmMain), "GetLoginUrlAsync");
 
                 Assert.Equal(RestClientService.WDMSUrl + "/home/login?tokenString=" + System.Net.WebUtility.UrlEncode((string)wdms.Stored("tokens.json")[0]["Token"]), url);
             }
@@ -180,8 +180,8 @@ namespace DRANEREL.Tests.Wells
                 var checkOut = form.Controls.OfType<Button>().First();
                 using (WdmsSession.Answer(DialogResult.OK))
                 {
-                    WdmsSession.Call(form, "cmdOK_Click", checkOut, EventArgs.Empty);
-                    WdmsSession.PumpUntil(() => checkOut.Enabled);
+                    Forms.Call(form, "cmdOK_Click", checkOut, EventArgs.Empty);
+                    Forms.PumpUntil(() => checkOut.Enabled);
                 }
 
                 Assert.False(PublicDef.ClientLicense.IsCheckedOut);
@@ -203,7 +203,7 @@ namespace DRANEREL.Tests.Wells
                 PublicDef.gWellID = WdmsSession.WellID;
 
                 using (WdmsSession.Answer(DialogResult.No))
-                    WdmsSession.Call(modMain.FrmMainForm, "FrmMainExit", new object[] { null });
+                    Forms.Call(modMain.FrmMainForm, "FrmMainExit", new object[] { null });
 
                 Assert.Null(new LicensingRepository<ClientLicense>().FindById(license.ClientLicenseID));
             }
