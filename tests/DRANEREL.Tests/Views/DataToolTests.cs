@@ -15,8 +15,6 @@ namespace DRANEREL.Tests.Views
     [Collection("Database")]
     public class DataToolTests
     {
-        private static double Value(double md, string column) => Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(md)[column]);
-
         private static void Choose(Form form, string combo, string curve)
         {
             var box = Forms.Field<ComboBox>(form, combo);
@@ -34,7 +32,7 @@ namespace DRANEREL.Tests.Views
                 user1.SelectedItem = user1.Items.OfType<Curve>().Single(c => c.Name == "ROP");
                 OpenWell.Click(form, "cmdOK");
 
-                Assert.Equal(80, Value(8000, "User_Data_1"));
+                Assert.Equal(80, OpenWell.Value(8000, "User_Data_1"));
             }
         }
 
@@ -49,8 +47,8 @@ namespace DRANEREL.Tests.Views
                 well.Answers.Enqueue(DialogResult.Yes);
                 OpenWell.Click(form, "cmdOK");
 
-                Assert.Equal(80, Value(8000, "WB_Gamma_Ray"));
-                Assert.Equal(80, Value(8000, "WB_Adj_Gamma_Ray"));
+                Assert.Equal(80, OpenWell.Value(8000, "WB_Gamma_Ray"));
+                Assert.Equal(80, OpenWell.Value(8000, "WB_Adj_Gamma_Ray"));
             }
         }
 
@@ -70,7 +68,7 @@ namespace DRANEREL.Tests.Views
                 }
 
                 Assert.Equal(new[] { "The formula has a syntax error or uses a name that is not a variable." }, well.Messages);
-                Assert.Equal(2 * Value(8000, "WB_Gamma_Ray"), Value(8000, "UD_GR2"), 4);
+                Assert.Equal(2 * OpenWell.Value(8000, "WB_Gamma_Ray"), OpenWell.Value(8000, "UD_GR2"), 4);
             }
         }
 

@@ -10,8 +10,6 @@ namespace DRANEREL.Tests.Views
     [Collection("Database")]
     public class GammaTests
     {
-        private static double Value(double md, string column) => Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(md)[column]);
-
         [Fact]
         public void AdjustGamma_AppliesEachAlgorithmOverTheRangeAndRefusesAnEvenStraddle()
         {
@@ -27,8 +25,8 @@ namespace DRANEREL.Tests.Views
                     adjust.txtAdjValue.Text = value;
                     adjust.cmdOK.PerformClick();
                 }
-                double Gr(double md) => Value(md, "WB_Gamma_Ray");
-                double Adj(double md) => Value(md, "WB_Adj_Gamma_Ray");
+                double Gr(double md) => OpenWell.Value(md, "WB_Gamma_Ray");
+                double Adj(double md) => OpenWell.Value(md, "WB_Adj_Gamma_Ray");
 
                 Apply("optMultiplier", "2");
                 Apply("optCurveShift", "5");
@@ -61,7 +59,7 @@ namespace DRANEREL.Tests.Views
                 modMain.MemoryManager.WaitForPersist();
                 modMain.MemoryManager.Initialize(PublicDef.gLateralNumber);
 
-                Assert.Equal(7572.96, Value(9500, "WB_TVD_Gamma"), 2);
+                Assert.Equal(7572.96, OpenWell.Value(9500, "WB_TVD_Gamma"), 2);
                 Assert.Equal(9500, new clsDataState().LastCalculated);
                 Assert.Empty(well.Messages);
             }

@@ -50,7 +50,7 @@ namespace DRANEREL.Tests.Views
                 var primary = modMain.MemoryManager.OffsetsManager.Primary.OffsetID;
                 var second = modMain.MemoryManager.OffsetsManager.GetAll().Single(o => !o.IsPrimary).OffsetID;
                 DataRow Reading(double md) => modMain.MemoryManager.OffsetsManager[second].DataTable.Rows.Find(md);
-                var tsp = Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(8000d)["WB_Variance_From_TSP_0"]);
+                var tsp = OpenWell.Value(8000, "WB_Variance_From_TSP_0");
                 var manip = new frmOffsetManipDyna();
                 manip.Show();
                 Forms.Field<System.Windows.Forms.TextBox>(manip, "txtDepthValue").Text = "5";
@@ -65,7 +65,7 @@ namespace DRANEREL.Tests.Views
                 OpenWell.Click(manip, "cmdApply");
 
                 Assert.Equal(5, DbTools.GetVariance(primary, PublicDef.gLateralNumber));
-                Assert.Equal(tsp - 5, Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(8000d)["WB_Variance_From_TSP_0"]), 6);
+                Assert.Equal(tsp - 5, OpenWell.Value(8000, "WB_Variance_From_TSP_0"), 6);
                 Assert.Equal(Convert.ToDouble(Reading(7600)["Gamma_Org"]) + 10, Convert.ToDouble(Reading(7600)["Gamma_Plot"]), 6);
                 Assert.Equal(25, Convert.ToDouble(Reading(7600)["MD_Plot"]));
 

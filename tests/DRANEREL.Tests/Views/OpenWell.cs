@@ -73,6 +73,9 @@ namespace DRANEREL.Tests.Views
             }));
         }
 
+        /// <summary>The value of that column of the open lateral's curve data at the depth.</summary>
+        public static double Value(double md, string column) => Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(md)[column]);
+
         /// <summary>Runs the main window's handler of a ribbon button.</summary>
         public static void Ribbon(string handler) => Forms.Call(modMain.FrmMainForm, handler, null, EventArgs.Empty);
 
