@@ -28,22 +28,6 @@ namespace DRANEREL.Tests.FileImportTool
             "~A\n1100.0 45.5 20\n1100.5 -999.25 0\n1101.0 50.25 22\n1101.5 48 -3\n";
 
         [Fact]
-        public void Start_ListsTheWellsOfWellListAndShowsOnlyTheFileTab()
-        {
-            using (new DataFolder())
-            {
-                CheckedOutWell.Create("Hartwell Federal 14-22H", out _);
-                CheckedOutWell.Create("Ridgeway State 3-10H", out _);
-                using (var form = Open())
-                {
-                    Assert.Equal(new[] { "Example Oil Hartwell Federal 14-22H 1H", "Example Oil Ridgeway State 3-10H 1H" },
-                        Field<ComboBox>(form, "cbWells").Items.Cast<System.Collections.DictionaryEntry>().Select(e => e.Key));
-                    Assert.Equal(new[] { "tabSelect" }, Field<TabControl>(form, "tabControlMain").TabPages.Cast<TabPage>().Select(p => p.Name));
-                }
-            }
-        }
-
-        [Fact]
         public void ChoosingAWell_AttachesItsFileAndListsItsLateralsCurvesAsDataTypes()
         {
             using (new DataFolder())
@@ -52,6 +36,11 @@ namespace DRANEREL.Tests.FileImportTool
                 CheckedOutWell.Create("Ridgeway State 3-10H", out _);
                 using (var form = Open())
                 {
+                    // At the start the wells of WellList are listed and only the file tab is shown.
+                    Assert.Equal(new[] { "Example Oil Hartwell Federal 14-22H 1H", "Example Oil Ridgeway State 3-10H 1H" },
+                        Field<ComboBox>(form, "cbWells").Items.Cast<System.Collections.DictionaryEntry>().Select(e => e.Key));
+                    Assert.Equal(new[] { "tabSelect" }, Field<TabControl>(form, "tabControlMain").TabPages.Cast<TabPage>().Select(p => p.Name));
+
                     Field<ComboBox>(form, "cbWells").SelectedIndex = 0;
 
                     Assert.Equal(first.FileName, DbConnectionHelper.GetDbFile());
