@@ -116,6 +116,12 @@ namespace LibraryServices
             Thread.CurrentPrincipal = userName == null ? new GenericPrincipal(new GenericIdentity(""), new string[0])
                 : new GenericPrincipal(new GenericIdentity(userName, "Forms"), Roles.GetRolesForUser(userName));
         }
+
+        /// <summary>A request to the host's root, signed in as the given user with the user's roles.</summary>
+        public static HttpContext Request(string userName) => new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null))
+        {
+            User = new GenericPrincipal(new GenericIdentity(userName, "Forms"), Roles.GetRolesForUser(userName))
+        };
     }
 
     /// <summary>

@@ -9,7 +9,6 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Net.Sockets;
-using System.Security.Principal;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
@@ -368,11 +367,6 @@ namespace LibraryServices
                 $"{Directory.GetFiles(Path.Combine(Path.GetTempPath(), "LibraryServices", "blobs"), "*", SearchOption.AllDirectories).Length}");
         }
 
-        private static HttpContext Request(string userName) => new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null))
-        {
-            User = new GenericPrincipal(new GenericIdentity(userName, "Forms"), System.Web.Security.Roles.GetRolesForUser(userName))
-        };
-
         private static void WebAndLogging()
         {
             Heading("6. Web and logging pieces");
@@ -383,7 +377,7 @@ namespace LibraryServices
             TelemetryConfiguration.Active.TelemetryInitializers.Add(new LnnContextInitializer("ann@example.com", "session-1", "Debian", "1.0.0", "http://127.0.0.1:5080/"));
             TelemetryConfiguration.Active.TelemetryInitializers.Add(new HttpUserInitializer());
             // HttpUserInitializer takes the user of the current request.
-            HttpContext.Current = Request(ServerData.Ann);
+            HttpContext.Current = Host.Request(ServerData.Ann);
             new TelemetryClient().TrackEvent("Example started");
             HttpContext.Current = null;
             var started = telemetry.Items.Single();
@@ -415,7 +409,7 @@ namespace LibraryServices
 
             foreach (var user in new[] { ServerData.Ann, ServerData.Bob })
             {
-                var context = new HttpContextWrapper(Request(user));
+                var context = new HttpContextWrapper(Host.Request(user));
                 var controller = new ReportsController();
                 controller.ControllerContext = new ControllerContext(context, new RouteData { Values = { ["controller"] = "Reports", ["action"] = "Index" } }, controller);
                 new ControllerActionInvoker().InvokeAction(controller.ControllerContext, "Index");

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Security.Principal;
 using System.Text;
 using System.Web;
 using System.Web.Http;
@@ -34,11 +33,6 @@ namespace DRANEREL.Tests.Library
     [Collection("Database")]
     public class WebTests
     {
-        private static HttpContext Request(string userName) => new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null))
-        {
-            User = new GenericPrincipal(new GenericIdentity(userName, "Forms"), System.Web.Security.Roles.GetRolesForUser(userName))
-        };
-
         private static HttpStatusCode Get(HttpMessageInvoker client, string path, string user)
         {
             Host.SignIn(null);
@@ -49,7 +43,7 @@ namespace DRANEREL.Tests.Library
 
         private static int Mvc(string user)
         {
-            var context = new HttpContextWrapper(Request(user));
+            var context = new HttpContextWrapper(Host.Request(user));
             var controller = new ReportsController();
             controller.ControllerContext = new ControllerContext(context, new RouteData { Values = { ["controller"] = "Reports", ["action"] = "Index" } }, controller);
             new ControllerActionInvoker().InvokeAction(controller.ControllerContext, "Index");
@@ -78,7 +72,7 @@ namespace DRANEREL.Tests.Library
                     Assert.Equal(HttpStatusCode.Unauthorized, Get(client, "api/wells", ServerData.Bob));
                     Assert.Equal(HttpStatusCode.InternalServerError, Get(client, "api/wells/7", ServerData.Ann));
                 }
-                HttpContext.Current = Request(ServerData.Ann);
+                HttpContext.Current = Host.Request(ServerData.Ann);
                 new TelemetryClient().TrackEvent("signed in");
                 HttpContext.Current = null;
 
