@@ -48,6 +48,7 @@ namespace LatNavNet
                         // The name is stored titleized, and the label lookup below matches on this
                         // new name.
                         form.Name = Text.Titleize(sFrmName);
+                        form.ChangeState = ChangeState.Modified;
                     }
 
                     var lFormPen = modMain.MemoryManager.OffsetsManager.Primary.FormationTops

@@ -236,7 +236,6 @@ namespace LatNavNet
                 {
                     foreach (FileInfo file in files.Select(f => new FileInfo(f)))
                     {
-                        ++ToolStripProgressBar.Value;
                         progressReporter.IncrementProgress();
 
                         try

@@ -168,7 +168,7 @@ namespace WdmsServer
             {
                 var listName = c.Segments[2].ToLowerInvariant();
                 if (c.Is("GET", "laterals/{}/" + listName)) return Reply.Ok(_store.ReadList(LateralPath(c.Ids[0], listName)));
-                if (c.Is("PUT", "laterals/{}/" + listName)) return Upsert(LateralPath(c.Ids[0], listName), HttpBody.ReadJson(c.Body), LateralLists[listName]);
+                if (c.Is("PUT", "laterals/{}/" + listName)) return UpsertLateralList(c.Ids[0], listName, HttpBody.ReadJson(c.Body));
             }
             if (c.Is("GET", "laterals/{}/formations/{}")) return GetFormation(c.Ids[0], c.Ids[1]);
             if (c.Is("PUT", "laterals/{}/deletequeue")) return DeleteQueue(c.Ids[0], HttpBody.ReadJson(c.Body));
@@ -372,6 +372,21 @@ namespace WdmsServer
             if (list == null)
                 return Reply.Message(400, "A list is expected.");
             _store.Upsert(relativePath, list, idProperty);
+            return Reply.Ok(null);
+        }
+
+        /// <summary>
+        /// Files each record of a lateral list under the lateral its own LateralID names (the
+        /// route's lateral when it names none), as the server keeps each record with its lateral.
+        /// </summary>
+        private Reply UpsertLateralList(Guid lateralID, string listName, JToken body)
+        {
+            var list = body as JArray;
+            if (list == null)
+                return Reply.Message(400, "A list is expected.");
+            var byLateral = list.OfType<JObject>().ToLookup(r => JsonStore.IdOf(r, "LateralID") ?? lateralID);
+            foreach (var id in new[] { lateralID }.Union(byLateral.Select(g => g.Key)))
+                _store.Upsert(LateralPath(id, listName), new JArray(byLateral[id]), LateralLists[listName]);
             return Reply.Ok(null);
         }
 

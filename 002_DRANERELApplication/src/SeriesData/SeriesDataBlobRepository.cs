@@ -114,7 +114,7 @@ namespace DRANEREL.Application.SeriesData
             // The first column is the index, named after the series data type.
             data.Columns.Add(sdf.SeriesDataType.GetDescription());
 
-            foreach (var col in columns)
+            foreach (var col in columns.OrderBy(c => c.ColumnNumber))
             {
                 data.Columns.Add(col.Name);
             }

@@ -99,7 +99,7 @@ namespace DRANEREL.Tests.Interpretation
         }
 
         [Fact]
-        public void EstimatedTop_AddedAtAnOffsetMD_IsDrawnInTheReports_AndMovedAndDeletedFromTheEditForm()
+        public void EstimatedTop_AddedAtAnOffsetMD_IsDrawnInTheReports_AndMovedRenamedAndDeletedFromTheEditForm()
         {
             using (new DataFolder())
             {
@@ -115,17 +115,19 @@ namespace DRANEREL.Tests.Interpretation
                 Assert.Equal(new double?[] { 7650.5, -40 }, new[] { top.MeasureDepth, top.DistanceFromStratigraphicDatum });
                 Assert.Equal(2, modMain.MemoryManager.VisualizerReports.SelectMany(r => r.AllTracks).SelectMany(t => t.VGraphs).Count(g => g.Graph.ExKeyName == "Pronghorn"));
 
-                // Moving the top's depth re-zeroes its distance from the target.
+                // Moving the top's depth re-zeroes its distance from the target; its new name is kept.
                 var edit = new frmFormationEditEst();
                 edit.Show();
                 var list = Forms.Field<ListView>(edit, "lvwTops");
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "Pronghorn").Selected = true;
+                Forms.Field<TextBox>(edit, "txtName").Text = "Pronghorn Upper";
                 Forms.Field<TextBox>(edit, "txtTsp").Text = "7660.5";
                 Answer("OK");
                 Call(edit, "cmdUpdate_Click");
                 Assert.Equal(-30, new DranerelRepository<FormationPenetration>().FindById(top.FormationPenetrationID).DistanceFromStratigraphicDatum);
+                Assert.Equal("Pronghorn Upper", new DranerelRepository<Formation>().FindById(top.FormationID).Name);
 
-                list.Items.Cast<ListViewItem>().Single(i => i.Text == "Pronghorn").Selected = true;
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "Pronghorn Upper").Selected = true;
                 Answer("Yes");
                 Call(edit, "cmdDelete_Click");
                 Assert.Null(new DranerelRepository<FormationPenetration>().FindById(top.FormationPenetrationID));

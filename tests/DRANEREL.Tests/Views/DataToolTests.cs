@@ -73,18 +73,18 @@ namespace DRANEREL.Tests.Views
         }
 
         [Fact]
-        public void SeriesData_ImportsAFileIntoASeriesDataFileWithItsColumnsAndBlob()
+        public void SeriesData_ImportsAFileIntoASeriesDataFileWithItsColumnsAndBlob_AndViewsItsColumnsInTheFilesOrder()
         {
             using (var well = new OpenWell())
             {
-                var file = Path.Combine(well.Folder.Path, "temps.csv");
-                File.WriteAllText(file, "MD,Temp,Pressure\n8000,100,2000\n8100,110,2100\n8200,120,2200\n");
+                var file = Path.Combine(well.Folder.Path, "drilling.csv");
+                File.WriteAllText(file, "MD,ROP,WOB,RPM,Torque,Flow,Pressure\n8000,100,20,60,9,500,2000\n8100,110,21,61,10,510,2100\n8200,120,22,62,11,520,2200\n");
                 var form = new frmSeriesData();
                 form.Show();
                 well.OnDialog<frmAddSeriesData>(add =>
                 {
                     Forms.Field<TextBox>(add, "txtFile").Text = file;
-                    Forms.Field<TextBox>(add, "txtName").Text = "Temperatures";
+                    Forms.Field<TextBox>(add, "txtName").Text = "Drilling";
                     OpenWell.Click(add, "btnParse");
                     Forms.Field<DataGridView>(add, "dgvTable").SelectAll();
                     well.Answers.Enqueue(DialogResult.Yes);
@@ -92,10 +92,20 @@ namespace DRANEREL.Tests.Views
                 });
                 OpenWell.Click(form, "cmdAdd");
 
-                var sdf = new DranerelRepository<SeriesDataFile>().FindAllByPredicate(s => s.LateralID == PublicDef.gLateralNumber).Single();
-                Assert.Equal("Temperatures, 3 Columns and 3 Rows, Indexed by Measure Depth", Forms.Field<ListBox>(form, "lstSeriesData").GetItemText(Forms.Field<ListBox>(form, "lstSeriesData").Items[0]));
-                var data = new SeriesDataBlobRepository(modMain.BlobStore, new DranerelRepository<SeriesDataColumn>()).GetAllData(sdf);
-                Assert.Equal(new object[] { "8100", "110", "2100" }, data.Rows[1].ItemArray);
+                Assert.Equal("Drilling, 7 Columns and 3 Rows, Indexed by Measure Depth", Forms.Field<ListBox>(form, "lstSeriesData").GetItemText(Forms.Field<ListBox>(form, "lstSeriesData").Items[0]));
+                // The view names each column as the file did, over the values the blob holds for it.
+                string[] names = null;
+                object[] row = null;
+                well.OnDialog<frmAddSeriesData>(view =>
+                {
+                    var grid = Forms.Field<DataGridView>(view, "dgvTable");
+                    names = grid.Columns.Cast<DataGridViewColumn>().Select(c => c.Name).ToArray();
+                    row = grid.Rows[1].Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray();
+                    view.Close();
+                });
+                OpenWell.Click(form, "cmdView");
+                Assert.Equal(new[] { "Measure Depth", "ROP", "WOB", "RPM", "Torque", "Flow", "Pressure" }, names);
+                Assert.Equal(new object[] { "8100", "110", "21", "61", "10", "510", "2100" }, row);
             }
         }
 

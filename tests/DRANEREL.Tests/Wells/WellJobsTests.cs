@@ -40,7 +40,7 @@ namespace DRANEREL.Tests.Wells
         }
 
         [Fact]
-        public void SaveAndArchive_UploadTheChangesAndTheDeleteQueue_ThenArchiveReleasesAndPurgesTheWell()
+        public void SaveAndArchive_UploadTheChangesAndTheDeleteQueue_ThenArchiveReleasesAndPurgesTheWell_WhichChecksOutAgain()
         {
             using (new DataFolder())
             using (var wdms = new WdmsSession())
@@ -71,6 +71,10 @@ namespace DRANEREL.Tests.Wells
 
                 Assert.Equal(32, (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"]);
                 Assert.Empty(new WellRepository().GetWellDatabases());
+
+                // The saved well checks out again, with what was saved.
+                wdms.CheckOut();
+                Assert.Equal(fault.FaultID, new DranerelRepository<Fault>().FindAllByPredicate(f => f.LateralID == WdmsSession.LateralID).Single().FaultID);
             }
         }
     
@@ -133,13 +137,15 @@ namespace DRANEREL.Tests.Wells
         }
 
         [Fact]
-        public void ImportOnline_UploadsTheFileAndDownloadsTheGammaItBrings()
+        public void ImportOnline_UploadsTheFilesAndDownloadsTheGammaAndSurveyTheyBring()
         {
             using (var folder = new DataFolder())
             using (var wdms = new WdmsSession())
             {
                 wdms.CheckOut();
                 (modMain.MemoryManager = new LatNavNet.Custom.Classes.MemoryManager()).Initialize(WdmsSession.LateralID);
+                var survey = Path.Combine(folder.Path, "survey.csv");
+                File.WriteAllText(survey, "MD,Inc,Azi\n10050,90.5,180.2\n");
                 var las = Path.Combine(folder.Path, "gamma.las");
                 File.WriteAllText(las, "~Version Information\n VERS.  2.0 : CWLS LOG ASCII STANDARD\n WRAP.  NO  : One line per depth step\n" +
                     "~Well Information\n STRT.FT  10010.0 : START DEPTH\n STOP.FT  10020.0 : STOP DEPTH\n STEP.FT  10.0 : STEP\n NULL.  -999.25 : NULL VALUE\n" +
@@ -148,12 +154,13 @@ namespace DRANEREL.Tests.Wells
 
                 using (WdmsSession.Answer(DialogResult.OK))
                 {
-                    Forms.Call(modMain.FrmMainForm, "UploadFiles", null, EventArgs.Empty, new[] { las });
+                    Forms.Call(modMain.FrmMainForm, "UploadFiles", null, EventArgs.Empty, new[] { las, survey });
                     Forms.PumpUntil(() => (int)wdms.Stored(AssignedWells)[0]["DataStatusFlags"] == 0 && !System.Windows.Forms.Application.OpenForms.OfType<frmLateralSelect>().Any());
                 }
 
-                Assert.Single(Directory.GetFiles(Path.Combine(wdms.DataPath, LateralFolder, "uploads")));
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(wdms.DataPath, LateralFolder, "uploads")).Length);
                 Assert.Equal(71.25, new DranerelRepository<CurveDatum>().FindByPredicate(d => d.CurveID == gamma && d.Depth == 10020).Value);
+                Assert.Equal(90.5, new DranerelRepository<SurveyDatum>().FindByPredicate(sd => sd.LateralID == WdmsSession.LateralID && sd.MeasureDepth == 10050).Inclination);
             }
         }
 
