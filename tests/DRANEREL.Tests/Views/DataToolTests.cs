@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using DRANEREL.Application.SeriesData;
 using DRANEREL.DataAccess.Base;
 using DRANEREL.Well.Entity;
 using LatNavNet;

@@ -22,6 +22,16 @@ namespace DRANEREL.Tests.Wells
         private const string AssignedWells = "users/a8d22644-ae2d-4a18-bfe5-60c1006d3d9d/assignedwells.json";
         private static readonly string LateralFolder = $"laterals/{WdmsSession.LateralID}/";
 
+        /// <summary>A new fault of the checked-out lateral at 9100 ft, saved to the well file.</summary>
+        private static Fault SaveFault()
+        {
+            var fault = new DranerelFactory<Fault>().Create();
+            fault.LateralID = WdmsSession.LateralID;
+            fault.MeasureDepth = 9100;
+            new DranerelRepository<Fault>().Save(fault);
+            return fault;
+        }
+
         [Fact]
         public void Checkout_WritesTheSeedWellIntoItsWellFileAndMarksItCheckedOut()
         {
@@ -47,10 +57,7 @@ namespace DRANEREL.Tests.Wells
             {
                 wdms.CheckOut();
                 (modMain.MemoryManager = new LatNavNet.Custom.Classes.MemoryManager()).Initialize(WdmsSession.LateralID);
-                var fault = new DranerelFactory<Fault>().Create();
-                fault.LateralID = WdmsSession.LateralID;
-                fault.MeasureDepth = 9100;
-                new DranerelRepository<Fault>().Save(fault);
+                var fault = SaveFault();
                 var penetrations = new DranerelRepository<FormationPenetration>();
                 var deleted = penetrations.FindAllByPredicate(fp => fp.LateralID == WdmsSession.LateralID).First();
                 penetrations.Delete(deleted);
@@ -110,10 +117,7 @@ namespace DRANEREL.Tests.Wells
             {
                 wdms.CheckOut();
                 (modMain.MemoryManager = new LatNavNet.Custom.Classes.MemoryManager()).Initialize(WdmsSession.LateralID);
-                var fault = new DranerelFactory<Fault>().Create();
-                fault.LateralID = WdmsSession.LateralID;
-                fault.MeasureDepth = 9100;
-                new DranerelRepository<Fault>().Save(fault);
+                var fault = SaveFault();
                 wdms.Store("clientcommands.json", list => ((JArray)list).Add(new JObject { ["ClientCommandID"] = Guid.NewGuid(), ["WellID"] = WdmsSession.WellID, ["CommandType"] = 9, ["Parameters"] = WdmsSession.WellID + ",9000", ["IsProcessed"] = false }));
                 wdms.Store(LateralFolder + "surveydatum.json", list =>
                 {
