@@ -434,7 +434,7 @@ namespace LatNavNet
 
 		private bool SaveSeriesData(SeriesDataFile sdf, IEnumerable<string> cols, DbContextTransaction txn)
 		{
-			var axisColumn = GetIndexColumn();
+			var axisColumn = sdf.IndexColumn;
 
 			var seriesDataColumnTransient =
 				cols

@@ -111,13 +111,15 @@ namespace DRANEREL.Application.SeriesData
             var columns = _sdcRepository.FindAllByPredicate(sdc => sdc.SeriesDataFileID == sdf.SeriesDataFileID);
 
             var data = new DataTable();
-            // The first column is the index, named after the series data type.
+            // The index column is named after the series data type and stands at IndexColumn, as in the blob.
             data.Columns.Add(sdf.SeriesDataType.GetDescription());
 
             foreach (var col in columns.OrderBy(c => c.ColumnNumber))
             {
                 data.Columns.Add(col.Name);
             }
+
+            data.Columns[0].SetOrdinal(sdf.IndexColumn);
 
             var bid = BlobIdentifier.FromJson(sdf.FilePath);
 

@@ -76,7 +76,7 @@ namespace DRANEREL.Tests.Views
             using (var well = new OpenWell())
             {
                 var file = Path.Combine(well.Folder.Path, "drilling.csv");
-                File.WriteAllText(file, "MD,ROP,WOB,RPM,Torque,Flow,Pressure\n8000,100,20,60,9,500,2000\n8100,110,21,61,10,510,2100\n8200,120,22,62,11,520,2200\n");
+                File.WriteAllText(file, "ID,ROP,MD,WOB,RPM,Torque,Flow,Pressure\n1,100,8000,20,60,9,500,2000\n2,110,8100,21,61,10,510,2100\n3,120,8200,22,62,11,520,2200\n");
                 var form = new frmSeriesData();
                 form.Show();
                 well.OnDialog<frmAddSeriesData>(add =>
@@ -84,13 +84,19 @@ namespace DRANEREL.Tests.Views
                     Forms.Field<TextBox>(add, "txtFile").Text = file;
                     Forms.Field<TextBox>(add, "txtName").Text = "Drilling";
                     OpenWell.Click(add, "btnParse");
-                    Forms.Field<DataGridView>(add, "dgvTable").SelectAll();
+                    // The headings from ROP on are selected (all rows follow), and MD, the second of them, is the index.
+                    var grid = Forms.Field<DataGridView>(add, "dgvTable");
+                    grid.ClearSelection();
+                    foreach (var cell in grid.Rows[0].Cells.Cast<DataGridViewCell>().Skip(1)) cell.Selected = true;
+                    Forms.Field<ComboBox>(add, "cmbAxisColumn").SelectedItem = "Column3";
                     well.Answers.Enqueue(DialogResult.Yes);
                     OpenWell.Click(add, "cmdAdd");
                 });
                 OpenWell.Click(form, "cmdAdd");
 
                 Assert.Equal("Drilling, 7 Columns and 3 Rows, Indexed by Measure Depth", Forms.Field<ListBox>(form, "lstSeriesData").GetItemText(Forms.Field<ListBox>(form, "lstSeriesData").Items[0]));
+                Assert.Equal(new[] { "ROP 0", "WOB 2", "RPM 3", "Torque 4", "Flow 5", "Pressure 6" },
+                    new DranerelRepository<SeriesDataColumn>().FindAll().OrderBy(c => c.ColumnNumber).Select(c => c.Name + " " + c.ColumnNumber));
                 // The view names each column as the file did, over the values the blob holds for it.
                 string[] names = null;
                 object[] row = null;
@@ -102,8 +108,8 @@ namespace DRANEREL.Tests.Views
                     view.Close();
                 });
                 OpenWell.Click(form, "cmdView");
-                Assert.Equal(new[] { "Measure Depth", "ROP", "WOB", "RPM", "Torque", "Flow", "Pressure" }, names);
-                Assert.Equal(new object[] { "8100", "110", "21", "61", "10", "510", "2100" }, row);
+                Assert.Equal(new[] { "ROP", "Measure Depth", "WOB", "RPM", "Torque", "Flow", "Pressure" }, names);
+                Assert.Equal(new object[] { "110", "8100", "21", "61", "10", "510", "2100" }, row);
             }
         }
 
