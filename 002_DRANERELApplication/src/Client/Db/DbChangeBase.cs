@@ -2,6 +2,7 @@ using DRANEREL.Infrastructure.Db;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -75,7 +76,7 @@ namespace DRANEREL.Application.Client.Db
 			using (var sqlCommand = connection.CreateCommand())
 			{
 				sqlCommand.CommandText = $"PRAGMA table_info({tableName})";
-				var reader = sqlCommand.ExecuteReader();
+				using (var reader = sqlCommand.ExecuteReader())
 				while (reader.Read())
 				{
 					// SQLite's table_info returns the column name in field 1; comparison ignores
@@ -142,9 +143,8 @@ namespace DRANEREL.Application.Client.Db
 
 			if (IsNumericType(arg))
 			{
-				// Uses the current culture, so a double may get a comma decimal separator in some
-				// locales.
-				return arg.ToString();
+				// Uses the invariant culture, so a double always gets a dot decimal separator.
+				return Convert.ToString(arg, CultureInfo.InvariantCulture);
 			}
 
 			return $"'{arg.ToString().Replace("'", "''")}'";
@@ -229,7 +229,7 @@ namespace DRANEREL.Application.Client.Db
 			using (var sqlCommand = connection.CreateCommand())
 			{
 				sqlCommand.CommandText = $"PRAGMA table_info({tableName})";
-				var reader = sqlCommand.ExecuteReader();
+				using (var reader = sqlCommand.ExecuteReader())
 				while (reader.Read())
 				{
 					var columnName = reader.GetString(1);
