@@ -55,6 +55,7 @@ namespace DRANEREL.Application.Client.Db
             if (!DbConnectionHelper.IsSqlite()) { return; }
 
 
+            var registered = false;
             try
             {
                 var dataPath = AppDomain.CurrentDomain.GetData("DataDirectory").ToString();
@@ -85,6 +86,7 @@ namespace DRANEREL.Application.Client.Db
                 // Registration comes after the upgrade, so a file that fails to upgrade is never
                 // listed.
                 AddWellDatabase(db);
+                registered = true;
                 // Runs only after AddWellDatabase, so the list already holds the new file and it
                 // is not deleted.
                 RemoveOldFiles();
@@ -93,7 +95,7 @@ namespace DRANEREL.Application.Client.Db
             {
                 // Only a newly created entry is dropped on failure. An existing registration
                 // stays.
-                if (createNew)
+                if (createNew && registered)
                 {
                     RemoveWellDatabase(db.WellID);
                 }
