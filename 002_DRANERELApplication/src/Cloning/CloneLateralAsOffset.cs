@@ -77,6 +77,7 @@ namespace DRANEREL.Application.Cloning
         private void CalculateFormPens()
         {
             // Find minimum depth of the tvd data.
+            if (_tvdData == null || !_tvdData.Any()) return;
             var minMd = _tvdData.Min(cd => cd.Depth);
             var cloneFormPens =
                 _formPenRepository.FindAllByPredicate(

@@ -59,6 +59,10 @@ namespace DRANEREL.Tests.Library
                 Assert.All(gamma, cd => Assert.Equal(CurveType.Gamma_Org, cd.Curve.CurveType));
                 Assert.True(gamma.Last().Depth < 8040);
                 Assert.Equal(CloneType.LatAsOffset, new DranerelRepository<Clone>().FindByPredicate(c => c.OriginalID == data.LateralID).CloneType);
+
+                // A range with no curve data still makes the offset.
+                var empty = new LateralService().CloneIntoOffset(data.LateralID, CurveType.WB_Gamma_Ray, 20000, 20040, 0, true);
+                Assert.NotNull(new DranerelRepository<Offset>().FindById(empty.ClonedID));
             }
         }
     }
