@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace DRANEREL.Application.Gamma.Adjustor
 {
@@ -31,7 +32,7 @@ namespace DRANEREL.Application.Gamma.Adjustor
         public string GetAlgorithmDescription(AdjustorAlgorithmEnum adjustorAlgorithm, double param)
         {
             // This is the format the string overload parses; for example "Multiplier,1.5".
-            return adjustorAlgorithm + "," + param;
+            return adjustorAlgorithm + "," + param.ToString(CultureInfo.InvariantCulture);
         }
 
         public IAdjustor CreateAdjustor(string algorithmDescription, IMemoryManager memoryManager, double measuredDepthStart, double measuredDepthEnd, double holeValue)
@@ -45,9 +46,9 @@ namespace DRANEREL.Application.Gamma.Adjustor
             // Enum.Parse throws on an unknown name, unlike the null returned for a malformed
             // description.
             var algorithm = (AdjustorAlgorithmEnum) Enum.Parse(typeof(AdjustorAlgorithmEnum), descrArray[0]);
-            // The parameter is parsed as float with the current culture, so a decimal comma or
-            // extra precision may not round-trip.
-            var param = float.Parse(descrArray[1]);
+            // The parameter is parsed as float with the invariant culture, so extra precision
+            // may not round-trip.
+            var param = float.Parse(descrArray[1], CultureInfo.InvariantCulture);
             return CreateAdjustor(algorithm, memoryManager, measuredDepthStart, measuredDepthEnd, param, holeValue);
         }
     }
