@@ -60,7 +60,7 @@ namespace DRANEREL.Application.Output
         private static double? GetCurveDataValueForDepth(Well well, CurveType type, double measureDepth)
         {
             var curve = well.Laterals.First().Curves.FirstOrDefault(c => c.CurveType == type);
-            // Uses exact double equality, so inclination and TVD are found only at the very same
+            // Uses exact double equality, so TVD and dip are found only at the very same
             // depth as the last CDVS datum.
             return curve?.CurveData.FirstOrDefault(cd => cd.Value.HasValue && cd.Depth == measureDepth)?.Value;
         }
@@ -73,13 +73,13 @@ namespace DRANEREL.Application.Output
 
             var md = unformatCurveDataCDVS.Depth;
             var vs = unformatCurveDataCDVS.Value;
-            var inc = GetCurveDataValueForDepth(_well, CurveType.C_Inclination, unformatCurveDataCDVS.Depth);
             var tvd = GetCurveDataValueForDepth(_well, CurveType.WB_TVD_Gamma, unformatCurveDataCDVS.Depth);
-            // Inclination prints as empty text when none is found at that depth.
-            string line1 = $"{md:0.0} MD {vs:0.00} VS {inc:0.00} TVD";
-            // The trailing label is added only when a TVD value exists.
-            if (tvd.HasValue)
-                line1 = $"{line1} {tvd:0.00} Dip";
+            var dip = GetCurveDataValueForDepth(_well, CurveType.Dip, unformatCurveDataCDVS.Depth);
+            // TVD prints as empty text when none is found at that depth.
+            string line1 = $"{md:0.0} MD {vs:0.00} VS {tvd:0.00} TVD";
+            // The trailing Dip is added only when a dip value exists.
+            if (dip.HasValue)
+                line1 = $"{line1} {dip:0.00} Dip";
             return line1;
         }
 
