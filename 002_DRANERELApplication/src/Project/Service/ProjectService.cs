@@ -438,8 +438,11 @@ namespace DRANEREL.Application.Project.Service
 
             var unauthorized = new HashSet<Guid>(ids);
             var authorized = new HashSet<Guid>(ids);
-            unauthorized.ExceptWith(memCached);
-            authorized.IntersectWith(memCached);
+            lock (memCached)
+            {
+                unauthorized.ExceptWith(memCached);
+                authorized.IntersectWith(memCached);
+            }
 
             // Runs the checkers in list order and stops once every ID is authorized, so later
             // checkers are queried only for IDs the earlier ones did not grant. Each checker sees
@@ -450,7 +453,10 @@ namespace DRANEREL.Application.Project.Service
                 unauthorized.ExceptWith(authorized);
             }
 
-            memCached.UnionWith(authorized);
+            lock (memCached)
+            {
+                memCached.UnionWith(authorized);
+            }
             authorizedIDs = authorized.ToList();
 
             // An empty ID list yields true, because nothing is left unauthorized. The out list
