@@ -45,17 +45,17 @@ namespace DRANEREL.Application.Reports
 
         /// <summary>
         /// Same child-before-parent order as DeleteLabel, for every label on any track of the
-        /// report; runs without a transaction.
+        /// report; within the given transaction when one is passed.
         /// </summary>
-        public void DeleteLabels(Guid lateralID, Guid reportID)
+        public void DeleteLabels(Guid lateralID, Guid reportID, DbContextTransaction txn = null)
         {
             // Links and labels are listed before deletion, so their ids can still be queued
             // afterwards.
-            List<GraphLabelFormationPenetration> gLabelFormPens = _glfpRepository.FindAllByPredicate(gl => gl.GraphLabel.Track.ReportID == reportID).ToList();
-            _glfpRepository.DeleteAll(gLabelFormPens);
+            List<GraphLabelFormationPenetration> gLabelFormPens = _glfpRepository.FindAllByPredicate(gl => gl.GraphLabel.Track.ReportID == reportID, txn).ToList();
+            _glfpRepository.DeleteAll(gLabelFormPens, txn);
 
-            List<GraphLabel> graphLabels = _graphLabelRepository.FindAllByPredicate(g => g.Track.ReportID == reportID).ToList();
-            _graphLabelRepository.DeleteAll(graphLabels);
+            List<GraphLabel> graphLabels = _graphLabelRepository.FindAllByPredicate(g => g.Track.ReportID == reportID, txn).ToList();
+            _graphLabelRepository.DeleteAll(graphLabels, txn);
 
             // add deleted items to delete queue
             _deleteQueueService.AddItemsToDeleteQueue(lateralID, DeleteQueueItemType.GraphLabelFormationPenetrations, gLabelFormPens.Select(glfp => glfp.GraphLabelFormPenID));

@@ -498,9 +498,9 @@ namespace DRANEREL.Application.Reports
             // delete the lables with this track
 
             var l = new LabelEditService();
-            // Labels are removed without the transaction passed in, so they stay deleted even if
+            // Labels are removed within the transaction passed in, so they are restored if
             // the rest of the report deletion is rolled back.
-            l.DeleteLabels(report.LateralID, reportID);
+            l.DeleteLabels(report.LateralID, reportID, txn);
             // labels are gone
             var graphRepository = new DranerelRepository<Graph>() {DbContextTransaction = txn};
             var graphs = graphRepository.FindAllByPredicate(g => trackIds.Contains(g.TrackID)).ToList();
