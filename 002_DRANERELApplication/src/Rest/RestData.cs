@@ -235,7 +235,7 @@ namespace DRANEREL.Application.Rest
             // new Version throws if the server reports a string that is not a dotted version.
             Version serverVersion = new Version(server.Version);
             Version minimumVersion = new Version(major, minor, build, rev);
-            return serverVersion.CompareTo(minimumVersion) >= 0;
+            return new Version(serverVersion.Major, serverVersion.Minor, Math.Max(serverVersion.Build, 0), Math.Max(serverVersion.Revision, 0)).CompareTo(minimumVersion) >= 0;
         }
 
         /// <summary>
