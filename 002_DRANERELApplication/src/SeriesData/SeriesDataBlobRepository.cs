@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Globalization;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
@@ -91,9 +92,9 @@ namespace DRANEREL.Application.SeriesData
                 while ((line = reader.ReadLine()) != null && j < count)
                 {
                     var entries = line.Split(' ');
-                    // double.Parse uses the current culture, matching how values were written.
-                    indexes[j] = double.Parse(entries[column.SeriesDataFile.IndexColumn]);
-                    columns[j] = double.Parse(entries[column.ColumnNumber]);
+                    // Values have no group separators, so a comma can only be a decimal separator.
+                    indexes[j] = double.Parse(entries[column.SeriesDataFile.IndexColumn].Replace(',', '.'), CultureInfo.InvariantCulture);
+                    columns[j] = double.Parse(entries[column.ColumnNumber].Replace(',', '.'), CultureInfo.InvariantCulture);
                     j++;
                 }
 
