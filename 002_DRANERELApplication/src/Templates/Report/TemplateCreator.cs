@@ -10,7 +10,7 @@ namespace DRANEREL.Application.Templates.Report
 {
     /// <summary>
     /// Builds serializable templates from report entities. Formation templates collected from all
-    /// tracks are kept in a field and cleared per call, so one instance must not run two
+    /// tracks are kept in a field and cleared per report, so one instance must not run two
     /// CreateTemplates calls at once.
     /// </summary>
     public class TemplateCreator
@@ -24,9 +24,8 @@ namespace DRANEREL.Application.Templates.Report
         /// <returns>A list of report templates.</returns>
         public IEnumerable<ReportTemplate> CreateTemplates(IEnumerable<DRANEREL.Charting.Entity.Report> reports)
         {
-            // Clearing here keeps formations from an earlier call out of this result; it is not
-            // cleared per report, so each report gets formations from every report processed so
-            // far in this call.
+            // Clearing here keeps formations from an earlier call out of this result; it is also
+            // cleared per report, so each report gets only its own formations.
             _formationTemplates.Clear();
 
             var reportTemplates = new List<ReportTemplate>();
@@ -41,6 +40,7 @@ namespace DRANEREL.Application.Templates.Report
         {
             // ToList runs the track projection now, before the formation list is read below, so
             // this report's formations are included.
+            _formationTemplates.Clear();
             var trackTemplates = report.Tracks.Select(CreateTrackTemplate).ToList();
 
             return new ReportTemplate
