@@ -124,7 +124,7 @@ namespace DRANEREL.Application.Transfer.Service
 
         /// <summary>
         /// Returns entries oldest first and drops later duplicates of the same lateral, table, key
-        /// name and key, so each delete runs once.
+        /// name, key and blob path, so each delete runs once.
         /// </summary>
         public IEnumerable<DeleteQueueEntry> GetDeleteQueue(params Guid[] lateralIDs)
         {
@@ -132,7 +132,7 @@ namespace DRANEREL.Application.Transfer.Service
             var result = new List<DeleteQueueEntry>();
             foreach (var entry in queue)
             {
-                if (!result.Any(dqe => dqe.LateralID.Equals(entry.LateralID) && dqe.Table.Equals(entry.Table) && dqe.PKName.Equals(entry.PKName) && dqe.DeletePK.Equals(entry.DeletePK)))
+                if (!result.Any(dqe => dqe.LateralID.Equals(entry.LateralID) && dqe.Table.Equals(entry.Table) && dqe.PKName.Equals(entry.PKName) && dqe.DeletePK.Equals(entry.DeletePK) && string.Equals(dqe.BlobPath, entry.BlobPath)))
                 {
                     result.Add(entry);
                 }
