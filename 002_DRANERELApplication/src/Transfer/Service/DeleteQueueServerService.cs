@@ -131,7 +131,8 @@ namespace DRANEREL.Application.Transfer.Service
             foreach (var item in items)
             {
                 IIDGetter resolver;
-                if (!_resolver.TryGetValue(item.PKName, out resolver) || resolver == null)
+                var resolverKey = item.Table == DeleteQueueItemType.Blob.ToString() ? "BlobID" : item.PKName;
+                if (!_resolver.TryGetValue(resolverKey, out resolver) || resolver == null)
                 {
                     Logger.ErrorFormat("No resolver found for {0}.", item.PKName);
                     return false;
