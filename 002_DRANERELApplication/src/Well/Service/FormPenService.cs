@@ -177,7 +177,7 @@ namespace DRANEREL.Application.Well.Service
         var formPenData = DataAccess.Well.CurveDataRepositoryHelper.Get()
             .QueryAll(formationPenetrationTypeCurveIDs)
             .Where(cd => cd.Value != null).OrderBy(cd => cd.Depth).ToList();
-        if (!formPenData.Any())
+        if (!formPenData.Any() || !zoneDistances.Any())
             {
                 return zoneDistances;
             }
