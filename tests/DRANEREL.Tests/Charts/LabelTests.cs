@@ -94,6 +94,14 @@ namespace DRANEREL.Tests.Charts
                 text.Text = "Holding 20' below the top.";
                 Run(notes, "cmdSave_Click");
                 Assert.Equal("Holding 20' below the top.", lateralService.GetLateralNotes(LateralID));
+
+                // Of two note rows the latest is read and the older one dropped.
+                var older = new DranerelFactory<Well.Entity.LateralNote>().Create();
+                older.LateralID = LateralID;
+                older.LatNoteTxt = "Older";
+                older.UpdateDate = older.UpdateDate.AddDays(-1);
+                new DranerelRepository<Well.Entity.LateralNote>().Save(older);
+                Assert.Equal("Holding 20' below the top.", lateralService.GetLateralNotes(LateralID));
             }
         }
     }

@@ -72,10 +72,10 @@ namespace DRANEREL.Application.Well.Service
             // compatiblity later.  We are keeping one on the lower end to avoid database bloat.
 
             var lateralNoteRepository = new DranerelRepository<LateralNote>();
-            // Sorted oldest first, so the note returned is the earliest by UpdateDate and every
-            // newer one is deleted.
+            // Sorted newest first, so the note returned is the latest by UpdateDate and every
+            // older one is deleted.
             var lateralNotes = lateralNoteRepository.FindAllByPredicate(ln => ln.LateralID == lateralID)
-                .OrderBy(ln => ln.UpdateDate)
+                .OrderByDescending(ln => ln.UpdateDate)
                 .ToList();
 
             // Add the first lateral note if it exists.
@@ -118,7 +118,7 @@ namespace DRANEREL.Application.Well.Service
             lateralNote.LatNoteTxt = note;
             lateralNoteRepository.Save(lateralNote);
 
-            // Sorted newest first, the opposite of GetLateralNotes, so the just-saved note
+            // Sorted newest first, the same as GetLateralNotes, so the just-saved note
             // survives only if its UpdateDate is the latest.
             var lateralNotes = lateralNoteRepository.FindAllByPredicate(ln => ln.LateralID == lateralID)
                 .OrderByDescending(ln => ln.UpdateDate);
