@@ -88,12 +88,11 @@ namespace DRANEREL.Application.Well.Service
             }
 
             var varRepository = new DranerelRepository<Variance> { DbContextTransaction = txn };
-            // Only the first matching variance is deleted. Any further variances for the same
-            // offset and well are left in place.
-            var variance = varRepository.FindByPredicate(v => (v.OffsetID == offsetID && v.Lateral.WellID == wellID));
-            if (variance != null)
+            // Every matching variance for the offset and well is deleted.
+            var variance = varRepository.FindAllByPredicate(v => (v.OffsetID == offsetID && v.Lateral.WellID == wellID)).ToList();
+            if (variance.Any())
             {
-                varRepository.Delete(variance);
+                varRepository.DeleteAll(variance);
             }
 
             var graphRepository = new DranerelRepository<Graph> { DbContextTransaction = txn };
@@ -541,9 +540,9 @@ namespace DRANEREL.Application.Well.Service
             using (var context = _wellDistributionListRepository.CreateEntitySession())
             {
                 return _wellDistributionListRepository.QueryAll(context)
-                    .Include(wdl => wdl.DistributionList.DistributionListContacts.Select(dlc => dlc.Contact))
                     .Where(wdl => wdl.WellID == wellID)
                     .Select(wdl => wdl.DistributionList)
+                    .Include(dl => dl.DistributionListContacts.Select(dlc => dlc.Contact))
                     .OrderBy(wdl => wdl.CreateDate)
                     .ToList();
             }
