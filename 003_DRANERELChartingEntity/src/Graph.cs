@@ -184,13 +184,18 @@ namespace DRANEREL.Charting.Entity
                         Extensions = root.ToString();
                         break;
                     }
-                // Reparses the stored text and appends. If there is no ForeignKeys element, the
-                // key is not added. Malformed or empty text makes XDocument.Load throw.
+                // Reparses the stored text and appends. If there is no ForeignKeys element, one
+                // is added first. Malformed or empty text makes XDocument.Load throw.
                 case "GraphKey":
                     {
                         var sri = new StringReader(Extensions);
                         root = XDocument.Load(sri).Element("GraphExtension");
                         var foreignKeys = root?.Element("ForeignKeys");
+                        if (root != null && foreignKeys == null)
+                        {
+                            foreignKeys = new XElement("ForeignKeys");
+                            root.Add(foreignKeys);
+                        }
                         foreignKeys?.Add(new XElement("Key",
                                         new XAttribute("KeyName", key.KeyName),
                                         new XAttribute("KeyType", key.KeyType.ToString()),
@@ -213,12 +218,17 @@ namespace DRANEREL.Charting.Entity
                         break;
                     }
                 // Same as the key case but under Coordinates. A document holding only ForeignKeys
-                // gets no point added.
+                // gets a Coordinates element added first.
                 case "GraphCoordinate":
                     {
                         var sri = new StringReader(Extensions);
                         root = XDocument.Load(sri).Element("GraphExtension");
                         var foreignKeys = root?.Element("Coordinates");
+                        if (root != null && foreignKeys == null)
+                        {
+                            foreignKeys = new XElement("Coordinates");
+                            root.Add(foreignKeys);
+                        }
                         foreignKeys?.Add(new XElement("PlotData",
                                         new XAttribute("ordinal", coordinate.Ordinal.ToString(CultureInfo.InvariantCulture)),
                                         new XAttribute("xAxis", coordinate.XAxis.ToString(CultureInfo.InvariantCulture)),
