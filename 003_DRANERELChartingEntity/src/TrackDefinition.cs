@@ -60,7 +60,7 @@ namespace DRANEREL.Charting.Entity
         /// <summary>
         /// navigation property (child of)
         /// </summary>
-        public virtual XAxis YAxis { get; set; }
+        public virtual YAxis YAxis { get; set; }
         /// <summary>
         /// Nullable, so a missing value stays separate from false.
         /// </summary>
