@@ -65,9 +65,9 @@ namespace LatNavNet
 			List<Guid> curveIds = cvs.Select(cv => cv.DependentCurveID).ToList();
 			List<CurveDataSummary> summaries = _curveDataRepository.GetMinMaxMeasureDepths(_lateralId, curveIds).ToList();
 			// The shared range is the overlap: the largest minimum and the smallest maximum across
-			// the curves.
-			_minDepth = summaries.Where(s => curveIds.Contains(s.CurveID)).Max(s => s.MinDepth);
-			_maxDepth = summaries.Where(s => curveIds.Contains(s.CurveID)).Min(s => s.MaxDepth);
+			// the curves; none when no curve has a value.
+			_minDepth = summaries.Where(s => curveIds.Contains(s.CurveID)).Max(s => (double?)s.MinDepth);
+			_maxDepth = summaries.Where(s => curveIds.Contains(s.CurveID)).Min(s => (double?)s.MaxDepth);
 		}
 
 		private List<CurveDatum> BuildData(Guid cvCurveID)

@@ -88,15 +88,14 @@ namespace DRANEREL.DataAccess.CurveData
 
         public IEnumerable<Tuple<Guid, double>> GetMaxMeasureDepths(IEnumerable<Guid> curveIds)
         {
-            // Max throws on a curve whose values are all null, since the filtered group is then
-            // empty.
-            return QueryAll(curveIds).ToList().GroupBy(cd => cd.CurveID)
+            // A curve whose values are all null gets no tuple at all.
+            return QueryAll(curveIds).ToList().Where(cd => cd.Value != null).GroupBy(cd => cd.CurveID)
                 .Select(g => new Tuple<Guid, double>(g.Key, g.Where(cd => cd.Value != null).Max(cd => cd.Depth)));
         }
 
         public IEnumerable<CurveDataSummary> GetMinMaxMeasureDepths(Guid lateralID, IEnumerable<Guid> curveIds)
         {
-            return QueryAll(curveIds).ToList().GroupBy(cd => cd.CurveID)
+            return QueryAll(curveIds).ToList().Where(cd => cd.Value != null).GroupBy(cd => cd.CurveID)
                 .Select(g => new CurveDataSummary
                 {
                     LateralID = lateralID,
