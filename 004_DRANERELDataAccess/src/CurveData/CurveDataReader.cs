@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Data.Entity;
@@ -50,7 +51,8 @@ namespace DRANEREL.DataAccess.CurveData
             var rows = new List<double?[]>();
             string nextRow;
             while ((nextRow = reader.ReadLine()) != null) {
-                rows.Add(nextRow.Split(' ').Select(s => s.Equals("n") ? null : (double?)Convert.ToDouble(s)).ToArray());
+                // Values have no group separators, so a comma can only be a decimal separator.
+                rows.Add(nextRow.Split(' ').Select(s => s.Equals("n") ? null : (double?)Convert.ToDouble(s.Replace(',', '.'), CultureInfo.InvariantCulture)).ToArray());
             }
 
             // Emits one datum per included curve per row. A null depth becomes 0. Curves not found

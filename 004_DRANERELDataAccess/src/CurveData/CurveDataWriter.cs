@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
@@ -80,8 +81,8 @@ namespace DRANEREL.DataAccess.CurveData
                         var ddx = curveData[id].BinarySearch(template, CurveDataBlob.CurveDatumSearchComparer);
                         values[j++] = ddx < 0 ? null : curveData[id][ddx].Value;
                     }
-                    // A null value is written as "n". Numbers use the current culture's format.
-                    var line = string.Join(" ", values.Select(d => d == null ? "n" : $"{d}"));
+                    // A null value is written as "n". Numbers use the invariant culture's round-trip format.
+                    var line = string.Join(" ", values.Select(d => d == null ? "n" : d.Value.ToString("R", CultureInfo.InvariantCulture)));
                     sw.WriteLine(line);
                 }
             }
