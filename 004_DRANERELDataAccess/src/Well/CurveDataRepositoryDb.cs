@@ -189,7 +189,7 @@ namespace DRANEREL.DataAccess.Well
             var cds = QueryAll(lateralID).ToList();
             var du = new DoubleUtility();
             // MaxDepthNonNull uses Max over a possibly empty sequence, so a curve whose values are
-            // all null or equal to nullValue throws when enumerated. With nullValue null, no
+            // all null or equal to nullValue gets the default depth of 0. With nullValue null, no
             // sample is filtered out.
             var query = cds
                 .GroupBy(cd => cd.CurveID)
@@ -201,7 +201,9 @@ namespace DRANEREL.DataAccess.Well
                     MaxDepth = group.Max(cd => cd.Depth),
                     MaxDepthNonNull = group
                         .Where(cd => !nullValue.HasValue || (cd.Value.HasValue && !du.AreEqual(cd.Value, nullValue)))
-                        .Max(cd => cd.Depth)
+                        .Select(cd => cd.Depth)
+                        .DefaultIfEmpty()
+                        .Max()
                 });
             return query;
         }
