@@ -73,10 +73,9 @@ namespace DRANEREL.Infrastructure.Entity
 
         public IEnumerable<TEntity> CreateAll(IEnumerable<TEntity> entities)
         {
-            // Select is lazy: Create runs only when the result is enumerated, and again on each
-            // enumeration, so every pass assigns a new Guid and fresh timestamps to the same
-            // entities.
-            return entities.Select(Create);
+            // The result is materialised: Create runs once per entity here, so every later
+            // enumeration sees the same Guids and timestamps.
+            return entities.Select(Create).ToList();
         }
         #endregion
     }
