@@ -311,10 +311,14 @@ namespace DRANEREL.Infrastructure.Entity
                 foreach (var entity in entitiesToSave)
                     AddEntityForSaving(entity, context);
 
-                // Remove works only on entities this context tracks; these are not attached first,
-                // unless the save loop above already brought them into the context.
+                // Remove works only on entities this context tracks, so detached ones are attached
+                // first; those the save loop above already brought into the context are not.
                 foreach (var entity in entitiesToDelete)
+                {
+                    if (context.Entry(entity).State == EntityState.Detached)
+                        context.Set(entity.GetType()).Attach(entity);
                     context.Set(entity.GetType()).Remove(entity);
+                }
 
                 context.SaveChanges();
             }
@@ -333,7 +337,11 @@ namespace DRANEREL.Infrastructure.Entity
                     AddEntityForSaving(entity, context);
 
                 foreach (var entity in entitiesToDelete)
+                {
+                    if (context.Entry(entity).State == EntityState.Detached)
+                        context.Set(entity.GetType()).Attach(entity);
                     context.Set(entity.GetType()).Remove(entity);
+                }
 
                 await context.SaveChangesAsync();
             }
@@ -363,7 +371,7 @@ namespace DRANEREL.Infrastructure.Entity
                 // Set update date if the state is set to update
                 if (dbEntityEntry.State == EntityState.Modified)
                 {
-                    ((dynamic)entity).UpdateDate = DateTime.Now;
+                    ((dynamic)entityState).UpdateDate = DateTime.Now;
                 }
             }
         }
