@@ -11,14 +11,16 @@ namespace DRANEREL.Infrastructure.Entity
     {
         /// <summary>
         /// Keeps the first element for each key, in source order. Filtering is lazy and the key set
-        /// is created once per call, so a second enumeration of the same result skips every key
-        /// seen in the first.
+        /// is created once per enumeration, so every enumeration of the same result yields the
+        /// same elements.
         /// </summary>
         public static IEnumerable<TSource> DistinctBy<TSource, TKey>
         (this IEnumerable<TSource> source, Func<TSource, TKey> keySelector)
         {
             HashSet<TKey> seenKeys = new HashSet<TKey>();
-            return source.Where(element => seenKeys.Add(keySelector(element)));
+            foreach (TSource element in source)
+                if (seenKeys.Add(keySelector(element)))
+                    yield return element;
         }
     }
 }
