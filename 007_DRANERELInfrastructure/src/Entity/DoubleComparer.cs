@@ -52,7 +52,7 @@ namespace DRANEREL.Infrastructure.Entity
         /// <returns>the double hash value</returns>
         public int GetHashCode(double obj)
         {
-            return obj.GetHashCode();
+            return (obj * 10 * _places).GetHashCode();
         }
     }
 }
