@@ -142,9 +142,9 @@ namespace DRANEREL.Infrastructure.Entity
 				return $"'{value.ToString().Replace("'", "''")}'";
 			}
 
-			// Numbers are formatted with the current culture, so a decimal comma would change the
-			// SQL.
-			var text = $"{value}";
+			// Numbers are formatted with the invariant culture, so the decimal separator is always a
+			// point.
+			var text = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
 			if (!string.IsNullOrEmpty(text))
 			{
 				return text;
