@@ -30,6 +30,8 @@ namespace DRANEREL.Rest.Model.Json
         {
             // A JSON null yields null, which suits the nullable properties.
             if (reader.Value == null) { return null; }
+            // A value the reader already parsed with an offset arrives as local time.
+            if (reader.Value is DateTime && ((DateTime)reader.Value).Kind == DateTimeKind.Local) { return TimeZoneInfo.ConvertTime((DateTime)reader.Value, timezone); }
             // The text is parsed and then treated as UTC, for example 18:00 read at UTC-6 gives
             // 12:00.
             return TimeZoneInfo.ConvertTimeFromUtc(DateTime.Parse(reader.Value.ToString()), timezone);
@@ -38,7 +40,7 @@ namespace DRANEREL.Rest.Model.Json
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
             // Local to UTC, for example 12:00 at UTC-6 is written as 18:00.
-            DateTime DT = TimeZoneInfo.ConvertTimeToUtc((DateTime)value, timezone);
+            DateTime DT = ((DateTime)value).Kind == DateTimeKind.Utc ? (DateTime)value : TimeZoneInfo.ConvertTimeToUtc((DateTime)value, timezone);
             writer.WriteValue(DT);
         }
     }
