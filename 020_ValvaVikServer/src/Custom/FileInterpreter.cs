@@ -30,6 +30,7 @@ namespace ValvaVik.Server.Custom
             _lateralID = lateralID;
             _fileType = fileType;
             _blobStore = blobStore;
+            _transaction = transaction;
 
             _fileProcess = file;
             _offsetDepth = offsetDepth;
