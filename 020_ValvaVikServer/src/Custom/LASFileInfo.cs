@@ -51,7 +51,7 @@ namespace ValvaVik.Server.Custom
 
         private double GetPropertyDoubleValue(string key)
         {
-            // The field is matched ignoring case, and its value is parsed with the current
+            // The field is matched ignoring case, and its value is parsed with the invariant
             // culture.
             WellProperty prop = Properties.Find(p => p.Name.ToUpper().Equals(key.ToUpper()));
 
@@ -60,7 +60,7 @@ namespace ValvaVik.Server.Custom
                 throw new Exception(string.Format("Well information block field \"{0}\" not found in file.  Please check the LAS file header in the well information block to add or correct the \"{1}\" field.", key, key));
             }
 
-            return double.Parse(prop.Value);
+            return double.Parse(prop.Value, CultureInfo.InvariantCulture);
         }
 
         public double Start
@@ -375,9 +375,9 @@ namespace ValvaVik.Server.Custom
                                                 throw new Exception(string.Format("Curve record ({0}) does not have enough columns.  Expected {1}, has {2}.", lineMd, columns, values));
                                             }
 
-                                            // The values are passed as invariant-culture strings,
-                                            // and DataTable converts them to the double columns.
-                                            var parameters = dataList.Select(d => d.ToString()).ToArray();
+                                            // The invariant-culture strings are parsed back to
+                                            // doubles before they are added to the double columns.
+                                            var parameters = dataList.Select(d => (object)double.Parse(d, CultureInfo.InvariantCulture)).ToArray();
                                             Data.Rows.Add(parameters);
                                         }
                                         else
@@ -413,9 +413,9 @@ namespace ValvaVik.Server.Custom
             {
 
                 double parsedData;
-                // The number is parsed with the current culture, so a comma decimal mark is read
-                // differently under different locales.
-                var isDouble = double.TryParse(data, out parsedData);
+                // The number is parsed with the invariant culture, so a dot is the decimal mark
+                // under every locale.
+                var isDouble = double.TryParse(data, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parsedData);
                 if (!isDouble)
                 {
                     throw new Exception(string.Format("ASCII value '{0}' on record ({1}) is not a number.  Values in ASCII section must be numeric.", data, lineMd));
@@ -559,7 +559,7 @@ namespace ValvaVik.Server.Custom
             for (var i = start; i <= newStop; i = Math.Round(i + newStep, 2))
             {
                 var dr = newData.NewRow();
-                dr[0] = i.ToString(CultureInfo.InvariantCulture);
+                dr[0] = i;
                 newData.Rows.Add(dr);
             }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 
@@ -145,14 +146,14 @@ namespace ValvaVik.Server.Custom
 
             if (rest[0] == ' ')
             {  //value has no unit
-                // Double.Parse uses the current culture and throws on a non-numeric depth.
-                TopDepth = Double.Parse(rest.Trim());
+                // Double.Parse uses the invariant culture and throws on a non-numeric depth.
+                TopDepth = Double.Parse(rest.Trim(), CultureInfo.InvariantCulture);
             }
             else
             {
                 int unitEnd = rest.IndexOf(' ');
                 // The unit is skipped and only the value after the first space becomes TopDepth.
-                TopDepth = Double.Parse(rest.Substring(unitEnd + 1).Trim());
+                TopDepth = Double.Parse(rest.Substring(unitEnd + 1).Trim(), CultureInfo.InvariantCulture);
             }
         }
 
