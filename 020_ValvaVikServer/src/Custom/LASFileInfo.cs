@@ -625,7 +625,7 @@ namespace ValvaVik.Server.Custom
         {
             // Clone copies only the schema, so the rows are added again in reverse order.
             var reverseData = Data.Clone();
-            // Only STEP is negated. STRT and STOP keep their values.
+            // STEP is negated and STRT/STOP are swapped, so STRT is again the first row.
             double newStep = -Step;
 
             for (var i = Data.Rows.Count - 1; i >= 0; i--)
@@ -634,6 +634,11 @@ namespace ValvaVik.Server.Custom
             }
 
             Properties.Find(p => p.Name.ToUpper().Equals("STEP")).Value = newStep.ToString(CultureInfo.InvariantCulture);
+            var strt = Properties.Find(p => p.Name.ToUpper().Equals("STRT"));
+            var stop = Properties.Find(p => p.Name.ToUpper().Equals("STOP"));
+            var top = stop.Value;
+            stop.Value = strt.Value;
+            strt.Value = top;
 
             Data.Dispose();
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
@@ -63,41 +64,41 @@ namespace ValvaVik.Server.Custom
                 _curveRepository.DbContextTransaction = _transaction;
                 _curveDataRepository.DbContextTransaction = _transaction;
             }
-            var lateral = _lateralRepository.FindById(_lateralID);
-            var lasFile = new LASFileInfo(_localFile.FullName);
-            lasFile.Parse();
-            // A lateral with no step takes the file's step as a positive value. Once set, every
-            // later file is reversed or resampled to match it.
-            if (!lateral.Step.HasValue)
-            {
-                lateral.Step = Math.Abs(lasFile.Step);
-                lateral.ChangeState = ChangeState.Modified;
-            }
-            else if (lasFile.Step < 0)
-            {
-                lasFile.ReverseStep();
-            }
-            else if (!_doubleUtility.AreEqual(lateral.Step, lasFile.Step))
-            {
-                lasFile.Resample(lateral.Step.Value);
-            }
-            // A zero step would stop the depth walk below from moving forward, so it is rejected
-            // before any curve data is read.
-            if (_doubleUtility.IsZero(lateral.Step ?? 0) || _doubleUtility.IsZero(lasFile.Step))
-                throw new Exception("Step cannot be 0.");
-            if (!lateral.NullValue.HasValue)
-            {
-                lateral.NullValue = lasFile.Null;
-                lateral.ChangeState = ChangeState.Modified;
-            }
-            if (lateral.ChangeState != ChangeState.Unchanged)
-                _lateralRepository.Save(lateral);
-
-            // Data at or above this depth is never imported; only points strictly deeper than it
-            // are kept.
-            StartingSurveyMeasureDepth = _lateralQueryService.QueryStartingMeasureDepth(lateral.LateralID).LastOrDefault();
             try
             {
+                var lateral = _lateralRepository.FindById(_lateralID);
+                var lasFile = new LASFileInfo(_localFile.FullName);
+                lasFile.Parse();
+                // A file with a negative step is reversed first. A lateral with no step then takes
+                // the file's step; once set, every later file whose step differs is resampled to it.
+                if (lasFile.Step < 0)
+                {
+                    lasFile.ReverseStep();
+                }
+                if (!lateral.Step.HasValue)
+                {
+                    lateral.Step = Math.Abs(lasFile.Step);
+                    lateral.ChangeState = ChangeState.Modified;
+                }
+                else if (!_doubleUtility.AreEqual(lateral.Step, lasFile.Step))
+                {
+                    lasFile.Resample(lateral.Step.Value);
+                }
+                // A zero step would stop the depth walk below from moving forward, so it is rejected
+                // before any curve data is read.
+                if (_doubleUtility.IsZero(lateral.Step ?? 0) || _doubleUtility.IsZero(lasFile.Step))
+                    throw new Exception("Step cannot be 0.");
+                if (!lateral.NullValue.HasValue)
+                {
+                    lateral.NullValue = lasFile.Null;
+                    lateral.ChangeState = ChangeState.Modified;
+                }
+                if (lateral.ChangeState != ChangeState.Unchanged)
+                    _lateralRepository.Save(lateral);
+
+                // Data at or above this depth is never imported; only points strictly deeper than it
+                // are kept.
+                StartingSurveyMeasureDepth = _lateralQueryService.QueryStartingMeasureDepth(lateral.LateralID).LastOrDefault();
                 // Only the first row definition of the first data template is used to match file
                 // curves to stored curves.
                 var dataRow = _fileTemplate.DataTemplate[0].RowDefinition[0];
@@ -324,7 +325,7 @@ namespace ValvaVik.Server.Custom
             var depthName = lasFile.Data.Columns[0].ColumnName;
             // The range goes into a DataTable filter expression using the depth column's name, so
             // that name must be valid in such an expression.
-            var rowsToUpdate = lasFile.Data.Select($"{depthName} >= {beginDepth} AND {depthName} <= {endDepth}");
+            var rowsToUpdate = lasFile.Data.Select(string.Format(CultureInfo.InvariantCulture, "{0} >= {1} AND {0} <= {2}", depthName, beginDepth, endDepth));
             // Depths match to 4 decimal places. The binary search depends on curveData being
             // sorted by depth above.
             var comparer = new ProjectionComparer<CurveDatum, double>(cd => cd.Depth, new DoubleComparer(4));
@@ -350,7 +351,7 @@ namespace ValvaVik.Server.Custom
             var cdf = new DranerelFactory<CurveDatum>();
             var curveData = new List<CurveDatum>();
             var depthName = lasFile.Data.Columns[0].ColumnName;
-            var rowsToUpdate = lasFile.Data.Select($"{depthName} >= {beginDepth} AND {depthName} <= {endDepth}");
+            var rowsToUpdate = lasFile.Data.Select(string.Format(CultureInfo.InvariantCulture, "{0} >= {1} AND {0} <= {2}", depthName, beginDepth, endDepth));
             foreach (var datum in rowsToUpdate)
             {
                 var cd = cdf.CreateForBulkInsert(c => c.CurveDataID = Guid.NewGuid());

@@ -74,6 +74,16 @@ namespace DRANEREL.Tests.Server
                 Assert.Equal(new double?[] { 45.5, -999.25, 50.25 }, data.Select(cd => cd.Value));
                 Assert.Equal(0.5, lateral.Step);
                 Assert.Equal(-999.25, lateral.NullValue);
+
+                // A file logged upward, with a negative step, is read as the same data.
+                var upward = NewLateral();
+                var reversed = Las.Replace("STRT.FT  1000.0", "STRT.FT  1001.5").Replace("STOP.FT  1001.5", "STOP.FT  1000.0").Replace("STEP.FT  0.5", "STEP.FT  -0.5")
+                    .Replace("1000.0 45.5\n1000.5 0\n1001.0 50.25\n1001.5 -999.25\n", "1001.5 -999.25\n1001.0 50.25\n1000.5 0\n1000.0 45.5\n");
+                new FileInterpreter(upward, FileInterpreter.Filetype.LASFile).ImportFile(template, WriteFile(folder, "up.las", reversed));
+                var upwardData = new DranerelRepository<CurveDatum>().FindAllByPredicate(cd => cd.Curve.LateralID == upward).OrderBy(cd => cd.Depth).ToList();
+                Assert.Equal(data.Select(cd => cd.Depth), upwardData.Select(cd => cd.Depth));
+                Assert.Equal(data.Select(cd => cd.Value), upwardData.Select(cd => cd.Value));
+                Assert.Equal(0.5, new DranerelRepository<Lateral>().FindById(upward).Step);
             }
         }
 
