@@ -265,6 +265,7 @@ namespace ValvaVik.Server.Custom
 
             DranerelContext dranerelContext = null;
             bool createdTransaction = false;
+            bool succeeded = false;
             // With no caller transaction, a private context is created here and committed in
             // finally.
             if (_transaction == null)
@@ -433,12 +434,16 @@ namespace ValvaVik.Server.Custom
                     lateralRepository4.DbContextTransaction = _transaction;
                     lateralRepository4.Save(fileSummary);
                 }
+                succeeded = true;
                 return importResult;
             }
             catch (Exception ex)
             {
-                // The failure is recorded in the same transaction, and the exception is then
-                // rethrown.
+                // In the self-owned case the plan changes are rolled back first, and the failure is
+                // then recorded on its own connection; otherwise it is recorded in the caller's
+                // transaction. The exception is then rethrown.
+                if (createdTransaction)
+                    _transaction.Rollback();
                 if (_fileProcess != null)
                 {
                     _fileProcess.Successful = false;
@@ -447,7 +452,8 @@ namespace ValvaVik.Server.Custom
                     _fileProcess.ErrorText = ex.Message;
                     _fileProcess.ChangeState = ChangeState.Modified;
                     DranerelRepository<FileProcessor> lateralRepository5 = new DranerelRepository<FileProcessor>();
-                    lateralRepository5.DbContextTransaction = _transaction;
+                    if (!createdTransaction)
+                        lateralRepository5.DbContextTransaction = _transaction;
                     lateralRepository5.Save(_fileProcess);
                 }
                 throw;
@@ -455,11 +461,14 @@ namespace ValvaVik.Server.Custom
             }
             finally
             {
-                // The commit also runs after an exception, so in the self-owned case the failure
-                // record and any rows saved before the failure are committed together.
+                // In the self-owned case the commit runs only after success; after an exception
+                // the catch has already rolled the transaction back.
                 if (createdTransaction)
                 {
-                    dranerelContext.Commit();
+                    if (succeeded)
+                    {
+                        dranerelContext.Commit();
+                    }
                     _transaction.Dispose();
                     dranerelContext.Dispose();
                 }
