@@ -203,11 +203,16 @@ namespace ValvaVik.Server.Custom
                         break;
                 }
             }
-            // Only the first DataTemplate that has ignoreLastRow is used. Delimiter is not read
-            // back, so it stays '\0' until GetXmlStringTemplate turns it into a tab.
+            // Only the first DataTemplate that has ignoreLastRow is used. Delimiter is read back
+            // from dataDelimiter as a character code; if absent it stays '\0' until
+            // GetXmlStringTemplate turns it into a tab.
             var dataElements = xmlDocumentFromTemplate.Descendants("DataTemplate").Where(c => c.Attribute("ignoreLastRow") != null);
             if (dataElements.Count() > 0)
                 result.IgnoreLastRow = Convert.ToBoolean(dataElements.First().Attribute("ignoreLastRow").Value);
+            var delimiterElement = xmlDocumentFromTemplate.Descendants("DataTemplate").FirstOrDefault(c => c.Attribute("dataDelimiter") != null);
+            int delimiterCode;
+            if (delimiterElement != null && Int32.TryParse(delimiterElement.Attribute("dataDelimiter").Value, out delimiterCode))
+                result.Delimiter = (char)delimiterCode;
 
             return result;
         }
