@@ -63,20 +63,19 @@ namespace ValvaVik.Server.Custom
             // Rebuilt on every call, so rows from an earlier parse never carry over.
             _dataCollection = new List<IEnumerable<RowElement>>();
 
-            // Each index defaults to 0, so a field missing from the template reads column 0 rather
-            // than being skipped. Only a fieldID of "-1" yields a null value for the optional
-            // fields.
+            // The required indexes default to 0 and the optional ones to -1, so an optional field
+            // missing from the template, or given a fieldID of "-1", yields a null value.
             int measureDepthCount = 0;
             int inclinationCount = 0;
             int azimuthCount = 0;
-            int tvdCount = 0;
-            int nsCount = 0;
-            int ewCount = 0;
-            int verticalSectionCount = 0;
-            int doglegCount = 0;
-            int builtupCount = 0;
-            int closureDistCount = 0;
-            int closureDirCount = 0;
+            int tvdCount = -1;
+            int nsCount = -1;
+            int ewCount = -1;
+            int verticalSectionCount = -1;
+            int doglegCount = -1;
+            int builtupCount = -1;
+            int closureDistCount = -1;
+            int closureDirCount = -1;
 
 
 
@@ -130,6 +129,7 @@ namespace ValvaVik.Server.Custom
             }
 
             DataTable dt = ExcelConverter.ConvertDelimFileToDataTable(_localFile.FullName);
+            var lastRowKept = false;
 
             foreach (System.Data.DataRow row in dt.Rows)
             {
@@ -145,6 +145,7 @@ namespace ValvaVik.Server.Custom
                 {
                     testdepth = -1;
                 }
+                lastRowKept = testdepth > 0;
                 // Rows with depth zero or below are skipped too, so a surface row at depth 0 is
                 // never imported.
                 if (testdepth > 0)
@@ -168,7 +169,7 @@ namespace ValvaVik.Server.Custom
                     {
                         // A hemisphere letter may sit in the column before or after the value. An
                         // "S" in either makes the value negative, so 120 with "S" becomes -120.
-                        if (nsCount != -1 && row[nsCount - 1].ToString().ToUpper().Equals("S"))
+                        if (nsCount > 0 && row[nsCount - 1].ToString().ToUpper().Equals("S"))
                         {
                             // If the stored value is null, Insert throws here, and the empty catch
                             // leaves the value as it is.
@@ -192,7 +193,7 @@ namespace ValvaVik.Server.Custom
                     {
                         // The same rule applies as for NorthSouth: a "W" beside the value marks it
                         // as west and negates it.
-                        if (ewCount != -1 && row[ewCount - 1].ToString().ToUpper().Equals("W"))
+                        if (ewCount > 0 && row[ewCount - 1].ToString().ToUpper().Equals("W"))
                         {
                             rowElement.ElementValue = rowElement.ElementValue.Insert(0, "-");
                         }
@@ -232,10 +233,10 @@ namespace ValvaVik.Server.Custom
             //Some data files have rows at the bottom that either need to be ignored or possibly
             //deleted, although delete is not supported.  Checking of this flag is optional.
             //In the data template, as desireable.  
-            if (dataTemplate.ignoreLastRow && _dataCollection.Count > 0)
+            if (dataTemplate.ignoreLastRow && _dataCollection.Count > 0 && lastRowKept)
             {
-                // This removes the last kept row, after the depth filter, not the last line of the
-                // file.
+                // This removes the file's last line when the depth filter kept it; if that line was
+                // already filtered out, the kept rows stay as they are.
                 _dataCollection.RemoveAt(_dataCollection.Count - 1);
             }
         }

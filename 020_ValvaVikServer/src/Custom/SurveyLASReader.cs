@@ -73,14 +73,14 @@ namespace ValvaVik.Server.Custom
             var measureDepthFieldID = 0;
             var inclinationFieldID = 0;
             var azimuthFieldID = 0;
-            var tvdFieldID = 0;
-            var nsFieldID = 0;
-            var ewFieldID = 0;
-            var vsFieldID = 0;
-            var doglegFieldID = 0;
-            var buFieldID = 0;
-            var cdFieldID = 0;
-            var codFieldID = 0;
+            var tvdFieldID = -1;
+            var nsFieldID = -1;
+            var ewFieldID = -1;
+            var vsFieldID = -1;
+            var doglegFieldID = -1;
+            var buFieldID = -1;
+            var cdFieldID = -1;
+            var codFieldID = -1;
 
             // Only the first row definition of the first data template supplies the field
             // positions.

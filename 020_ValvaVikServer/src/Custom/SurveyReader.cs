@@ -70,14 +70,14 @@ namespace ValvaVik.Server.Custom
             int measureDepthField = 0;
             int inclinationField = 0;
             int azimuthField = 0;
-            int trueVerticalDepthField = 0;
-            int northSouthField = 0;
-            int eastWestField = 0;
-            int verticalSectionField = 0;
-            int dlsField = 0;
-            int buildupRateField = 0;
-            int closureDistanceField = 0;
-            int closureDirectionField = 0;
+            int trueVerticalDepthField = -1;
+            int northSouthField = -1;
+            int eastWestField = -1;
+            int verticalSectionField = -1;
+            int dlsField = -1;
+            int buildupRateField = -1;
+            int closureDistanceField = -1;
+            int closureDirectionField = -1;
             
             // Only the first data template and its first row definition map columns; any others
             // are ignored.
@@ -194,7 +194,7 @@ namespace ValvaVik.Server.Custom
                         // A hemisphere letter in the column just before or after the value ("S",
                         // any case) makes the northing negative unless it already has a minus
                         // sign. The catch covers a value at the table edge and a null value.
-                        if (northSouthField != -1 && dataRow[northSouthField - 1].ToString().ToUpper().Equals("S") && !element.ElementValue.Contains("-"))
+                        if (northSouthField > 0 && dataRow[northSouthField - 1].ToString().ToUpper().Equals("S") && !element.ElementValue.Contains("-"))
                             element.ElementValue = element.ElementValue.Insert(0, "-");
                         else if (northSouthField != -1 && dataRow[northSouthField + 1].ToString().ToUpper().Equals("S") && !element.ElementValue.Contains("-"))
                             element.ElementValue = element.ElementValue.Insert(0, "-");
@@ -208,7 +208,7 @@ namespace ValvaVik.Server.Custom
                     try
                     {
                         // Same sign rule for easting, using a "W" in an adjacent column.
-                        if (eastWestField != -1 && dataRow[eastWestField - 1].ToString().ToUpper().Equals("W") && !element.ElementValue.Contains("-"))
+                        if (eastWestField > 0 && dataRow[eastWestField - 1].ToString().ToUpper().Equals("W") && !element.ElementValue.Contains("-"))
                             element.ElementValue = element.ElementValue.Insert(0, "-");
                         else if (eastWestField != -1 && dataRow[eastWestField + 1].ToString().ToUpper().Equals("W") && !element.ElementValue.Contains("-"))
                             element.ElementValue = element.ElementValue.Insert(0, "-");
@@ -240,9 +240,9 @@ namespace ValvaVik.Server.Custom
                 }
             }
 
-            // Drops the last kept row, not the last line of the file; if that row was already
-            // filtered out, a valid row is lost instead.
-            if (dataTemplate.ignoreLastRow && _dataCollection.Count > 0)
+            // Drops the last line of the file when it was kept; if that line was already
+            // filtered out, the kept rows stay as they are.
+            if (dataTemplate.ignoreLastRow && _dataCollection.Count > 0 && _dataCollection[_dataCollection.Count - 1].First().RowNumber == dataTable.Rows.Count)
                 _dataCollection.RemoveAt(_dataCollection.Count - 1);
         }
 
