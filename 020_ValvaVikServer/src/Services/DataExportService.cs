@@ -119,17 +119,17 @@ namespace ValvaVik.Server.Services
 				// datum.
 				double startDepth = startAtMd ?? ((startAtInclination != null && startAtInclination.Value > 0) ? GetMeasureDepthForFirstInclination(session, lateralID, startAtInclination.Value) : GetFirstCurveDataDepth(lateralID));
 				// With a sample set, a datum is kept only when its distance from startDepth, in
-				// hundredths truncated to int, divides evenly by the sample in hundredths; e.g.
+				// hundredths rounded to int, divides evenly by the sample in hundredths; e.g.
 				// start 1000, sample 0.5: depth 1001.5 gives 150 % 50 = 0 and is kept, 1001.25
-				// gives 125 % 50 = 25 and is dropped. A sample below 0.01 truncates to a divisor
+				// gives 125 % 50 = 25 and is dropped. A sample at or below 0.005 rounds to a divisor
 				// of zero and throws.
 				Func<CurveDatum, bool> f = cd => 
 							cd.Depth >= startDepth && (
 								!sample.HasValue || 
-						   		(int)((cd.Depth - startDepth) * 100) % (int)(sample.Value * 100) == 0);
-				// Data are fetched only for the explicitly requested curve ids, so curves pulled
-				// in by curve type alone get an empty data list here.
-				var data = curveDataRepo.QueryAll(curveIds).Where(f).ToList();
+						   		(int)Math.Round((cd.Depth - startDepth) * 100) % (int)Math.Round(sample.Value * 100) == 0);
+				// Data are fetched for every loaded curve, including curves pulled in by curve
+				// type alone as sources for derived curves.
+				var data = curveDataRepo.QueryAll(curves.Select(c => c.CurveID).ToList()).Where(f).ToList();
 				
 				foreach (Curve c in curves)
 				{
@@ -142,8 +142,8 @@ namespace ValvaVik.Server.Services
 
 		private static double GetFirstCurveDataDepth(Guid lateralId)
 		{
-			// Min throws if the lateral has no curve data at all.
-			return CurveDataRepositoryHelper.Get().QueryAll(lateralId).Min(cd => cd.Depth);
+			// Zero is returned if the lateral has no curve data at all.
+			return CurveDataRepositoryHelper.Get().QueryAll(lateralId).Select(cd => (double?)cd.Depth).Min() ?? 0;
 		}
 		
 		private static double GetMeasureDepthForFirstInclination(IEntitySession session, Guid lateralId, double startAtInclination)
@@ -500,7 +500,8 @@ namespace ValvaVik.Server.Services
 			// The row step is the sample when given, then the lateral's step, then 1.
 			double depthIncrement = sample ?? lateral.Step ?? 1;
 			// Gap rows print the lateral's null value or -999.25 with two decimals, while missing
-			// values in real rows print the lateral's null value unformatted.
+			// values in real rows print the lateral's null value unformatted, or the same default
+			// when none is set.
 			string nullValue = (lateral.NullValue ?? -999.25).ToString("F");
 			double lastOutputDepth = 0;
 
@@ -533,7 +534,7 @@ namespace ValvaVik.Server.Services
 						val = curveToExport.CurveData.ElementAt(idx);
 					}
 
-					first = val?.Value?.ToString("F") ?? lateral.NullValue.ToString();
+					first = val?.Value?.ToString("F") ?? lateral.NullValue?.ToString() ?? nullValue;
 					values.Add(first);
 				}
 
