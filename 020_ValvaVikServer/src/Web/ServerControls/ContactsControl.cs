@@ -323,7 +323,7 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
                                                             "      <td valign=\"top\" style=\"padding:5px;\">" +
                                                             "      <table width=\"100%\" cellspacing=\"0\" cellpadding=\"0\" border=\"0\">" +
                                                             "      <tr>" +
-                                                            "        <td width=\"25\" align=\"center\" valign=\"top\" style=\"padding-top:3px;\"><img src=\"images/## DataItem.GetMember('EmailIcon').Value ##\" width=\"20\" height=\"15\"><br><img src=\"images/## DataItem.GetMember('PriorityIcon').Value ##\" width=\"8\" height=\"10\" border=\"0\"><img src=\"images/## DataItem.GetMember('AttachmentIcon').Value ##\" width=\"8\" height=\"10\" border=\"0\"></td>" +
+                                                            "        <td width=\"25\" align=\"center\" valign=\"top\" style=\"padding-top:3px;\">&nbsp;</td>" +
                                                             "        <td>" +
                                                             "        <table cellspacing=\"0\" cellpadding=\"2\" border=\"0\" style=\"width:255px;\">" +
                                                             "        <tr>" +
@@ -356,7 +356,7 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
                                                             "      </tr>" +
                                                             "      </table>" +
                                                             "      </td>" +
-                                                            "      <td style=\"background-color:#CAC6D4;padding:2px;\" align=\"center\"><img src=\"images/## DataItem.GetMember('FlagIcon').Value ##\" width=\"12\" height=\"12\" border=\"0\"></td>" +
+                                                            "      <td style=\"background-color:#CAC6D4;padding:2px;\" align=\"center\">&nbsp;</td>" +
                                                             "    </tr>" +
                                                             "    <tr>" +
                                                             "      <td colspan=\"2\" style=\"height:14px;background-color:#757598;\">" +
