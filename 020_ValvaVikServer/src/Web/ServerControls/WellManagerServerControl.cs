@@ -87,7 +87,7 @@ namespace ValvaVik.Server.Web.ServerControls
                   "}\n" +
 
                  "\nfunction contextClickHandler(sender, eventArgs) {\n" +
-                  "     window.open('" + this.Context.Request.ApplicationPath + "/Admin/EditWells.aspx?action='+ eventArgs.get_item().ID +'&WID=' + GridContextMenu.get_contextData().Data[0], 'MyProjects','width=500, height=500, title=0, status=0, menubar=0, resizable=1, scrollbars=1, toolbar=0, location=0, directories=0');\n" +
+                  "     window.open('" + this.Context.Request.ApplicationPath.TrimEnd('/') + "/Admin/EditWells.aspx?action='+ eventArgs.get_item().ID +'&WID=' + GridContextMenu.get_contextData().Data[0], 'MyProjects','width=500, height=500, title=0, status=0, menubar=0, resizable=1, scrollbars=1, toolbar=0, location=0, directories=0');\n" +
                   "}\n" +
 
                   "\nfunction OnSuccess(result) {\n" +
