@@ -76,7 +76,7 @@ namespace LatNavNet
             DataTable dTbl = modMain.MemoryManager.CurveDataTable;
             try
             {
-                double? dTSPDepth = modMain.MemoryManager.Lateral.Step;
+                double dTSPDepth = modMain.MemoryManager.Lateral.Step ?? 1;
 
                 // The filter starts one lateral step above the top depth. The first row found then
                 // acts as the reference point, and the calculation starts on the second row.
