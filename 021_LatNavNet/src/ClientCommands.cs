@@ -81,7 +81,7 @@ namespace LatNavNet
 
         public static async Task DeleteOffsetAsync(IBlobStore blobStore, Guid offsetID)
         {
-            var ctx = (DranerelContext)new DranerelRepository<DRANEREL.Well.Entity.Offset>().CreateEntitySession(false, true);
+            using (var ctx = (DranerelContext)new DranerelRepository<DRANEREL.Well.Entity.Offset>().CreateEntitySession(false, true))
             using (var txn = ctx.BeginTransaction())
             {
                 // The database purge commits before any blob is removed. If PurgeBlobs fails, the
