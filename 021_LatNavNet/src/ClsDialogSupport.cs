@@ -43,10 +43,11 @@ namespace LatNavNet
                     // First throws when no formation or top matches. The catch then shows the
                     // message and rolls back.
                     var form = offset.Formations.First(f => f.FormationID == lSelectedFrmID);
+                    var oldFrmName = form.Name;
                     if (form.Name != sFrmName)
                     {
-                        // The name is stored titleized, and the label lookup below matches on this
-                        // new name.
+                        // The name is stored titleized, and the label lookup below matches on the
+                        // name held before this change.
                         form.Name = Text.Titleize(sFrmName);
                         form.ChangeState = ChangeState.Modified;
                     }
@@ -67,11 +68,12 @@ namespace LatNavNet
                         lFormPen.ChangeState = ChangeState.Modified;
 
                         var graphLabel = graphLabelRepository.FindByPredicate(gl =>
-                            gl.LabelText == form.Name && gl.XValue == oldDsd &&
+                            gl.LabelText == oldFrmName && gl.XValue == oldDsd &&
                             gl.Track.LateralID == PublicDef.gLateralNumber);
                         if (graphLabel != null)
                         {
                             graphLabel.XValue = dVarFrmTSP0;
+                            graphLabel.LabelText = form.Name;
                             graphLabel.ChangeState = ChangeState.Modified;
                             graphLabelRepository.Save(graphLabel);
                         }
