@@ -38,9 +38,11 @@ namespace LatNavNet.Custom.Classes
 				OffsetData offset = GetOffset();
 				DataTable dt = offset.DataTable;
 
-				// An empty table returns without setting X or Y.
+				// An empty table sets X and Y to empty arrays and returns.
 				if (dt.Rows.Count == 0)
 				{
+					X = new double[0];
+					Y = new double[0];
 					return;
 				}
 
