@@ -8,6 +8,7 @@ namespace LatNavNet
     using System.Data.Entity;
     using System.Data.OleDb;
     using System.Diagnostics;
+    using System.Globalization;
     using System.Linq;
     using System.Windows.Forms;
 
@@ -82,7 +83,7 @@ namespace LatNavNet
                 // acts as the reference point, and the calculation starts on the second row.
                 DataRow[] dRows =
                     dTbl.Select(
-                        "MeasureDepth >= " + (pTopDepth - dTSPDepth) + " AND WB_TVD_Gamma is not null",
+                        "MeasureDepth >= " + (pTopDepth - dTSPDepth).ToString(CultureInfo.InvariantCulture) + " AND WB_TVD_Gamma is not null",
                         "MeasureDepth ASC");
                 int dRowCount = dRows.GetUpperBound(0);
 
@@ -375,7 +376,7 @@ namespace LatNavNet
             modMain.MemoryManager.WaitForPersist();
             DataRow[] dRows =
                 modMain.MemoryManager.CurveDataTable.Select(
-                    "WB_Dip_TSP is not null AND MeasureDepth >= " + dStartMD + " AND MeasureDepth <= " + dEndMD,
+                    "WB_Dip_TSP is not null AND MeasureDepth >= " + dStartMD.ToString(CultureInfo.InvariantCulture) + " AND MeasureDepth <= " + dEndMD.ToString(CultureInfo.InvariantCulture),
                     "MeasureDepth ASC");
 
             // The cursor is restored in finally whatever the outcome.
@@ -455,7 +456,7 @@ namespace LatNavNet
             try
             {
                 DataRow[] dRows = modMain.MemoryManager.CurveDataTable.Select(
-                    "WB_Dip_TSP is not null AND MeasureDepth >= " + vStartMD + " AND MeasureDepth <= " + vEndMD, "MeasureDepth ASC");
+                    "WB_Dip_TSP is not null AND MeasureDepth >= " + vStartMD.ToString(CultureInfo.InvariantCulture) + " AND MeasureDepth <= " + vEndMD.ToString(CultureInfo.InvariantCulture), "MeasureDepth ASC");
 
                 for (var index = 0; index < dRows.Length; index++)
                 {
@@ -881,7 +882,7 @@ namespace LatNavNet
             var tsp = referenceFormation.MeasureDepth;
             IEnumerable<GammaReading> readings =
                 modMain.MemoryManager.CurveDataTable.Select(
-                    "MeasureDepth >= " + startMd + " AND MeasureDepth <= " + endMd +
+                    "MeasureDepth >= " + startMd.ToString(CultureInfo.InvariantCulture) + " AND MeasureDepth <= " + endMd.ToString(CultureInfo.InvariantCulture) +
                     " AND WB_Variance_From_TSP_0 IS NOT NULL" +
                     " AND WB_Gamma_Ray IS NOT NULL",
                     "MeasureDepth ASC").Cast<DataRow>().Select(row => new GammaReading { MeasureDepth = (double)row[0], TSPAdjustedDepth = (double)row[MemoryManager.TableColumns.WB_Variance_From_TSP_0] + tsp, Gamma = (double)row[MemoryManager.TableColumns.WB_Gamma_Ray] });
@@ -943,7 +944,7 @@ namespace LatNavNet
             {
                 // Only rows strictly below startMd are cleared. The row at startMd keeps its
                 // values.
-                DataRow[] dRows = modMain.MemoryManager.CurveDataTable.Select("MeasureDepth > " + startMd, "MeasureDepth ASC");
+                DataRow[] dRows = modMain.MemoryManager.CurveDataTable.Select("MeasureDepth > " + startMd.ToString(CultureInfo.InvariantCulture), "MeasureDepth ASC");
                 foreach (DataRow row in dRows)
                 {
                     row[MemoryManager.TableColumns.Dip] = DBNull.Value;
@@ -982,7 +983,7 @@ namespace LatNavNet
         private static List<double> GetDips(double startMD)
         {
             var dips =
-                from row in modMain.MemoryManager.CurveDataTable.Select(string.Format("MeasureDepth >= {0} AND Dip is not null", startMD))
+                from row in modMain.MemoryManager.CurveDataTable.Select(string.Format(CultureInfo.InvariantCulture, "MeasureDepth >= {0} AND Dip is not null", startMD))
                 select (double)row[MemoryManager.TableColumns.Dip];
             var z = dips.ToList();
             return z;
@@ -1000,7 +1001,7 @@ namespace LatNavNet
             // This is the first MD, in MD order, whose VS reaches startVS. It is 0 when there is
             // none.
             var measureDepth =
-                modMain.MemoryManager.CurveDataTable.Select(string.Format("WB_VS_Gamma >= {0}", startVS), "MeasureDepth")
+                modMain.MemoryManager.CurveDataTable.Select(string.Format(CultureInfo.InvariantCulture, "WB_VS_Gamma >= {0}", startVS), "MeasureDepth")
                     .Select(r => (double?)r[MemoryManager.TableColumns.MeasureDepth])
                     .FirstOrDefault();
 

@@ -34,7 +34,7 @@ namespace LatNavNet.Custom.Classes
             Lateral lateral = modMain.MemoryManager.Lateral;
             var ds = new clsDataState();
             // This filter matches only rows whose MD exactly equals DipLastMD.
-            var rows = modMain.MemoryManager.CurveDataTable.Select("MeasureDepth = " + ds.DipLastMD, "MeasureDepth ASC");
+            var rows = modMain.MemoryManager.CurveDataTable.Select("MeasureDepth = " + ds.DipLastMD.ToString(System.Globalization.CultureInfo.InvariantCulture), "MeasureDepth ASC");
             // If no row matches, the note says "above" and "down section". Only a positive
             // DipAngle gives "below".
             bool isAbove = (rows.Length == 0) || !(Convert.ToDouble(rows[0][CurveType.WB_Variance_From_TSP_0.ToString()]) > 0);

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.Entity;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -297,10 +298,12 @@ namespace LatNavNet.Custom.Classes {
       _formTVD = new FormTVD();
       _formTVD.FillTVDData();
 
-      // With no IDs every report is reloaded. With IDs, the reloaded reports are appended to the
-      // list.
+      // With no IDs every report is reloaded. With IDs, the reloaded reports replace their
+      // earlier entries in the list.
       if (!reportIds.Any()) {
         _visualizerReports.Clear();
+      } else {
+        _visualizerReports.RemoveAll(vr => reportIds.Contains(vr.ReportID));
       }
 
       foreach (var report in GetReports(_lateralID, reportIds.ToList())) {
@@ -557,8 +560,6 @@ namespace LatNavNet.Custom.Classes {
             // only within their depth range.
             var changes = _curveDataTable.GetChanges();
 
-            _curveDataTable.AcceptChanges();
-
             if (changes != null) {
               SaveCurveDataTable(_lateral.LateralID, changes, txn);
             }
@@ -581,6 +582,9 @@ namespace LatNavNet.Custom.Classes {
             _addedObjects.Clear();
 
             context.Commit();
+
+            _curveDataTable.AcceptChanges();
+            _offsetsManager.GetAll().ForEach(o => o.DataTable.AcceptChanges());
 
             stopWatch.Stop();
 
@@ -762,7 +766,7 @@ namespace LatNavNet.Custom.Classes {
       if (curve == null)
         return null;
 
-      var curveDataRow = _curveDataTable.Select("MeasureDepth = " + measureDepth, "MeasureDepth ASC");
+      var curveDataRow = _curveDataTable.Select("MeasureDepth = " + measureDepth.ToString(CultureInfo.InvariantCulture), "MeasureDepth ASC");
 
       if ((!curveDataRow.Any()) || (Convert.IsDBNull(curveDataRow[0][curveType.ToString()])))
         return null;

@@ -109,10 +109,8 @@ namespace LatNavNet.Custom.Classes
 		{
 			foreach (var offset in _offsets)
 			{
-				// Capture the changes before AcceptChanges, which resets every row to Unchanged so
-				// that GetChanges would return null afterwards.
+				// The changes stay pending until MemoryManager accepts them after the commit.
 				var changes = offset.DataTable.GetChanges();
-				offset.DataTable.AcceptChanges();
 
 				if (changes != null)
 					MemoryManager.SaveCurveDataTable(offset.Lateral.LateralID, changes, txn);
