@@ -95,7 +95,7 @@ namespace LatNavNet.Custom.Classes
             {
                 ColorUserSetting colorUserSetting =
                     report.Report.ColorUserSettings.FirstOrDefault(cus => cus.TrackID == track?.TrackID);
-                // No setting for this track yet, so one is created for the report and saved before
+                // No setting for this track yet, so one is created for the track and saved before
                 // any segment refers to its ID.
                 if (colorUserSetting == null)
                 {
@@ -105,6 +105,7 @@ namespace LatNavNet.Custom.Classes
                     colorUserSetting = new ColorUserSetting
                     {
                         ReportID = report.Report.ReportID,
+                        TrackID = track?.TrackID,
                         LateralID = PublicDef.gLateralNumber,
                         ColorDynamicSegments = new List<ColorDynamicSegment>(),
                     };
