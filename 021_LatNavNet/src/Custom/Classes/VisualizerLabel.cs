@@ -282,7 +282,7 @@ namespace LatNavNet.Custom.Classes
             {
                 chartLabel.Compass = LabelCompassEnum.NW;
             }
-            else if (quad == 2 && angle > 67.5 || quad == 1 && angle > -22.5)
+            else if (quad == 2 && angle < 22.5 || quad == 1 && angle > -22.5)
             {
                 chartLabel.Compass = LabelCompassEnum.N;
             }
