@@ -874,7 +874,6 @@ namespace LatNavNet
 
         public static void InitializeDatabase(string connStringName)
         {
-            Initializer.InitializeSqliteDatabase(connStringName);
             var con = ConfigurationManager.ConnectionStrings[connStringName];
             object b;
             new DbConnectionStringBuilder { ConnectionString = con.ConnectionString }.TryGetValue("Data Source", out b);
