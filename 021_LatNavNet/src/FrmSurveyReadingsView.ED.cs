@@ -73,11 +73,11 @@ namespace LatNavNet
 
         /// <summary>
         /// Shows a fixed explanation chosen only by the clicked column's index. Indexes outside 0
-        /// to 11 fall through the switch and show nothing.
+        /// to 10 fall through the switch and show nothing.
         /// </summary>
         private void dtgSurveyReading_HeadClick(object eventSender, C1.Win.C1TrueDBGrid.ColEventArgs eventArgs)
         {
-            switch (eventArgs.ColIndex)
+            switch (eventArgs.ColIndex + 1)
             {
                 case 0:
                     MessageBox.Show("# - Station number.", Application.ProductName, MessageBoxButtons.OK,
@@ -306,9 +306,11 @@ namespace LatNavNet
             var tmpFont = new System.Drawing.Font(dtgSurveyReading.Splits[0].CaptionStyle.Font,
                 System.Drawing.FontStyle.Bold);
             dtgSurveyReading.Splits[0].HeadingStyle.Font = tmpFont;
-            // Multiplies the current caption height by two so the two-line "Clos\nDir" caption
-            // fits, rather than setting an absolute height.
-            dtgSurveyReading.Splits[0].ColumnCaptionHeight = dtgSurveyReading.Splits[0].ColumnCaptionHeight*2;
+            // Multiplies the caption height found on the first call by two so the two-line
+            // "Clos\nDir" caption fits, rather than setting an absolute height.
+            if (_baseCaptionHeight == 0)
+                _baseCaptionHeight = dtgSurveyReading.Splits[0].ColumnCaptionHeight;
+            dtgSurveyReading.Splits[0].ColumnCaptionHeight = _baseCaptionHeight*2;
             // Makes Enter trigger Close, matching the designer's CancelButton, so both Enter and
             // Esc dismiss the window.
             AcceptButton = cmdClose;
@@ -370,6 +372,8 @@ namespace LatNavNet
         }
 
         #endregion Methods
+
+        private int _baseCaptionHeight;
 
         private static readonly ILog Logger = LogManager.GetLogger(typeof(frmSurveyReadingsView));
     }
