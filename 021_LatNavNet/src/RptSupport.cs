@@ -313,7 +313,7 @@ namespace LatNavNet
 
                 var Downstep = sVal.IndexOf(" ", (int)SteppingTarget, StringComparison.Ordinal);
                 var CaptureDownstep = Downstep;
-                var ltr = sVal[Downstep - 1];
+                var ltr = sVal[Downstep];
                 // Moves right until the character just left of the cut is a digit, '-', '.' or
                 // '/'. The cut then steps back so that number starts the second line.
                 while (ltr <= ',' || ltr >= ':')
