@@ -147,18 +147,20 @@ namespace LatNavNet
             try
             {
                 modMain.FrmMainForm.SetSbText("Preparing for Survey calculation...", false, 1);
-                // A failure here or in CalculateSurvey is logged and shown, but processing
-                // continues.
+                // A failure here or in CalculateSurvey is logged and shown, and processing
+                // stops.
                 if (GammaWipe.ClearCalculatedGamma(lID, dpMD) == false)
                 {
                     Logger.Error("Error occured in ClearCalculatedGamma ");
                     modMain.FrmMainForm.SetSbText("Error occured during Recalculate Survey Prep...", false, 1);
+                    return isGood;
                 }
                
                 if (CalcEngine.CalculateSurvey() == false)
                 {
                     Logger.Error("Error occured in CalculateSurvey ");
                     modMain.FrmMainForm.SetSbText("Error occured during CalculateSurvey...", false, 1);
+                    return isGood;
                 }
                 else
                 {
