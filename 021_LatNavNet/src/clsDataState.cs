@@ -241,7 +241,7 @@ namespace LatNavNet
                     .Where(row => Convert.IsDBNull(row[CurveType.WB_Dip_TSP.ToString()]) == false)
                     .Where(row => _doubleUtility.AreEqual(Convert.ToDouble(row[CurveType.WB_Dip_TSP.ToString()]), modMain.MemoryManager.Lateral.NullValue) == false)
                     .Select(row => _gammaData.Rows.IndexOf(row)).FirstOrDefault();
-                StartingInterpMD = Convert.IsDBNull(_gammaData.Rows[lRowInterpMax + 1]["MeasureDepth"])
+                StartingInterpMD = lRowInterpMax + 1 >= _gammaData.Rows.Count || Convert.IsDBNull(_gammaData.Rows[lRowInterpMax + 1]["MeasureDepth"])
                     ? 0
                     : Convert.ToDouble(_gammaData.Rows[lRowInterpMax + 1]["MeasureDepth"]);
             }
@@ -252,7 +252,7 @@ namespace LatNavNet
 
             // Looks for the first row past StartingInterpMD that still has no dip, skipping the
             // table's first row.
-            var dipCheckColumn = _gammaData.Select("Dip IS NULL AND MeasureDepth <> " + MinimumMD + " AND MeasureDepth > " + StartingInterpMD, "MeasureDepth ASC");
+            var dipCheckColumn = _gammaData.Select("Dip IS NULL AND MeasureDepth <> " + MinimumMD.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + " AND MeasureDepth > " + StartingInterpMD.ToString("R", System.Globalization.CultureInfo.InvariantCulture), "MeasureDepth ASC");
 
             if (dipCheckColumn.Length == 0)
             {
