@@ -76,7 +76,7 @@ namespace LatNavNet
             var curveData = modMain.MemoryManager.CurveDataTable;
             var rowsData = curveData.Select("WB_Variance_From_TSP_0 is not null", "MeasureDepth ASC");
             
-            if (curveData.Rows.Count == 0)
+            if (curveData.Rows.Count == 0 || rowsData.Length == 0)
             {
                 Status = StatusEnum.GammaDataNotPresent;
                 return;
