@@ -63,6 +63,14 @@ namespace LatNavNet
         /// </summary>
         private void cmdAdd_Click(object eventSender, EventArgs eventArgs)
         {
+            var mdCheck = new System.ComponentModel.CancelEventArgs();
+            txtMD_Validating(txtMD, mdCheck);
+            if (mdCheck.Cancel)
+            {
+                txtMD.Focus();
+                return;
+            }
+
             if (!CanLockMemoryManager())
             {
                 return;
@@ -135,11 +143,10 @@ namespace LatNavNet
             }
             catch (Exception caughtException)
             {
-                // Any failure is logged, reported and rethrown to the caller.
+                // Any failure is logged and reported.
                 Logger.Error(caughtException);
                 MessageBox.Show(@"A fault with the same MD exists in the database for this lateral.", "Add Fault",
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                throw;
             }
         }
 
