@@ -67,9 +67,10 @@ namespace LatNavNet
 				if (fault != null)
 				{
 					txtName.Text = fault.Name;
-					// Rounded to two places for display, so 8421.456 shows as "8421.46".
-					txtMD.Text = Math.Round(fault.MeasureDepth, 2).ToString(CultureInfo.InvariantCulture);
-					txtThrow.Text = fault.ThrowValue.ToString(CultureInfo.InvariantCulture);
+					// Rounded to two places for display, so 8421.456 shows as 8421.46, written in
+					// the current culture's number format.
+					txtMD.Text = Math.Round(fault.MeasureDepth, 2).ToString(CultureInfo.CurrentCulture);
+					txtThrow.Text = fault.ThrowValue.ToString(CultureInfo.CurrentCulture);
 					// Direction is stored as a number, 1 for down and -1 for up, and compared
 					// through DoubleUtility rather than with ==.
 					OpDown.Checked = _doubleUtility.Equals(fault.Direction, 1);
