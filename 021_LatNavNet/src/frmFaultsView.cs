@@ -52,7 +52,7 @@ namespace LatNavNet
 
 		private void dtgFaults_HeadClick(Object eventSender, ColEventArgs eventArgs)
 		{
-			switch (eventArgs.ColIndex)
+			switch (eventArgs.ColIndex - 1)
 			{
 				case 0:
 
