@@ -86,7 +86,7 @@ namespace LatNavNet
             set
             {
                 _md = value;
-                txtMD.Text = _md.ToString(CultureInfo.InvariantCulture);
+                txtMD.Text = _md.ToString(CultureInfo.CurrentCulture);
             }
         }
 
@@ -157,9 +157,8 @@ namespace LatNavNet
                 Logger.Error(ex);
                 MessageBox.Show("A fault with the same MD exists in the database for this lateral.", "Add Fault",
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
-                // The finally block still closes the dialog before this exception propagates to
-                // the caller.
-                throw;
+                // The finally block still closes the dialog.
+                return;
             }
             catch (Exception ex)
             {
