@@ -284,7 +284,7 @@ namespace LatNavNet
                 // minimum gamma MD if that is deeper. It runs 300 past that, capped by the gamma
                 // and survey maxima. Example: last 5000, min 4800, max gamma 5200, survey max 5400
                 // gives 5000 to 5200.
-                _endMd = Math.Min(_lastDipMd + 300, Math.Min(_maxMdGamma, _maxMdSurvey));
+                _endMd = Math.Min(_startMd + 300, Math.Min(_maxMdGamma, _maxMdSurvey));
             }
 
             // The start check rejects any value at or beyond the survey maximum, so the initial
@@ -476,6 +476,11 @@ namespace LatNavNet
                 {
                     bestCor = cor;
                     bestDip = dip;
+                }
+
+                if (Math.Round(dip + step, 2) <= dip)
+                {
+                    break;
                 }
             }
 
@@ -871,9 +876,16 @@ namespace LatNavNet
             var oldCursor = Cursor.Current;
             try
             {
-                var min = Convert.ToDouble(txtMinDip.Text);
-                var max = Convert.ToDouble(txtMaxDip.Text);
-                var step = Convert.ToDouble(txtStep.Text);
+                double min, max, step;
+                var styles = NumberStyles.Float | NumberStyles.AllowThousands;
+                if (!double.TryParse(txtMinDip.Text, styles, CultureInfo.CurrentCulture, out min) ||
+                    !double.TryParse(txtMaxDip.Text, styles, CultureInfo.CurrentCulture, out max) ||
+                    !double.TryParse(txtStep.Text, styles, CultureInfo.CurrentCulture, out step))
+                {
+                    MessageBox.Show("Min, max and step must be numeric values.", "Formation Dip", MessageBoxButtons.OK,
+                        MessageBoxIcon.Asterisk);
+                    return;
+                }
                 Cursor.Current = Cursors.WaitCursor;
 
                 double bestDip;
@@ -887,7 +899,7 @@ namespace LatNavNet
 
                 _dip = bestDip;
                 _cor = bestCor;
-                txtDip.Text = bestDip.ToString(CultureInfo.InvariantCulture);
+                txtDip.Text = bestDip.ToString(CultureInfo.CurrentCulture);
                 ShiftArray();
                 SetSlider();
                 ShowCorrelationCoefficient(bestCor);
@@ -920,8 +932,8 @@ namespace LatNavNet
             var stepSize = _endMd - _startMd;
 
             var newEnd = Math.Min(newStart + stepSize, Math.Min(_maxMdGamma, _maxMdSurvey));
-            txtStartMD.Text = newStart.ToString(CultureInfo.InvariantCulture);
-            txtEndMD.Text = newEnd.ToString(CultureInfo.InvariantCulture);
+            txtStartMD.Text = newStart.ToString(CultureInfo.CurrentCulture);
+            txtEndMD.Text = newEnd.ToString(CultureInfo.CurrentCulture);
         }
 
         void cmdAll_Click(object sender, EventArgs e)
@@ -936,6 +948,12 @@ namespace LatNavNet
             while (!_cancelled)
             {
                 cmdTryDips_Click(sender, e);
+                // A try that could not run leaves the last dip MD short of the end MD, so the run
+                // stops there instead of trying the same window again.
+                if (!_doubleUtility.Equals(_lastDipMd, _endMd))
+                {
+                    break;
+                }
 
                 Logger.Info($"Set Dip for {_startMd} to {_endMd} to {_dip} with correlation of {_cor}.");
 
