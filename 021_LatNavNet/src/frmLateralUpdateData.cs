@@ -177,9 +177,12 @@ namespace LatNavNet
                 surveyDataRepo.BulkUpdate(surveyData);
 
                 var curveService = new CurveService();
-                // Uses the shallowest starting depth across all curves. Min over an empty list
-                // throws, so this point needs at least one curve.
-                curveService.UpdateUserDataCurvesFromDataLoad(_lateralIDs, curvesToLoad.Min(g => g.Item2), dbContextTransaction);
+                // Uses the shallowest starting depth across all curves. With no curves to load,
+                // the user data curves are not updated.
+                if (curvesToLoad.Count > 0)
+                {
+                    curveService.UpdateUserDataCurvesFromDataLoad(_lateralIDs, curvesToLoad.Min(g => g.Item2), dbContextTransaction);
+                }
 
                 using (var dataHelper = new RestData(PublicDef.BasicAuthToken))
                 {
@@ -368,7 +371,7 @@ namespace LatNavNet
         {
             // beginningMD limits the server response to data from that depth on; 0.0 requests
             // everything.
-            var response = await client.GetAsync($"api/v1/curves/{curveID}/curvedatum?beginningMD={beginningMD}");
+            var response = await client.GetAsync($"api/v1/curves/{curveID}/curvedatum?beginningMD={beginningMD.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
             if (!response.IsSuccessStatusCode)
             {
                 throw new System.Exception($"LoadCurveData returned status {response.StatusCode}");
