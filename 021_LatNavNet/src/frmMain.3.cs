@@ -177,7 +177,7 @@ namespace LatNavNet
 
                         // EnableRaisingEvents is needed for Exited to fire, which is where the
                         // imported data is recalculated.
-                        var csiApplication = new Process {StartInfo = startInfo, EnableRaisingEvents = true};
+                        var csiApplication = new Process {StartInfo = startInfo, EnableRaisingEvents = true, SynchronizingObject = this};
                         csiApplication.Exited += csiApplication_Exited;
                         csiApplication.Start();
                     }
