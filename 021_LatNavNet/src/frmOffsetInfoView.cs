@@ -144,37 +144,37 @@ namespace LatNavNet
         /// </summary>
         private void dtgOffsetInfo_HeadClick(object eventSender, C1.Win.C1TrueDBGrid.ColEventArgs eventArgs)
         {
-            switch (eventArgs.ColIndex)
+            switch (dtgOffsetInfo.Columns[eventArgs.ColIndex].DataField)
             {
-                case 0:
+                case "Operator Name":
                     MessageBox.Show("Operator Name - Name of operator for the well being used as an offset.",
                                     Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     break;
-                case 1:
+                case "Well Name":
                     MessageBox.Show("Well Name - Well name for well being used as an offset.", Application.ProductName,
                                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     break;
-                case 2:
+                case "Well Number":
                     MessageBox.Show("Well Number - Well number for well being used as an offset.",
                                     Application.ProductName,
                                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     break;
-                case 3:
+                case "Lateral Name":
                     MessageBox.Show(
                                     "Lateral Name - If this offset is an interpreted lateral, then this is its lateral name.",
                                     Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     break;
-                case 4:
+                case "Offset Type":
                     MessageBox.Show(
                                     "Offset Type - Indicates whether the offset is a vertical well or an interpreted lateral.\nV - Vertical well\nL - Interpreted lateral",
                                     Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     break;
-                case 5:
+                case "Data Present":
                     MessageBox.Show(
                                     "Data Present - Indicates whether or not gamma readings exist in the database for this offset well.\n 0 - No data present\n 1 - Data present",
                                     Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     break;
-                case 6:
+                case "Serving Lateral":
                     MessageBox.Show("Serving Lateral - Depicts the name of the lateral this offset is serving.",
                                     Application.ProductName,
                                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -194,6 +194,7 @@ namespace LatNavNet
             cmdVOR.Enabled = true;
             cmdFindTSP.Enabled = true;
             btnSetPrimaryOffset.Enabled = true;
+            btnReZero.Enabled = true;
         }
 
         /// <summary>
@@ -304,6 +305,7 @@ namespace LatNavNet
                 cmdVOR.Enabled = false;
                 cmdFindTSP.Enabled = false;
                 btnSetPrimaryOffset.Enabled = false;
+                btnReZero.Enabled = false;
             }
             catch (Exception Excep)
             {
@@ -321,6 +323,7 @@ namespace LatNavNet
             cmdVOR.Enabled = true;
             cmdFindTSP.Enabled = true;
             btnSetPrimaryOffset.Enabled = true;
+            btnReZero.Enabled = true;
         }
 
         /// <summary>

@@ -237,6 +237,9 @@ namespace C1.Win.C1TrueDBGrid
             }
         }
 
+        /// <summary>The name of the bound table's field that the column shows.</summary>
+        public string DataField => GridColumn.DataPropertyName;
+
         /// <summary>.NET format of the column's values, as "0.00".</summary>
         public string NumberFormat
         {
