@@ -70,7 +70,7 @@ namespace LatNavNet
                 // counts as 0, so nothing is prefilled.
                 if (!DoubleUtility.IsZero(modMain.FrmOffHist?.MDorgPick ?? 0))
                 {
-                    txtTransDepthStart.Text = modMain.FrmOffHist?.MDorgPick.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                    txtTransDepthStart.Text = modMain.FrmOffHist?.MDorgPick.ToString((IFormatProvider)CultureInfo.CurrentCulture);
                 }
             }
         }
@@ -229,7 +229,7 @@ namespace LatNavNet
         private double GetTransDepthValue()
         {
             //Get the depth frequency adjustment
-            var dfa = Convert.ToDouble((from rb in fTDsetting.Controls.OfType<RadioButton>() where rb.Checked select rb).First().Tag);
+            var dfa = Convert.ToDouble((from rb in fTDsetting.Controls.OfType<RadioButton>() where rb.Checked select rb).First().Tag, CultureInfo.InvariantCulture);
             // Slider 20 gives 20 with Coarse, 5 with Fine (4), 2 with V. Fine (10) and 40 with V.
             // Coarse (0.5).
             var dblNmb = sldTransDepth.Value / dfa;
@@ -354,7 +354,7 @@ namespace LatNavNet
             if (cbTransDepth.CheckState != CheckState.Unchecked) return;
             if (!DoubleUtility.IsZero(modMain.FrmOffHist?.MDorgPick ?? 0))
             {
-                txtTransDepthStart.Text = modMain.FrmOffHist?.MDorgPick.ToString((IFormatProvider)CultureInfo.InvariantCulture);
+                txtTransDepthStart.Text = modMain.FrmOffHist?.MDorgPick.ToString((IFormatProvider)CultureInfo.CurrentCulture);
             }
         }
 
