@@ -287,8 +287,9 @@ namespace LatNavNet
             catch (Exception ex)
             {
                 // On failure, _surveyData keeps its previous contents, so the grid is rebuilt from
-                // the last successful read.
+                // the last successful read, or is empty when no read has succeeded yet.
                 Logger.Error($"Could not access Survey information for lateral {PublicDef.gLateralNumber}", ex);
+                if (_surveyData == null) _surveyData = new List<SurveyDatum>();
                 return;
             }
 
@@ -611,6 +612,7 @@ namespace LatNavNet
             FrmTb = new frmTextBoxSurvey( data.MeasureDepth, data.Azimuth, data.Inclination, data.TrueVerticalDepth, data.NorthSouth, data.EastWest, isfirst);
             
             _isFormLoaded = true;
+            _isAdd = false;
             modMain.FrmMainForm.ShowForm(FrmTb, true);
 
 

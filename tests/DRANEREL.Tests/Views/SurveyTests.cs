@@ -54,6 +54,14 @@ namespace DRANEREL.Tests.Views
                 Assert.Contains(2950, Depths());
                 Assert.Contains("The MD of the new row (2900) is equal to another row in the Survey data.\nPlease try again.", well.Messages);
 
+                // An insert cancelled in the entry dialog leaves the next edit an edit.
+                well.OnDialog<frmTextBoxSurvey>(entry => OpenWell.Click(entry, "cmdCancel"));
+                edit.mnuInsert.PerformClick();
+                Select(2900);
+                Enter("2925", "1");
+                edit.mnuEdit.PerformClick();
+                Assert.DoesNotContain(2900, Depths());
+
                 Select(3000);
                 Enter("3000", "2");
                 edit.mnuEdit.PerformClick();
