@@ -154,11 +154,12 @@ namespace LatNavNet {
 
                     _backgroundProcess.ReportProgress(50, "Saving Well Data...");
 
-                    // If either contact has an empty ContactID, only the placeholder contact is
-                    // saved and neither real contact is. Operator and DirectionalDriller are saved
+                    // If either contact has an empty ContactID, the placeholder contact is saved
+                    // along with any real contact. Operator and DirectionalDriller are saved
                     // either way.
                     if(ddc.ContactID == Guid.Empty || oc.ContactID == Guid.Empty) {
                         CreateDefaultContact(txn);
+                        new DranerelRepository<Contact> {DbContextTransaction = txn}.InsertOrUpdateAll(new[] {ddc.ContactID == Guid.Empty ? null : ddc.Contact, oc.ContactID == Guid.Empty ? null : oc.Contact}.Where(c => c != null).DistinctBy(c => c.ContactID), c => c.ContactID);
                     }
                     else {
                         new DranerelRepository<Contact> {DbContextTransaction = txn}.InsertOrUpdateAll(new[] {ddc.Contact, oc.Contact}.DistinctBy(c => c.ContactID), c => c.ContactID);
@@ -210,7 +211,7 @@ namespace LatNavNet {
                     var saveGraphLabels = graphLabels.Where(gl => !dontSaveGraphLabelIds.Contains(gl.GraphLabelID)).ToList();
 
                     new DranerelRepository<GraphLabel> { DbContextTransaction = txn }.InsertOrUpdateAll(saveGraphLabels, gl => gl.GraphLabelID);
-                    new DranerelRepository<GraphLabelFormationPenetration> { DbContextTransaction = txn }.InsertOrUpdateAll(saveGraphLabelFormPens, glfp => glfp.GraphLabelFormPenID);
+                    new DranerelRepository<GraphLabelFormationPenetration> { DbContextTransaction = txn }.InsertOrUpdateAll(saveGraphLabelFormPens.Where(glfp => !dontSaveGraphLabelIds.Contains(glfp.GraphLabelID)).ToList(), glfp => glfp.GraphLabelFormPenID);
                     new DranerelRepository<ColorUserSetting> { DbContextTransaction = txn }.InsertOrUpdateAll(colorUserSettings, cus => cus.ColorUserSettingID);
                     new DranerelRepository<ColorDynamicSegment> { DbContextTransaction = txn }.InsertOrUpdateAll(colorSegments, cs => cs.ColorDynamicSegmentID);
                     
