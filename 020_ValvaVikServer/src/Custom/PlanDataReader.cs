@@ -245,10 +245,9 @@ namespace ValvaVik.Server.Custom
         {
             long startTicks = DateTime.Now.Ticks;
             int recordsProcessed = 0;
-            // The names are swapped: maxdepth tracks the smallest depth and tempmax the largest.
-            // For depths 100, 250 and 400, maxdepth ends at 100 and tempmax at 400.
-            double maxdepth = double.MaxValue;
-            double tempmax = double.MinValue;
+            // The smallest and largest measured depths, for the file summary.
+            double minDepth = double.MaxValue;
+            double maxDepth = double.MinValue;
             if (_dataCollection == null)
             {
                 ProcessFile();
@@ -272,8 +271,8 @@ namespace ValvaVik.Server.Custom
             if (_transaction == null)
             {
                 createdTransaction = true;
-                DranerelRepository<PlanDatum> lateralRepository1 = new DranerelRepository<PlanDatum>();
-                dranerelContext = (DranerelContext)lateralRepository1.CreateEntitySession(false, true, null);
+                DranerelRepository<PlanDatum> planDatumRepository = new DranerelRepository<PlanDatum>();
+                dranerelContext = (DranerelContext)planDatumRepository.CreateEntitySession(false, true, null);
                 _transaction = dranerelContext.BeginTransaction();
             }
 
@@ -299,13 +298,13 @@ namespace ValvaVik.Server.Custom
                             {
                                 case "MeasureDepth":
                                     var depth = double.Parse(rowElement.ElementValue);
-                                    if (depth > tempmax)
+                                    if (depth > maxDepth)
                                     {
-                                        tempmax = depth;
+                                        maxDepth = depth;
                                     }
-                                    if (depth < maxdepth)
+                                    if (depth < minDepth)
                                     {
-                                        maxdepth = depth;
+                                        minDepth = depth;
                                     }
                                     pd.MeasureDepth = depth;
                                     break;
@@ -368,8 +367,8 @@ namespace ValvaVik.Server.Custom
                 {
                     throw new Exception("There is a duplicated measure depth in this file. Please resolve this issue then try reprocessing the file.");
                 }
-                DranerelRepository<Plan> lateralRepository2 = new DranerelRepository<Plan> {DbContextTransaction = _transaction};
-                List<Plan> existingPlans = lateralRepository2.FindAllByPredicate(p => p.LateralID == _lateralID).ToList();
+                DranerelRepository<Plan> planRepository = new DranerelRepository<Plan> {DbContextTransaction = _transaction};
+                List<Plan> existingPlans = planRepository.FindAllByPredicate(p => p.LateralID == _lateralID).ToList();
 
                 // Every earlier plan for the lateral is set inactive before the new plan is added,
                 // so only one plan stays active.
@@ -380,7 +379,7 @@ namespace ValvaVik.Server.Custom
                         ep.ChangeState = ChangeState.Modified;
                         ep.IsActive = false;
                     }
-                    lateralRepository2.SaveAll(existingPlans);
+                    planRepository.SaveAll(existingPlans);
                 }
 
                 var planFactory = new DranerelFactory<DRANEREL.Well.Entity.Plan>();
@@ -391,7 +390,7 @@ namespace ValvaVik.Server.Custom
                 plan.Name = _dataPlanName;
                 // The plan is saved first so that its PlanID exists before it is copied onto each
                 // datum.
-                lateralRepository2.Save(plan);
+                planRepository.Save(plan);
 
                 foreach (PlanDatum t in planData)
                 {
@@ -399,17 +398,17 @@ namespace ValvaVik.Server.Custom
                 }
 
                 //Sort the data by id before insert to help with clustered index defragmentation overhead
-                DranerelRepository<PlanDatum> lateralRepository3 = new DranerelRepository<PlanDatum>();
-                lateralRepository3.DbContextTransaction = _transaction;
-                lateralRepository3.BulkInsert(planData.OrderBy(pd => pd.PlanDataID));
+                DranerelRepository<PlanDatum> planDatumRepository = new DranerelRepository<PlanDatum>();
+                planDatumRepository.DbContextTransaction = _transaction;
+                planDatumRepository.BulkInsert(planData.OrderBy(pd => pd.PlanDataID));
 
                 long endTicks = DateTime.Now.Ticks;
-                TimeSpan totalMilliseconds = new TimeSpan(endTicks - startTicks);
+                TimeSpan elapsed = new TimeSpan(endTicks - startTicks);
 
                 ImportResult importResult = new ImportResult
                 {
                     Successful = true,
-                    ProcessTime = totalMilliseconds.TotalMilliseconds,
+                    ProcessTime = elapsed.TotalMilliseconds,
                     RecordsProcessed = recordsProcessed
                 };
 
@@ -417,23 +416,23 @@ namespace ValvaVik.Server.Custom
                 {
                     _fileProcess.Successful = true;
                     // The milliseconds are truncated to an int for storage.
-                    _fileProcess.ProcessTime = (int)totalMilliseconds.TotalMilliseconds;
+                    _fileProcess.ProcessTime = (int)elapsed.TotalMilliseconds;
                     _fileProcess.RecordsProcessed = recordsProcessed;
                     _fileProcess.ChangeState = ChangeState.Modified;
 
-                    DranerelRepository<FileProcessor> lateralRepository3a = new DranerelRepository<FileProcessor>();
-                    lateralRepository3a.DbContextTransaction = _transaction;
-                    lateralRepository3a.Save(_fileProcess);
+                    DranerelRepository<FileProcessor> fileProcessorRepository = new DranerelRepository<FileProcessor>();
+                    fileProcessorRepository.DbContextTransaction = _transaction;
+                    fileProcessorRepository.Save(_fileProcess);
 
                     FileSummary fileSummary = _fileSummaryFactory.Create();
                     fileSummary.FileProcessorID = _fileProcess.FileProcessorID;
                     // The summary is written only when a FileProcessor is supplied.
-                    fileSummary.MaxDepth = Convert.ToSingle(tempmax);
-                    fileSummary.MinDepth = Convert.ToSingle(maxdepth);
+                    fileSummary.MaxDepth = Convert.ToSingle(maxDepth);
+                    fileSummary.MinDepth = Convert.ToSingle(minDepth);
 
-                    DranerelRepository<FileSummary> lateralRepository4 = new DranerelRepository<FileSummary>();
-                    lateralRepository4.DbContextTransaction = _transaction;
-                    lateralRepository4.Save(fileSummary);
+                    DranerelRepository<FileSummary> fileSummaryRepository = new DranerelRepository<FileSummary>();
+                    fileSummaryRepository.DbContextTransaction = _transaction;
+                    fileSummaryRepository.Save(fileSummary);
                 }
                 succeeded = true;
                 return importResult;
@@ -452,10 +451,10 @@ namespace ValvaVik.Server.Custom
                     _fileProcess.RecordsProcessed = 0;
                     _fileProcess.ErrorText = ex.Message;
                     _fileProcess.ChangeState = ChangeState.Modified;
-                    DranerelRepository<FileProcessor> lateralRepository5 = new DranerelRepository<FileProcessor>();
+                    DranerelRepository<FileProcessor> fileProcessorRepository = new DranerelRepository<FileProcessor>();
                     if (!createdTransaction)
-                        lateralRepository5.DbContextTransaction = _transaction;
-                    lateralRepository5.Save(_fileProcess);
+                        fileProcessorRepository.DbContextTransaction = _transaction;
+                    fileProcessorRepository.Save(_fileProcess);
                 }
                 throw;
 

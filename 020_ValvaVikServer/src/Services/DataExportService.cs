@@ -71,10 +71,10 @@ namespace ValvaVik.Server.Services
 
 		private static Lateral GetLateral(Guid lateralID)
 		{
-			var session = new DranerelRepository<Lateral>();
-			using (var sp = session.CreateEntitySession())
+			var lateralRepository = new DranerelRepository<Lateral>();
+			using (var session = lateralRepository.CreateEntitySession())
 			{
-				return session.QueryAll(sp)
+				return lateralRepository.QueryAll(session)
 				              .Include(l => l.Offset.WellLocation)
 				              .Include(l => l.Well.WellLocation)
 				              .Include(l => l.Well.OperatorContact.Operator)
