@@ -69,7 +69,7 @@ namespace ValvaVik.Server.Custom
                         // because at least one stored survey is required.
                         if (latestSurvey == null)
                         {
-                            throw new SurveyTemplateException(string.Format("No survey records exist, please create template."));
+                            throw new SurveyTemplateException("No survey records exist, please create template.");
                         }
 
                         var deepestMD = latestSurvey.MeasureDepth;
@@ -80,17 +80,17 @@ namespace ValvaVik.Server.Custom
 
                         if (!schema.MeasureDepthColumn.HasValue)
                         {
-                            throw new SurveyTemplateException(string.Format("Measure depth column is not set on schema, please create new template."));
+                            throw new SurveyTemplateException("Measure depth column is not set on schema, please create new template.");
                         }
 
                         if (!schema.InclinationColumn.HasValue)
                         {
-                            throw new SurveyTemplateException(string.Format("Inclination column is not set on schema, please create new template."));
+                            throw new SurveyTemplateException("Inclination column is not set on schema, please create new template.");
                         }
 
                         if (!schema.AzimuthColumn.HasValue)
                         {
-                            throw new SurveyTemplateException(string.Format("Azimuth column is not set on schema, please create new template."));
+                            throw new SurveyTemplateException("Azimuth column is not set on schema, please create new template.");
                         }
 
                         // Measure depth, inclination and azimuth must all match by

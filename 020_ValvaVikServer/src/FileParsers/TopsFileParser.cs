@@ -17,7 +17,7 @@ namespace ValvaVik.Server.FileParsers
         {
             if (!topsLines.Any())
             {
-                throw new ArgumentException(string.Format("No tops lines provided."));
+                throw new ArgumentException("No tops lines provided.");
             }
 
             // if no current, start with new, else with copy of current
@@ -39,7 +39,7 @@ namespace ValvaVik.Server.FileParsers
                 if (!topMatch.Success)
                 {
                     errors.Add(new ParseError(lineNum, line,
-                        string.Format("Expected line contents to be in form: [FORMATION_NAME] [DEPTH] like: Bakken 9000")));
+                        "Expected line contents to be in form: [FORMATION_NAME] [DEPTH] like: Bakken 9000"));
                 }
                 else
                 {
