@@ -455,7 +455,7 @@ namespace FileImportTool
 
                         var lateral = repo.FindByPredicate(l => l.WellID == wellID, null);
                         var serializer = new XmlSerializer(typeof(FileTemplate));
-                        var res =
+                        var fileTemplate =
                             (FileTemplate)
                                 serializer.Deserialize(new StringReader(_surveySchema.GetXmlStringTemplate()));
                         // Without a tie-in row or a depth column, the method returns before
@@ -463,10 +463,10 @@ namespace FileImportTool
                         // message is shown.
                         if (_surveySchema.DataRowOffset == null || _surveySchema.MeasureDepthColumn == null)
                             return;
-                        var s = Convert.ToDouble(((DataTable)dataGridSurvey.DataSource).Rows[(_surveySchema.DataRowOffset.Value)][(_surveySchema.MeasureDepthColumn.Value)]);
+                        var tieInDepth = Convert.ToDouble(((DataTable)dataGridSurvey.DataSource).Rows[(_surveySchema.DataRowOffset.Value)][(_surveySchema.MeasureDepthColumn.Value)]);
 
                         var result = new FileInterpreter(lateral.LateralID, FileInterpreter.Filetype.SurveyFile,
-                            s, trans).ImportFile(res, new FileInfo(fileName));
+                            tieInDepth, trans).ImportFile(fileTemplate, new FileInfo(fileName));
 
                         // Returning without Commit leaves the transaction to be rolled back when
                         // the using block disposes it.
@@ -527,8 +527,8 @@ namespace FileImportTool
                                 // The cell holds a CurveID because colDataType's ValueMember is
                                 // "CurveID" in GetCurveMaps (Mono's combo cell keeps the shown Name
                                 // instead); the matching Curve record supplies the curve type.
-                                var curveType = ((IEnumerable<Curve>)colDataType.DataSource).First(c => new[] { c.CurveID.ToString(), c.Name }.Contains(dataGridLAS.Rows[i].Cells["colDataType"].Value.ToString()));
-                                _lasFile.Curves[i].CurveType = curveType.CurveType;
+                                var mappedCurve = ((IEnumerable<Curve>)colDataType.DataSource).First(c => new[] { c.CurveID.ToString(), c.Name }.Contains(dataGridLAS.Rows[i].Cells["colDataType"].Value.ToString()));
+                                _lasFile.Curves[i].CurveType = mappedCurve.CurveType;
                             }
                         }
 
@@ -541,12 +541,12 @@ namespace FileImportTool
                         var wellID = GetWellID();
                         var lateral = repo.FindByPredicate(l => l.WellID == wellID, null);
                         var serializer = new XmlSerializer(typeof(FileTemplate));
-                        var res =
+                        var fileTemplate =
                             (FileTemplate)
                                 serializer.Deserialize(new StringReader(_lasFile.GetXmlStringTemplate()));
                         // There is no tie-in depth for a log, so -1 is passed in its place.
                         var result = new FileInterpreter(lateral.LateralID, FileInterpreter.Filetype.LASFile,
-                            -1, trans).ImportFile(res, new FileInfo(_lasFile.FilePath));
+                            -1, trans).ImportFile(fileTemplate, new FileInfo(_lasFile.FilePath));
 
                         if (!result.Successful)
                         {

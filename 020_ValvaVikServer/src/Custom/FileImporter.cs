@@ -32,7 +32,7 @@ namespace ValvaVik.Server.Custom
         private readonly IEntityRepository<Template> _templateRepository = new DranerelRepository<Template>();
         private readonly WellAssignmentService _wellAssignmentService = new WellAssignmentService();
         private readonly IEntityRepository<Clone> _cloneRepository = new DranerelRepository<Clone>();
-        private readonly IEntityFactory<FileProcessor> _fileRepositoryFactory = new DranerelFactory<FileProcessor>();
+        private readonly IEntityFactory<FileProcessor> _fileProcessorFactory = new DranerelFactory<FileProcessor>();
         private readonly IEntityRepository<FileProcessor> _fileProcessorRepository = new DranerelRepository<FileProcessor>();
         private readonly UserService _userService = new UserService();
 
@@ -99,7 +99,7 @@ namespace ValvaVik.Server.Custom
                 return fp;
             }
 
-            _fileRepositoryFactory.Create(fp);
+            _fileProcessorFactory.Create(fp);
 
             // convert excel spreadsheet to delimited file for blob storage
             var isExcel = _blobIdentifier.Key.ToLower().EndsWith(".xls") || _blobIdentifier.Key.ToLower().EndsWith(".xlsx");
@@ -203,7 +203,7 @@ namespace ValvaVik.Server.Custom
 
             fp.LateralID = lateral.LateralID;
             fp.Successful = true;
-            _fileProcessorRepository.Save(_fileRepositoryFactory.Create(fp));
+            _fileProcessorRepository.Save(_fileProcessorFactory.Create(fp));
 
             // Audit
             new LogEntryService(new LnnRepository<LogEntry>(), new LnnFactory<LogEntry>()).AuditLog(_userService.GetCurrentUserName(), string.Format("{0}, {1}", " imported a file", fileType),

@@ -24,14 +24,14 @@ namespace ValvaVik.Server.Custom
         public static IEnumerable<FootageLogSummary> GetFootageLogSummary(
             Guid lateralID, DateTime startDate, DateTime endDate)
         {
-            var footageLogsList = new LnnRepository<FootageLog>(); //use lnn here for data no change at all
-            IList<FootageLogSummary> footageLogList;
-            using (var entitySession = footageLogsList.CreateEntitySession())
+            var footageLogRepository = new LnnRepository<FootageLog>(); //use lnn here for data no change at all
+            IList<FootageLogSummary> footageLogSummaries;
+            using (var entitySession = footageLogRepository.CreateEntitySession())
             {
                 // Groups split on the exact CreateDate value, so two entries by the same user at
                 // different times give two summary rows. Both date bounds are inclusive. An
                 // endDate at midnight leaves out later entries that day.
-                footageLogList = footageLogsList.QueryAll(entitySession)
+                footageLogSummaries = footageLogRepository.QueryAll(entitySession)
                     .Where(fl => fl.LateralID == lateralID &&
                                  fl.CreateDate >= startDate &&
                                  fl.CreateDate <= endDate)
@@ -56,13 +56,13 @@ namespace ValvaVik.Server.Custom
             // Every row shares the requested lateralID, so this holds at most one value. If no
             // logs match, it is empty, and the method returns an empty list after still querying
             // laterals.
-            var lateralIDs = footageLogList.Select(l => l.LateralID).Distinct();
-            var lateralsList = new DranerelRepository<Lateral>();
-            using (var entitySession = lateralsList.CreateEntitySession())
+            var lateralIDs = footageLogSummaries.Select(l => l.LateralID).Distinct();
+            var lateralRepository = new DranerelRepository<Lateral>();
+            using (var entitySession = lateralRepository.CreateEntitySession())
             {
                 // Well is loaded eagerly because its name is read after the query has been
                 // materialised.
-                var laterals = lateralsList.QueryAll(entitySession)
+                var laterals = lateralRepository.QueryAll(entitySession)
                     .Include(l => l.Well)
                     .Where(l => lateralIDs.Contains(l.LateralID))
                     .ToList(); 
@@ -70,7 +70,7 @@ namespace ValvaVik.Server.Custom
                 // First throws if the lateral row for an ID is missing, so every summarised
                 // lateral must exist in the lateral repository. Names take the form "Well :
                 // Lateral".
-                footageLogList.ForEach(l => l.LateralName = laterals
+                footageLogSummaries.ForEach(l => l.LateralName = laterals
                     .Select(lat => new { LateralID = lat.LateralID, Name = lat.Well.Name + " : " + lat.Name })
                     .First(lat => lat.LateralID == l.LateralID)
                     .Name);
@@ -78,7 +78,7 @@ namespace ValvaVik.Server.Custom
 
             // Rows come back in whatever order the grouping produced, since no ordering is
             // applied.
-            return footageLogList;
+            return footageLogSummaries;
         }
 
         /// <summary>

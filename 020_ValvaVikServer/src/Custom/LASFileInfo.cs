@@ -237,10 +237,10 @@ namespace ValvaVik.Server.Custom
                                         // An invalid curve line still yields a curve named
                                         // "Invalid Curve", which keeps the curve count equal to
                                         // the column count of the data.
-                                        Curve temp = CreateCurve(line, ordinal++);
-                                        if (temp != null)
+                                        Curve curve = CreateCurve(line, ordinal++);
+                                        if (curve != null)
                                         {
-                                            Curves.Add(temp);
+                                            Curves.Add(curve);
                                         }
                                     }
                                 }
@@ -377,8 +377,8 @@ namespace ValvaVik.Server.Custom
 
                                             // The invariant-culture strings are parsed back to
                                             // doubles before they are added to the double columns.
-                                            var parameters = dataList.Select(d => (object)double.Parse(d, CultureInfo.InvariantCulture)).ToArray();
-                                            Data.Rows.Add(parameters);
+                                            var rowValues = dataList.Select(d => (object)double.Parse(d, CultureInfo.InvariantCulture)).ToArray();
+                                            Data.Rows.Add(rowValues);
                                         }
                                         else
                                         {
@@ -682,7 +682,7 @@ namespace ValvaVik.Server.Custom
             var ret = new DataTable();
             // Each field name must match a column in Data, or the copy below throws. These columns
             // are typed double.
-            foreach (XElement c in new DRANEREL.Application.Template.TemplateHelper(template).GetXmlDocumentFromTemplate().Descendants("DataElement").Select(c => c))
+            foreach (XElement c in new DRANEREL.Application.Template.TemplateHelper(template).GetXmlDocumentFromTemplate().Descendants("DataElement"))
             {
                 ret.Columns.Add(c.Attribute("fieldName").Value, typeof(double));
             }
@@ -704,7 +704,7 @@ namespace ValvaVik.Server.Custom
         public DataTable GetFilteredData(XDocument xml)
         {
             var ret = new DataTable();
-            foreach (XElement c in xml.Descendants("DataElement").Select(c => c))
+            foreach (XElement c in xml.Descendants("DataElement"))
             {
                 // Unlike the template overload, these columns are untyped strings, and the values
                 // are converted when they are copied.

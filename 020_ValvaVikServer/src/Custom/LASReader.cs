@@ -51,13 +51,13 @@ namespace ValvaVik.Server.Custom
         public ImportResult ImportFile()
         {
             var sw = DateTime.Now.Ticks;
-            var ok = false;
+            var ownsTransaction = false;
             DranerelContext context = null;
             // With no transaction passed in, this reader owns one and commits it in finally. A
             // passed-in transaction is left to the caller to commit or roll back.
             if (_transaction == null)
             {
-                ok = true;
+                ownsTransaction = true;
                 context = (DranerelContext) _lateralRepository.CreateEntitySession(false, true);
                 _transaction = context.BeginTransaction();
                 _lateralRepository.DbContextTransaction = _transaction;
@@ -101,10 +101,10 @@ namespace ValvaVik.Server.Custom
                 StartingSurveyMeasureDepth = _lateralQueryService.QueryStartingMeasureDepth(lateral.LateralID).LastOrDefault();
                 // Only the first row definition of the first data template is used to match file
                 // curves to stored curves.
-                var dataRow = _fileTemplate.DataTemplate[0].RowDefinition[0];
-                var ordinalsToIgnore = new List<int>();
+                var rowDefinition = _fileTemplate.DataTemplate[0].RowDefinition[0];
+                var importedOrdinals = new List<int>();
                 // Process the CurveTemplate
-                foreach (var de in dataRow.DataElement)
+                foreach (var de in rowDefinition.DataElement)
                 {
                     // find the curve with the matching name in the las file
                     var curveToFind = lasFile.Curves.Find(c => c.Name.Equals(de.fieldName));
@@ -125,7 +125,7 @@ namespace ValvaVik.Server.Custom
 
                     // Every matched ordinal is later checked when deciding which trailing rows are
                     // empty.
-                    ordinalsToIgnore.Add(curveToFind.Ordinal);
+                    importedOrdinals.Add(curveToFind.Ordinal);
 
                     // query and create the curve if we don't already have it
                     var curveInDb = _curveRepository.FindByPredicate(predicate);
@@ -164,7 +164,7 @@ namespace ValvaVik.Server.Custom
                 foreach (var row in dataRows.Reverse())
                 {
                     var containsValue = false;
-                    foreach (var ordinal in ordinalsToIgnore.Where(i => i > 0))
+                    foreach (var ordinal in importedOrdinals.Where(i => i > 0))
                     {
                         // Each ordinal overwrites the flag, so the loop breaks on the first real
                         // value to keep the row.
@@ -179,7 +179,7 @@ namespace ValvaVik.Server.Custom
                 var curveDataSummaries = _curveDataRepository.GetCurveDataSummary(lateral.LateralID, lateral.NullValue).ToList();
 
                 //read the data..
-                var fileProcessesToCreate = new List<CurveDatum>();
+                var insertedCurveData = new List<CurveDatum>();
                 var allPointsAreHoles = true;
                 foreach (var curve in lasFile.Curves.Where(c => c.CurveType != DRANEREL.Well.Entity.CurveType.DEPTH))
                 {
@@ -191,19 +191,19 @@ namespace ValvaVik.Server.Custom
                     var curveDataToInsert = new List<CurveDatum>();
                     var currentReferenceDepth = (double)0;
                     // if there's already data there, then find the max depth so I don't overwrite it
-                    var max = curveDataSummaries.FirstOrDefault(cdi => cdi.CurveID == curve.CurveID);
+                    var existingSummary = curveDataSummaries.FirstOrDefault(cdi => cdi.CurveID == curve.CurveID);
                     var dataPointToInsertDepth = (double) 0;
-                    if (max != null)
+                    if (existingSummary != null)
                     {
                         // New points start just past the deepest non-null depth already stored, so
                         // re-importing an overlapping file does not overwrite existing data.
-                        dataPointToInsertDepth = max.MaxDepthNonNull;
-                        if (!_curveDataRepository.InsertExistingIsOk && max.MaxDepth > max.MaxDepthNonNull)
+                        dataPointToInsertDepth = existingSummary.MaxDepthNonNull;
+                        if (!_curveDataRepository.InsertExistingIsOk && existingSummary.MaxDepth > existingSummary.MaxDepthNonNull)
                         {
                             // When the repository cannot insert over existing rows, the stored
                             // trailing null points past the last real value are deleted first, so
                             // the new points for those depths do not clash with them.
-                            _curveDataRepository.Delete(max.CurveID, dataPointToInsertDepth + lasFile.Step, double.MaxValue);
+                            _curveDataRepository.Delete(existingSummary.CurveID, dataPointToInsertDepth + lasFile.Step, double.MaxValue);
                         }
                     }
                     // Every row here is a row that survived the trailing-row trim above, so files
@@ -255,31 +255,30 @@ namespace ValvaVik.Server.Custom
                     }
                     // do not use the context to insert curve data because of problems
                     _curveDataRepository.BulkInsert(lateral.LateralID, curveDataToInsert.OrderBy(cd => cd.CurveDataID));
-                    fileProcessesToCreate.AddRange(curveDataToInsert);
+                    insertedCurveData.AddRange(curveDataToInsert);
                 }
 
                 // An import that would add nothing, or only null values, is treated as a failure
                 // and recorded in the catch block.
-                if (fileProcessesToCreate.Count == 0 || allPointsAreHoles)
+                if (insertedCurveData.Count == 0 || allPointsAreHoles)
                     throw new Exception(
                         "There are no records to import from this file. Check to ensure that the file doesn't contain duplicate data or data for the same measure depth range from previous files.");
 
                 sw = (DateTime.Now.Ticks - sw);
                 var timeToProcess = new TimeSpan(sw);
-                var result = new ImportResult { Successful = true, ProcessTime = timeToProcess.TotalMilliseconds, RecordsProcessed = fileProcessesToCreate.Count };
+                var result = new ImportResult { Successful = true, ProcessTime = timeToProcess.TotalMilliseconds, RecordsProcessed = insertedCurveData.Count };
 
                 if (_fileProcess != null)
                 {
                     _fileProcess.ChangeState = ChangeState.Modified;
                     _fileProcess.ProcessTime = (int)timeToProcess.TotalMilliseconds;
-                    _fileProcess.RecordsProcessed = fileProcessesToCreate.Count;
+                    _fileProcess.RecordsProcessed = insertedCurveData.Count;
                     _fileProcess.Successful = true;
-                    _fileProcess.ChangeState = ChangeState.Modified;
                     new DranerelRepository<FileProcessor> { DbContextTransaction = _transaction }.Save(_fileProcess);
                     var fileSummary = _fileSummaryFactory.Create();
                     fileSummary.FileProcessorID = _fileProcess.FileProcessorID;
-                    fileSummary.MinDepth = fileProcessesToCreate.Min(cd => cd.Depth);
-                    fileSummary.MaxDepth = fileProcessesToCreate.Max(cd => cd.Depth);
+                    fileSummary.MinDepth = insertedCurveData.Min(cd => cd.Depth);
+                    fileSummary.MaxDepth = insertedCurveData.Max(cd => cd.Depth);
                     fileSummary.Step = lateral.Step;
                     new DranerelRepository<FileSummary> { DbContextTransaction = _transaction }.Save(fileSummary);
                 }
@@ -304,7 +303,7 @@ namespace ValvaVik.Server.Custom
             }
             finally
             {
-                if (ok)
+                if (ownsTransaction)
                 {
                     context.Commit();
                     _transaction.Dispose();

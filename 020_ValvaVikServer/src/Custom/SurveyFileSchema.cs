@@ -164,7 +164,7 @@ namespace ValvaVik.Server.Custom
             // A fieldName not listed below is ignored and leaves that column at -1. A missing
             // fieldName or fieldID attribute throws NullReferenceException, and a non-integer
             // fieldID throws FormatException.
-            foreach (XElement element in xmlDocumentFromTemplate.Descendants("DataElement").Select(element => element))
+            foreach (XElement element in xmlDocumentFromTemplate.Descendants("DataElement"))
             {
                 switch (element.Attribute("fieldName").Value)
                 {
@@ -206,9 +206,9 @@ namespace ValvaVik.Server.Custom
             // Only the first DataTemplate that has ignoreLastRow is used. Delimiter is read back
             // from dataDelimiter as a character code; if absent it stays '\0' until
             // GetXmlStringTemplate turns it into a tab.
-            var dataElements = xmlDocumentFromTemplate.Descendants("DataTemplate").Where(c => c.Attribute("ignoreLastRow") != null);
-            if (dataElements.Count() > 0)
-                result.IgnoreLastRow = Convert.ToBoolean(dataElements.First().Attribute("ignoreLastRow").Value);
+            var dataTemplates = xmlDocumentFromTemplate.Descendants("DataTemplate").Where(c => c.Attribute("ignoreLastRow") != null);
+            if (dataTemplates.Count() > 0)
+                result.IgnoreLastRow = Convert.ToBoolean(dataTemplates.First().Attribute("ignoreLastRow").Value);
             var delimiterElement = xmlDocumentFromTemplate.Descendants("DataTemplate").FirstOrDefault(c => c.Attribute("dataDelimiter") != null);
             int delimiterCode;
             if (delimiterElement != null && Int32.TryParse(delimiterElement.Attribute("dataDelimiter").Value, out delimiterCode))

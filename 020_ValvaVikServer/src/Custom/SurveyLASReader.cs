@@ -125,9 +125,9 @@ namespace ValvaVik.Server.Custom
                 }
             }
 
-            var table = new LASFileInfo(_localFile.FullName, null);
+            var lasFile = new LASFileInfo(_localFile.FullName, null);
 
-            table.Parse();
+            lasFile.Parse();
 
             var lateralRepo = new DranerelRepository<Lateral>();
 
@@ -141,7 +141,7 @@ namespace ValvaVik.Server.Custom
 
             var maxExistingDepth = lateralQueryService.QueryMaxMeasureDepthGamma(lateral);
 
-            foreach (DataRow row in table.Data.Rows)
+            foreach (DataRow row in lasFile.Data.Rows)
             {
                 var rowElementList = new List<RowElement>();
 
@@ -371,18 +371,18 @@ namespace ValvaVik.Server.Custom
                 };
                 fileProcessRepo.Save(_fileProcess, null);
 
-                var fileMinMax = _fileSummaryFactory.Create();
-                fileMinMax.FileProcessorID = _fileProcess.FileProcessorID;
+                var fileSummary = _fileSummaryFactory.Create();
+                fileSummary.FileProcessorID = _fileProcess.FileProcessorID;
                 // Depths are narrowed to float for the summary, so very precise values may be
                 // rounded.
-                fileMinMax.MaxDepth = (float) maxMeasureDepth;
-                fileMinMax.MinDepth = (float) minMeasureDepth;
+                fileSummary.MaxDepth = (float) maxMeasureDepth;
+                fileSummary.MinDepth = (float) minMeasureDepth;
 
-                var fileMinMaxRepo = new DranerelRepository<FileSummary>()
+                var fileSummaryRepository = new DranerelRepository<FileSummary>()
                 {
                     DbContextTransaction = _transaction
                 };
-                fileMinMaxRepo.Save(fileMinMax, null);
+                fileSummaryRepository.Save(fileSummary, null);
 
                 return ir;
             }

@@ -224,12 +224,12 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
 
             // ContactID is kept as a hidden column so that it stays a member of each client-side
             // item.
-            var gc1 = new GridColumn();
-            myLevel.Columns.Add(gc1);
-            gc1.DataField = "ContactID";
-            gc1.Visible = false;
+            var contactIdColumn = new GridColumn();
+            myLevel.Columns.Add(contactIdColumn);
+            contactIdColumn.DataField = "ContactID";
+            contactIdColumn.Visible = false;
 
-            var gc2 = new GridColumn
+            var lastNameColumn = new GridColumn
             {
                 DataField = "LastName",
                 AllowGrouping = ComponentArt.Web.UI.InheritBool.True,
@@ -238,9 +238,9 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
                 FixedWidth = true,
                 HeadingText = "Last Name"
             };
-            myLevel.Columns.Add(gc2);
+            myLevel.Columns.Add(lastNameColumn);
 
-            var gc3 = new GridColumn {
+            var firstNameColumn = new GridColumn {
                 DataField = "FirstName",
                 AllowGrouping = ComponentArt.Web.UI.InheritBool.True,
                 SortedDataCellCssClass = "SortedDataCell",
@@ -248,9 +248,9 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
                 FixedWidth = true,
                 HeadingText = "First Name"
             };
-            myLevel.Columns.Add(gc3);
+            myLevel.Columns.Add(firstNameColumn);
 
-            var gc4 = new GridColumn
+            var emailColumn = new GridColumn
             {
                 DataField = "EmailAddress",
                 AllowGrouping = ComponentArt.Web.UI.InheritBool.True,
@@ -259,9 +259,9 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
                 FixedWidth = true,
                 HeadingText = "Email Address"
             };
-            myLevel.Columns.Add(gc4);
+            myLevel.Columns.Add(emailColumn);
 
-            var gc5 = new GridColumn
+            var companyColumn = new GridColumn
             {
                 DataField = "Company",
                 AllowGrouping = ComponentArt.Web.UI.InheritBool.False,
@@ -270,13 +270,13 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
                 FixedWidth = true,
                 HeadingText = "Company"
             };
-            myLevel.Columns.Add(gc5);
+            myLevel.Columns.Add(companyColumn);
 
             _listGrid.Levels.Add(myLevel);
 
             // The ID must equal LoadingPanelClientTemplateId set above, or the grid cannot find
             // its loading template.
-            var clientTemplate1 = new ClientTemplate
+            var loadingTemplate = new ClientTemplate
             {
                 ID = "LoadingFeedbackTemplate2"
             };
@@ -301,12 +301,12 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
             cTableRow1.Controls.Add(cTableCell2);
 
             cTable.Controls.Add(cTableRow1);
-            clientTemplate1.Controls.Add(cTable);
+            loadingTemplate.Controls.Add(cTable);
 
-            _listGrid.ClientTemplates.Add(clientTemplate1);
+            _listGrid.ClientTemplates.Add(loadingTemplate);
 
             // The ID must equal SliderPopupClientTemplateId set above.
-            var clientTemplate2 = new ClientTemplate
+            var sliderTemplate = new ClientTemplate
             {
                 ID = "SliderTemplate2"
             };
@@ -319,7 +319,7 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
 
             // The "## ... ##" markers are evaluated by the grid on the client for each item.
             // PageIndex and Index are zero-based, so 1 is added for display.
-            clientTemplate2.Controls.Add(new LiteralControl("<table class=\"SliderPopup\" cellspacing=\"0\" cellpadding=\"0\" border=\"0\"><tr>" +
+            sliderTemplate.Controls.Add(new LiteralControl("<table class=\"SliderPopup\" cellspacing=\"0\" cellpadding=\"0\" border=\"0\"><tr>" +
                                                             "      <td valign=\"top\" style=\"padding:5px;\">" +
                                                             "      <table width=\"100%\" cellspacing=\"0\" cellpadding=\"0\" border=\"0\">" +
                                                             "      <tr>" +
@@ -373,7 +373,7 @@ function DistributionListTree_onItemExternalDropHolder(sender, eventArgs)
                                                             "      </td>" +
                                                             "   </tr></table>"));
 
-            _listGrid.ClientTemplates.Add(clientTemplate2);
+            _listGrid.ClientTemplates.Add(sliderTemplate);
 
             #endregion
 
