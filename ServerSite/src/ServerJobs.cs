@@ -85,7 +85,7 @@ namespace ServerSite
             var mail = Path.Combine(folder, "mail");
             var report = new StringBuilder();
 
-            report.AppendLine("== 4. FileImporter.Process (Smith 1H)");
+            report.AppendLine("== 1. FileImporter.Process (Smith 1H)");
             report.AppendLine("survey.txt: " + ImportFile(SiteData.Jordan, blobs, d.WellID, "survey.txt", Survey));
             report.AppendLine("gamma.las: " + ImportFile(SiteData.Jordan, blobs, d.WellID, "gamma.las", Las));
             report.AppendLine("shifted.txt: " + ImportFile(SiteData.Jordan, blobs, d.WellID, "shifted.txt", Survey.Replace("6.5", "7.5")));
@@ -95,7 +95,7 @@ namespace ServerSite
                 $"{new DranerelRepository<SurveyDatum>().FindAllByPredicate(s => s.LateralID == d.CloneLateralID).Count()}");
             report.AppendLine("audit: " + new LnnRepository<LogEntry>().FindAll().OrderBy(l => l.CreateDate).Last().Message.Trim());
 
-            report.AppendLine("== 5. EmailImporter.ExecuteAsync");
+            report.AppendLine("== 2. EmailImporter.ExecuteAsync");
             AddMessage(mail, "good", SiteData.Jordan, "RE: Smith 1H", "more.txt", "MD\tINC\tAZI\n8100\t6.5\t182\n8200\t9\t183\n");
             AddMessage(mail, "stranger", "someone@elsewhere.example", "Smith 1H", "more.txt", "x");
             AddMessage(mail, "short", SiteData.Jordan, "Smi", "more.txt", "x");
@@ -109,7 +109,7 @@ namespace ServerSite
                 report.AppendLine($"{Path.GetFileName(moved)} -> {Path.GetFileName(Path.GetDirectoryName(moved))}: {(File.Exists(reply) ? File.ReadAllLines(reply).Last() : "no reply")}");
             }
 
-            report.AppendLine("== 6. DataExportService");
+            report.AppendLine("== 3. DataExportService");
             var offsetGamma = new DranerelRepository<Curve>().FindByPredicate(c => c.LateralID == d.OffsetLateralID);
             var offsetCurves = new[] { new NameAndOrder { CurveId = offsetGamma.CurveID, Name = "GR", Order = 1 } };
             report.AppendLine(DataExportService.ExportOffsetCurveData(d.OffsetLateralID, offsetCurves));
@@ -121,7 +121,7 @@ namespace ServerSite
             }, true));
             report.AppendLine(DataExportService.ExportSurveyData(d.LateralID));
 
-            report.AppendLine("== 7. Parsers and services");
+            report.AppendLine("== 4. Parsers and services");
             var tops = new TopsFileParser().ParseFile(new[] { "Spraberry 7990", "Wolfcamp 8,020.5", "Dean" });
             report.AppendLine($"tops: {string.Join(", ", tops.Results.Select(t => $"{t.Name} {t.TopDepth}"))}; errors on lines {string.Join(", ", tops.Errors.Select(e => e.LineNumber))}");
             var jordan = new UserService().GetUserByEmail(SiteData.Jordan);
@@ -135,7 +135,7 @@ namespace ServerSite
                 report.AppendLine($"footage: {f.LateralName} {f.UserName} {f.TotalFootage} ft");
             }
 
-            report.AppendLine("== 8. ServerCommands");
+            report.AppendLine("== 5. ServerCommands");
             new ServerCommands().DeleteAllCurveData(d.LateralID, 8020);
             report.AppendLine("DeleteAllCurveData from 8020: done");
             try

@@ -62,7 +62,7 @@ namespace LibraryServices
 {
     /// <summary>
     /// Runs each server-side service of the DRANEREL libraries once on a fresh copy of server.db and
-    /// prints what it produced, in the order of issue 16's jobs. Ann, an Admin, is the signed-in
+    /// prints what it produced. Ann, an Admin, is the signed-in
     /// user unless a job says otherwise.
     /// </summary>
     internal static class Program
