@@ -26,7 +26,7 @@ namespace WdmsServer
 
         /// <summary>
         /// Answers in the shape LatNavNet reads as DRANEREL.Rest.Model.Upload.DataUpload
-        /// (frmMain.3.cs): Success, Count, FileType, Duration (ms), Errors. The file type follows
+        /// (frmMain.RibbonCommands.cs): Success, Count, FileType, Duration (ms), Errors. The file type follows
         /// 020's FileImporter: .las is curve data, .txt/.csv/.xls/.xlsx survey data.
         /// </summary>
         public static JObject Read(JsonStore store, Guid lateralID, string fileName, string keptPath)
