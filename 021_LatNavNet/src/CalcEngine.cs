@@ -70,22 +70,22 @@ namespace LatNavNet
 
             double dVariance = 0.0;
             bool bCalcReverse = false;
-            double dTVDSeabed = 0, dCalcTVD = 0, minTVD = 0, curAzmVS = 0, prevAzmVS = 0, prevTVD = 0, refEastWest = 0, refNorthSouth = 0;
+            double refStartEastWest = 0, dCalcTVD = 0, refStartNorthSouth = 0, bearing = 0, curVS = 0, horizontalDistance = 0, refEastWest = 0, refNorthSouth = 0;
 
             double dRadianDip = Calc.DegreesToRadians(pDip);
 
             DataTable dTbl = modMain.MemoryManager.CurveDataTable;
             try
             {
-                double dTSPDepth = modMain.MemoryManager.Lateral.Step ?? 1;
+                double lateralStep = modMain.MemoryManager.Lateral.Step ?? 1;
 
                 // The filter starts one lateral step above the top depth. The first row found then
                 // acts as the reference point, and the calculation starts on the second row.
                 DataRow[] dRows =
                     dTbl.Select(
-                        "MeasureDepth >= " + (pTopDepth - dTSPDepth).ToString(CultureInfo.InvariantCulture) + " AND WB_TVD_Gamma is not null",
+                        "MeasureDepth >= " + (pTopDepth - lateralStep).ToString(CultureInfo.InvariantCulture) + " AND WB_TVD_Gamma is not null",
                         "MeasureDepth ASC");
-                int dRowCount = dRows.GetUpperBound(0);
+                int lastRowIndex = dRows.GetUpperBound(0);
 
                 // Log didn't have enough points
                 if (dRows.Length < 2)
@@ -98,65 +98,65 @@ namespace LatNavNet
 
                 if (Properties.Settings.Default.UseCurlyCalc)
                 {
-                    dTVDSeabed = (double)dRows[dRow]["E_W"];
-                    minTVD = (double)dRows[dRow]["N_S"];
+                    refStartEastWest = (double)dRows[dRow]["E_W"];
+                    refStartNorthSouth = (double)dRows[dRow]["N_S"];
                 }
 
                 dRow++;
                 dCalcTVD = (double)dRows[dRow]["WB_TVD_Gamma"];
-                prevAzmVS = (double)dRows[dRow]["WB_VS_Gamma"];
-                bool isVsNegative = prevAzmVS < 0;
+                curVS = (double)dRows[dRow]["WB_VS_Gamma"];
+                bool isVsNegative = curVS < 0;
 
                 if (Properties.Settings.Default.UseCurlyCalc)
                 {
 
                     // Calculations for N & S. 
-                    var curAzmN = (double)dRows[dRow]["E_W"];
-                    var curAzmS = (double)dRows[dRow]["N_S"];
-                    refEastWest = curAzmN;
-                    refNorthSouth = curAzmS;
+                    var curEastWest = (double)dRows[dRow]["E_W"];
+                    var curNorthSouth = (double)dRows[dRow]["N_S"];
+                    refEastWest = curEastWest;
+                    refNorthSouth = curNorthSouth;
                     // Horizontal distance from the reference point. Example: an E_W change of 3
                     // and an N_S change of 4 give 5.
-                    prevTVD = Math.Sqrt(Math.Pow(curAzmN - dTVDSeabed, 2) + Math.Pow(curAzmS - minTVD, 2));
+                    horizontalDistance = Math.Sqrt(Math.Pow(curEastWest - refStartEastWest, 2) + Math.Pow(curNorthSouth - refStartNorthSouth, 2));
 
                     // The bearing from the reference point is built from the angle against N_S and
                     // moved into a 0–360 range by quadrant.
-                    curAzmVS = Calc.RadiansToDegrees(Math.Atan(Math.Abs(curAzmN - dTVDSeabed) / Math.Abs(curAzmS - minTVD)));
-                    if (curAzmN - dTVDSeabed <= 0 && curAzmS - minTVD <= 0)
+                    bearing = Calc.RadiansToDegrees(Math.Atan(Math.Abs(curEastWest - refStartEastWest) / Math.Abs(curNorthSouth - refStartNorthSouth)));
+                    if (curEastWest - refStartEastWest <= 0 && curNorthSouth - refStartNorthSouth <= 0)
                     {
-                        curAzmVS = 180 + curAzmVS;
+                        bearing = 180 + bearing;
                     }
-                    else if (curAzmN - dTVDSeabed >= 0 && curAzmS - minTVD <= 0)
+                    else if (curEastWest - refStartEastWest >= 0 && curNorthSouth - refStartNorthSouth <= 0)
                     {
-                        curAzmVS = 90 + curAzmVS;
+                        bearing = 90 + bearing;
                     }
-                    else if (curAzmN - dTVDSeabed <= 0 && curAzmS - minTVD >= 0)
+                    else if (curEastWest - refStartEastWest <= 0 && curNorthSouth - refStartNorthSouth >= 0)
                     {
-                        curAzmVS = 360 - curAzmVS;
+                        bearing = 360 - bearing;
                     }
 
                     // determine formation TVD
 
-                    if (prevAzmVS < 0)
+                    if (curVS < 0)
                     {
-                        if (curAzmVS > 270 || curAzmVS <= 90)
+                        if (bearing > 270 || bearing <= 90)
                         {
-                            dVariance = dCalcTVD + (Math.Tan(dRadianDip) * prevTVD) * -1;
+                            dVariance = dCalcTVD + (Math.Tan(dRadianDip) * horizontalDistance) * -1;
                         }
                         else
                         {
-                            dVariance = dCalcTVD + (Math.Tan(dRadianDip) * prevTVD) * -1;
+                            dVariance = dCalcTVD + (Math.Tan(dRadianDip) * horizontalDistance) * -1;
                         }
                     }
                     else
                     {
-                        if (curAzmVS > 90 && curAzmVS <= 270)
+                        if (bearing > 90 && bearing <= 270)
                         {
-                            dVariance = dCalcTVD + (Math.Tan(dRadianDip) * prevTVD) * 1;
+                            dVariance = dCalcTVD + (Math.Tan(dRadianDip) * horizontalDistance) * 1;
                         }
                         else
                         {
-                            dVariance = dCalcTVD + (Math.Tan(dRadianDip) * prevTVD) * 1;
+                            dVariance = dCalcTVD + (Math.Tan(dRadianDip) * horizontalDistance) * 1;
                         }
                     }
                 }
@@ -166,7 +166,7 @@ namespace LatNavNet
                 {
                     // Formation TVD is the wellbore TVD plus tan(dip) × VS. Example: dip 1°, VS
                     // 1000 gives TVD + 17.46.
-                    dVariance = dCalcTVD + Math.Tan(dRadianDip) * prevAzmVS;  //Gross TVD at TSP
+                    dVariance = dCalcTVD + Math.Tan(dRadianDip) * curVS;  //Gross TVD at TSP
                 }
 
 
@@ -189,46 +189,46 @@ namespace LatNavNet
                     // loop through the datatable from TSP MD to the MD text box bottom depth
                     // determine current graphics TVD
                     dCalcTVD = (double)dRows[dRow]["WB_TVD_Gamma"];
-                    prevAzmVS = (double)dRows[dRow]["WB_VS_Gamma"];
+                    curVS = (double)dRows[dRow]["WB_VS_Gamma"];
 
                     if (Properties.Settings.Default.UseCurlyCalc)
                     {
                         // I'm calculating the new graphic TVD using the last formations TVD, the dip angle, and the change in VS
                         // determine current TVD
-                        var curAzmN = (double)dRows[dRow]["E_W"];
-                        var curAzmS = (double)dRows[dRow]["N_S"];
+                        var curEastWest = (double)dRows[dRow]["E_W"];
+                        var curNorthSouth = (double)dRows[dRow]["N_S"];
 
                         // if VS crosses 0, then TVD should reverse direction
-                        if (!(prevAzmVS < 0 == isVsNegative || isVsNegative))
+                        if (!(curVS < 0 == isVsNegative || isVsNegative))
                         {
-                            isVsNegative = prevAzmVS < 0;
-                            Logger.Debug(string.Format("VS changed {0:0.000}", prevAzmVS));
+                            isVsNegative = curVS < 0;
+                            Logger.Debug(string.Format("VS changed {0:0.000}", curVS));
                             bCalcReverse = true;
                         }
 
                         // On the first pass the current row is also the reference row. The
                         // reference then drops back to the first selected row, so the distance
                         // from it is never zero there.
-                        if (curAzmN == refEastWest)
+                        if (curEastWest == refEastWest)
                         {
-                            refEastWest = dTVDSeabed;
-                            refNorthSouth = minTVD;
+                            refEastWest = refStartEastWest;
+                            refNorthSouth = refStartNorthSouth;
                         }
 
-                        prevTVD = Math.Sqrt(Math.Pow(curAzmN - refEastWest, 2) + Math.Pow(curAzmS - refNorthSouth, 2));
+                        horizontalDistance = Math.Sqrt(Math.Pow(curEastWest - refEastWest, 2) + Math.Pow(curNorthSouth - refNorthSouth, 2));
 
-                        curAzmVS = Calc.RadiansToDegrees(Math.Atan(Math.Abs(curAzmN - refEastWest) / Math.Abs(curAzmS - refNorthSouth)));
-                        if (curAzmN - refEastWest <= 0 && curAzmS - refNorthSouth <= 0)
+                        bearing = Calc.RadiansToDegrees(Math.Atan(Math.Abs(curEastWest - refEastWest) / Math.Abs(curNorthSouth - refNorthSouth)));
+                        if (curEastWest - refEastWest <= 0 && curNorthSouth - refNorthSouth <= 0)
                         {
-                            curAzmVS = 180 + curAzmVS;
+                            bearing = 180 + bearing;
                         }
-                        else if (curAzmN - refEastWest >= 0 && curAzmS - refNorthSouth <= 0)
+                        else if (curEastWest - refEastWest >= 0 && curNorthSouth - refNorthSouth <= 0)
                         {
-                            curAzmVS = 90 + curAzmVS;
+                            bearing = 90 + bearing;
                         }
-                        else if (((curAzmN - refEastWest) == 0 ? -1 : 0) <= 0 && curAzmS - refNorthSouth >= 0)
+                        else if (((curEastWest - refEastWest) == 0 ? -1 : 0) <= 0 && curNorthSouth - refNorthSouth >= 0)
                         {
-                            curAzmVS = 360 - curAzmVS;
+                            bearing = 360 - bearing;
                         }
                     }
 
@@ -242,9 +242,9 @@ namespace LatNavNet
                         // determine formation TVD
                         double vsSwitch;
 
-                        if (prevAzmVS < 0)
+                        if (curVS < 0)
                         {
-                            if (curAzmVS > 270 || curAzmVS <= 90)
+                            if (bearing > 270 || bearing <= 90)
                             {
                                 // Right after VS turns negative, the sign is the opposite of the
                                 // usual one for that single row. The flag is then cleared.
@@ -259,7 +259,7 @@ namespace LatNavNet
                         }
                         else
                         {
-                            if (curAzmVS > 90 && curAzmVS <= 270)
+                            if (bearing > 90 && bearing <= 270)
                             {
                                 vsSwitch = bCalcReverse ? -1 : 1;
                                 bCalcReverse = false;
@@ -271,13 +271,13 @@ namespace LatNavNet
                             }
                         }
 
-                        dVariance = dCalcTVD + (Math.Tan(dRadianDip) * prevTVD) * vsSwitch;
+                        dVariance = dCalcTVD + (Math.Tan(dRadianDip) * horizontalDistance) * vsSwitch;
                     }
 
                     if (!Properties.Settings.Default.UseCurlyCalc)
                     {
                         //// determine formation TVD
-                        dVariance = dCalcTVD + Math.Tan(dRadianDip) * prevAzmVS;
+                        dVariance = dCalcTVD + Math.Tan(dRadianDip) * curVS;
                     }
 
                     // ajust variance from Stratigraphic Datum
@@ -307,7 +307,7 @@ namespace LatNavNet
                     // rounded values.
                     dRows[dRow]["WB_Dip_TSP"] = Math.Round(dVariance, 4);
                     // loop to the next MD is the last MD don't go past the end
-                    if (dRow + 1 > dRowCount)
+                    if (dRow + 1 > lastRowIndex)
                     {
                         break;
                     }
@@ -317,7 +317,7 @@ namespace LatNavNet
                 while ((double)dRows[dRow]["MeasureDepth"] <= pBottomDepth);
 
                 // adjust for changes depth to WB_TVD_Gamma_Corrected
-                if (dRow <= dRowCount)
+                if (dRow <= lastRowIndex)
                 {
                     if (!Convert.IsDBNull(dRows[dRow]["WB_Dip_TSP"]))
                     {
@@ -332,18 +332,18 @@ namespace LatNavNet
                 // This is the jump between the last value computed in the segment and the value
                 // already stored at the first row past the bottom depth. If the loop stopped at
                 // the last row, that row was just written, so the jump is only rounding.
-                var dAzmVS = dVariance - dPrevTSP;
+                var tspJump = dVariance - dPrevTSP;
 
-                if (dRow <= dRowCount && dPrevTSP != 0)
+                if (dRow <= lastRowIndex && dPrevTSP != 0)
                 {
                     // Every later row that has a value is moved by the same jump, so the curve
                     // below the segment stays continuous. This stops at the first null.
                     while (!Convert.IsDBNull(dRows[dRow]["WB_Dip_TSP"]))
                     {
-                        dVariance = (double)dRows[dRow]["WB_Dip_TSP"] + dAzmVS;
+                        dVariance = (double)dRows[dRow]["WB_Dip_TSP"] + tspJump;
                         dRows[dRow]["WB_Dip_TSP"] = Math.Round(dVariance, 4);
 
-                        if (dRow + 1 > dRowCount)
+                        if (dRow + 1 > lastRowIndex)
                         {
                             break;
                         }
@@ -385,7 +385,7 @@ namespace LatNavNet
             {
                 // The first row in range seeds the comparison, so at least one row with WB_Dip_TSP
                 // must lie between the two depths.
-                double dLastDip = (double)dRows.First()[MemoryManager.TableColumns.WB_Dip_Fault_TSP];
+                double lastFaultTsp = (double)dRows.First()[MemoryManager.TableColumns.WB_Dip_Fault_TSP];
                 var upDown = UpDown.Down;
 
                 foreach (
@@ -393,11 +393,11 @@ namespace LatNavNet
                         from row in dRows where !Convert.IsDBNull(row[MemoryManager.TableColumns.WB_Dip_Fault_TSP]) select row)
                 {
                     // use most recent change
-                    if ((double)row[MemoryManager.TableColumns.WB_Dip_Fault_TSP] < dLastDip)
+                    if ((double)row[MemoryManager.TableColumns.WB_Dip_Fault_TSP] < lastFaultTsp)
                     {
                         upDown = UpDown.Up;
                     }
-                    else if ((double)row[MemoryManager.TableColumns.WB_Dip_Fault_TSP] > dLastDip)
+                    else if ((double)row[MemoryManager.TableColumns.WB_Dip_Fault_TSP] > lastFaultTsp)
                     {
                         upDown = UpDown.Down;
                     }
@@ -409,7 +409,7 @@ namespace LatNavNet
                     row[trackToAssign] = row[MemoryManager.TableColumns.WB_Adj_Gamma_Ray];
                     row[trackToClear] = DBNull.Value;
 
-                    dLastDip = (double)row[MemoryManager.TableColumns.WB_Dip_Fault_TSP];
+                    lastFaultTsp = (double)row[MemoryManager.TableColumns.WB_Dip_Fault_TSP];
                 }
 
                 return true;
