@@ -70,7 +70,7 @@ namespace LatNavNet
       {
         frmLateralSelect.Logger.Error((object) ex);
         // HasError is set after the well UI closes so the caller can see that opening failed.
-        int num = (int) MessageBox.Show("An error occurred opening the well database.  Please delete the well and checkout again or contact support for assistance.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show("An error occurred opening the well database.  Please delete the well and checkout again or contact support for assistance.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         modMain.FrmMainForm.CloseWellUi();
         this.HasError = true;
       }
@@ -90,7 +90,7 @@ namespace LatNavNet
           if (!this._laterals.Any<DRANEREL.Well.Entity.Lateral>())
           {
             this.HasError = true;
-            int num = (int) MessageBox.Show("There was an error during well checkout.\n\nIf the problem persists, please contact support.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show("There was an error during well checkout.\n\nIf the problem persists, please contact support.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
           }
           else
           {
@@ -118,7 +118,7 @@ namespace LatNavNet
       catch (Exception ex)
       {
         // A failure here only shows the message and leaves HasError unchanged.
-        int num = (int) MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK);
+        MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK);
       }
     }
 
@@ -129,13 +129,13 @@ namespace LatNavNet
       Guid validatedLateralId = new Guid(this.dataGridView1[0, 0].Value.ToString());
       if (validatedLateralId == Guid.Empty)
       {
-        int num = (int) MessageBox.Show("No Lateral Selected. Please select the lateral you wish to open.", "Lateral Open", MessageBoxButtons.OK);
+        MessageBox.Show("No Lateral Selected. Please select the lateral you wish to open.", "Lateral Open", MessageBoxButtons.OK);
       }
       else
       {
         this.UpdateProgress(45);
-        bool flag = PublicDef.gLateralNumber != validatedLateralId;
-        if (flag)
+        bool lateralChanged = PublicDef.gLateralNumber != validatedLateralId;
+        if (lateralChanged)
           modMain.FrmMainForm.CloseLateral();
         // Records that the form closes because a lateral is being opened. It stays UserClosing
         // when the user dismisses the window.
@@ -157,21 +157,21 @@ namespace LatNavNet
         // Flags 1 or 32 send the lateral through full checkout only; the update, relog and offset
         // branches below are then skipped, and their work follows from latCheckoutForm_Close
         // instead.
-        if (((((int) this.DataStatus & 1) == 1 ? 1 : (((int) this.DataStatus & 32) == 32 ? 1 : 0)) != 0))
+        if ((this.DataStatus & WellDataStatusFlag.NewWell) == WellDataStatusFlag.NewWell || (this.DataStatus & WellDataStatusFlag.Archived) == WellDataStatusFlag.Archived)
         {
           frmLateralCheckout frmLateralCheckout = new frmLateralCheckout(lateralIds);
           frmLateralCheckout.Closed += new EventHandler(this.latCheckoutForm_Close);
-          modMain.FrmMainForm.ShowForm((FormBase) frmLateralCheckout, true);
+          modMain.FrmMainForm.ShowForm(frmLateralCheckout, true);
         }
         else
         {
-          if (((((int) this.DataStatus & 2) == 2 ? 1 : (((int) this.DataStatus & 1024) == 1024 ? 1 : (((int) this.DataStatus & 4) == 4 ? 1 : 0))) != 0) && !PublicDef.DataState.HasClientSideDataImport)
+          if (((this.DataStatus & WellDataStatusFlag.NewSurveyData) == WellDataStatusFlag.NewSurveyData || (this.DataStatus & WellDataStatusFlag.NewPlan) == WellDataStatusFlag.NewPlan || (this.DataStatus & WellDataStatusFlag.NewCorrelationData) == WellDataStatusFlag.NewCorrelationData) && !PublicDef.DataState.HasClientSideDataImport)
           {
             if (!modMain.MemoryManager.IsInit)
               modMain.MemoryManager.Initialize(PublicDef.gLateralNumber);
             frmLateralUpdateData lateralUpdateData = new frmLateralUpdateData(lateralIds, this.DataStatus);
             lateralUpdateData.Closed += new EventHandler(this._lateralUpdate_Closed);
-            modMain.FrmMainForm.ShowForm((FormBase) lateralUpdateData, true);
+            modMain.FrmMainForm.ShowForm(lateralUpdateData, true);
           }
           // Closed handlers set HasError when a step fails, so each step is checked before the
           // next starts.
@@ -180,20 +180,20 @@ namespace LatNavNet
             this.Close();
             return;
           }
-          if (((int) this.DataStatus & 128) == 128)
+          if ((this.DataStatus & WellDataStatusFlag.Relogged) == WellDataStatusFlag.Relogged)
           {
             if (!modMain.MemoryManager.IsInit)
               modMain.MemoryManager.Initialize(PublicDef.gLateralNumber);
             frmLateralRelog frmLateralRelog = new frmLateralRelog(lateralIds);
             frmLateralRelog.Closed += new EventHandler(this._lateralRelog_Closed);
-            modMain.FrmMainForm.ShowForm((FormBase) frmLateralRelog, true);
+            modMain.FrmMainForm.ShowForm(frmLateralRelog, true);
           }
           if (this.HasError)
           {
             this.Close();
             return;
           }
-          if (((int) this.DataStatus & 64) == 64)
+          if ((this.DataStatus & WellDataStatusFlag.NewOffset) == WellDataStatusFlag.NewOffset)
           {
             try
             {
@@ -201,7 +201,7 @@ namespace LatNavNet
                 modMain.MemoryManager.Initialize(PublicDef.gLateralNumber);
               frmOffsetCheckout frmOffsetCheckout = new frmOffsetCheckout(this._wellID);
               frmOffsetCheckout.Closed += new EventHandler(this._frmOffsetCheckout_Closed);
-              modMain.FrmMainForm.ShowForm((FormBase) frmOffsetCheckout, true);
+              modMain.FrmMainForm.ShowForm(frmOffsetCheckout, true);
             }
             catch (Exception ex)
             {
@@ -221,7 +221,7 @@ namespace LatNavNet
         this.UpdateProgress(65);
         // Reopening the same lateral only refreshes charts. A new lateral gets the default
         // arrangement, and reports are shown when no arrangement is available.
-        if (!flag)
+        if (!lateralChanged)
           modMain.FrmMainForm.CallUpdateCharts(true);
         else if (!modMain.FrmMainForm.ShowDefaultArrangement())
           modMain.FrmMainForm.ShowReports(true);
@@ -249,7 +249,7 @@ namespace LatNavNet
       if (frmOffsetCheckout.Offsets != null)
       {
         ReportEditService reportEditService = new ReportEditService();
-        List<Track> list = reportEditService.GetTracks(PublicDef.gLateralNumber, new Guid[1]{ XAxis.XAxisTspID }, TrackDefinition.GammaTrackDefIds).ToList<Track>();
+        List<Track> gammaTracks = reportEditService.GetTracks(PublicDef.gLateralNumber, new Guid[1]{ XAxis.XAxisTspID }, TrackDefinition.GammaTrackDefIds).ToList<Track>();
         DranerelRepository<Graph> graphRepository = new DranerelRepository<Graph>();
         foreach (var offset in frmOffsetCheckout.Offsets.Select(o => new
         {
@@ -261,7 +261,7 @@ namespace LatNavNet
         {
           Guid offsetId = offset.OffsetID;
           DbTools.InitializeOffsetData(offsetId);
-          foreach (Track gammaTrack in list)
+          foreach (Track gammaTrack in gammaTracks)
           {
             // A track that already has a graph referencing this offset is skipped, so repeated
             // checkouts do not duplicate gamma graphs.
@@ -278,7 +278,7 @@ namespace LatNavNet
         }
       }
       modMain.MemoryManager.InitReportObjects(new Guid[0]);
-      modMain.MemoryManager.Persist((FormBase) this, true);
+      modMain.MemoryManager.Persist(this, true);
       this.Loaded = true;
     }
 
@@ -294,27 +294,27 @@ namespace LatNavNet
       this.Loaded = true;
       modMain.FrmMainForm.OpenLateral();
       DataStateService dataStateService = new DataStateService();
-      if (((int) this.DataStatus & 1) == 1)
+      if ((this.DataStatus & WellDataStatusFlag.NewWell) == WellDataStatusFlag.NewWell)
       {
         if (!this.CanLockMemoryManager())
           return;
-        IEnumerable<DRANEREL.Well.Entity.Curve> source = new DranerelRepository<DRANEREL.Well.Entity.Curve>().FindAllByPredicate((System.Linq.Expressions.Expression<Func<DRANEREL.Well.Entity.Curve, bool>>) (c => c.IsCalculated && c.LateralID == PublicDef.gLateralNumber), (DbContextTransaction) null);
+        IEnumerable<DRANEREL.Well.Entity.Curve> calculatedCurves = new DranerelRepository<DRANEREL.Well.Entity.Curve>().FindAllByPredicate((System.Linq.Expressions.Expression<Func<DRANEREL.Well.Entity.Curve, bool>>) (c => c.IsCalculated && c.LateralID == PublicDef.gLateralNumber), (DbContextTransaction) null);
         DbTools.RecalculateData(true);
         // With no calculated curves, one flat dip segment of up to 300 MD is seeded from the
         // minimum MD. For example, MD 5000 to 9000 gives 5000 to 5300, and MD 5000 to 5200 gives
         // 5000 to 5200.
-        if (!source.Any<DRANEREL.Well.Entity.Curve>())
+        if (!calculatedCurves.Any<DRANEREL.Well.Entity.Curve>())
         {
           clsDataState clsDataState = new clsDataState();
           double minimumMd = clsDataState.MinimumMD;
-          double num1 = Math.Min(minimumMd + 300.0, clsDataState.MaximumMD);
+          double endMd = Math.Min(minimumMd + 300.0, clsDataState.MaximumMD);
           double dip = 0.0;
-          CalcEngine.CalculateDipSegment(minimumMd, num1, dip);
+          CalcEngine.CalculateDipSegment(minimumMd, endMd, dip);
           PublicDef.goLastDip.StartMD = minimumMd;
-          PublicDef.goLastDip.EndMD = num1;
+          PublicDef.goLastDip.EndMD = endMd;
           PublicDef.goLastDip.Dip = dip;
         }
-        modMain.MemoryManager.Persist((FormBase) this, true);
+        modMain.MemoryManager.Persist(this, true);
         // A lateral with no reports must pick a template, and the dialog cannot be cancelled.
         // WaitForPersist lets the persist started above finish before reports are written.
         if (!new DranerelRepository<DRANEREL.Charting.Entity.Report>().FindAllByPredicate((System.Linq.Expressions.Expression<Func<DRANEREL.Charting.Entity.Report, bool>>) (r => r.LateralID == PublicDef.gLateralNumber), (DbContextTransaction) null).Any<DRANEREL.Charting.Entity.Report>())
@@ -323,7 +323,7 @@ namespace LatNavNet
           {
             CanCancel = false
           };
-          int num2 = (int) templateSelect.ShowDialog();
+          templateSelect.ShowDialog();
           modMain.MemoryManager.WaitForPersist();
           new ReportCreator(PublicDef.gWellID, PublicDef.gLateralNumber, null).CreateReports(templateSelect.Templates);
         }
@@ -338,7 +338,7 @@ namespace LatNavNet
         dataStateService.SetOffsetNeedsSave(PublicDef.DataState, false);
         clsDataState clsDataState = new clsDataState();
         dataStateService.ResetDepths(PublicDef.DataState, clsDataState.MaximumMD);
-        frmMain.CalculateGammaReadings((FormBase) this);
+        frmMain.CalculateGammaReadings(this);
       }
       MainSupport.ProcessClientCommands(this._wellID);
     }
@@ -357,7 +357,7 @@ namespace LatNavNet
       modMain.FrmMainForm.SetWellUnits();
       CalcEngine.CalcGammaData();
       CalcEngine.CalcUserCurves();
-      modMain.MemoryManager.Persist((FormBase) this, true);
+      modMain.MemoryManager.Persist(this, true);
       this.Loaded = true;
     }
 
