@@ -29,28 +29,28 @@ namespace LatNavNet
 			}
 			// Default-open reports replace the saved arrangement entirely. Each entry is "type,
 			// id" with optional "x, y, width, height" fields after it.
-			List<string> list = windowArrangement.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries).ToList<string>();
-			List<string> list2 = (from r in modMain.MemoryManager.VisualizerReports
+			List<string> entries = windowArrangement.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries).ToList<string>();
+			List<string> defaultOpenEntries = (from r in modMain.MemoryManager.VisualizerReports
 				where r.Report.IsDefaultOpen
 				select r into vr
 				select string.Format("{0}, {1}", "R", vr.ReportID)).ToList<string>();
-			if (list2.Any<string>())
+			if (defaultOpenEntries.Any<string>())
 			{
-				list.Clear();
-				list.AddRange(list2);
+				entries.Clear();
+				entries.AddRange(defaultOpenEntries);
 			}
 			List<Guid> openCharts = new List<Guid>();
-			foreach (string text in list)
+			foreach (string entry in entries)
 			{
-				string[] array = text.Split(new char[] { ',' });
-				string a = array[0];
-				Guid id = new Guid(array[1]);
+				string[] fields = entry.Split(new char[] { ',' });
+				string formKey = fields[0];
+				Guid id = new Guid(fields[1]);
 				FormBase formBase = null;
-				if (!(a == "C"))
+				if (!(formKey == "C"))
 				{
-					if (!(a == "D"))
+					if (!(formKey == "D"))
 					{
-						if (a == "R")
+						if (formKey == "R")
 						{
 							VisualizerReport visualizerReport = modMain.MemoryManager.VisualizerReports.FirstOrDefault((VisualizerReport r) => r.ReportID == id);
 							if (visualizerReport == null)
@@ -70,40 +70,40 @@ namespace LatNavNet
 						// "C" and "D" entries store an axis ID, not a report ID, so the report is
 						// found by matching either its X axis or its vertical Y axis. Unknown type
 						// letters leave formBase null and the entry is skipped.
-						VisualizerReport visualizerReport2 = modMain.MemoryManager.VisualizerReports.FirstOrDefault((VisualizerReport r) => r.Report.XAxisID == id || r.Report.VerticalYAxisID == id);
-						if (visualizerReport2 == null)
+						VisualizerReport dipReport = modMain.MemoryManager.VisualizerReports.FirstOrDefault((VisualizerReport r) => r.Report.XAxisID == id || r.Report.VerticalYAxisID == id);
+						if (dipReport == null)
 						{
 							continue;
 						}
 						// A single formation dip window is shared. It is created on first use and
 						// kept in modMain.FrmDr.
-						formBase = (modMain.FrmDr ?? (modMain.FrmDr = new frmFormationDip(visualizerReport2)));
+						formBase = (modMain.FrmDr ?? (modMain.FrmDr = new frmFormationDip(dipReport)));
 					}
 				}
 				else
 				{
-					VisualizerReport visualizerReport3 = modMain.MemoryManager.VisualizerReports.FirstOrDefault((VisualizerReport r) => r.Report.XAxisID == id || r.Report.VerticalYAxisID == id);
-					if (visualizerReport3 == null)
+					VisualizerReport chartReport = modMain.MemoryManager.VisualizerReports.FirstOrDefault((VisualizerReport r) => r.Report.XAxisID == id || r.Report.VerticalYAxisID == id);
+					if (chartReport == null)
 					{
 						continue;
 					}
 					formBase = (from f in modMain.FrmChartsDisplayList
-						where f.VReport.Report.ReportID == visualizerReport3.Report.ReportID
-						select f).FirstOrDefault<frmChartsDisplay>() ?? new frmChartsDisplay(visualizerReport3);
-					openCharts.Add(visualizerReport3.Report.ReportID);
+						where f.VReport.Report.ReportID == chartReport.Report.ReportID
+						select f).FirstOrDefault<frmChartsDisplay>() ?? new frmChartsDisplay(chartReport);
+					openCharts.Add(chartReport.Report.ReportID);
 				}
 				if (formBase != null)
 				{
 					this.ShowForm(formBase, false);
 					// Bounds apply only when the entry has more than two fields. From then on, all
 					// six fields must be present and numeric, or int.Parse and the indexing throw.
-					if (array.Length > 2)
+					if (fields.Length > 2)
 					{
-						int num = int.Parse(array[2]);
-						int num2 = int.Parse(array[3]);
-						int num3 = int.Parse(array[4]);
-						int num4 = int.Parse(array[5]);
-						formBase.SetBounds(num, num2, num3, num4);
+						int x = int.Parse(fields[2]);
+						int y = int.Parse(fields[3]);
+						int width = int.Parse(fields[4]);
+						int height = int.Parse(fields[5]);
+						formBase.SetBounds(x, y, width, height);
 						// Lets each window finish laying out before the next one is positioned.
 						Application.DoEvents();
 					}
@@ -170,7 +170,7 @@ namespace LatNavNet
 		{
 			// Each drop gets its own temp folder. The finally block deletes it once DropFiles
 			// returns, whether or not the upload succeeded.
-			string text = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+			string tempFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 			try
 			{
 				OutlookDataObject outlookDataObject = new OutlookDataObject(e.Data);
@@ -180,8 +180,8 @@ namespace LatNavNet
 					return;
 				}
 				Stream[] fileStreams = outlookDataObject.GetFileStreams();
-				string[] array = new string[dataFileNames.Length];
-				Directory.CreateDirectory(text);
+				string[] savedFiles = new string[dataFileNames.Length];
+				Directory.CreateDirectory(tempFolder);
 				for (int i = 0; i < dataFileNames.Length; i++)
 				{
 					MemoryStream memoryStream = (MemoryStream)fileStreams[i];
@@ -189,14 +189,14 @@ namespace LatNavNet
 					// GetFileName strips any directory part, so every file lands directly in the
 					// temp folder. Attachments with the same name map to one path, and File.Create
 					// overwrites, so the later one wins.
-					string text2 = Path.Combine(text, Path.GetFileName(dataFileNames[i]));
-					array[i] = text2;
-					using (FileStream fileStream = File.Create(text2))
+					string savedFile = Path.Combine(tempFolder, Path.GetFileName(dataFileNames[i]));
+					savedFiles[i] = savedFile;
+					using (FileStream fileStream = File.Create(savedFile))
 					{
 						memoryStream.WriteTo(fileStream);
 					}
 				}
-				this.DropFiles(sender, e, array.ToArray<string>());
+				this.DropFiles(sender, e, savedFiles);
 			}
 			catch (Exception ex)
 			{
@@ -205,26 +205,26 @@ namespace LatNavNet
 			}
 			finally
 			{
-				if (Directory.Exists(text))
+				if (Directory.Exists(tempFolder))
 				{
-					Directory.Delete(text, true);
+					Directory.Delete(tempFolder, true);
 				}
 			}
 		}
 
 		private void DropFiles(object sender, DragEventArgs e)
 		{
-			string[] array = (string[])e.Data.GetData(DataFormats.FileDrop);
-			this.DropFiles(sender, e, array);
+			string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
+			this.DropFiles(sender, e, files);
 		}
 
 		private void DropFiles(object sender, DragEventArgs e, string[] files)
 		{
 			string qualifiedName = modMain.MemoryManager.Well.QualifiedName;
-			string text = (files.Length == 1) ? "file" : "files";
+			string fileWord = (files.Length == 1) ? "file" : "files";
 			// Keeps the confirmation prompt in front of the window the files were dragged from.
 			base.TopMost = true;
-			if (MessageBox.Show(this, string.Format("Upload {0} {1} to '{2}'?", files.Length, text, qualifiedName), "Confirm upload", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+			if (MessageBox.Show(this, string.Format("Upload {0} {1} to '{2}'?", files.Length, fileWord, qualifiedName), "Confirm upload", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				this.UploadFiles(sender, e, files);
 			}
