@@ -875,12 +875,12 @@ namespace LatNavNet
         public static void InitializeDatabase(string connStringName)
         {
             var con = ConfigurationManager.ConnectionStrings[connStringName];
-            object b;
-            new DbConnectionStringBuilder { ConnectionString = con.ConnectionString }.TryGetValue("Data Source", out b);
+            object dataSource;
+            new DbConnectionStringBuilder { ConnectionString = con.ConnectionString }.TryGetValue("Data Source", out dataSource);
 
             // SQLite is chosen when the connection string has a Data Source and the provider name
             // mentions sqlite. Otherwise SQL Server is assumed.
-            if (b is string && con.ProviderName.ToLower().Contains("sqlite"))
+            if (dataSource is string && con.ProviderName.ToLower().Contains("sqlite"))
             {
                 Initializer.InitializeSqliteDatabase(connStringName);
                 return;
@@ -912,7 +912,7 @@ namespace LatNavNet
         /// <param name="wellID"></param>
         public static void CorrectFormationIds(Guid wellID)
         {
-            var wellSer = new DranerelRepository<Lateral>();
+            var lateralRepository = new DranerelRepository<Lateral>();
             var penRep = new DranerelRepository<FormationPenetration>();
 
             using (var session = (DranerelContext)penRep.CreateEntitySession(false, false))
@@ -926,7 +926,7 @@ namespace LatNavNet
                              .ToList();
 
                     var lateral =
-                        wellSer.QueryAll(session).Include(l => l.StratigraphicDatum).Include(l => l.Well.OperatorContact)
+                        lateralRepository.QueryAll(session).Include(l => l.StratigraphicDatum).Include(l => l.Well.OperatorContact)
                             .First(l => l.WellID == wellID);
 
                     //We need to get the distinct list of tops

@@ -395,10 +395,10 @@ namespace LatNavNet
 				sdt.GetDescription()));
 
 			// print the rest of the columns excluding the axis column as this was already displayed
-			foreach (var name1 in colsList.Select((c, i) => new {Name = c, Index = i})
+			foreach (var column in colsList.Select((c, i) => new {Name = c, Index = i})
 				.Where(c => c.Index != indexColumnIndex))
 			{
-				sb.AppendLine(string.Format("Column {0} is named {1}.", name1.Index + 1, name1.Name));
+				sb.AppendLine(string.Format("Column {0} is named {1}.", column.Index + 1, column.Name));
 			}
 
 			sb.AppendLine("");

@@ -915,7 +915,7 @@ namespace LatNavNet
         {
             string retVal = string.Empty;
             string tmH = string.Empty;
-            string tmP = string.Empty;
+            string referenceTopText = string.Empty;
             if (!RptSupport.LateralIsZeroed(VReport.Report.LateralID))
             {
                 if (!RptSupport.GetFormattedRLST(ref retVal))
@@ -924,7 +924,7 @@ namespace LatNavNet
                 }
 
                 tmH = "Information not available";
-                tmP = "Information not available";
+                referenceTopText = "Information not available";
             }
             else
             {
@@ -938,18 +938,18 @@ namespace LatNavNet
                     tmH = "Information not available";
                 }
 
-                if (!RptSupport.GetReferenceTopRLST(ref tmP))
+                if (!RptSupport.GetReferenceTopRLST(ref referenceTopText))
                 {
-                    tmP = "Information not available";
+                    referenceTopText = "Information not available";
                 }
             }
 
-            string a = string.Empty;
-            string b = string.Empty;
-            RptSupport.SplitEven(retVal + new string(' ', 1) + tmH, ref a, ref b);
-            retVal = a;
-            tmH = b;
-            return new List<string> {retVal, tmH, tmP};
+            string firstLine = string.Empty;
+            string secondLine = string.Empty;
+            RptSupport.SplitEven(retVal + new string(' ', 1) + tmH, ref firstLine, ref secondLine);
+            retVal = firstLine;
+            tmH = secondLine;
+            return new List<string> {retVal, tmH, referenceTopText};
         }
 
         /// <summary>

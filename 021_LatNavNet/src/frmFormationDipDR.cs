@@ -626,7 +626,7 @@ namespace LatNavNet
         bool SetStartMdAndCheckForValid(bool showMessage)
         {
             double val;
-            var flag = false;
+            var isValid = false;
             var res = double.TryParse(txtStartMD.Text, NumberStyles.Number,
                 CultureInfo.CurrentCulture.NumberFormat, out val);
             var sProblem = string.Empty;
@@ -665,29 +665,29 @@ namespace LatNavNet
             }
             else
             {
-                flag = true;
+                isValid = true;
             }
 
-            if (!flag & showMessage)
+            if (!isValid & showMessage)
             {
 
                 MessageBox.Show(sProblem, "Formation Dip", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
             }
-            else if(flag && !_doubleUtility.Equals(_startMd, val))
+            else if(isValid && !_doubleUtility.Equals(_startMd, val))
             {
                 // The preview is redrawn only when the start actually moved.
                 _startMd = val;
                 UpdateChartsShowTempDip();
             }
 
-            return flag;
+            return isValid;
         }
 
         bool SetEndMdAndCheckForValid(bool showMessage)
         {
             double val;
-            var flag = false;
+            var isValid = false;
             var res = double.TryParse(txtEndMD.Text, NumberStyles.Number,
                 CultureInfo.CurrentCulture.NumberFormat, out val);
             var sProblem = string.Empty;
@@ -711,22 +711,22 @@ namespace LatNavNet
             }
             else
             {
-                flag = true;
+                isValid = true;
             }
 
-            if (!flag & showMessage)
+            if (!isValid & showMessage)
             {
                 MessageBox.Show(sProblem, "Formation Dip", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 txtEndMD.SelectAll();
                 txtEndMD.Focus();
             }
-            else if(flag && !_doubleUtility.Equals(_endMd, val))
+            else if(isValid && !_doubleUtility.Equals(_endMd, val))
             {
                 _endMd = val;
                 UpdateChartsShowTempDip();
             }
 
-            return flag;
+            return isValid;
         }
 
         bool SetDipAndCheckForValid()

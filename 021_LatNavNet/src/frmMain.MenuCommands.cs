@@ -200,7 +200,7 @@ namespace LatNavNet
 
         private void mnuEditEstimatedTops_Click(object eventSender, EventArgs eventArgs)
         {
-            if (!CheckDb2("Edit Primary Offset Tops", "formations"))
+            if (!CheckLateralExists("Edit Primary Offset Tops", "formations"))
                 return;
             modMain.FrmMainForm.ShowForm(new frmFormationEditEst());
         }
@@ -546,7 +546,7 @@ namespace LatNavNet
 
         public ToolStripProgressBar ToolStripProgressBar => toolStripProgressBar;
 
-        private bool CheckDb2(string caption, string entity)
+        private bool CheckLateralExists(string caption, string entity)
         {
             // Only the lateral's existence is checked. An existing lateral passes even if it has
             // no entities of the named kind.

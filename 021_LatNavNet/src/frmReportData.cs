@@ -735,9 +735,9 @@ namespace LatNavNet
                     modMain.MemoryManager.Persist(this);
 
                     // Every open chart display is refreshed, not just the one that owns this form.
-                    foreach (var chartsDisplay in modMain.FrmChartsDisplayList.Select(f => f.VReport))
+                    foreach (var vReport in modMain.FrmChartsDisplayList.Select(f => f.VReport))
                     {
-                        chartsDisplay.UpdateChartSegments();
+                        vReport.UpdateChartSegments();
                     }
 
                     // Waiting for the save keeps the wait cursor up until the reset is stored.

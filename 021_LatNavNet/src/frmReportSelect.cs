@@ -79,10 +79,10 @@ namespace LatNavNet
                                 result = MessageBox.Show(string.Format("Please confirm deletion of {0} graph components.", reportErrors.Count), "Confirm Delete", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                                 if (result == DialogResult.Yes)
                                 {
-                                    var reportRepository = new DranerelRepository<Graph>();
+                                    var graphRepository = new DranerelRepository<Graph>();
                                     // All graph deletions share one transaction. If any deletion
                                     // throws, Commit is never reached and none of them are kept.
-                                    using (var context = (DranerelContext) reportRepository.CreateEntitySession(false))
+                                    using (var context = (DranerelContext) graphRepository.CreateEntitySession(false))
                                     {
                                         using (var dbTran = context.BeginTransaction())
                                         {

@@ -299,35 +299,35 @@ namespace LatNavNet
         private void PrepareMirrorData()
         {
 
-            var x1 = new object[_surveyData.Count];
+            var stationRows = new object[_surveyData.Count];
 
             for (int i = 0; i < _surveyData.Count; i++)
             {
-                x1[i] = SurveyDatumToArray(i, _surveyData[i]);
+                stationRows[i] = SurveyDatumToArray(i, _surveyData[i]);
             }
 
-            long x;
+            long lastStationIndex;
 
-            x = (x1.GetUpperBound(0));
-            // One slot beyond the stations holds the end marker. For 3 stations, x is 2 and _data
+            lastStationIndex = (stationRows.GetUpperBound(0));
+            // One slot beyond the stations holds the end marker. For 3 stations, lastStationIndex is 2 and _data
             // has length 4.
-            _data = new object[x1.GetUpperBound(0) + 1 + 1];
+            _data = new object[stationRows.GetUpperBound(0) + 1 + 1];
 
             //Copy existing/new array
-            for (int x2 = 0; x2 <= x1.GetUpperBound(0); x2++)
+            for (int x2 = 0; x2 <= stationRows.GetUpperBound(0); x2++)
             {
                 
-                _data[x2] = x1[x2];
+                _data[x2] = stationRows[x2];
             }
 
             for (int x2 = 0; x2 <= _data.GetUpperBound(0); x2++)
             {
                 // Every pass writes the same last slot, _data[Count]. The marker is therefore set
                 // even when there are no stations, and _data then has length 1.
-                _data[(int) (x + 1)] = false;
+                _data[(int) (lastStationIndex + 1)] = false;
             }
 
-            Array.Clear(x1, 0, x1.Length);
+            Array.Clear(stationRows, 0, stationRows.Length);
 
         }
 
