@@ -580,8 +580,8 @@ namespace LatNavNet
                     var tassignedwell = new DRANEREL.Rest.Model.Well.AssignedWell()
                     {
                         WellID = wellID,
-                        AssignmentStatus = 1,
-                        DataStatusFlags = 0x200,
+                        AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.Unassigned,
+                        DataStatusFlags = (int)DRANEREL.Well.Entity.WellDataStatusFlag.ClientDelete,
                     };
 
                     using (var saver = new DRANEREL.Application.Rest.RestData(PublicDef.BasicAuthToken))

@@ -237,8 +237,8 @@ namespace LatNavNet
                         await loader.PutAsync<DRANEREL.Rest.Model.Well.AssignedWell>("api/v1/wells/{0}/assignedwell", new DRANEREL.Rest.Model.Well.AssignedWell
                         {
                             LastSyncDown = DateTime.Now,
-                            AssignmentStatus = 3,
-                            DataStatusFlags = 0
+                            AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.CheckedOut,
+                            DataStatusFlags = (int)DRANEREL.Well.Entity.WellDataStatusFlag.Ready
                         }, PublicDef.gWellID);
                     }
 

@@ -153,7 +153,7 @@ namespace LatNavNet
         // WellID is nullable. When it has no value, gWellID keeps its previous value.
         if (lateral.WellID.HasValue)
           PublicDef.gWellID = lateral.WellID.Value;
-        modMain.FrmMainForm.Text = "LatNavNET - " + lateral.Well.QualifiedName + " - " + lateral.Name;
+        modMain.FrmMainForm.Text = PublicDef.CAPTIONSTR + " - " + lateral.Well.QualifiedName + " - " + lateral.Name;
         // Flags 1 or 32 send the lateral through full checkout only; the update, relog and offset
         // branches below are then skipped, and their work follows from latCheckoutForm_Close
         // instead.

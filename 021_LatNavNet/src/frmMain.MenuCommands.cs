@@ -117,7 +117,7 @@ namespace LatNavNet
             _frmGrv?.Close();
             _frmSrv?.Close();
             CloseLateral();
-            Text = "LatNavNET";
+            Text = PublicDef.CAPTIONSTR;
         }
 
         private void mnuDeleteLabel_Click(object eventSender, EventArgs eventArgs)

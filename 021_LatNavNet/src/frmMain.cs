@@ -263,7 +263,7 @@ namespace LatNavNet
                 {
                     _messageQueue.Clear();
 
-                    Text = "LatNavNET";
+                    Text = PublicDef.CAPTIONSTR;
                     
                     MainSupport.UserLogIn(true);
 

@@ -441,12 +441,11 @@ namespace LatNavNet
                         {
                             WellID = _wellID,
                             LastSyncUp = DateTime.Now,
-                            AssignmentStatus = 1,
-                            DataStatusFlags = 32
+                            AssignmentStatus = (int)DRANEREL.Well.Entity.AssignmentStatus.Unassigned,
+                            DataStatusFlags = (int)DRANEREL.Well.Entity.WellDataStatusFlag.Archived
                         };
 
-                        // The status and flag values are sent as fixed numbers; WellID is set in
-                        // the body as well as in the route.
+                        // WellID is set in the body as well as in the route.
                         await
                             saver.PutAsync("api/v1/wells/{0}/assignedwell", aws, _wellID);
                         modMain.FrmMainForm.SetSbText("Well Archived to Server", false, 1);
