@@ -27,17 +27,14 @@ namespace DRANEREL.Application.Client.Db.WellDB
             // reused.
             CopyDataToNewTable(connection, "GraphLabels", columns, "GraphLabels_temp");
             DropTable(connection, "GraphLabels");
-            CreateGraphsTable(connection);
+            CreateGraphLabelsTable(connection);
             // New columns missing from the old table take their DEFAULT. NOT NULL columns without
             // a default need old data.
             CopyDataToTable(connection,"GraphLabels_temp", columns, "GraphLabels");
             DropTable(connection, "GraphLabels_temp");
         }
 
-        /// <summary>
-        /// Despite its name, this creates GraphLabels.
-        /// </summary>
-        private void CreateGraphsTable(DbConnection connection)
+        private void CreateGraphLabelsTable(DbConnection connection)
         {
             AddTable(connection, "GraphLabels", @"
 CREATE TABLE `GraphLabels` (

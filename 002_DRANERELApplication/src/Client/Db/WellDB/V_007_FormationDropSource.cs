@@ -15,26 +15,22 @@ namespace DRANEREL.Application.Client.Db.WellDB
 
         public override void Apply(DbConnection connection)
         {
-            RemoveColumnsFromGraphLabelTable(connection);
+            RebuildFormationsTable(connection);
         }
 
-        /// <summary>
-        /// Acts on Formations, not GraphLabels.
-        /// </summary>
-        private void RemoveColumnsFromGraphLabelTable(DbConnection connection)
+        private void RebuildFormationsTable(DbConnection connection)
         {
             var columns = GetColumnsForTable(connection, "Formations").ToList();
             CopyDataToNewTable(connection, "Formations", columns, "Formations_temp");
             DropTable(connection, "Formations");
-            // Creates Formations.
-            CreateGraphsTable(connection);
+            CreateFormationsTable(connection);
             // Only the columns read from the old table are copied back. Columns new to this schema
             // get their defaults.
             CopyDataToTable(connection,"Formations_temp", columns, "Formations");
             DropTable(connection, "Formations_temp");
         }
 
-        private void CreateGraphsTable(DbConnection connection)
+        private void CreateFormationsTable(DbConnection connection)
         {
             AddTable(connection, "Formations", @"
 CREATE TABLE `Formations` (
