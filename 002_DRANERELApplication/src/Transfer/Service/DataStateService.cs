@@ -26,9 +26,9 @@ namespace DRANEREL.Application.Transfer.Service
             ds.LateralID = lateralID;
             ds.OffsetNeedsSave = true;
             ds.StartDepth = 0;
-            // 1e12 acts as an effectively unbounded end depth, so a new lateral starts with its
+            // MaxValue acts as an effectively unbounded end depth, so a new lateral starts with its
             // whole depth range pending.
-            ds.EndDepth = 1e12;
+            ds.EndDepth = DataState.MaxValue;
             ds.Flags = 0;
 
             _dataStateRepository.Save(ds);
@@ -51,7 +51,7 @@ namespace DRANEREL.Application.Transfer.Service
 
         public void SetAllDepths(DataState ds)
         {
-            SetDepths(ds, 0, 1e12);
+            SetDepths(ds, 0, DataState.MaxValue);
         }
 
         public void SetOffsetNeedsSave(DataState ds, bool needSave)
@@ -70,11 +70,11 @@ namespace DRANEREL.Application.Transfer.Service
         {
             if (value)
             {
-                ds.Flags |= 1;
+                ds.Flags |= (int)DataStateFlags.ClientSideImport;
             }
             else
             {
-                ds.Flags &= ~1;
+                ds.Flags &= ~(int)DataStateFlags.ClientSideImport;
             }
 
             ds.ChangeState = ChangeState.Modified;
