@@ -223,13 +223,13 @@ namespace DRANEREL.Charting.Entity
                     {
                         var sri = new StringReader(Extensions);
                         root = XDocument.Load(sri).Element("GraphExtension");
-                        var foreignKeys = root?.Element("Coordinates");
-                        if (root != null && foreignKeys == null)
+                        var coordinates = root?.Element("Coordinates");
+                        if (root != null && coordinates == null)
                         {
-                            foreignKeys = new XElement("Coordinates");
-                            root.Add(foreignKeys);
+                            coordinates = new XElement("Coordinates");
+                            root.Add(coordinates);
                         }
-                        foreignKeys?.Add(new XElement("PlotData",
+                        coordinates?.Add(new XElement("PlotData",
                                         new XAttribute("ordinal", coordinate.Ordinal.ToString(CultureInfo.InvariantCulture)),
                                         new XAttribute("xAxis", coordinate.XAxis.ToString(CultureInfo.InvariantCulture)),
                                         new XAttribute("yAxis", coordinate.YAxis.ToString(CultureInfo.InvariantCulture))));

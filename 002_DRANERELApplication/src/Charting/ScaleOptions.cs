@@ -86,9 +86,9 @@ namespace DRANEREL.Application.Charting
             MinGamma = minMax.FirstOrDefault(g => g.CurveType == CurveType.GAMMA_RAY)?.MinValue ?? 0;
             MaxGamma = minMax.FirstOrDefault(g => g.CurveType == CurveType.GAMMA_RAY)?.MaxValue ?? 200;
 
-            var well = new FormPenService();
+            var formPenService = new FormPenService();
             // This is looked up only after readings exist. Scale compares it with MaxTVD.
-            DeepestFormation = well.GetDeepestFormationPenetration(wellId).MeasureDepth;
+            DeepestFormation = formPenService.GetDeepestFormationPenetration(wellId).MeasureDepth;
         }
     }
 }

@@ -159,20 +159,20 @@ namespace DRANEREL.Application.Cloning
             // TVD_Original is preferred over TVD when both exist.
             var tvdCurve = lateralCurves.FirstOrDefault(c => c.CurveType == CurveType.TVD_Original) ??
                            lateralCurves.First(c => c.CurveType == CurveType.WB_TVD_Gamma);
-            var interCurve = lateralCurves.First(c => c.CurveType == _curveTypeCorrelation);
+            var correlationCurve = lateralCurves.First(c => c.CurveType == _curveTypeCorrelation);
             var tvdCurveData = curveData.Where(cd=>cd.CurveID == tvdCurve.CurveID).ToList();
             _tvdData = tvdCurveData;
-            var intCurveData = curveData.Where(cd => cd.CurveID == interCurve.CurveID);
+            var correlationCurveData = curveData.Where(cd => cd.CurveID == correlationCurve.CurveID);
 
             // Only depths where both the TVD curve and the correlation curve have a value are
             // kept.
-            var dataValues = tvdCurveData.Join(intCurveData,
+            var dataValues = tvdCurveData.Join(correlationCurveData,
                                                tcd => tcd.Depth,
                                                intCd => intCd.Depth,
-                                               (tcd, icd) => new {Depth = tcd.Depth, Tvd = tcd.Value, Inter = icd.Value}).OrderBy(cd=>cd.Depth).ToList();
+                                               (tcd, icd) => new {Depth = tcd.Depth, Tvd = tcd.Value, Correlation = icd.Value}).OrderBy(cd=>cd.Depth).ToList();
             if (!dataValues.Any()) return;
             double? prevTvd = dataValues.First().Tvd;
-            var newCurveId = _context.GetNewIdOrOriginalId(interCurve.CurveID);
+            var newCurveId = _context.GetNewIdOrOriginalId(correlationCurve.CurveID);
             var isFirst = true;
             var newCurveData = new List<CurveDatum>();
             foreach (var cd in dataValues)
@@ -192,7 +192,7 @@ namespace DRANEREL.Application.Cloning
                 // Tvd is never null here, because rows with a null Value were filtered out before
                 // the join.
                 newCd.Depth = cd.Tvd.Value;
-                newCd.Value = cd.Inter;
+                newCd.Value = cd.Correlation;
                 newCd.CurveID = newCurveId;
                 newCurveData.Add(newCd);
                 prevTvd = cd.Tvd;
@@ -201,12 +201,12 @@ namespace DRANEREL.Application.Cloning
             if (!newCurveData.Any()) return;
             // Mark gaps of 3 or more in tvd with a null value marker
             var orderCurveData = newCurveData.OrderBy(cd => cd.Depth).ToList();
-            var prevTvd1 = orderCurveData.First().Depth;
+            var prevDepth = orderCurveData.First().Depth;
             foreach (var cd in orderCurveData.Skip(1))
             {
                 // A jump of 3 or more in TVD between neighbouring kept rows counts as a gap. For
                 // example, depths 200 and 204 get a -999.25 marker at 205.
-                if ((cd.Depth - prevTvd1) >= (3))
+                if ((cd.Depth - prevDepth) >= (3))
                 {
                     var markerCd = _curveDataFactory.CreateForBulkInsert(cd1 => { cd1.CurveDataID = Guid.NewGuid(); });
                     markerCd.Depth = cd.Depth + 1;
@@ -215,7 +215,7 @@ namespace DRANEREL.Application.Cloning
                     markerCd.CurveID = newCurveId;
                     newCurveData.Add(markerCd);
                 }
-                prevTvd1 = cd.Depth;
+                prevDepth = cd.Depth;
             }
             _curveDataRepository.BulkInsert(_context.GetNewIdOrOriginalId(_lateralId), newCurveData);
         }
@@ -226,9 +226,9 @@ namespace DRANEREL.Application.Cloning
         /// </summary>
         private void CreateGammaOrgCurve()
         {
-            var newGammaCurve =
+            var correlationCurve =
                 _curveRepository.FindByPredicate(c => c.LateralID == _lateralId && c.CurveType == _curveTypeCorrelation);
-            var newCurve = (Curve)newGammaCurve.Clone();
+            var newCurve = (Curve)correlationCurve.Clone();
             newCurve.CurveData?.Clear();
             newCurve.LateralID = _context.GetNewIdOrOriginalId(_lateralId);
             newCurve.CurveType = CurveType.Gamma_Org;
@@ -237,7 +237,7 @@ namespace DRANEREL.Application.Cloning
             _curveRepository.Save(newCurve);
             // The mapping is from the original correlation curve id, so CalculateCurveData writes
             // the re-indexed data under the new Gamma_Org curve.
-            _context.AddNewId(newGammaCurve.CurveID, newCurve.CurveID);
+            _context.AddNewId(correlationCurve.CurveID, newCurve.CurveID);
         }
 
         /// <summary>
@@ -316,9 +316,9 @@ namespace DRANEREL.Application.Cloning
 
         private string GetNewOffsetName(string wellName, bool downSection, double? startDepth)
         {
-            var offDrill = downSection ? "Down" : "Up";
+            var sectionDirection = downSection ? "Down" : "Up";
             // For example, "Smith 1 Down Section @8500.00".
-            return string.Format("{0} {1} Section @{2:0.00}", wellName, offDrill, startDepth);
+            return string.Format("{0} {1} Section @{2:0.00}", wellName, sectionDirection, startDepth);
         }
     }
 }

@@ -63,15 +63,15 @@ namespace DRANEREL.Application.Templates.Report
         {
             // Formation and offset graphs are split off so they are stored as template flags and
             // colors rather than as plain graph templates.
-            var formationGraphTemplates = track.Graphs.Where(g => g.IsFormationGraph).ToList();
+            var formationGraphs = track.Graphs.Where(g => g.IsFormationGraph).ToList();
 
-            var offsetGraphTemplates = track.Graphs.Where(g => g.IsOffsetGraph).ToList();
+            var offsetGraphs = track.Graphs.Where(g => g.IsOffsetGraph).ToList();
 
-            _formationTemplates.AddRange(formationGraphTemplates.Select(CreateFormationTemplate));
+            _formationTemplates.AddRange(formationGraphs.Select(CreateFormationTemplate));
 
             var otherGraphTemplates = track.Graphs
-                .Except(formationGraphTemplates)
-                .Except(offsetGraphTemplates)
+                .Except(formationGraphs)
+                .Except(offsetGraphs)
                 .Select(CreateGraphTemplate)
                 .ToList();
 
@@ -84,18 +84,18 @@ namespace DRANEREL.Application.Templates.Report
 
             // An offset graph is primary when its offset ID key matches the well's primary offset.
             // The key value must parse as a Guid or this throws.
-            var primaryOffsetGraph = offsetGraphTemplates.FirstOrDefault(og => primaryWellOffset != null && og.GetGraphKeyCollection().Any(gk => gk.KeyName == GraphKey.KeyOffsetID && new Guid(gk.Value) == primaryWellOffset.OffsetID));
+            var primaryOffsetGraph = offsetGraphs.FirstOrDefault(og => primaryWellOffset != null && og.GetGraphKeyCollection().Any(gk => gk.KeyName == GraphKey.KeyOffsetID && new Guid(gk.Value) == primaryWellOffset.OffsetID));
 
             // Removed primaryOffsetGraph in case it was null, but we still want offset graphs.
-            var nonPrimaryOffsetGraphTemplates = offsetGraphTemplates.Where(og => primaryOffsetGraph == null || og.GraphID != primaryOffsetGraph.GraphID).ToList();
+            var nonPrimaryOffsetGraphs = offsetGraphs.Where(og => primaryOffsetGraph == null || og.GraphID != primaryOffsetGraph.GraphID).ToList();
 
             return new TrackTemplate
             {
                 TrackDefID = track.TrackDefinitionID,
                 YOrigin = track.YOrigin,
                 IsVertical = track.IsVertical,
-                IncludeFormations = formationGraphTemplates.Any(),
-                IncludeOffsets = offsetGraphTemplates.Any(),
+                IncludeFormations = formationGraphs.Any(),
+                IncludeOffsets = offsetGraphs.Any(),
                 FormationLabelYValue = formationLabel?.YValue,
                 FormationLabelBorder = (int?)formationLabel?.BorderType,
                 FormationLabelOrientation = (int?)formationLabel?.Orientation,
@@ -105,7 +105,7 @@ namespace DRANEREL.Application.Templates.Report
                 XOrigin = track.XOrigin,
                 GraphTemplates = otherGraphTemplates,
                 PrimaryOffsetColor = primaryOffsetGraph?.Color,
-                NonPrimaryOffsetColor = nonPrimaryOffsetGraphTemplates.Any() ? nonPrimaryOffsetGraphTemplates.Min(og => og.Color) : (int?)null
+                NonPrimaryOffsetColor = nonPrimaryOffsetGraphs.Any() ? nonPrimaryOffsetGraphs.Min(og => og.Color) : (int?)null
             };
         }
 

@@ -47,10 +47,10 @@ namespace DRANEREL.Application.Well.Service
             DeleteQueueClientService deleteClient = new DeleteQueueClientService();
             deleteClient.AddItemToDeleteQueue(from.LateralID, DeleteQueueItemType.CurveData, to.CurveID);
 
-            ICurveDataRepository to_curveDataRepo = CurveDataRepositoryHelper.Get(txn);
+            ICurveDataRepository curveDataRepository = CurveDataRepositoryHelper.Get(txn);
             // Reads the source curve's data from startingDepth through int.MaxValue, which takes
             // every datum below the starting depth.
-            IEnumerable<CurveDatum> toCurveData = to_curveDataRepo.QueryAll(new[] { from.CurveID }, startingDepth, int.MaxValue);
+            IEnumerable<CurveDatum> fromCurveData = curveDataRepository.QueryAll(new[] { from.CurveID }, startingDepth, int.MaxValue);
 
             List<CurveDatum> curveDatumList = new List<CurveDatum>();
 
@@ -63,7 +63,7 @@ namespace DRANEREL.Application.Well.Service
             new DranerelRepository<Curve> { DbContextTransaction = txn }.Save(to);
 
             DranerelFactory<CurveDatum> factory = new DranerelFactory<CurveDatum>();
-            foreach (CurveDatum cd in toCurveData)
+            foreach (CurveDatum cd in fromCurveData)
             {
                 // Each copied datum gets a fresh CurveDataID; only depth and value carry over, and
                 // CurveID is set to the target.
@@ -76,7 +76,7 @@ namespace DRANEREL.Application.Well.Service
 
             // Nothing is written for the data until this single bulk insert; an empty source range
             // inserts an empty list.
-            to_curveDataRepo.BulkInsert(to.LateralID, curveDatumList);
+            curveDataRepository.BulkInsert(to.LateralID, curveDatumList);
         }
 
         #region CurveType Lists

@@ -39,12 +39,12 @@ namespace DRANEREL.Application.Well.Service
             var vs = cds.FirstOrDefault(cd => cd.CurveType == CurveType.WB_VS_Gamma);
             // A missing VerticalSection datum or a null value both yield 0, so 0 cannot be told
             // apart from no data.
-            double v = vs != null ? vs.Value ?? 0 : 0;
+            double verticalSection = vs != null ? vs.Value ?? 0 : 0;
             var tvd = cds.FirstOrDefault(cd => cd.CurveType == CurveType.WB_TVD_Gamma);
-            double l = tvd != null ? tvd.Value ?? 0 : 0;
+            double trueVerticalDepth = tvd != null ? tvd.Value ?? 0 : 0;
 
             // Order is always [vertical section, true vertical depth].
-            return new[] { v, l };
+            return new[] { verticalSection, trueVerticalDepth };
         }
     }
 }

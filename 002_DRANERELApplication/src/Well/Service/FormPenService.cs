@@ -43,12 +43,12 @@ namespace DRANEREL.Application.Well.Service
 
         public double[] GetVSAndTVD(FormationPenetration formPen)
         {
-            var curveRepository = DataAccess.Well.CurveDataRepositoryHelper.Get();
+            var curveDataRepository = DataAccess.Well.CurveDataRepositoryHelper.Get();
             var curveTypes = new[] { CurveType.WB_VS_Gamma, CurveType.WB_TVD_Gamma, CurveType.C_Inclination, CurveType.C_Azimuth };
             var curveIDs = _curveRepository.FindAllByPredicate(c => c.LateralID == formPen.LateralID && curveTypes.Contains(c.CurveType)).Select(c => c.CurveID);
             // Start and end are both the penetration's measured depth, so only data at exactly
             // that depth is read.
-            var curData = curveRepository.QueryAll(curveIDs, formPen.MeasureDepth, formPen.MeasureDepth) as IQueryable<CurveDatum>;
+            var curData = curveDataRepository.QueryAll(curveIDs, formPen.MeasureDepth, formPen.MeasureDepth) as IQueryable<CurveDatum>;
             if (curData == null)
             {
                 // Returns four zeros when the curve data isn't an IQueryable. The order is always
@@ -98,10 +98,10 @@ namespace DRANEREL.Application.Well.Service
             {
                 // Resolves the first lateral of the well's primary offset. When nothing matches,
                 // FirstOrDefault leaves Guid.Empty.
-                Guid thisWellNumber = repo.QueryAll(session)
+                Guid primaryOffsetLateralID = repo.QueryAll(session)
                     .Where(l => l.LateralID == wellLateralID)
                     .Select(l => l.Well.WellOffsets.FirstOrDefault(wo => wo.IsPrimary).Offset.Laterals.FirstOrDefault().LateralID).FirstOrDefault();
-                return GetTSP0ForOffset(wellLateralID, thisWellNumber);             
+                return GetTSP0ForOffset(wellLateralID, primaryOffsetLateralID);             
             }
         }
 
@@ -259,11 +259,11 @@ namespace DRANEREL.Application.Well.Service
                     return; // Don't waste time when there aren't offsets.
                 }
                 var formPensToUpdate = new List<FormationPenetration>();
-                var primaryLat = wellOffsets.First(wo => wo.IsPrimary).Offset.Laterals.First().FormationPenetrations;
+                var primaryFormPens = wellOffsets.First(wo => wo.IsPrimary).Offset.Laterals.First().FormationPenetrations;
                 foreach (var offset in wellOffsets.Where(wo => !wo.IsPrimary))
                 {
                     var lat = offset.Offset.Laterals.First();
-                    foreach (var formpenPrimary in primaryLat)
+                    foreach (var formpenPrimary in primaryFormPens)
                     {
                         // Offset penetrations are matched to primary ones by SimpleName. Ones
                         // already pointing at the primary's formation are skipped, so a second run
@@ -298,10 +298,10 @@ namespace DRANEREL.Application.Well.Service
             // Depth-range mode is used when a start is given or no formation penetration is named.
             // A missing start becomes 0 and a missing end becomes double.MaxValue, so the whole
             // lateral is covered.
-            var zone = start != null || formPenID == null;
+            var useDepthRange = start != null || formPenID == null;
             var pens = GetPrimaryFormPensByLateral(lateralID);
             return
-                (zone ?
+                (useDepthRange ?
                 GetZoneDistances(lateralID, pens, start ?? 0, end ?? double.MaxValue) :
                 GetZoneDistances(lateralID, pens, formPenID.Value))
                 .OrderBy(z => z.MeasureDepth);

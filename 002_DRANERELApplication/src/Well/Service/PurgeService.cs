@@ -122,8 +122,8 @@ namespace DRANEREL.Application.Well.Service
 
             if (server)
             {
-                var offsetRepository = new DranerelRepository<DRANEREL.Project.Entity.ProjectOffset>();
-                await offsetRepository.DeleteAllByPredicateAsync(pw => pw.OffsetID == offsetID, txn, timeout);
+                var projectOffsetRepository = new DranerelRepository<DRANEREL.Project.Entity.ProjectOffset>();
+                await projectOffsetRepository.DeleteAllByPredicateAsync(pw => pw.OffsetID == offsetID, txn, timeout);
                 var cloneRepository = new DranerelRepository<DRANEREL.Well.Entity.Clone>();
                 await cloneRepository.DeleteAllByPredicateAsync(c => c.ClonedID == offsetID, txn, timeout);
             }
@@ -217,8 +217,8 @@ namespace DRANEREL.Application.Well.Service
                 var planDatumRepository = new DranerelRepository<DRANEREL.Well.Entity.PlanDatum>();
                 // Plan data is removed by raw SQL through its plan, before the plans are deleted.
                 await planDatumRepository.ExecuteSqlAsync($"DELETE FROM PlanData WHERE PlanID IN (SELECT PlanID FROM Plans WHERE LateralID IN ('{lateralIDsString}'))", txn);
-                var planRespository = new DranerelRepository<DRANEREL.Well.Entity.Plan>();
-                await planRespository.DeleteAllByPredicateAsync(p => lateralIDs.Contains(p.LateralID), txn, timeout);
+                var planRepository = new DranerelRepository<DRANEREL.Well.Entity.Plan>();
+                await planRepository.DeleteAllByPredicateAsync(p => lateralIDs.Contains(p.LateralID), txn, timeout);
                 var surveyDatumRepository = new DranerelRepository<DRANEREL.Well.Entity.SurveyDatum>();
                 await surveyDatumRepository.ExecuteSqlAsync($"DELETE FROM SurveyData WHERE LateralID IN ('{lateralIDsString}')", txn, timeout);
                 if (server)

@@ -286,11 +286,11 @@ namespace DRANEREL.Application.Well.Service
             surveys.ForEach(sd => { sd.FileProcessorID = null; sd.ChangeState = ChangeState.Modified; });
             surveyRepository.SaveAll(surveys);
 
-            var planRepository = new PlanDataRepository { DbContextTransaction = txn };
+            var planDataRepository = new PlanDataRepository { DbContextTransaction = txn };
 
-            var plans = planRepository.FindAllByPredicate(pd => pd.Plan.Lateral.WellID == wellID).ToList();
-            plans.ForEach(pd => { pd.FileProcessorID = null; pd.ChangeState = ChangeState.Modified; });
-            planRepository.SaveAll(plans);
+            var planData = planDataRepository.FindAllByPredicate(pd => pd.Plan.Lateral.WellID == wellID).ToList();
+            planData.ForEach(pd => { pd.FileProcessorID = null; pd.ChangeState = ChangeState.Modified; });
+            planDataRepository.SaveAll(planData);
         }
 
         private void DeleteCloneChildrenRecords(DranerelRepository<Clone> cloneRepository, Clone parent)
@@ -325,8 +325,8 @@ namespace DRANEREL.Application.Well.Service
 
                 using (var session = cloneRepository.CreateEntitySession())
                 {
-                    var parentClonedIds = cloneService.FindClonedWells(session, parentId.Value).ToList();
-                    cloneIds.AddRange(parentClonedIds.Select(cw => cw.WellID));
+                    var parentClonedWells = cloneService.FindClonedWells(session, parentId.Value).ToList();
+                    cloneIds.AddRange(parentClonedWells.Select(cw => cw.WellID));
                     wellIDsToPurge.AddRange(cloneIds);
                 }
             }
@@ -392,8 +392,8 @@ namespace DRANEREL.Application.Well.Service
 
             using (var session = cloneRepository.CreateEntitySession())
             {
-                var clonedIds = cloneService.FindClonedWells(session, wellID).ToList();                
-                cloneIds.AddRange(clonedIds.Select(cw => cw.WellID));
+                var clonedWells = cloneService.FindClonedWells(session, wellID).ToList();                
+                cloneIds.AddRange(clonedWells.Select(cw => cw.WellID));
                 wellIDsToPurge.AddRange(cloneIds);
             }
 
@@ -439,12 +439,12 @@ namespace DRANEREL.Application.Well.Service
             // get Well
             using (var context = _wellRepository.CreateEntitySession())
             {
-                var wellRepository = _wellRepository.QueryAll(context).Include(w => w.Laterals.Select(l => l.Curves)).Include(w => w.WellOffsets);
+                var wells = _wellRepository.QueryAll(context).Include(w => w.Laterals.Select(l => l.Curves)).Include(w => w.WellOffsets);
                     
                 // First throws when the well does not exist, and the lateral call on the next line
                 // throws when the well has no laterals. Only the first lateral is checked for
                 // survey and correlation data.
-                var well = wellRepository.First(w => w.WellID == wellID);
+                var well = wells.First(w => w.WellID == wellID);
 
                 var lateral = well.Laterals.First();
 
