@@ -66,10 +66,10 @@ namespace DRANEREL.Application.Charting
 
             Min = min;
             Max = max;
-            var lenght = Math.Abs(max - min);
+            var length = Math.Abs(max - min);
             // This aims for about ten major ticks, never finer than 5. A span of 300 gives 30, and
             // a span of 20 gives 5.
-            var majorInterval = Math.Max(5.0, lenght / 10);
+            var majorInterval = Math.Max(5.0, length / 10);
             Minor = 0;
             var scaleRounding = new Reports.ScaleRounding();
             Major = scaleRounding.GetRoundedUp(majorInterval, 1);

@@ -32,9 +32,9 @@ namespace DRANEREL.Application.Cloning
         public void Execute()
         {
             var curveData = _curveDataRepository.QueryAll(_lateralId);
-            var curvesToClone = curveData.Where(cd => _isOffset || ((!_context.StartDepth.HasValue || cd.Depth >= _context.StartDepth) && (!_context.EndDepth.HasValue || cd.Depth <= _context.EndDepth)));
+            var curveDataToClone = curveData.Where(cd => _isOffset || ((!_context.StartDepth.HasValue || cd.Depth >= _context.StartDepth) && (!_context.EndDepth.HasValue || cd.Depth <= _context.EndDepth)));
             var clonedCurveData = new List<CurveDatum>();
-            foreach(var curveDatum in curvesToClone)
+            foreach(var curveDatum in curveDataToClone)
             {
                 var newCurveDatum = (CurveDatum)curveDatum.Clone();
                 ResetValuesForCloning(newCurveDatum);

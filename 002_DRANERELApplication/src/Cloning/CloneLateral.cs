@@ -51,12 +51,12 @@ namespace DRANEREL.Application.Cloning
 
             // A lateral with an OffsetID is treated as an offset lateral by the formation and
             // curve data cloners.
-            var offset = lateral.OffsetID != null;
+            var isOffset = lateral.OffsetID != null;
             // Order matters: formation penetrations and curves are mapped before the steps that
             // remap references to them, and each step reads the mappings the earlier ones added.
-            new CloneFormationPenetrations(_context, _lateralId, offset).Execute();
+            new CloneFormationPenetrations(_context, _lateralId, isOffset).Execute();
             new CloneCurves(_context, _lateralId).Execute();
-            new CloneCurveData(_context, _lateralId, offset).Execute();
+            new CloneCurveData(_context, _lateralId, isOffset).Execute();
             new CloneSurveyData(_context, _lateralId).Execute();
             new ClonePlans(_context, _lateralId).Execute();
             new CloneSeriesDataFile(_context, _lateralId).Execute();

@@ -163,11 +163,11 @@ namespace DRANEREL.Application.Output
 
 		private static string GetSectionPlane(Lateral lateral)
 		{
-			var fva = lateral.Curves.FirstOrDefault(c => c.CurveType == CurveType.Dip);
-			// The deepest FVA datum that has a value is used, and datums with empty values are
-			// skipped. With no FVA curve or no valued datum the direction is null rather than
+			var dipCurve = lateral.Curves.FirstOrDefault(c => c.CurveType == CurveType.Dip);
+			// The deepest dip datum that has a value is used, and datums with empty values are
+			// skipped. With no dip curve or no valued datum the direction is null rather than
 			// empty.
-			var datum = fva?.CurveData.Where(cd => cd.Value.HasValue).OrderByDescending(cd => cd.Depth).FirstOrDefault();
+			var datum = dipCurve?.CurveData.Where(cd => cd.Value.HasValue).OrderByDescending(cd => cd.Depth).FirstOrDefault();
 			if (!(datum?.Value).HasValue)
 				return null;
 			

@@ -394,16 +394,16 @@ namespace DRANEREL.Application.Reports
             }
 
             var graphRepository = new DranerelRepository<Graph>{DbContextTransaction= txn};
-            var s = graphRepository.FindByPredicate(g => g.LateralID == lateral.LateralID &&
+            var existingGraph = graphRepository.FindByPredicate(g => g.LateralID == lateral.LateralID &&
                                                             g.ExKeyName == formationName);
-            if (s == null)
+            if (existingGraph == null)
             {
                 return style;
             }
-            style.Color = s.Color;
-            style.LineStyle = s.LineStyle;
-            style.LineWeight = s.LineWeight;
-            style.UseDots = s.UseDots;
+            style.Color = existingGraph.Color;
+            style.LineStyle = existingGraph.LineStyle;
+            style.LineWeight = existingGraph.LineWeight;
+            style.UseDots = existingGraph.UseDots;
 
             return style;
         }

@@ -296,11 +296,11 @@ namespace DRANEREL.Application.Project.Service
             // A lateral belongs to a well, an offset or both, and is authorized if either of its
             // owners is authorized. Its ID can therefore appear twice in the authorized list,
             // which only feeds Contains checks.
-            var l2s = GetLateralWellAndOffsetIDs(ids).ToList();
+            var lateralOwners = GetLateralWellAndOffsetIDs(ids).ToList();
 
-            var wellIDs = l2s.Where(l => l.WellID.HasValue).Select(l => l.WellID.Value).Distinct().ToList();
+            var wellIDs = lateralOwners.Where(l => l.WellID.HasValue).Select(l => l.WellID.Value).Distinct().ToList();
 
-            var offsetIDs = l2s.Where(l => l.OffsetID.HasValue).Select(l => l.OffsetID.Value).Distinct().ToList();
+            var offsetIDs = lateralOwners.Where(l => l.OffsetID.HasValue).Select(l => l.OffsetID.Value).Distinct().ToList();
 
             var authorized = new List<Guid>();
 
@@ -308,7 +308,7 @@ namespace DRANEREL.Application.Project.Service
             {
                 IEnumerable<Guid> authorizedWells;
                 CheckSecurity(wellCheckers, wellIDs, out authorizedWells, userID);
-                authorized.AddRange(l2s.Where(l => l.WellID.HasValue && authorizedWells.Contains(l.WellID.Value))
+                authorized.AddRange(lateralOwners.Where(l => l.WellID.HasValue && authorizedWells.Contains(l.WellID.Value))
                     .Select(l => l.LateralID));
             }
 
@@ -316,7 +316,7 @@ namespace DRANEREL.Application.Project.Service
             {
                 IEnumerable<Guid> authorizedOffsets;
                 CheckSecurity(offsetCheckers, offsetIDs, out authorizedOffsets, userID);
-                authorized.AddRange(l2s.Where(l => l.OffsetID.HasValue && authorizedOffsets.Contains(l.OffsetID.Value))
+                authorized.AddRange(lateralOwners.Where(l => l.OffsetID.HasValue && authorizedOffsets.Contains(l.OffsetID.Value))
                     .Select(l => l.LateralID));
             }
 

@@ -14,9 +14,9 @@ namespace DRANEREL.Application.Templates.Email
         protected override DirectoryInfo GetTemplateDir()
         {
             // SpecialFolder.Personal is the user's documents folder, not local application data.
-            var localApp = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            var documentsFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 
-            var path = Path.Combine(localApp, "Contoso Labs/LatNav .Net/Templates/Email");
+            var path = Path.Combine(documentsFolder, "Contoso Labs/LatNav .Net/Templates/Email");
             var dir = new DirectoryInfo(path);
 
             // Creates the folder on first use so callers can always list or write into it.

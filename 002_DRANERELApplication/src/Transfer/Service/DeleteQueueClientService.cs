@@ -113,9 +113,9 @@ namespace DRANEREL.Application.Transfer.Service
                 // Replaces the last "s" with "ID", e.g. "Faults" becomes "FaultID". A type name
                 // with no "s" gives -1 and Remove throws.
                 default:
-                    var temp = type.ToString();
-                    var pos = temp.LastIndexOf("s", StringComparison.Ordinal);
-                    return temp.Remove(pos, "s".Length).Insert(pos, "ID");
+                    var typeName = type.ToString();
+                    var pos = typeName.LastIndexOf("s", StringComparison.Ordinal);
+                    return typeName.Remove(pos, "s".Length).Insert(pos, "ID");
             }
         }
 

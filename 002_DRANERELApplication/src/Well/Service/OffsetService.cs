@@ -51,11 +51,11 @@ namespace DRANEREL.Application.Well.Service
             var formationPenetrations = formPentrationsRepo.FindAllByPredicate(fp => fp.Lateral.OffsetID == offsetID).ToList();
             // First throws when the offset has no penetration for the datum formation, before
             // anything is saved.
-            double drillingSurfaceMD = formationPenetrations.First(fp => fp.FormationID == stratagraphicDatumID).MeasureDepth;
+            double datumMeasureDepth = formationPenetrations.First(fp => fp.FormationID == stratagraphicDatumID).MeasureDepth;
 
             foreach (var formationPenetration in formationPenetrations)
             {
-                formationPenetration.DistanceFromStratigraphicDatum = Math.Round(formationPenetration.MeasureDepth - drillingSurfaceMD, 4);
+                formationPenetration.DistanceFromStratigraphicDatum = Math.Round(formationPenetration.MeasureDepth - datumMeasureDepth, 4);
                 formationPenetration.ChangeState = ChangeState.Modified;
             }
 

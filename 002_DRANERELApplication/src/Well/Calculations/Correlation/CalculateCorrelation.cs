@@ -63,16 +63,16 @@ namespace DRANEREL.Application.Well.Calculations.Correlation
 
             foreach (var lateralReading in lateralReadings)
             {
-                var lateralMD = lateralReading.TSPAdjustedDepth;
+                var lateralDepth = lateralReading.TSPAdjustedDepth;
 
                 // Reuses the previous bracketing pair when the next depth still lies between them,
                 // avoiding a new search for closely spaced readings.
                 if ((gr1 != null && gr2 != null
-                     && gr1.TSPAdjustedDepth <= lateralMD && gr2.TSPAdjustedDepth >= lateralMD)
-                    || FindGammaReadings(gammaReadings, lateralMD, ref gr1, ref gr2))
+                     && gr1.TSPAdjustedDepth <= lateralDepth && gr2.TSPAdjustedDepth >= lateralDepth)
+                    || FindGammaReadings(gammaReadings, lateralDepth, ref gr1, ref gr2))
                 {
                     var lateralGamma = lateralReading.Gamma;
-                    var offsetGamma = CalculateGammaBetween(gr1, gr2, lateralMD);
+                    var offsetGamma = CalculateGammaBetween(gr1, gr2, lateralDepth);
 
                     yield return new Point(lateralGamma, offsetGamma);
                 }
