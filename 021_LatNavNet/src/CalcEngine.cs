@@ -985,8 +985,7 @@ namespace LatNavNet
             var dips =
                 from row in modMain.MemoryManager.CurveDataTable.Select(string.Format(CultureInfo.InvariantCulture, "MeasureDepth >= {0} AND Dip is not null", startMD))
                 select (double)row[MemoryManager.TableColumns.Dip];
-            var z = dips.ToList();
-            return z;
+            return dips.ToList();
         }
 
         public static double GetDipStandardDeviation(double startMD = 0)

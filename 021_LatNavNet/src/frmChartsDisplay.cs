@@ -1629,8 +1629,7 @@ namespace LatNavNet
                 return;
             }
 
-            var t = _mnuTrack;
-            SegmentColorFunctions.RemoveAllColorSegments(VReport, t.Track);
+            SegmentColorFunctions.RemoveAllColorSegments(VReport, _mnuTrack.Track);
             VReport.UpdateChartSegments();
             modMain.MemoryManager.Persist(this, true);
         }

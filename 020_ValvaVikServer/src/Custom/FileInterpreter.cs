@@ -129,9 +129,9 @@ namespace ValvaVik.Server.Custom
             return (FileTemplate)xmlSerializer.Deserialize(new StringReader(fileTemplate));
         }
 
-        private ImportResult Import(IFitsReader incomingTextRead)
+        private ImportResult Import(IFitsReader reader)
         {
-            return incomingTextRead.ImportFile();
+            return reader.ImportFile();
         }
 
         public enum Filetype

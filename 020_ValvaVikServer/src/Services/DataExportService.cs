@@ -406,11 +406,11 @@ namespace ValvaVik.Server.Services
 				// the target formation and this formation.
 				double diff = mergedMd - target.MeasureDepth;
 
-				var newCurveId2 = Guid.NewGuid();
+				var newCurveId = Guid.NewGuid();
 				var newCurveData = curveData.Select(j => new CurveDatum
 				                                         {
 					                                         CurveDataID = Guid.NewGuid(),
-					                                         CurveID = newCurveId2,
+					                                         CurveID = newCurveId,
 					                                         Depth = j.Depth,
 					                                         Value = (j.Value - diff) * multiplier,
 					                                         CreateDate = j.CreateDate
@@ -421,7 +421,7 @@ namespace ValvaVik.Server.Services
 				var wellTargetName = target.Formation.Name.Replace(' ', '_').Replace(".", "_").Replace(":", "_") + nameSuffix;
 				Curve curve = new Curve
 				              {
-					              CurveID = newCurveId2,
+					              CurveID = newCurveId,
 					              LateralID = lateral.LateralID,
 					              Name = wellTargetName.Substring(0, Math.Min(wellTargetName.Length, 25)),
 					              CurveType = hct,
@@ -512,11 +512,11 @@ namespace ValvaVik.Server.Services
 				// Fill gaps between depths with rows of null values
 				while (lastOutputDepth > 0 && lastOutputDepth + depthIncrement < depth)
 				{
-					double depth2 = lastOutputDepth + depthIncrement;
-					var values2 = new List<string>(usedCurves.Count + 1) {depth2.ToString("#0.0")};
-					values2.AddRange(Enumerable.Repeat(nullValue, usedCurves.Count));
-					OutputValues(buffer, isCsv, values2);
-					lastOutputDepth = depth2;
+					double gapDepth = lastOutputDepth + depthIncrement;
+					var gapValues = new List<string>(usedCurves.Count + 1) {gapDepth.ToString("#0.0")};
+					gapValues.AddRange(Enumerable.Repeat(nullValue, usedCurves.Count));
+					OutputValues(buffer, isCsv, gapValues);
+					lastOutputDepth = gapDepth;
 				}
 
 
