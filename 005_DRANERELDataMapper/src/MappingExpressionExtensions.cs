@@ -61,9 +61,9 @@ namespace DRANEREL.DataMapper
             {
                 return true;
             }
-            var collection = type.IsGenericType ? type.GetGenericArguments().FirstOrDefault() : null;
-            return collection != null && typeof(IEnumerable<>).MakeGenericType(collection).IsAssignableFrom(type)
-                   && typeof(IEntityState).IsAssignableFrom(collection);
+            var elementType = type.IsGenericType ? type.GetGenericArguments().FirstOrDefault() : null;
+            return elementType != null && typeof(IEnumerable<>).MakeGenericType(elementType).IsAssignableFrom(type)
+                   && typeof(IEntityState).IsAssignableFrom(elementType);
         }
     }
 }

@@ -16,18 +16,18 @@ namespace DRANEREL.Application.Calculations
     {
         private readonly List<Curve> _curves;
         private readonly List<CurveDatum> _cd;
-        private readonly FormDipDataFromRepositories _cda;
+        private readonly FormDipDataFromRepositories _dipData;
         private readonly Guid _lateralID;
         private readonly DranerelRepository<Curve> _cRepository;
         private readonly IEntityFactory<CurveDatum> _cdFactory = new DranerelFactory<CurveDatum>();
         private readonly IEntityFactory<Curve> _cFactory = new DranerelFactory<Curve>();
 
-        public CurveDatumAccessor(List<Curve> curves, double depth, List<CurveDatum> cd, FormDipDataFromRepositories cda, Guid lateralID, DbContextTransaction txn)
+        public CurveDatumAccessor(List<Curve> curves, double depth, List<CurveDatum> cd, FormDipDataFromRepositories dipData, Guid lateralID, DbContextTransaction txn)
         {
             _curves = curves;
             Depth = depth;
             _cd = cd;
-            _cda = cda;
+            _dipData = dipData;
             _lateralID = lateralID;
             _cRepository = new DranerelRepository<Curve> { DbContextTransaction = txn };
         }
@@ -62,7 +62,7 @@ namespace DRANEREL.Application.Calculations
             }
             cd.Value = value;
             // Every set is recorded for saving, even when the value is unchanged or null.
-            _cda.AddSaved(cd);
+            _dipData.AddSaved(cd);
         }
 
         public double Depth { get; }

@@ -41,7 +41,7 @@ namespace DRANEREL.Application.Charting {
         /// This is the largest value in the colour enum, not the number of members. The colour
         /// wrap-arounds below treat it as the cycle length.
         /// </summary>
-        private readonly int _colorCount = ((IEnumerable) Enum.GetValues(typeof (DRANEREL.Infrastructure.Color.ColorEnum.Color))).Cast<int>().Max();
+        private readonly int _maxColorValue = ((IEnumerable) Enum.GetValues(typeof (DRANEREL.Infrastructure.Color.ColorEnum.Color))).Cast<int>().Max();
         private readonly IProgressReporter _progress;
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace DRANEREL.Application.Charting {
                 if (graphOption != null) {
                     // set the z index and graph styles
                     graphOption.Style = new GraphStyle {
-                        Color = (wo.WellOffset.IsPrimary ? trackTemplate.PrimaryOffsetColor : (trackTemplate.NonPrimaryOffsetColor + wo.Index) % _colorCount) ?? System.Drawing.Color.Black.ToArgb(),
+                        Color = (wo.WellOffset.IsPrimary ? trackTemplate.PrimaryOffsetColor : (trackTemplate.NonPrimaryOffsetColor + wo.Index) % _maxColorValue) ?? System.Drawing.Color.Black.ToArgb(),
                         LineStyle = 1,
                         LineWeight = 1,
                         UseDots = false
@@ -239,7 +239,7 @@ namespace DRANEREL.Application.Charting {
             _reportEditService.WriteToGraphs(track, graphCollection, txn);
         }
 
-        private int CalculateFormationColor(ReportTemplate reportTemplate, Formation formation, int formationCount) {
+        private int CalculateFormationColor(ReportTemplate reportTemplate, Formation formation, int formationIndex) {
             if (reportTemplate.FormationTemplates != null && reportTemplate.FormationTemplates.Any()) {
                 // A template matches a formation by ID or by name. The first match wins, and a
                 // match with no colour falls through to the computed colour.
@@ -249,11 +249,11 @@ namespace DRANEREL.Application.Charting {
                 }
             }
             // When the template gives no colour, the lateral's stratigraphic datum formation
-            // always gets colour 1 and the others cycle from 2. Example: with _colorCount 20 and
+            // always gets colour 1 and the others cycle from 2. Example: with _maxColorValue 20 and
             // index 0, the colour is 2 + (9 + 0 + 1) % 19 = 12.
             return formation.FormationID == _lateral.StratigraphicDatumID
                 ? 1
-                : 2 + (9 + formationCount + 1) % (_colorCount - 1);
+                : 2 + (9 + formationIndex + 1) % (_maxColorValue - 1);
         }
 
         private void CreateGraphs(Track track, IEnumerable<GraphTemplate> graphTemplates, Guid xAxisID, Guid yAxisID, DbContextTransaction txn = null) {

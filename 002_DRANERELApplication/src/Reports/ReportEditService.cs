@@ -17,7 +17,7 @@ namespace DRANEREL.Application.Reports
     public class ReportEditService
 
     {
-        #region private readability
+        #region private repositories
 
         private readonly IEntityRepository<Report> _reportRepository = new DranerelRepository<Report>(); 
 
@@ -29,7 +29,7 @@ namespace DRANEREL.Application.Reports
 
         #endregion
 
-        #region private readability
+        #region private factories
 
         private readonly IEntityFactory<Graph> _graphFactory = new DranerelFactory<Graph>();
 

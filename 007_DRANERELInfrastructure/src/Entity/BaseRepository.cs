@@ -176,18 +176,18 @@ namespace DRANEREL.Infrastructure.Entity
                 var ids = items.Select(primaryKeySelect);
                 // Each key is wrapped in quotes and joined into one IN list; two keys a and b give
                 // "('a', 'b')". The key values go into the SQL text itself, not as parameters.
-                string idsToSkip = string.Format("('{0}')", string.Join("', '", ids));
+                string idList = string.Format("('{0}')", string.Join("', '", ids));
                 var sql = string
-                    .Format("SELECT [{0}] FROM [{1}] WHERE [{0}] IN {2}", GetPrimaryKeyColumnName(), GetTableName(), idsToSkip);
+                    .Format("SELECT [{0}] FROM [{1}] WHERE [{0}] IN {2}", GetPrimaryKeyColumnName(), GetTableName(), idList);
                 // Only keys already stored come back, so each item's key either appears in this
                 // list or is treated as new.
-                var model = context.Database.SqlQuery<Guid>(sql).ToList();
+                var existingIds = context.Database.SqlQuery<Guid>(sql).ToList();
 
                 foreach (var item in items)
                 {
                     // Items whose key was found become Modified and the rest become Added. Any
                     // ChangeState the caller had set is overwritten.
-                    item.ChangeState = model.Contains(primaryKeySelect(item)) ? ChangeState.Modified : ChangeState.Added;
+                    item.ChangeState = existingIds.Contains(primaryKeySelect(item)) ? ChangeState.Modified : ChangeState.Added;
                     AddEntityForSaving(item, context);
                 }
 
@@ -206,16 +206,16 @@ namespace DRANEREL.Infrastructure.Entity
             using (var context = GetDbContext(true, false))
             {
                 var ids = entityList.Select(primaryKeySelect);
-                string idsToSkip = string.Format("('{0}')", string.Join("', '", ids));
+                string idList = string.Format("('{0}')", string.Join("', '", ids));
                 var sql = string
-                    .Format("SELECT [{0}] FROM [dbo].[{1}] WHERE [{0}] IN {2}", GetPrimaryKeyColumnName(), GetTableName(), idsToSkip);
-                var model = await context.Database.SqlQuery<Guid>(sql).ToListAsync();
+                    .Format("SELECT [{0}] FROM [dbo].[{1}] WHERE [{0}] IN {2}", GetPrimaryKeyColumnName(), GetTableName(), idList);
+                var existingIds = await context.Database.SqlQuery<Guid>(sql).ToListAsync();
 
                 foreach (var entity in entityList)
                 {
                     // Items whose key was found become Modified and the rest become Added. Any
                     // ChangeState the caller had set is overwritten.
-                    entity.ChangeState = model.Contains(primaryKeySelect(entity)) ? ChangeState.Modified : ChangeState.Added;
+                    entity.ChangeState = existingIds.Contains(primaryKeySelect(entity)) ? ChangeState.Modified : ChangeState.Added;
                     AddEntityForSaving(entity, context);
                 }
 

@@ -122,38 +122,38 @@ namespace DRANEREL.Application.Calculations.DipTesting
 			var results = expected.GetAll().Join(actual.GetAll(), cd => cd.Depth, cd => cd.Depth,
 				(e, a) => new {Expected = e, Actual = a}).ToList();
 
-			var aiff = results.Where(r => !Compare(r.Expected.GetValue(CurveType.WB_Dip_TSP), r.Actual.GetValue(CurveType.WB_Dip_TSP))).ToList();
-			if (aiff.Any())
+			var dipTspMismatches = results.Where(r => !Compare(r.Expected.GetValue(CurveType.WB_Dip_TSP), r.Actual.GetValue(CurveType.WB_Dip_TSP))).ToList();
+			if (dipTspMismatches.Any())
 			{				
-				Logger.Warn($"{CurveType.WB_Dip_TSP.ToString()} does not match for {aiff.Count} depths.");
+				Logger.Warn($"{CurveType.WB_Dip_TSP.ToString()} does not match for {dipTspMismatches.Count} depths.");
 			}
 
-			var mdff = results.Where(r => !Compare(r.Expected.GetValue(CurveType.WB_Dip_Fault_TSP), r.Actual.GetValue(CurveType.WB_Dip_Fault_TSP))).ToList();
-			if (mdff.Any())
+			var dipFaultTspMismatches = results.Where(r => !Compare(r.Expected.GetValue(CurveType.WB_Dip_Fault_TSP), r.Actual.GetValue(CurveType.WB_Dip_Fault_TSP))).ToList();
+			if (dipFaultTspMismatches.Any())
 			{
-				Logger.Warn($"{CurveType.WB_Dip_Fault_TSP.ToString()} does not match for {mdff.Count} depths.");
+				Logger.Warn($"{CurveType.WB_Dip_Fault_TSP.ToString()} does not match for {dipFaultTspMismatches.Count} depths.");
 			}
 
-			var diff = results.Where(r => !Compare(r.Expected.GetValue(CurveType.WB_Variance_From_TSP_0), r.Actual.GetValue(CurveType.WB_Variance_From_TSP_0))).ToList();
-			if (diff.Any())
+			var varianceMismatches = results.Where(r => !Compare(r.Expected.GetValue(CurveType.WB_Variance_From_TSP_0), r.Actual.GetValue(CurveType.WB_Variance_From_TSP_0))).ToList();
+			if (varianceMismatches.Any())
 			{
-				Logger.Warn($"{CurveType.WB_Variance_From_TSP_0.ToString()} does not match for {diff.Count} depths.");
+				Logger.Warn($"{CurveType.WB_Variance_From_TSP_0.ToString()} does not match for {varianceMismatches.Count} depths.");
 			}
 
-			var hp2ip = results.Where(r => !Compare(r.Expected.GetValue(CurveType.Up_Log), r.Actual.GetValue(CurveType.Up_Log))).ToList();
-			if (hp2ip.Any())
+			var upLogMismatches = results.Where(r => !Compare(r.Expected.GetValue(CurveType.Up_Log), r.Actual.GetValue(CurveType.Up_Log))).ToList();
+			if (upLogMismatches.Any())
 			{
-				Logger.Warn($"{CurveType.Up_Log.ToString()} does not match for {hp2ip.Count} depths.");
+				Logger.Warn($"{CurveType.Up_Log.ToString()} does not match for {upLogMismatches.Count} depths.");
 			}
 
-			var perf = results.Where(r => !Compare(r.Expected.GetValue(CurveType.Down_Log), r.Actual.GetValue(CurveType.Down_Log))).ToList();
-			if (perf.Any())
+			var downLogMismatches = results.Where(r => !Compare(r.Expected.GetValue(CurveType.Down_Log), r.Actual.GetValue(CurveType.Down_Log))).ToList();
+			if (downLogMismatches.Any())
 			{
-				Logger.Warn($"{CurveType.Down_Log.ToString()} does not match for {perf.Count} depths.");
+				Logger.Warn($"{CurveType.Down_Log.ToString()} does not match for {downLogMismatches.Count} depths.");
 			}
 
 
-			return aiff.Count + mdff.Count + diff.Count + hp2ip.Count + perf.Count;
+			return dipTspMismatches.Count + dipFaultTspMismatches.Count + varianceMismatches.Count + upLogMismatches.Count + downLogMismatches.Count;
 		}
 
 		/// <summary>

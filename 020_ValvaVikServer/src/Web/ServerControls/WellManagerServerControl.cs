@@ -226,32 +226,32 @@ namespace ValvaVik.Server.Web.ServerControls
       //***********************
       //***** LEVELS **********
       //***********************
-      GridLevel left = new GridLevel();
-      left.AllowGrouping = true;
-      left.ShowSelectorCells = true;
-      left.RowCssClass = "Row";
-      left.ColumnReorderIndicatorImageUrl = "reorder.gif";
-      left.DataCellCssClass = "DataCell";
-      left.HeadingCellCssClass = "HeadingCell";
-      left.HeadingCellHoverCssClass = "HeadingCellHover";
-      left.HeadingCellActiveCssClass = "HeadingCellActive";
-      left.HeadingRowCssClass = "HeadingRow";
-      left.HeadingTextCssClass = "HeadingCellText";
-      left.SelectedRowCssClass = "SelectedRow";
-      left.GroupHeadingCssClass = "GroupHeading";
-      left.SortAscendingImageUrl = "asc.gif";
-      left.SortDescendingImageUrl = "desc.gif";
-      left.SortImageWidth = 10;
-      left.SortImageHeight = 19;
-      left.SelectorCellCssClass = "SelectorCell";
-      left.SelectorImageUrl = "~/images/selector.gif";
+      GridLevel wellLevel = new GridLevel();
+      wellLevel.AllowGrouping = true;
+      wellLevel.ShowSelectorCells = true;
+      wellLevel.RowCssClass = "Row";
+      wellLevel.ColumnReorderIndicatorImageUrl = "reorder.gif";
+      wellLevel.DataCellCssClass = "DataCell";
+      wellLevel.HeadingCellCssClass = "HeadingCell";
+      wellLevel.HeadingCellHoverCssClass = "HeadingCellHover";
+      wellLevel.HeadingCellActiveCssClass = "HeadingCellActive";
+      wellLevel.HeadingRowCssClass = "HeadingRow";
+      wellLevel.HeadingTextCssClass = "HeadingCellText";
+      wellLevel.SelectedRowCssClass = "SelectedRow";
+      wellLevel.GroupHeadingCssClass = "GroupHeading";
+      wellLevel.SortAscendingImageUrl = "asc.gif";
+      wellLevel.SortDescendingImageUrl = "desc.gif";
+      wellLevel.SortImageWidth = 10;
+      wellLevel.SortImageHeight = 19;
+      wellLevel.SelectorCellCssClass = "SelectorCell";
+      wellLevel.SelectorImageUrl = "~/images/selector.gif";
 
       // Hidden, but kept first: the client script takes Data[0] as the well id passed to the edit
       // page, so it must stay the first column.
       GridColumn columnId = new GridColumn();
       columnId.DataField = "WellID";
       columnId.Visible = false;
-      left.Columns.Add(columnId);
+      wellLevel.Columns.Add(columnId);
 
       GridColumn columnOperator = new GridColumn();
       columnOperator.DataField = "Operator";
@@ -260,7 +260,7 @@ namespace ValvaVik.Server.Web.ServerControls
       columnOperator.Align = TextAlign.Left;
       columnOperator.Visible = true;
       columnOperator.HeadingText = "Operator";
-      left.Columns.Add(columnOperator);
+      wellLevel.Columns.Add(columnOperator);
 
       GridColumn columnName = new GridColumn();
       columnName.DataField = "Name";
@@ -269,7 +269,7 @@ namespace ValvaVik.Server.Web.ServerControls
       columnName.Align = TextAlign.Left;
       columnName.Visible = true;
       columnName.HeadingText = "Name";
-      left.Columns.Add(columnName);
+      wellLevel.Columns.Add(columnName);
 
       GridColumn columnNumber = new GridColumn();
       columnNumber.DataField = "Number";
@@ -278,7 +278,7 @@ namespace ValvaVik.Server.Web.ServerControls
       columnNumber.Align = TextAlign.Left;
       columnNumber.Visible = true;
       columnNumber.HeadingText = "Number";
-      left.Columns.Add(columnNumber);
+      wellLevel.Columns.Add(columnNumber);
 
       GridColumn columnEstStartDate = new GridColumn();
       columnEstStartDate.DataField = "EstimatedStartDate";
@@ -289,7 +289,7 @@ namespace ValvaVik.Server.Web.ServerControls
       // Fixed US month/day/year layout, regardless of the request culture.
       columnEstStartDate.FormatString = "MM/dd/yyyy";
       columnEstStartDate.HeadingText = "Est. Start Date";
-      left.Columns.Add(columnEstStartDate);
+      wellLevel.Columns.Add(columnEstStartDate);
 
       GridColumn columnEstEndDate = new GridColumn();
       columnEstEndDate.DataField = "EstimatedEndDate";
@@ -299,9 +299,9 @@ namespace ValvaVik.Server.Web.ServerControls
       columnEstEndDate.Visible = true;
       columnEstEndDate.FormatString = "MM/dd/yyyy";
       columnEstEndDate.HeadingText = "Est. End Date";
-      left.Columns.Add(columnEstEndDate);
+      wellLevel.Columns.Add(columnEstEndDate);
 
-      _gridWells.Levels.Add(left);
+      _gridWells.Levels.Add(wellLevel);
 
       // Without a project there are no wells to query, so the grid is left empty.
       if (CurrentProject != null)
