@@ -24,10 +24,6 @@ namespace DRANEREL.Application.Templates.Report
         /// <returns>A list of report templates.</returns>
         public IEnumerable<ReportTemplate> CreateTemplates(IEnumerable<DRANEREL.Charting.Entity.Report> reports)
         {
-            // Clearing here keeps formations from an earlier call out of this result; it is also
-            // cleared per report, so each report gets only its own formations.
-            _formationTemplates.Clear();
-
             var reportTemplates = new List<ReportTemplate>();
             // Select is forced here so every report is built while the formation list matches this
             // call.
@@ -38,8 +34,9 @@ namespace DRANEREL.Application.Templates.Report
 
         private ReportTemplate CreateReportTemplate(DRANEREL.Charting.Entity.Report report)
         {
-            // ToList runs the track projection now, before the formation list is read below, so
-            // this report's formations are included.
+            // The list is cleared per report, so each report gets only its own formations. ToList
+            // runs the track projection now, before the list is read below, so this report's
+            // formations are included.
             _formationTemplates.Clear();
             var trackTemplates = report.Tracks.Select(CreateTrackTemplate).ToList();
 
