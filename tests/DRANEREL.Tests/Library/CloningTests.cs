@@ -35,10 +35,29 @@ namespace DRANEREL.Tests.Library
                 Assert.True(data.Blobs.GetBlobExists(BlobIdentifier.FromJson(series.FilePath)));
                 Assert.Equal(CloneType.WellClone, new DranerelRepository<Clone>().FindByPredicate(c => c.ClonedID == cloneID && c.OriginalID == data.WellID).CloneType);
 
+                // The well also has an offset of its own beside Jones, which the side track shares.
+                var ownLocation = new DranerelFactory<WellLocation>().Create();
+                new DranerelRepository<WellLocation>().Save(ownLocation);
+                var ownOffset = new DranerelFactory<Offset>().Create();
+                ownOffset.WellLocationID = ownLocation.WellLocationID;
+                ownOffset.Name = "Brown";
+                new DranerelRepository<Offset>().Save(ownOffset);
+                foreach (var (wellID, offsetID) in new[] { (data.WellID, ownOffset.OffsetID), (sideTrackID, data.OffsetID) }.Where(l => !new DranerelRepository<WellOffset>().FindAllByPredicate(wo => wo.WellID == l.Item1 && wo.OffsetID == l.Item2).Any()))
+                {
+                    var link = new DranerelFactory<WellOffset>().Create();
+                    link.WellID = wellID;
+                    link.OffsetID = offsetID;
+                    new DranerelRepository<WellOffset>().Save(link);
+                }
+
                 await wells.DeleteWellAndClonesAsync(data.Blobs, data.WellID);
 
                 Assert.Equal(new[] { sideTrackID }, new DranerelRepository<WellEntity>().FindAll().Select(w => w.WellID));
                 Assert.False(data.Blobs.GetBlobExists(BlobIdentifier.FromJson(series.FilePath)));
+                // The offsets the side track uses stay; the well's own offset and every location
+                // that only the purged wells and offsets used go.
+                Assert.Equal(new DranerelRepository<WellOffset>().FindAllByPredicate(wo => wo.WellID == sideTrackID).Select(wo => wo.OffsetID).OrderBy(id => id), new DranerelRepository<Offset>().FindAll().Select(o => o.OffsetID).OrderBy(id => id));
+                Assert.Empty(new DranerelRepository<WellLocation>().FindAllByPredicate(wl => !wl.Wells.Any() && !wl.Offsets.Any()));
             }
         }
 

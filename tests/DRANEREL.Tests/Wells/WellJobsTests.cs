@@ -119,6 +119,13 @@ namespace DRANEREL.Tests.Wells
                 (modMain.MemoryManager = new LatNavNet.Custom.Classes.MemoryManager()).Initialize(WdmsSession.LateralID);
                 var fault = SaveFault();
                 wdms.Store("clientcommands.json", list => ((JArray)list).Add(new JObject { ["ClientCommandID"] = Guid.NewGuid(), ["WellID"] = WdmsSession.WellID, ["CommandType"] = 9, ["Parameters"] = WdmsSession.WellID + ",9000", ["IsProcessed"] = false }));
+                // The offset goes as well; its formation is first no longer the well's datum.
+                var offset = new DranerelRepository<Offset>().FindAll().Single();
+                var lateral = new DranerelRepository<Lateral>().FindById(WdmsSession.LateralID);
+                lateral.StratigraphicDatumID = null;
+                lateral.ChangeState = DRANEREL.Infrastructure.Entity.ChangeState.Modified;
+                new DranerelRepository<Lateral>().Save(lateral);
+                wdms.Store("clientcommands.json", list => ((JArray)list).Add(new JObject { ["ClientCommandID"] = Guid.NewGuid(), ["WellID"] = WdmsSession.WellID, ["CommandType"] = 5, ["Parameters"] = WdmsSession.WellID + "," + offset.OffsetID, ["IsProcessed"] = false }));
                 wdms.Store(LateralFolder + "surveydatum.json", list =>
                 {
                     var survey = (JObject)list.Last.DeepClone();
@@ -136,6 +143,7 @@ namespace DRANEREL.Tests.Wells
 
                 Assert.True((bool)wdms.Stored("clientcommands.json")[0]["IsProcessed"]);
                 Assert.Null(new DranerelRepository<Fault>().FindById(fault.FaultID));
+                Assert.Null(new DranerelRepository<WellLocation>().FindById(offset.WellLocationID.Value));
                 Assert.Equal(10050, new DranerelRepository<SurveyDatum>().FindAllByPredicate(sd => sd.LateralID == WdmsSession.LateralID).Max(sd => sd.MeasureDepth));
             }
         }

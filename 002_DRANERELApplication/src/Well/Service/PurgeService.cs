@@ -32,9 +32,10 @@ namespace DRANEREL.Application.Well.Service
             var otherWells = wellOffsets.ToList();
             // An offset linked to no other well belongs only to this well, so its laterals are
             // purged as well. If another well still uses the offset, its laterals are kept.
-            if (!otherWells.Any())
+            var ownOffsetIDs = offsetIDs.Except(otherWells.Select(wo => wo.OffsetID)).ToList();
+            if (ownOffsetIDs.Any())
             {
-                lateralIDs.AddRange(lateralRepository.FindAllByPredicate(l => l.Offset.WellOffsets.Any(wo => wo.WellID == wellID), null).Select(l => l.LateralID));
+                lateralIDs.AddRange(lateralRepository.FindAllByPredicate(l => ownOffsetIDs.Contains(l.Offset.OffsetID), null).Select(l => l.LateralID));
             }
 
             var timeout = 300;
@@ -60,7 +61,7 @@ namespace DRANEREL.Application.Well.Service
                 var projectWellRepository = new DranerelRepository<DRANEREL.Project.Entity.ProjectWell>();
                 await projectWellRepository.DeleteAllByPredicateAsync(pw => pw.WellID == wellID, txn, timeout);
                 var cloneRepository = new DranerelRepository<DRANEREL.Well.Entity.Clone>();
-                await cloneRepository.DeleteAllByPredicateAsync(c => offsetIDs.Contains(c.ClonedID), txn, timeout);
+                await cloneRepository.DeleteAllByPredicateAsync(c => ownOffsetIDs.Contains(c.ClonedID), txn, timeout);
                 var wellCloneRepository = new DranerelRepository<DRANEREL.Well.Entity.Clone>();
                 await wellCloneRepository.DeleteAllByPredicateAsync(c => c.ClonedID == wellID, txn, timeout);
             }
@@ -70,26 +71,30 @@ namespace DRANEREL.Application.Well.Service
             await wellOffsetDeleteRepository.DeleteAllByPredicateAsync(wo => wo.WellID == wellID, txn, timeout);
 
             var wellRepository = new DranerelRepository<DRANEREL.Well.Entity.Well>();
-            await wellRepository.DeleteAllByPredicateAsync(w => w.WellID == wellID, txn, timeout);
             var wellLocationRepository = new DranerelRepository<DRANEREL.Well.Entity.WellLocation>();
-            await wellLocationRepository.DeleteAllByPredicateAsync(wl => wl.Wells.Any(w => w.WellID == wellID), txn, timeout);
+            // Locations are found through the well and its offsets, so they are read before those
+            // rows are deleted.
+            var wellLocations = await wellLocationRepository.FindAllByPredicateAsync(wl => wl.Wells.Any(w => w.WellID == wellID), txn, timeout);
+            await wellRepository.DeleteAllByPredicateAsync(w => w.WellID == wellID, txn, timeout);
+            await wellLocationRepository.DeleteAllAsync(wellLocations, txn, timeout);
             // Same test as above: the offset rows and their locations go only when no other well
             // shares them. Project links to offsets exist only on the server.
-            if (!otherWells.Any())
+            if (ownOffsetIDs.Any())
             {
                 if (server)
                 {
                     var projectOffsetRepository = new DranerelRepository<DRANEREL.Project.Entity.ProjectOffset>();
-                    await projectOffsetRepository.DeleteAllByPredicateAsync(pw => offsetIDs.Contains(pw.OffsetID), txn, timeout);
+                    await projectOffsetRepository.DeleteAllByPredicateAsync(pw => ownOffsetIDs.Contains(pw.OffsetID), txn, timeout);
                 }
 
                 // The offsets' formations go first: their key to the offset no longer cascades
                 // since the WellDB change 7 rebuilt Formations.
                 var formationRepository = new DranerelRepository<DRANEREL.Well.Entity.Formation>();
-                await formationRepository.DeleteAllByPredicateAsync(f => f.OffsetID != null && offsetIDs.Contains(f.OffsetID.Value), txn, timeout);
+                await formationRepository.DeleteAllByPredicateAsync(f => f.OffsetID != null && ownOffsetIDs.Contains(f.OffsetID.Value), txn, timeout);
                 var offsetRepository = new DranerelRepository<DRANEREL.Well.Entity.Offset>();
-                await offsetRepository.DeleteAllByPredicateAsync(o => offsetIDs.Contains(o.OffsetID), txn, timeout);
-                await wellLocationRepository.DeleteAllByPredicateAsync(wl => wl.Offsets.Any(o => offsetIDs.Contains(o.OffsetID)), txn, timeout);
+                var offsetLocations = await wellLocationRepository.FindAllByPredicateAsync(wl => wl.Offsets.Any(o => ownOffsetIDs.Contains(o.OffsetID)), txn, timeout);
+                await offsetRepository.DeleteAllByPredicateAsync(o => ownOffsetIDs.Contains(o.OffsetID), txn, timeout);
+                await wellLocationRepository.DeleteAllAsync(offsetLocations, txn, timeout);
             }
 
             if (!server)
@@ -136,10 +141,11 @@ namespace DRANEREL.Application.Well.Service
             var formationRepository = new DranerelRepository<DRANEREL.Well.Entity.Formation>();
             await formationRepository.DeleteAllByPredicateAsync(f => f.OffsetID == offsetID, txn, timeout);
             var offsetDeleteRepository = new DranerelRepository<DRANEREL.Well.Entity.Offset>();
+            var wellLocationRepository = new DranerelRepository<DRANEREL.Well.Entity.WellLocation>();
+            var offsetLocations = await wellLocationRepository.FindAllByPredicateAsync(wl => wl.Offsets.Any(o => o.OffsetID == offsetID), txn, timeout);
             await offsetDeleteRepository.DeleteAllByPredicateAsync(o => o.OffsetID == offsetID, txn, timeout);
 
-            var wellLocationRepository = new DranerelRepository<DRANEREL.Well.Entity.WellLocation>();
-            await wellLocationRepository.DeleteAllByPredicateAsync(wl => wl.Offsets.Any(o => o.OffsetID == offsetID), txn, timeout);
+            await wellLocationRepository.DeleteAllAsync(offsetLocations, txn, timeout);
 
             return lateralIDs;
         }
