@@ -307,10 +307,10 @@ namespace DRANEREL.Application.Calculations
 
         private void CalcUpDownLog(double beginDepth, double endDepth, IFormationDipData data)
         {
-            // source[0] is read with no count check, so an empty range throws here.
+            // An empty range starts from 0 and marks nothing.
             var source = data.GetAll().Where(cd => cd.Depth >= beginDepth && cd.Depth <= endDepth).OrderBy(cd => cd.Depth).ToList();
 
-            var first = source[0].GetValue(CurveType.WB_Dip_Fault_TSP) ?? 0;
+            var first = source.FirstOrDefault()?.GetValue(CurveType.WB_Dip_Fault_TSP) ?? 0;
             var last = first;
             var direction = UpDown.Down;
 

@@ -35,6 +35,10 @@ namespace DRANEREL.Tests.Application
             Assert.Equal(87, rows[1].GetValue(CurveType.WB_Variance_From_TSP_0));
             Assert.Equal(new double?[] { 60, null }, rows.Skip(1).Take(2).Select(r => r.GetValue(CurveType.Down_Log)));
             Assert.Equal(new double?[] { null, 70 }, rows.Skip(1).Take(2).Select(r => r.GetValue(CurveType.Up_Log)));
+
+            // A range past the data changes nothing.
+            new CalculateFormationDip().CalcDipCurves(200, 210, 45, false, data);
+            Assert.Equal(new double?[] { 0, 110, 117.0711, 5 }, rows.Select(r => r.GetValue(CurveType.WB_Dip_TSP)));
         }
     }
 }
