@@ -52,6 +52,7 @@ namespace ValvaVik.Server.Custom
         {
             var sw = DateTime.Now.Ticks;
             var ownsTransaction = false;
+            var succeeded = false;
             DranerelContext context = null;
             // With no transaction passed in, this reader owns one and commits it in finally. A
             // passed-in transaction is left to the caller to commit or roll back.
@@ -282,11 +283,17 @@ namespace ValvaVik.Server.Custom
                     fileSummary.Step = lateral.Step;
                     new DranerelRepository<FileSummary> { DbContextTransaction = _transaction }.Save(fileSummary);
                 }
+                succeeded = true;
                 return result;
             }
             catch (Exception ex)
             {
                 Logger.Error(ex);
+                // When this reader owns the transaction, the curve data is rolled back first and
+                // the failure is saved on its own connection; otherwise it is saved in the
+                // caller's transaction. The exception is then rethrown.
+                if (ownsTransaction)
+                    _transaction.Rollback();
                 if (_fileProcess != null)
                 {
                     _fileProcess.Successful = false;
@@ -294,18 +301,16 @@ namespace ValvaVik.Server.Custom
                     _fileProcess.RecordsProcessed = 0;
                     _fileProcess.ErrorText = ex.Message;
                     _fileProcess.ChangeState = ChangeState.Modified;
-                    new DranerelRepository<FileProcessor> { DbContextTransaction = _transaction }.Save(_fileProcess);
+                    new DranerelRepository<FileProcessor> { DbContextTransaction = ownsTransaction ? null : _transaction }.Save(_fileProcess);
                 }
-                // The failure is saved with the same transaction before rethrowing. When this
-                // reader owns the transaction, finally still commits, so the saved failure
-                // persists.
                 throw;
             }
             finally
             {
                 if (ownsTransaction)
                 {
-                    context.Commit();
+                    if (succeeded)
+                        context.Commit();
                     _transaction.Dispose();
                     context.Dispose();
                 }

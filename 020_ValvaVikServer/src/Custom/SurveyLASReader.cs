@@ -268,6 +268,7 @@ namespace ValvaVik.Server.Custom
 
             DranerelContext session = null;
             var noTransaction = false;
+            var succeeded = false;
             // With no caller transaction, this call owns a new session and transaction and must
             // close both in finally.
             if (_transaction == null)
@@ -358,7 +359,11 @@ namespace ValvaVik.Server.Custom
                 };
 
                 // Without a file processor, the result is returned and nothing else is saved.
-                if (_fileProcess == null) return ir;
+                if (_fileProcess == null)
+                {
+                    succeeded = true;
+                    return ir;
+                }
                 _fileProcess.Successful = true;
                 // The cast truncates, so 1234.9 ms is stored as 1234.
                 _fileProcess.ProcessTime = (int) duration.TotalMilliseconds;
@@ -384,13 +389,18 @@ namespace ValvaVik.Server.Custom
                 };
                 fileSummaryRepository.Save(fileSummary, null);
 
+                succeeded = true;
                 return ir;
             }
             catch (Exception ex)
             {
-                // The failure is written to the file processor inside the same transaction before
-                // rethrowing. Without a file processor, the exception is simply rethrown.
+                // With a caller's transaction, the failure is written to the file processor inside
+                // it before rethrowing; in the self-owned case the surveys are rolled back first and
+                // the failure is written on its own connection. Without a file processor, the
+                // exception is simply rethrown.
                 Logger.Error(ex);
+                if (noTransaction)
+                    _transaction.Rollback();
 
                 if(_fileProcess == null) throw;
 
@@ -403,18 +413,18 @@ namespace ValvaVik.Server.Custom
             
                 var fileProcessRepo = new DranerelRepository<FileProcessor>
                 {
-                    DbContextTransaction = _transaction
+                    DbContextTransaction = noTransaction ? null : _transaction
                 };
                 fileProcessRepo.Save(_fileProcess, null);
                 throw;
             }
             finally
             {
-                // Commit runs on success and on failure alike, so the failure state saved in the
-                // catch is kept.
+                // Commit runs only after success; after a failure the catch has rolled back.
                 if (noTransaction)
                 {
-                    session.Commit();
+                    if (succeeded)
+                        session.Commit();
                     _transaction.Dispose();
                     session.Dispose();
                 }

@@ -272,6 +272,7 @@ namespace ValvaVik.Server.Custom
             List<SurveyDatum> surveyDatums = new List<SurveyDatum>();
             
             bool createQuickContext = false;
+            bool succeeded = false;
             DranerelContext dranerelContext = null;
 
             if (_transaction == null)
@@ -376,6 +377,7 @@ namespace ValvaVik.Server.Custom
 
                 if (_fileProcess == null)
                 {
+                    succeeded = true;
                     return ir;
                 }
 
@@ -397,13 +399,17 @@ namespace ValvaVik.Server.Custom
                 DranerelRepository<FileSummary> fsRepository = new DranerelRepository<FileSummary> {DbContextTransaction = _transaction};
                 fsRepository.Save(fileSummary);
 
+                succeeded = true;
                 return ir;
             }
             catch (Exception exc)
             {
-                // The failure state is saved on the same transaction before rethrowing, so it only
-                // persists if that transaction is later committed.
+                // In the self-owned case the survey rows are rolled back first and the failure
+                // state is saved on its own connection; otherwise it is saved on the caller's
+                // transaction, and persists only if that is later committed.
                 Logger.Error(exc);
+                if (createQuickContext)
+                    _transaction.Rollback();
                 if (_fileProcess != null)
                 {
                     _fileProcess.Successful = false;
@@ -411,19 +417,19 @@ namespace ValvaVik.Server.Custom
                     _fileProcess.RecordsProcessed = 0;
                     _fileProcess.ErrorText = exc.Message;
                     _fileProcess.ChangeState = ChangeState.Modified;
-                    DranerelRepository<FileProcessor> fpRepository = new DranerelRepository<FileProcessor> { DbContextTransaction = _transaction };
+                    DranerelRepository<FileProcessor> fpRepository = new DranerelRepository<FileProcessor> { DbContextTransaction = createQuickContext ? null : _transaction };
                     fpRepository.Save(_fileProcess);
                 }
                 throw;
             }
             finally
             {
-                // The context this method opened is committed in the finally block, so both
-                // success and the saved failure state are committed when no transaction was passed
-                // in.
+                // The context this method opened is committed in the finally block after success;
+                // after an exception the catch has already rolled it back.
                 if (createQuickContext)
                 {
-                    dranerelContext.Commit();
+                    if (succeeded)
+                        dranerelContext.Commit();
                     _transaction.Dispose();
                     dranerelContext.Dispose();
                 }

@@ -75,6 +75,15 @@ namespace DRANEREL.Tests.Server
                 Assert.Equal(0.5, lateral.Step);
                 Assert.Equal(-999.25, lateral.NullValue);
 
+                // A second file that adds only a new curve of null values is refused, and nothing
+                // of it is kept.
+                var withGas = Las.Replace(" GR  .API  : Gamma ray\n", " GR  .API  : Gamma ray\n GAS .UNIT  : Gas\n")
+                    .Replace("1000.0 45.5\n1000.5 0\n1001.0 50.25\n1001.5 -999.25\n", "1000.0 45.5 -999.25\n1000.5 0 -999.25\n1001.0 50.25 -999.25\n1001.5 -999.25 -999.25\n");
+                var gasTemplate = Template("<FileTemplate><DataTemplate><RowDefinition><DataElement fieldName=\"GR\" fieldID=\"GAMMA_RAY\"/><DataElement fieldName=\"GAS\" fieldID=\"GAS_DETECTOR\"/></RowDefinition></DataTemplate></FileTemplate>");
+                var refused = Assert.ThrowsAny<Exception>(() => new FileInterpreter(lateralID, FileInterpreter.Filetype.LASFile).ImportFile(gasTemplate, WriteFile(folder, "gas.las", withGas)));
+                Assert.StartsWith("There are no records to import from this file.", refused.Message);
+                Assert.Equal(new[] { curve.CurveID }, new DranerelRepository<Curve>().FindAllByPredicate(c => c.LateralID == lateralID).Select(c => c.CurveID));
+
                 // A file logged upward, with a negative step, is read as the same data.
                 var upward = NewLateral();
                 var reversed = Las.Replace("STRT.FT  1000.0", "STRT.FT  1001.5").Replace("STOP.FT  1001.5", "STOP.FT  1000.0").Replace("STEP.FT  0.5", "STEP.FT  -0.5")
