@@ -205,11 +205,11 @@ namespace DRANEREL.Application.Cloning
             foreach (var cd in orderCurveData.Skip(1))
             {
                 // A jump of 3 or more in TVD between neighbouring kept rows counts as a gap. For
-                // example, depths 200 and 204 get a -999.25 marker at 205.
+                // example, depths 200 and 204 get a -999.25 marker at 201.
                 if ((cd.Depth - prevDepth) >= (3))
                 {
                     var markerCd = _curveDataFactory.CreateForBulkInsert(cd1 => { cd1.CurveDataID = Guid.NewGuid(); });
-                    markerCd.Depth = cd.Depth + 1;
+                    markerCd.Depth = prevDepth + 1;
                     // -999.25 is the null value marker that shows the gap in the re-indexed curve.
                     markerCd.Value = -999.25;
                     markerCd.CurveID = newCurveId;

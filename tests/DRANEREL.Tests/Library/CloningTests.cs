@@ -73,8 +73,11 @@ namespace DRANEREL.Tests.Library
                 Assert.StartsWith("TVD curve was calculated from survey data", results.Messages.ToString());
                 Assert.Equal("Smith Down Section @8000.00", new DranerelRepository<Offset>().FindById(results.ClonedID).Name);
                 var lateralID = new DranerelRepository<Lateral>().FindByPredicate(l => l.OffsetID == results.ClonedID).LateralID;
-                var gamma = CurveDataRepositoryHelper.Get().QueryAll(lateralID).Where(cd => cd.Value != -999.25).OrderBy(cd => cd.Depth).ToList();
+                var all = CurveDataRepositoryHelper.Get().QueryAll(lateralID).OrderBy(cd => cd.Depth).ToList();
+                var gamma = all.Where(cd => cd.Value != -999.25).ToList();
                 Assert.Equal(new[] { 80.0, 60.0, 70.0, 80.0, 60.0 }, gamma.Select(cd => cd.Value.Value));
+                // Each gap in TVD gets its null marker inside it, so the values alternate.
+                Assert.Equal(new[] { 80.0, -999.25, 60.0, -999.25, 70.0, -999.25, 80.0, -999.25, 60.0 }, all.Select(cd => cd.Value.Value));
                 Assert.All(gamma, cd => Assert.Equal(CurveType.Gamma_Org, cd.Curve.CurveType));
                 Assert.True(gamma.Last().Depth < 8040);
                 Assert.Equal(CloneType.LatAsOffset, new DranerelRepository<Clone>().FindByPredicate(c => c.OriginalID == data.LateralID).CloneType);
