@@ -12,8 +12,8 @@ namespace DRANEREL.Infrastructure.Entity
         private readonly int _places;
 
         /// <summary>
-        /// places is stored as given. Compare and Equals multiply both sides by 10 * places, e.g.
-        /// places 2 compares x * 20 with y * 20.
+        /// places is stored as given. Compare and Equals round both sides to that many decimal
+        /// places, e.g. places 2 compares 1.004 and 1.001 as equal.
         /// </summary>
         public DoubleComparer(int places)
         {
@@ -29,7 +29,7 @@ namespace DRANEREL.Infrastructure.Entity
         public int Compare(double x, double y)
         {
             // NaN sorts before every number, per double.CompareTo.
-            return (x*10*_places).CompareTo(y*10*_places);
+            return Math.Round(x, _places).CompareTo(Math.Round(y, _places));
         }
 
         /// <summary>
@@ -40,9 +40,8 @@ namespace DRANEREL.Infrastructure.Entity
         /// <returns>the results of comparison (true or false)</returns>
         public bool Equals(double x, double y)
         {
-            // Equality is exact on the scaled values, with no tolerance; NaN equals NaN here, per
-            // double.Equals.
-            return (x * 10 * _places).Equals(y * 10 * _places);
+            // Equality is exact on the rounded values; NaN equals NaN here, per double.Equals.
+            return Math.Round(x, _places).Equals(Math.Round(y, _places));
         }
 
         /// <summary>
@@ -52,7 +51,7 @@ namespace DRANEREL.Infrastructure.Entity
         /// <returns>the double hash value</returns>
         public int GetHashCode(double obj)
         {
-            return (obj * 10 * _places).GetHashCode();
+            return Math.Round(obj, _places).GetHashCode();
         }
     }
 }

@@ -55,6 +55,11 @@ namespace DRANEREL.Tests.Views
         {
             using (var well = new OpenWell())
             {
+                // On a lateral logged every 0.1 ft the formula's depths come from repeated additions.
+                var lateral = new DranerelRepository<Lateral>().FindById(PublicDef.gLateralNumber);
+                lateral.Step = 0.1;
+                lateral.ChangeState = DRANEREL.Infrastructure.Entity.ChangeState.Modified;
+                new DranerelRepository<Lateral>().Save(lateral);
                 var form = new frmCalculatedCurves();
                 form.Show();
                 Forms.Field<TextBox>(form, "txtName").Text = "GR2";
