@@ -56,6 +56,13 @@ namespace DRANEREL.Tests.Charts
                 Assert.Equal(XAxis.XAxisMeasureDepthID, Stored("MD Gamma").XAxisID);
                 Assert.Equal("Gamma", report.Report.Tracks.Single().Graphs.Single().Name);
                 Assert.Contains(modMain.FrmChartsDisplayList, cd => cd.VReport == report);
+
+                // On the MD axis a fault blanks the gamma point at its depth.
+                modMain.MemoryManager.Faults.Add(new DRANEREL.Well.Entity.Fault { MeasureDepth = 7100 });
+                var gamma = new GraphDataStandard(report.Report.Tracks.Single().Graphs.Single());
+                var index = gamma.GetXIndexForMeasureDepth(7100);
+                Assert.Equal(7100, gamma.XData[index]);
+                Assert.Equal(-999.25, gamma.YData[index]);
             }
         }
 
@@ -142,6 +149,10 @@ namespace DRANEREL.Tests.Charts
                 PumpUntil(() => !modMain.MemoryManager.IsInPersist(), 30);
                 var segment = new DranerelRepository<ColorDynamicSegment>().FindAll().Single();
                 Assert.Equal(new[] { 8200.0, 8900.0 }, new[] { segment.StartMeasureDepth, segment.EndMeasureDepth });
+                // A segment's depth is found among the points drawn, which on the TSP log's gamma
+                // leave out the rows with no dip.
+                var tspGamma = new GraphDataStandard(modMain.MemoryManager.VisualizerReports.Single(vr => vr.Name == "True Stratigraphic Position Log").Report.Tracks.SelectMany(t => t.Graphs).Single(g => g.Name == "Gamma"));
+                Assert.Equal(Convert.ToDouble(modMain.MemoryManager.CurveDataTable.Rows.Find(7100.0)["WB_Variance_From_TSP_0"]), tspGamma.XData[tspGamma.GetXIndexForMeasureDepth(7100)]);
 
                 form.SetStartMD(8500, false);
                 Run(form, "cmdRemove_Click");

@@ -56,13 +56,13 @@ namespace LatNavNet.Custom.Classes
         public override bool IsStandard => true;
 
         /// <summary>
-        /// Returns the first row, in row order, whose MeasureDepth is at least depth. With no such
-        /// row it returns the last index, or -1 when there are no rows. A DBNull MeasureDepth
-        /// throws.
+        /// Returns the first row, in row order, whose MeasureDepth is at least depth, counting
+        /// only the rows FillStd plots. With no such row it returns the last index, or -1 when
+        /// there are no rows. A DBNull MeasureDepth throws.
         /// </summary>
         public override int GetXIndexForMeasureDepth(double depth)
         {
-            var rows = GetRows().ToList();
+            var rows = GetRows().Where(dr => GetIsOkToShowAllData() || !Convert.IsDBNull(dr[CurveType.Dip.ToString()])).ToList();
             var row = rows.FirstOrDefault(r => Convert.ToDouble(r["MeasureDepth"]) >= depth);
             if (row != null) { return rows.IndexOf(row); }
             return rows.Count - 1; //return the last index in the collection
@@ -140,14 +140,15 @@ namespace LatNavNet.Custom.Classes
         private void InsertFaultHoles()
         {
             if (X.Length == 0 || Y.Length == 0) { return; }
-            // Fault points are matched by the cached curve value, or by depth when the X type is
-            // MeasureDepth.
-            Func<CurveDatum, double> selector = _xType != CurveType.DEPTH ? new Func<CurveDatum, double>(cd => cd.Value.Value) : new Func<CurveDatum, double>(cd => cd.Depth);
+            // Fault points are matched by the cached curve value, or by the fault's depth when X
+            // holds depths.
+            var xIsDepth = _xType == CurveType.DEPTH || GetXColumnName() == "MeasureDepth";
+            Func<CurveDatum, double> selector = !xIsDepth ? new Func<CurveDatum, double>(cd => cd.Value.Value) : new Func<CurveDatum, double>(cd => cd.Depth);
 
             foreach (var fault in modMain.MemoryManager.Faults)
             {
-                var data = modMain.MemoryManager.GetCurveDataRowFromCache(fault.MeasureDepth, _xType);
-                if (data?.Value == null) { continue; }
+                var data = xIsDepth ? new CurveDatum { Depth = fault.MeasureDepth } : modMain.MemoryManager.GetCurveDataRowFromCache(fault.MeasureDepth, _xType);
+                if (data == null || (!xIsDepth && data.Value == null)) { continue; }
                 // Only the first X equal to the fault's value is blanked for each fault.
                 var xIndex = Enumerable.Range(0, X.Length).Where(i => DoubleUtility.Equals(X[i], selector(data))).Select(i => (int?)i)
                     .FirstOrDefault();
