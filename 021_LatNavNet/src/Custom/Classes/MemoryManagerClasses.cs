@@ -65,9 +65,11 @@ namespace LatNavNet.Custom.Classes
 	public class OffsetsManager
 	{
 		private readonly List<OffsetData> _offsets;
+		private readonly Guid _wellId;
 
 		public OffsetsManager(Guid wellId)
 		{
+			_wellId = wellId;
 			var wellOffsetRepo = new DranerelRepository<WellOffset>();
 			var curveRepo = new DranerelRepository<Curve>();
 
@@ -143,12 +145,9 @@ namespace LatNavNet.Custom.Classes
 				offset.IsPrimary = offset.OffsetID == offsetID;
 			}
 
-			//update all well offsets
+			//update the well offsets of the well this manager was built for
 			var wellOffsetRepo = new DranerelRepository<WellOffset>();
-			// This matches every well that has this offset, not only the well this manager was
-			// built for. Each of those wells then has the chosen offset marked primary and its
-			// other offsets cleared.
-			var wellOffsets = wellOffsetRepo.FindAllByPredicate(wo => wo.Well.WellOffsets.Any(wo2 => wo2.OffsetID == offsetID)).ToList();
+			var wellOffsets = wellOffsetRepo.FindAllByPredicate(wo => wo.WellID == _wellId).ToList();
 
 			foreach (var wellOffset in wellOffsets)
 			{
