@@ -173,7 +173,7 @@ namespace ValvaVik.Server.Custom
                 {
                     if (ElementValue != null)
                     {
-                        var isText = new System.Text.RegularExpressions.Regex(@"[^a-zA-Z0-9]");
+                        var isText = new System.Text.RegularExpressions.Regex(@"[^0-9]");
                         var isNumeric = new System.Text.RegularExpressions.Regex(@"(^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$)|(^([-]|[0-9])[0-9]*$)");
 
                         if (isText.IsMatch(ElementValue))

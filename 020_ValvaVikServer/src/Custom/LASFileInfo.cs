@@ -534,6 +534,11 @@ namespace ValvaVik.Server.Custom
         /// <param name="newStep">The step (increments) to increase the LAS file's STEP value to, ie 0.5 feet.</param>
         public void Resample(double newStep)
         {
+            // Depths are kept to 2 decimals below, so a finer step would never move the depth on.
+            if (newStep < 0.01)
+            {
+                throw new Exception(string.Format(CultureInfo.InvariantCulture, "Cannot resample to a step of {0}.  Depths are kept to 2 decimals, so the step must be at least 0.01.", newStep));
+            }
             var start = Start;
             var stop = Stop;
             var nullValue = Null;
@@ -553,9 +558,8 @@ namespace ValvaVik.Server.Custom
                 newData.Columns.Add(c.ColumnName, c.DataType);
             }
 
-            // Each depth is rounded to 2 decimals so repeated addition does not drift; a step
-            // finer than 0.01 is rounded with it. Only the depth column is filled here, and the
-            // curve columns are set in the next loop.
+            // Each depth is rounded to 2 decimals so repeated addition does not drift. Only the
+            // depth column is filled here, and the curve columns are set in the next loop.
             for (var i = start; i <= newStop; i = Math.Round(i + newStep, 2))
             {
                 var dr = newData.NewRow();

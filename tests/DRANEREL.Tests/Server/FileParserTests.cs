@@ -43,6 +43,8 @@ namespace DRANEREL.Tests.Server
             Assert.Equal(-999.25, las.Null);
             Assert.Equal(2, las.Data.Rows.Count);
             Assert.Equal(new object[] { 200.5, 63.0, 2.47 }, las.Data.Rows[1].ItemArray);
+            // A step finer than the 2 decimals that depths are kept to is refused.
+            Assert.StartsWith("Cannot resample to a step of 0.001.", Assert.Throws<Exception>(() => las.Resample(0.001)).Message);
         }
 
         [Fact]
