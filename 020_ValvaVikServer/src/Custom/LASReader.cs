@@ -54,8 +54,8 @@ namespace ValvaVik.Server.Custom
             var ownsTransaction = false;
             var succeeded = false;
             DranerelContext context = null;
-            // With no transaction passed in, this reader owns one and commits it in finally. A
-            // passed-in transaction is left to the caller to commit or roll back.
+            // With no transaction passed in, this reader owns one and commits it in finally after
+            // success. A passed-in transaction is left to the caller to commit or roll back.
             if (_transaction == null)
             {
                 ownsTransaction = true;
