@@ -42,7 +42,7 @@ namespace DRANEREL.Tests.Library
                 ownOffset.WellLocationID = ownLocation.WellLocationID;
                 ownOffset.Name = "Brown";
                 new DranerelRepository<Offset>().Save(ownOffset);
-                foreach (var (wellID, offsetID) in new[] { (data.WellID, ownOffset.OffsetID), (sideTrackID, data.OffsetID) }.Where(l => !new DranerelRepository<WellOffset>().FindAllByPredicate(wo => wo.WellID == l.Item1 && wo.OffsetID == l.Item2).Any()))
+                foreach (var (wellID, offsetID) in new[] { (data.WellID, ownOffset.OffsetID), (sideTrackID, data.OffsetID) })
                 {
                     var link = new DranerelFactory<WellOffset>().Create();
                     link.WellID = wellID;

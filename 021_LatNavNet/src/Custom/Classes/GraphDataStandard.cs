@@ -62,7 +62,7 @@ namespace LatNavNet.Custom.Classes
         /// </summary>
         public override int GetXIndexForMeasureDepth(double depth)
         {
-            var rows = GetRows().Where(dr => GetIsOkToShowAllData() || !Convert.IsDBNull(dr[CurveType.Dip.ToString()])).ToList();
+            var rows = GetPlottedRows().ToList();
             var row = rows.FirstOrDefault(r => Convert.ToDouble(r["MeasureDepth"]) >= depth);
             if (row != null) { return rows.IndexOf(row); }
             return rows.Count - 1; //return the last index in the collection
@@ -83,6 +83,13 @@ namespace LatNavNet.Custom.Classes
             return _dynamicRows?.ToList() ?? modMain.MemoryManager.CurveDataTable.Rows.Cast<DataRow>().ToList();
         }
 
+        private IEnumerable<DataRow> GetPlottedRows()
+        {
+            // When false, rows with a null Dip are dropped.
+            var includeNullDips = GetIsOkToShowAllData();
+            return GetRows().Where(dr => includeNullDips || !Convert.IsDBNull(dr[CurveType.Dip.ToString()]));
+        }
+
         protected override void BuildData()
         {
             // Holes must come after the fill because they overwrite Y in the filled arrays.
@@ -92,8 +99,6 @@ namespace LatNavNet.Custom.Classes
 
         private void FillStd()
         {
-            // When false, rows with a null Dip are dropped.
-            var includeNullDips = GetIsOkToShowAllData();
             // Empty arrays are set first so missing column names or an exception leave an empty
             // cache, not null.
             X = new double[0];
@@ -108,7 +113,7 @@ namespace LatNavNet.Custom.Classes
                 }
                 // Null cells become hole values instead of dropping the row, so X[i] and Y[i] stay
                 // from the same row.
-                var xy = GetRows().Where(dr => includeNullDips || !Convert.IsDBNull(dr[CurveType.Dip.ToString()]))
+                var xy = GetPlottedRows()
                     .Select(dr => new
                     {
                         X = DoubleUtility.GetDoubleOrHoleIfNull(dr[xColName], modMain.MemoryManager.Lateral.NullValue),
@@ -143,14 +148,13 @@ namespace LatNavNet.Custom.Classes
             // Fault points are matched by the cached curve value, or by the fault's depth when X
             // holds depths.
             var xIsDepth = _xType == CurveType.DEPTH || GetXColumnName() == "MeasureDepth";
-            Func<CurveDatum, double> selector = !xIsDepth ? new Func<CurveDatum, double>(cd => cd.Value.Value) : new Func<CurveDatum, double>(cd => cd.Depth);
 
             foreach (var fault in modMain.MemoryManager.Faults)
             {
-                var data = xIsDepth ? new CurveDatum { Depth = fault.MeasureDepth } : modMain.MemoryManager.GetCurveDataRowFromCache(fault.MeasureDepth, _xType);
-                if (data == null || (!xIsDepth && data.Value == null)) { continue; }
+                var faultX = xIsDepth ? fault.MeasureDepth : modMain.MemoryManager.GetCurveDataRowFromCache(fault.MeasureDepth, _xType)?.Value;
+                if (faultX == null) { continue; }
                 // Only the first X equal to the fault's value is blanked for each fault.
-                var xIndex = Enumerable.Range(0, X.Length).Where(i => DoubleUtility.Equals(X[i], selector(data))).Select(i => (int?)i)
+                var xIndex = Enumerable.Range(0, X.Length).Where(i => DoubleUtility.Equals(X[i], faultX.Value)).Select(i => (int?)i)
                     .FirstOrDefault();
                 // -999.25 is used when the lateral has no null value.
                 if (xIndex != null) { Y[xIndex.Value] = modMain.MemoryManager.Lateral.NullValue ?? -999.25; }
